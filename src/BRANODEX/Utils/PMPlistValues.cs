@@ -1,0 +1,8 @@
+namespace BRANODEX.Utils
+{
+    public class PMPlistValues
+    {
+        public const string TRUE = "TRUE";
+        public const string FALSE = "FALSE";
+    }
+}

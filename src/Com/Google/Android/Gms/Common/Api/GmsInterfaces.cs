@@ -1,0 +1,30 @@
+/*
+ * Java-style declarations for Google Play Games results. A Result exposes its Status, a
+ * ResultCallback receives one, and Stats loads player statistics as a pending result, with a
+ * forceReload flag.
+ */
+namespace Com.Google.Android.Gms.Common.Api
+{
+    public interface Result
+    {
+        Status getStatus();
+    }
+
+    public interface ResultCallback<R> where R : Result
+    {
+        void onResult(R result);
+    }
+}
+
+namespace Com.Google.Android.Gms.Games.Stats
+{
+    public interface Stats
+    {
+        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient apiClient, bool forceReload);
+    }
+
+    public interface Stats_LoadPlayerStatsResult : Com.Google.Android.Gms.Common.Api.Result
+    {
+        PlayerStats getPlayerStats();
+    }
+}

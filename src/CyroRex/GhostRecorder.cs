@@ -1,0 +1,105 @@
+using ParkingGame.Gameplay;
+using System;
+using UnityEngine;
+
+namespace CyroRex
+{
+  /// <summary>
+  /// Samples the vehicle into a fixed buffer while in the record state; Save appends one final
+  /// sample and writes the table, Cancel drops back to idle without writing.
+  /// </summary>
+  public class GhostRecorder : MonoBehaviour
+  {
+    public Transform bodyTrans;
+    public Transform[] wheelsTrans;
+    private GhostRecord[] ghostData;
+    private int ghostDataIndex;
+    public GhostRecorder.State state;
+    public const float stepDeltaTime = 0.1f;
+    private float nextUpdateTime;
+    public GhostRecordsTable recordsToSave;
+
+    /// <summary>
+    /// Only wheels 0 and 2 are stored, so the vehicle needs at least three wheels.
+    /// </summary>
+    private void AddRecord() => this.ghostData[this.ghostDataIndex++] = new GhostRecord(this.bodyTrans.position, this.bodyTrans.rotation, this.wheelsTrans[0].localRotation, this.wheelsTrans[2].localRotation, GameManager.Instance.ElapsedTime);
+
+    public GhostRecordsTable GetGhostSavedData() => new GhostRecordsTable(this.ghostDataIndex, this.ghostData, GameManager.Instance.ElapsedTime + GameManager.Instance.PenaltyTime);
+
+    public void SaveToFile(GhostRecord[] _data, int _count, bool saveOnServer)
+    {
+      // The stored time here is plain elapsed time, while GetGhostSavedData adds the penalty time.
+      this.recordsToSave = new GhostRecordsTable(_count, _data, GameManager.Instance.ElapsedTime);
+      byte[] array = Serializer.Serialize<GhostRecordsTable>(this.recordsToSave);
+      GhostManager.Instance.Save(array, ".bin", saveOnServer);
+    }
+
+    public void Record() => this.state = GhostRecorder.State.record;
+
+    public void Save() => this.Save(false);
+
+    public void Save(bool saveOnServer)
+    {
+      // Only an active recording can be saved, so a second Save call writes nothing.
+      if (this.state != GhostRecorder.State.record)
+        return;
+      this.state = GhostRecorder.State.end_record;
+      // The final sample captures the pose at the moment of saving rather than at the last 0.1 s
+      // tick.
+      this.AddRecord();
+      this.SaveToFile(this.ghostData, this.ghostDataIndex, saveOnServer);
+    }
+
+    public void Cancel()
+    {
+      if (this.state != GhostRecorder.State.record)
+        return;
+      this.state = GhostRecorder.State.idle;
+    }
+
+    private void Awake()
+    {
+      this.recordsToSave = (GhostRecordsTable) null;
+      float num = 10f;
+      // Buffer holds 10 minutes of samples: 10 * 60 / 0.1 = 6000 records. AddRecord does no bounds
+      // check, so a longer run throws once the index reaches 6000.
+      this.ghostData = new GhostRecord[(int) (num * 60f / stepDeltaTime)];
+      Debug.Log((object) ("ghostData.Length = " + (object) this.ghostData.Length + ", name = " + this.gameObject.name));
+      this.state = GhostRecorder.State.idle;
+      this.bodyTrans = GameManager.Instance.Vehicle.transform;
+      Axles component = GameManager.Instance.Vehicle.GetComponent<Axles>();
+      this.wheelsTrans = new Transform[component.NumberOfAllWheels()];
+      for (int index = 0; index < component.NumberOfAllWheels(); ++index)
+        this.wheelsTrans[index] = component.allWheels[index].transform.GetChild(0).transform;
+    }
+
+    private void LateUpdate()
+    {
+      if (!((UnityEngine.Object) this.bodyTrans != (UnityEngine.Object) null))
+        return;
+      if ((double) this.nextUpdateTime < (double) Time.time)
+      {
+        this.nextUpdateTime = Time.time + stepDeltaTime;
+        switch (this.state)
+        {
+          case GhostRecorder.State.idle:
+            return;
+          case GhostRecorder.State.record:
+            this.AddRecord();
+            break;
+          default:
+            return;
+        }
+      }
+      else
+        return;
+    }
+
+    public enum State
+    {
+      idle,
+      record,
+      end_record,
+    }
+  }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Quest milestone progress: not completed, then completed but unclaimed, then claimed.
+/// </summary>
+public enum GPGQuestMilestoneState
+{
+	NotCompleted,
+	CompletedNotClaimed,
+	Claimed
+}

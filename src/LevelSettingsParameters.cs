@@ -1,0 +1,7 @@
+/// <summary>
+/// Level setting keys; DefaultTimeLimit is the only member.
+/// </summary>
+public enum LevelSettingsParameters
+{
+    DefaultTimeLimit = 0
+}

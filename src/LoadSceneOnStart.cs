@@ -1,0 +1,21 @@
+using System.Collections;
+using UnityEngine;
+
+public class LoadSceneOnStart : MonoBehaviour
+{
+	public string sceneName = UnitySceneManager.MenuSceneName;
+
+	IEnumerator Start()
+	{
+		if (string.IsNullOrEmpty(sceneName))
+		{
+			Debug.LogWarning("Scene name is not set");
+		}
+		else
+		{
+			// Resets timeScale so a paused game does not carry a frozen clock into the next scene.
+			Time.timeScale = 1f;
+		}
+		yield return null;
+	}
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback receiving a single ObserverTouch.
+/// </summary>
+public delegate void ObserverColliderTouchEventHandler(ObserverTouch touch);

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ParkingGame{
+	/// <summary>
+	/// Adds nothing, so it uses the base renderer-based height.
+	/// </summary>
+	public class FixedHeightMovementHelper : MovementHelper {
+	}
+}

@@ -1,0 +1,11 @@
+namespace ParkingGame.Gameplay
+{
+	/// <summary>
+	/// Outcome of a finished round.
+	/// </summary>
+	public enum GameResult
+	{
+		Finished,
+		Failed,
+	}
+}

@@ -1,0 +1,64 @@
+using System;
+using ParkingGame;
+using ParkingGame.Gameplay;
+using UnityEngine;
+
+namespace ParkingGame.Pickups.Coins
+{
+	public class PersistentCoin : PersistentPickup, ICoin
+	{
+		#region fields
+
+		[HideInInspector]
+		public int value = 1;
+		#endregion
+
+		#region properties
+
+		public int Value {
+			get {
+				return value;
+			}
+		}
+
+		#endregion
+
+		#region protected methods
+
+		protected override void Start ()
+		{
+			base.Start ();
+			PickupCoinManager.Instance.RegisterClient (this);
+		}
+
+		/// <summary>
+		/// The base OnDestroy runs first. The coin is then removed from the manager, which is
+		/// assumed to still exist.
+		/// </summary>
+		protected override void OnDestroy ()
+		{
+			base.OnDestroy ();
+			PickupCoinManager.Instance.RemoveClient (this);
+		}
+
+		#endregion
+
+		#region ICoin implementation
+
+		public event System.Action<ICoin> CollectedEvent;
+
+		/// <summary>
+		/// Listeners are notified before the base pickup handling runs.
+		/// </summary>
+		protected override void OnPickedUp ()
+		{
+			if (CollectedEvent != null) {
+				CollectedEvent (this);
+			}
+
+			base.OnPickedUp ();
+		}
+
+		#endregion
+	}
+}

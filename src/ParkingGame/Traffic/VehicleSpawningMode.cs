@@ -1,0 +1,11 @@
+namespace ParkingGame.Traffic
+{
+	/// <summary>
+	/// Either pick any vehicle or use one that has been set.
+	/// </summary>
+	public enum VehicleSpawningMode
+	{
+		RandomVehicle,
+		SpecificVehicle
+	}
+}

@@ -1,0 +1,11 @@
+namespace ParkingGame.Traffic_v2
+{
+	/// <summary>
+	/// Certain points always spawn; Optional ones may be skipped.
+	/// </summary>
+	public enum SpawnType
+	{
+		Certain,
+		Optional
+	}
+}

@@ -1,0 +1,45 @@
+/// <summary>
+/// Setting keys numbered without gaps from 0 to 35, with Default at zero. Several form families,
+/// such as crash and out-of-time counts since the last popup or ad, and flags for whether a prompt,
+/// cross promo, rate popup or cloud info was displayed. New members appended after WasAppRated = 35
+/// keep every existing number unchanged.
+/// </summary>
+public enum PrefNamesInt
+{
+    Default = 0,
+    GameMode = 1,
+    GameDifficulty = 2,
+    PenalizeCollisions = 3,
+    GearBoxState = 4,
+    ManualGearBox = 5,
+    CameraSetting = 6,
+    CarType = 7,
+    CameraType = 8,
+    WasHelpOpened = 9,
+    DisableAds = 10,
+    RunsCount = 11,
+    DoneVIP = 12,
+    AutoLoadCarSettings = 13,
+    StarCount = 14,
+    CrashCountSincePopup = 15,
+    CrashCountSinceAd = 16,
+    RetryCountSinceModePopup = 17,
+    WasPromptDisplayed = 18,
+    WasCrossPromoDisplayed = 19,
+    SteeringHand = 20,
+    SteeringType = 21,
+    RateMeCompleted = 22,
+    CrashCountSinceAdPopup = 23,
+    UseAdPopupInterval = 24,
+    BannerAdvertIconInterval = 25,
+    OutOfTimeCountSincePopup = 26,
+    OutOfTimeCountSinceAd = 27,
+    WasMenuSkipped = 28,
+    FirstModeSelectLogged = 29,
+    WasCloudInfoDisplayed = 30,
+    IsTwitterFollowed = 31,
+    IsFacebookLiked = 32,
+    EndGameBuyNextVehiclePopupSkippedCount = 33,
+    WasRatePopupDisplayed = 34,
+    WasAppRated = 35
+}

@@ -1,0 +1,10 @@
+using UnityEngine.UI;
+
+public class ShowMoreGamesCommand : ButtonCommand
+{
+    protected override void HandlePressed(Button button)
+    {
+        base.HandlePressed(button);
+        AdManager.ShowMoreGames();
+    }
+}

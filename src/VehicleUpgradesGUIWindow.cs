@@ -1,0 +1,9 @@
+/*
+ * Declares a window type on OnGUIWindow that adds no members of its own.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class VehicleUpgradesGUIWindow : OnGUIWindow
+{
+}

@@ -3,6 +3,7 @@ using System.IO;
 using PluginAgents;
 
 using UnityEngine;
+using ParkingGame.Gameplay;
 
 /// <summary>
 /// Hidden console opened by tapping screen corners in order, only while the Shop menu shows in the

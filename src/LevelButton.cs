@@ -5,6 +5,7 @@ using ParkingGame.GameConfiguration;
 using ParkingGame.Levels;
 using ParkingGame.Scoring;
 using UnityEngine;
+using ParkingGame.Gameplay;
 using Settings;
 
 public class LevelButton : Button, ILevelButton

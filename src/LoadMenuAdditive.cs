@@ -1,4 +1,5 @@
 using UnityEngine;
+using ParkingGame.Gameplay;
 
 public class LoadMenuAdditive : MonoBehaviour
 {

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using ParkingGame.Gameplay;
 
 public class LoadSceneOnStart : MonoBehaviour
 {

@@ -6,8 +6,6 @@ using ValvitixExtension;
 using System.Collections.Generic;
 using System;
 
-public delegate void AdAction<T1,T2>(T1 param1, T2 param2);
-public delegate void AdAction();
 
 /// <summary>
 /// Singleton MonoBehaviour that sends install, request, display and click reports as GET requests,

@@ -1,0 +1,49 @@
+// Stand-in for the Unity engine: the host's hook. The start (or a test) registers scene builders, feeds input and runs frames.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Host
+	{
+		/// <summary>Unscaled seconds that one frame lasts.</summary>
+		public static float FrameTime = 0.02f;
+		public static bool QuitRequested;
+		internal static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
+
+		/// <summary>The builder runs when Application.LoadLevel names the scene; Awake and OnEnable follow once it has set the fields.</summary>
+		public static void RegisterScene(string name, Action build) { Scenes[name] = build; }
+		public static void LoadScene(string name) { Application.LoadLevel(name); }
+		/// <summary>Builds objects as a scene does: Awake and OnEnable run after build returns.</summary>
+		public static void Build(Action build) { PlayerLoop.Deferred(build); }
+
+		public static void RunFrame() { PlayerLoop.RunFrame(); }
+		public static void RunFrames(int count) { for (int i = 0; i < count && !QuitRequested; i++) PlayerLoop.RunFrame(); }
+		public static void RunSeconds(float seconds) { RunFrames(Mathf.CeilToInt(seconds / FrameTime)); }
+
+		/// <summary>Holds or releases a key.</summary>
+		public static void SetKey(KeyCode key, bool down) { Input.SetKey(key, down); }
+		public static void SetAxis(string name, float value) { Input.axes[name] = value; }
+		public static void SetMousePosition(Vector3 position) { Input.mousePosition = position; }
+		public static void SetAcceleration(Vector3 value) { Input.acceleration = value; }
+		/// <summary>Queues a touch for the next frame (one touch per frame and finger).</summary>
+		public static void Touch(int fingerId, Vector2 position, TouchPhase phase) { Input.QueueTouch(fingerId, position, phase); }
+		/// <summary>The OnGUI button with this label returns true in the next frame.</summary>
+		public static void ClickGui(string label) { GUI.pendingClick = label; }
+		/// <summary>The button labels that OnGUI offered in the last frame.</summary>
+		public static IList<string> GuiButtons { get { return GUI.lastButtons; } }
+		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
+
+		/// <summary>Forgets every object, timer, input and time: a fresh host, for tests.</summary>
+		public static void Reset()
+		{
+			PlayerLoop.Reset();
+			Time.Reset();
+			Input.Reset();
+			GUI.pendingClick = null;
+			QuitRequested = false;
+			Application.loadedLevelName = "";
+			Scenes.Clear();
+		}
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine: RenderSettings (fog distances) and SystemInfo (fixed values of a desktop machine).
+namespace UnityEngine
+{
+	public static class RenderSettings
+	{
+		public static float fogStartDistance { get; set; } = 0f;
+		public static float fogEndDistance { get; set; } = 300f;
+	}
+
+	public static class SystemInfo
+	{
+		/// <summary>Megabytes of RAM.</summary>
+		public static int systemMemorySize { get { return 16384; } }
+		public static string operatingSystem { get { return "Windows 10  (10.0.19045) 64bit"; } }
+	}
+}

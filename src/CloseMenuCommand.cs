@@ -25,7 +25,7 @@ public class CloseMenuCommand : ButtonCommand
 		base.HandlePressed (button);
 
         // Ignored while animating or already closed, so repeated taps do not restart the close.
-        if (Menu != null && !Menu.IsAnimating && Menu.CurrentMenuState != MenuState.Closed)
+        if (Menu != null && !Menu.IsAnimating && Menu.CurrentMenuState != MenuWindow.MenuState.Closed)
 		{
 			MenuManager.Instance.CloseMenu(menuName);
 		}

@@ -5,5 +5,7 @@ public enum LevelState
 {
     Locked = 0,
     Unlocked = 1,
-    Gold = 2
+    Gold = 2,
+    Closed = Locked,
+    INACTIVE = Locked
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using FernExtensions;
 
 [System.Serializable]
 public class MovingObjectState : IObjectState {

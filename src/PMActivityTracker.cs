@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ValvitixExtension;
 using UnityEngine;
+using BRANODEX.Utils;
 
 /// <summary>
 /// Lazy singleton that keeps per-app impression and request counters and a list of running plugin

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using BRANODEX.Utils;
-using SecurityApi;
 using ValvitixExtension;
 using System.Collections.Generic;
 using System;

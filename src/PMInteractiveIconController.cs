@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using PM.Graphics;
 using BRANODEX.Utils;
 
 public class PMInteractiveIconController : MonoBehaviour

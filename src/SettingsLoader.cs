@@ -95,7 +95,11 @@ public class SettingsLoader : MonoBehaviour
         instance.StartCoroutine(LoadCarSettingsWWW(name, downloadCallback));
     }
     
-    static readonly string levelURL = "http://www.carsettings.example/AdManager/CarSettings/";
+    /// <summary>
+    /// Folder address of the "&lt;car&gt;.txt" files, from PARKING_CAR_SETTINGS_URL (a file:// or local
+    /// http address); null when unset, and then the request fails.
+    /// </summary>
+    public static string levelURL = Environment.GetEnvironmentVariable("PARKING_CAR_SETTINGS_URL");
     
     static IEnumerator LoadCarSettingsWWW(string carName, Action<string> downloadCallback)
     {

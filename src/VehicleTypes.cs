@@ -29,7 +29,8 @@ public enum SteeringSetupName
 public enum SteeringType
 {
     buttons = 0,
-    tilt = 1
+    tilt = 1,
+    joystick = 2
 }
 
 public enum WheelPos

@@ -60,22 +60,25 @@ namespace Start
 		}
 
 		/// <summary>Touches the named object where a camera sees it: a touch down in one frame, up in the next.</summary>
-		static void Tap(string name)
+		public static void Tap(string name)
 		{
 			GameObject target = GameObject.Find(name);
 			if (target == null) { Console.WriteLine("no active object named " + name); return; }
 			UnityEngine.UI.Button uiButton = target.GetComponent<UnityEngine.UI.Button>();
 			if (uiButton != null) { uiButton.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null)); Host.RunFrames(1); return; }
-			Camera cam = Camera.allCameras.FirstOrDefault();
-			Vector2 point = new Vector2(Screen.width / 2f, Screen.height / 2f);
-			if (cam != null)
-			{
-				Vector3 viewport = cam.WorldToViewportPoint(target.transform.position);
-				point = new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
-			}
+			Vector2 point = ScreenPoint(target.transform.position);
 			Host.Touch(0, point, TouchPhase.Began);
 			Host.Touch(0, point, TouchPhase.Ended);
 			Host.RunFrames(3);
+		}
+
+		/// <summary>Where a world point is on the screen, seen through the touch camera (DragObserver's), else the first camera.</summary>
+		public static Vector2 ScreenPoint(Vector3 world)
+		{
+			Camera cam = DragObserver.Instance != null && DragObserver.Instance.Cam != null ? DragObserver.Instance.Cam : Camera.allCameras.FirstOrDefault();
+			if (cam == null) return new Vector2(Screen.width / 2f, Screen.height / 2f);
+			Vector3 viewport = cam.WorldToViewportPoint(world);
+			return new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
 		}
 
 		/// <summary>Prints the scene, the active objects that carry text with their text, and the OnGUI buttons on offer.</summary>

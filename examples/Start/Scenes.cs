@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Start
 {
-	public static class Scenes
+	public static partial class Scenes
 	{
 		public static void Register()
 		{
@@ -18,6 +18,19 @@ namespace Start
 			if (parent != null) go.transform.SetParent(parent, false);
 			go.transform.localPosition = position;
 			return go;
+		}
+
+		/// <summary>The managers that live through scene loads (the game's DontDestroyOnLoad component): built with the first menu (fresh), found after.</summary>
+		static Transform Managers(out bool built)
+		{
+			GameObject managers = GameObject.Find("Managers");
+			built = managers == null;
+			if (built)
+			{
+				managers = Make("Managers");
+				managers.AddComponent<DontDestroyOnLoad>();
+			}
+			return managers.transform;
 		}
 
 		static void Camera(string name)
@@ -35,6 +48,13 @@ namespace Start
 			GameObject tools = Make("Dev Tools");
 			tools.AddComponent<LoadSceneOnStart>();
 			tools.AddComponent<LoadSceneGUI>().sceneName = new[] { UnitySceneManager.GameSceneName };
+			MenuDevTools(tools.transform);
+			Transform managers = Managers(out bool fresh);
+			MenuPlugins(Make("Plugins").transform, fresh ? managers : null);
+			MenuStore(Make("Store").transform, fresh ? managers : null);
+			MenuUI(Make("UI").transform);
+			MenuFlow(Make("Flow").transform);
+			MenuGarage(Make("Garage").transform);
 		}
 
 		static void BuildGame()
@@ -42,7 +62,22 @@ namespace Start
 			Camera("Game Camera");
 			GameObject tools = Make("Dev Tools");
 			tools.AddComponent<LoadSceneGUI>().sceneName = new[] { UnitySceneManager.MenuSceneName };
-			tools.AddComponent<GUITimeScale>();
+			GameDevTools(tools.transform);
+			// The car first (the cameras and the level elements look for it), the GameManager last (its Start loads the level);
+			// another craft comes after the GameManager, in place of the car.
+			VehicleType type = Settings.GameSettings.Instance.levelSettings.VehicleType;
+			bool craft = type == VehicleType.Airplane || type == VehicleType.Boat || type == VehicleType.Spaceship;
+			if (!craft)
+			{
+				GameVehicles(Make("Vehicles").transform);
+				GameRewind(Make("Rewind").transform);
+			}
+			GameElements(Make("Elements").transform);
+			GameCameras(Make("Cameras").transform);
+			GameTraffic(Make("Traffic").transform);
+			GameGarage(Make("Garage").transform);
+			GameFlow(Make("Flow").transform);
+			if (craft) GameCraft(Make("Craft").transform, type);
 		}
 	}
 }

@@ -33,7 +33,7 @@ namespace GameStateRecording{
 		public ValueChangeTracker<SpawnPoint> startSpawnPoint;
 
 		public ValueChangeTracker<TrafficLineGroup> currentGroup;
-		public ValueChangeTracker<Direction> turnDirection;
+		public ValueChangeTracker<ParkingGame.Traffic_v2.Direction> turnDirection;
 		public ValueChangeTracker<TrafficCrossing> currentCrossing;
 
 		/// <summary>

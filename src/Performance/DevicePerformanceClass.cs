@@ -7,6 +7,7 @@ namespace Performance
 	public enum DevicePerformanceClass
 	{
 		None = -1,
+		NONE = None,
 		Slow,
 		Medium_Slow,
 		Medium,

@@ -319,6 +319,10 @@ namespace Performance
 	    {
 	    }
 
+	    public DisabledClassParam(DevicePerformanceClass performanceClass) : this(performanceClass, null)
+	    {
+	    }
+
 	    public DisabledClassParam(DevicePerformanceClass performanceClass, Dictionary<string, string> parameters)
 	    {
 		    this.performanceClass = performanceClass;
@@ -333,6 +337,10 @@ namespace Performance
 	    public Dictionary<string, string> parameters;
 
 	    public DisabledDeviceParam()
+	    {
+	    }
+
+	    public DisabledDeviceParam(iOSDeviceType deviceType) : this(deviceType, null)
 	    {
 	    }
 

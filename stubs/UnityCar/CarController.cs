@@ -4,6 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Each FixedUpdate reads throttle, brake, steer, handbrake, clutch and a requested gear through
 /// GetInput (overridden by game controllers) and moves the car's transform:
+/// - the car moves its transform directly, or, when it has a non-kinematic Rigidbody, sets the
+///   body's velocity (along forward) and angular velocity (about up) and lets Physics move it;
 /// - a requested gear different from the drivetrain's is shifted to (unless a shift is running);
 ///   gear numbering is the Drivetrain's: 0 reverse, 1 neutral, 2+ forward;
 /// - throttle pushes along the car's forward axis in a forward gear and backwards in reverse
@@ -31,7 +33,7 @@ public class CarController : MonoBehaviour
     public float veloSteerTime = 0.01f;
     public float veloSteerReleaseTime = 0.005f;
 
-    /// <summary>Used when the car has no Rigidbody, kg.</summary>
+    /// <summary>Car mass in kg, used unless the car's Rigidbody has a mass above 1 kg.</summary>
     public float mass = 1300f;
     public float wheelBase = 2.6f;
     public float wheelRadius = 0.34f;
@@ -138,7 +140,14 @@ public class CarController : MonoBehaviour
                 drive = Mathf.Max(drive, Mathf.Clamp01((speedControlTarget - Mathf.Abs(speed)) * 0.5f + 0.1f));
         }
 
-        float m = Mass();
+        Transform t = transform;
+        Rigidbody body = GetComponent<Rigidbody>();
+        bool useBody = body != null && !body.isKinematic;
+        // A free rigidbody carries the car's motion: start from its current forward speed, so
+        // anything else that changed its velocity (a collision, a reset) is respected.
+        if (useBody) speed = Vector3.Dot(body.velocity, t.forward);
+
+        float m = Mass(body);
         float forwardGrip, sidewaysGrip, brakeTorque;
         AxleFigures(out forwardGrip, out sidewaysGrip, out brakeTorque);
         float maxAccel = Mathf.Max(0f, forwardGrip * tyreFriction * 9.81f);
@@ -185,11 +194,26 @@ public class CarController : MonoBehaviour
             yawRate = Mathf.Clamp(yawRate, -maxYaw, maxYaw);
         }
 
-        Transform t = transform;
-        if (yawRate != 0f)
-            t.rotation = Quaternion.AngleAxis(yawRate * Mathf.Rad2Deg * dt, t.up) * t.rotation;
-        if (speed != 0f)
-            t.position = t.position + t.forward * (speed * dt);
+        if (useBody)
+        {
+            // Physics.Simulate moves the body after FixedUpdate; sideways slip is removed, the
+            // velocity along the car's up axis is kept.
+            Vector3 up = t.up;
+            body.velocity = t.forward * speed + up * Vector3.Dot(body.velocity, up);
+            if (body.freezeRotation)
+            {
+                if (yawRate != 0f) t.rotation = Quaternion.AngleAxis(yawRate * Mathf.Rad2Deg * dt, up) * t.rotation;
+            }
+            else
+                body.angularVelocity = up * yawRate;
+        }
+        else
+        {
+            if (yawRate != 0f)
+                t.rotation = Quaternion.AngleAxis(yawRate * Mathf.Rad2Deg * dt, t.up) * t.rotation;
+            if (speed != 0f)
+                t.position = t.position + t.forward * (speed * dt);
+        }
 
         drivetrain.UpdateDrivetrain(dt, speed, drive, wheelRadius);
 
@@ -201,10 +225,10 @@ public class CarController : MonoBehaviour
         }
     }
 
-    private float Mass()
+    private float Mass(Rigidbody body)
     {
-        Rigidbody body = GetComponent<Rigidbody>();
-        if (body != null && body.mass > 0f) return body.mass;
+        // A Rigidbody still at the default mass of 1 kg is taken as "mass not set".
+        if (body != null && body.mass > 1f) return body.mass;
         return mass > 0f ? mass : 1f;
     }
 

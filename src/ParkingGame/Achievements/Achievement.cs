@@ -22,6 +22,10 @@ namespace ParkingGame.Achievements
             this.name = name;
         }
 
+        public Achievement(AchievementName name, int completionParam) : this(name, completionParam, null)
+        {
+        }
+
         public Achievement(AchievementName name, object completionParam, CompletionCheckDelegate completionChecker)
         {
             this.name = name;

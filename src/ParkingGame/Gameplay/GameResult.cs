@@ -7,5 +7,6 @@ namespace ParkingGame.Gameplay
 	{
 		Finished,
 		Failed,
+		LevelCompleted = Finished,
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ParkingGame.UI;
-using ParkingGame.Gameplay.Attributes;
 using ParkingGame.GameConfiguration;
 using ParkingGame.Gameplay;
 

@@ -13,5 +13,13 @@ namespace ParkingGame.Scoring
         public int ScoreBest { get; set; }
         public int StarCount { get; set; }
         public float TimeBest { get; set; }
+
+        /// <summary>
+        /// The level states under the name some callers use.
+        /// </summary>
+        public static class State
+        {
+            public const global::LevelState Locked = global::LevelState.Locked;
+        }
     }
 }

@@ -1,5 +1,4 @@
 using ParkingGame.Gameplay;
-using ParkingGame.Gameplay.Entities;
 using UnityEngine;
 
 namespace ParkingGame.Traffic_v2

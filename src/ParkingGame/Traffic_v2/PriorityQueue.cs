@@ -60,7 +60,7 @@ namespace ParkingGame.Traffic_v2
 		/// </summary>
 		public void BuildHeap()
 		{
-			for (int i = heap.Count - 1; i > 0; i--)
+			for (int i = heap.Count - 1; i >= 0; i--)
 			{
 				Heapify(i + 1);
 			}

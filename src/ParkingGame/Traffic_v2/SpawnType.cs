@@ -1,11 +1,13 @@
 namespace ParkingGame.Traffic_v2
 {
 	/// <summary>
-	/// Certain points always spawn; Optional ones may be skipped.
+	/// Certain points always spawn; Optional ones may be skipped; Begin points spawn when the level
+	/// begins.
 	/// </summary>
 	public enum SpawnType
 	{
 		Certain,
-		Optional
+		Optional,
+		Begin
 	}
 }

@@ -3,7 +3,6 @@ using System.Linq;
 using ParkingGame.Levels;
 using ParkingGame.TrafficCommon;
 using UnityEngine;
-using Component = ParkingGame.TrafficCommon.Component;
 
 namespace ParkingGame.Traffic_v2
 {

@@ -17,6 +17,8 @@ namespace UnityEngine.SceneManagement
 
 		public static Scene GetActiveScene() { return new Scene { name = Application.loadedLevelName }; }
 		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
+		/// <summary>Build index = order in which the host registered the scenes.</summary>
+		public static void LoadScene(int sceneBuildIndex) { LoadScene(System.Linq.Enumerable.ElementAt(Host.Scenes.Keys, sceneBuildIndex)); }
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { PlayerLoop.RequestScene(sceneName, mode == LoadSceneMode.Additive); }
 
 		internal static void Loaded(string name, bool additive) { sceneLoaded?.Invoke(new Scene { name = name }, additive ? LoadSceneMode.Additive : LoadSceneMode.Single); }

@@ -24,6 +24,7 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public float pitch { get; set; } = 1f;
+		public float volume { get; set; } = 1f;
 
 		public bool isPlaying
 		{

@@ -12,5 +12,6 @@ namespace UnityEngine
 		/// <summary>Megabytes of RAM.</summary>
 		public static int systemMemorySize { get { return 16384; } }
 		public static string operatingSystem { get { return "Windows 10  (10.0.19045) 64bit"; } }
+		public static string deviceModel { get { return "PC"; } }
 	}
 }

@@ -1,0 +1,145 @@
+using ParkingGame.Gameplay;
+using UnityEngine;
+
+namespace Start
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// The menu's choices and level list, left of and below the menus: buttons CareerButton and
+		/// SandboxButton (SetGameModeCommand), NormalButton and KidsButton (SetGameDifficultyCommand), CarButton
+		/// (SetVehicleTypeCommand), the ModeName text naming the chosen mode, and a LevelListManager that shows one
+		/// LevelButton per level of the chosen mode (named after the level: level1, level2...; a state text
+		/// LOCKED / OPEN / GOLD, stars, best time and score) that loads the level into the game scene when tapped,
+		/// or opens the UnlockLevel menu when locked.
+		/// </summary>
+		static void MenuFlow(Transform root)
+		{
+			GameObject choices = Make("Choices", root, new Vector3(-6.5f, 0f, 0f));
+			FlowButton(choices.transform, "CareerButton", 2f).AddComponent<SetGameModeCommand>().gameMode = GameMode.Career;
+			FlowButton(choices.transform, "SandboxButton", 1f).AddComponent<SetGameModeCommand>().gameMode = GameMode.Sandbox;
+			FlowButton(choices.transform, "NormalButton", 0f).AddComponent<SetGameDifficultyCommand>().gameDifficulty = GameDifficulty.Normal;
+			FlowButton(choices.transform, "KidsButton", -1f).AddComponent<SetGameDifficultyCommand>().gameDifficulty = GameDifficulty.Kids;
+			FlowButton(choices.transform, "CarButton", -2f).AddComponent<SetVehicleTypeCommand>().vehicleType = VehicleType.Car;
+
+			GameObject modeName = Make("ModeName", choices.transform, new Vector3(0f, 3f, 0f));
+			modeName.AddComponent<exSpriteFont>();
+			SetGameModeName setModeName = modeName.AddComponent<SetGameModeName>();
+			setModeName.label = modeName.AddComponent<Label>();
+			setModeName.displayNames = new[]
+			{
+				new SetGameModeName.GameModeDisplay { gameMode = GameMode.Career, displayName = "Career" },
+				new SetGameModeName.GameModeDisplay { gameMode = GameMode.Sandbox, displayName = "Sandbox" }
+			};
+
+			GameObject list = Make("LevelList", root, new Vector3(-3f, -4f, 0f));
+			LevelListManager levels = list.AddComponent<LevelListManager>();
+			levels.container = list.transform;
+			levels.elementTemplate = LevelButtonTemplate(list.transform);
+
+			Make("UnlockLevel", root).AddComponent<UnlockLevel>();
+		}
+
+		/// <summary>
+		/// What a round needs in the game scene: the GameManager (loads the chosen level from the data, places the
+		/// vehicle, runs and scores the round), the resume countdown, the GUI camera holder, the start lights
+		/// (DelayStart with the CountDown text), the TimeLeft bar, the LevelName text, and a GameEnd menu opened when
+		/// the round ends, with the result text (Result), NextLevelButton and MenuButton.
+		/// </summary>
+		static void GameFlow(Transform root)
+		{
+			GameObject flow = Make("GameFlow", root);
+			flow.AddComponent<GameManager>();
+			flow.AddComponent<MessageManager>();
+			flow.AddComponent<PlacementManager>().cam = GameObject.FindWithTag("MainCamera").GetComponent<UnityEngine.Camera>();
+
+			GameObject hud = Make("RoundHud", root, new Vector3(0f, 2.5f, -5f));
+			DelayStart delay = Make("StartLights", hud.transform).AddComponent<DelayStart>();
+			delay.number = Make("CountDown", delay.transform).AddComponent<exSpriteFont>();
+			delay.RedLights = FlowLights(delay.transform, "Red");
+			delay.GreenLights = FlowLights(delay.transform, "Green");
+			delay.LightFrames = FlowLights(delay.transform, "Frame");
+			GameObject timeBar = Make("TimeLeft", hud.transform, new Vector3(-6f, 0f, 0f));
+			timeBar.AddComponent<TimeProgressBar>().bar = Make("Bar", timeBar.transform).transform;
+			GameObject levelName = Make("LevelName", hud.transform, new Vector3(6f, 0f, 0f));
+			levelName.AddComponent<exSpriteFont>();
+			levelName.AddComponent<SetLevelName>().label = levelName.AddComponent<Label>();
+
+			// The window's buttons are built before the MenuManager, so they wake (and hear the round's end) before
+			// the manager closes the window.
+			GameObject menus = Make("GameMenus", root, new Vector3(0f, 0.5f, -5f));
+			GameObject end = Make("GameEnd", menus.transform);
+			end.AddComponent<MenuWindow>();
+			GameObject result = Make("Result", end.transform, new Vector3(0f, 1f, 0f));
+			result.AddComponent<exSpriteFont>();
+			FlowButton(end.transform, "NextLevelButton", 0f).AddComponent<LoadNextLevelCommand>();
+			FlowButton(end.transform, "MenuButton", -1f).AddComponent<LoadLevelCommand>().levelName = UnitySceneManager.MenuSceneName;
+			menus.AddComponent<MenuManager>();
+			GameManager.InstanceInit += FlowOnGameManager;
+		}
+
+		static void FlowOnGameManager()
+		{
+			GameManager.InstanceInit -= FlowOnGameManager;
+			GameManager.Instance.GameFinished += FlowShowResult;
+		}
+
+		static void FlowShowResult()
+		{
+			GameManager game = GameManager.Instance;
+			MenuManager.Instance.OpenMenu("GameEnd", false);
+			exSpriteFont result = GameObject.Find("Result").GetComponent<exSpriteFont>();
+			result.text = game.GameResult == GameResult.Finished
+				? "PARKED! " + game.Score.StarCount + " stars, " + TextUtils.TimeFormater(game.Score.ScoredTime) + ", " + game.Score.finalScore + " points"
+				: "FAILED";
+		}
+
+		/// <summary>A tappable button of the flow (flat collider, touch observer, Button) at height y of its parent.</summary>
+		static GameObject FlowButton(Transform parent, string name, float y)
+		{
+			GameObject button = Make(name, parent, new Vector3(0f, y, 0f));
+			button.AddComponent<BoxCollider>().size = new Vector3(2.4f, 0.8f, 0.1f);
+			button.AddComponent<ExtendedObserverCollider>();
+			button.AddComponent<Button>();
+			button.AddComponent<exSpriteFont>().text = name.Replace("Button", string.Empty);
+			return button;
+		}
+
+		static GameObject[] FlowLights(Transform parent, string name)
+		{
+			GameObject[] lights = new GameObject[3];
+			for (int i = 0; i < lights.Length; i++)
+			{
+				lights[i] = Make(name + (i + 1), parent);
+				lights[i].AddComponent<exSpriteFont>().text = name.ToUpper();
+			}
+			return lights;
+		}
+
+		/// <summary>The level button the list copies: states, three stars, the level number, best score and time.</summary>
+		static LevelButton LevelButtonTemplate(Transform parent)
+		{
+			GameObject go = Make("LevelButtonTemplate", parent);
+			go.AddComponent<BoxCollider>().size = new Vector3(1.6f, 1f, 0.1f);
+			go.AddComponent<ExtendedObserverCollider>();
+			LevelButton button = go.AddComponent<LevelButton>();
+			string[] states = { "LOCKED", "OPEN", "GOLD" };
+			for (int i = 0; i < states.Length; i++)
+			{
+				button.stateParent[i] = Make(states[i], go.transform);
+				button.stateParent[i].AddComponent<exSpriteFont>().text = states[i];
+			}
+			for (int i = 0; i < button.stars.Length; i++)
+			{
+				button.stars[i] = Make("Star" + (i + 1), go.transform);
+				button.stars[i].AddComponent<exSpriteFont>().text = "*";
+			}
+			GameObject carIcon = Make("CarIcon", go.transform);
+			button.icons = new[] { new LevelButton.CarIcon { vehicle = VehicleType.Car, icon = carIcon } };
+			button.levelNumber = Make("Number", go.transform).AddComponent<exSpriteFont>();
+			button.levelScore = Make("Score", go.transform).AddComponent<exSpriteFont>();
+			button.levelTime = Make("Time", go.transform).AddComponent<exSpriteFont>();
+			return button;
+		}
+	}
+}

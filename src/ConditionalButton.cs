@@ -1,0 +1,56 @@
+using UnityEngine;
+
+/// <summary>
+/// A button whose press goes on (ButtonUp) only when every ButtonCondition on its object is met and
+/// every ButtonConditionAsync is met or, after TryFulfilling, reports fulfilment. The asynchronous
+/// conditions are tried one at a time; a failure drops the press.
+/// </summary>
+public class ConditionalButton : Button
+{
+	private ButtonConditionAsync pending;
+
+	protected override void OnButtonUp()
+	{
+		if (pending != null) return;
+		foreach (ButtonCondition condition in GetComponents<ButtonCondition>())
+		{
+			if (!condition.IsFullfiled()) return;
+		}
+		ContinueAsyncConditions();
+	}
+
+	private void ContinueAsyncConditions()
+	{
+		foreach (ButtonConditionAsync condition in GetComponents<ButtonConditionAsync>())
+		{
+			if (!condition.IsFullfiled())
+			{
+				pending = condition;
+				condition.ConditionFullfilled += HandleConditionFullfilled;
+				condition.ConditionFailed += HandleConditionFailed;
+				condition.TryFulfilling();
+				return;
+			}
+		}
+		base.OnButtonUp();
+	}
+
+	private void Detach()
+	{
+		if (pending == null) return;
+		pending.ConditionFullfilled -= HandleConditionFullfilled;
+		pending.ConditionFailed -= HandleConditionFailed;
+		pending = null;
+	}
+
+	private void HandleConditionFullfilled(ButtonConditionAsync condition)
+	{
+		Detach();
+		ContinueAsyncConditions();
+	}
+
+	private void HandleConditionFailed(ButtonConditionAsync condition)
+	{
+		Detach();
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// An app offered by cross-promotion.
+/// </summary>
+public class PMCrossPromoApplication
+{
+}

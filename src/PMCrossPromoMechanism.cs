@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Cross-promotion interstitial videos. The videos come from the publisher's servers, which are not
+/// reached: every cache request fails, so no cross-promo video is ever shown.
+/// </summary>
+public class PMCrossPromoMechanism
+{
+	static PMCrossPromoMechanism instance;
+
+	public static PMCrossPromoMechanism Instance
+	{
+		get { return instance ?? (instance = new PMCrossPromoMechanism()); }
+	}
+
+	public event PMActionString interstitialVideoCacheSucces;
+	public event PMActionString interstitialVideoCacheFailEvent;
+
+	public void CacheInterstitialVideo(string location, string variant)
+	{
+		Debug.Log("PMCrossPromoMechanism: no cross-promo video for " + location + "/" + variant);
+		if (interstitialVideoCacheFailEvent != null)
+		{
+			interstitialVideoCacheFailEvent(variant);
+		}
+	}
+
+	public void ShowInterstitialVideo(string variant)
+	{
+		Debug.Log("PMCrossPromoMechanism: no cross-promo video to show for " + variant);
+	}
+}

@@ -1,0 +1,210 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using ParkingGame.Gameplay;
+using ParkingGame.Traffic_v2;
+using UnityEngine;
+using Xunit;
+
+namespace ParkingGame.Tests
+{
+	public class TrafficTests : HostTest
+	{
+		/// <summary>Builds the start's traffic scene (Scenes.GameTraffic) and runs its first frame.</summary>
+		static void BuildTrafficScene()
+		{
+			MethodInfo build = typeof(Start.Scenes).GetMethod("GameTraffic", BindingFlags.NonPublic | BindingFlags.Static);
+			Host.Build(() => build.Invoke(null, new object[] { new GameObject("Level").transform }));
+			Host.RunFrames(1);
+		}
+
+		static TrafficLineGroup Lane(string name) => GameObject.Find(name).GetComponent<TrafficLineGroup>();
+
+		[Fact]
+		public void TrafficCarsFollowTheirRoutesAndOneGivesWayAtTheCrossing()
+		{
+			BuildTrafficScene();
+			List<RouteWrapper> cars = TrafficManager.Instance.cars;
+			Assert.Equal(2, cars.Count);
+			Vector3 start = cars[0].transform.position;
+
+			TrafficCarBehaviour waiting = null;
+			for (int i = 0; i < 400 && waiting == null; i++)
+			{
+				Host.RunFrames(1);
+				waiting = cars.Select(c => c.GetComponent<TrafficCarBehaviour>()).FirstOrDefault(c => c.WaitingOnCrossroad);
+			}
+			Assert.NotNull(waiting);
+			TrafficCarBehaviour other = cars.Select(c => c.GetComponent<TrafficCarBehaviour>()).First(c => c != waiting);
+			Assert.True(other.OnCrossroad);
+			Assert.NotEqual(start, cars[0].transform.position);
+			Vector3 held = waiting.transform.position;
+			Host.RunFrames(2);
+			Assert.Equal(held, waiting.transform.position);
+			Assert.Equal(0f, waiting.Velocity);
+
+			Host.RunFrames(150);
+			TrafficLineGroup east = Lane("Lane East");
+			Assert.All(cars, c => Assert.Same(east, c.currentGroup));
+			Assert.All(cars, c => Assert.False(c.GetComponent<TrafficCarBehaviour>().OnCrossroad));
+			Assert.Empty(Object.FindObjectOfType<TrafficCrossing>().cars);
+		}
+
+		[Fact]
+		public void ACarOnATriggeredRouteWaitsForItsGroupTrigger()
+		{
+			BuildTrafficScene();
+			RouteWrapper car = TrafficManager.Instance.cars[1];
+			TrafficManager.Instance.cars[1].route.Triggered = true;
+			car.InitRoute(car.route.groups[0].points[0], car.route.groups[0]);
+			Vector3 start = car.transform.position;
+			Host.RunFrames(20);
+			Assert.Equal(start, car.transform.position);
+
+			TrafficManager.Instance.GroupTriggered(1);
+			Host.RunFrames(20);
+			Assert.NotEqual(start, car.transform.position);
+		}
+
+		[Fact]
+		public void APedestrianWalksItsPavementAndTurnsBackAtItsEnd()
+		{
+			BuildTrafficScene();
+			PedestrianBehaviour walker = PedestrianManager.Instance.activePedestrians.Single();
+			Assert.True(walker.Initialized);
+			Assert.True(Vector3.Distance(new Vector3(-20f, 0f, 8f), walker.PedestrianPosition) < 0.1f);
+			Host.RunSeconds(5f);
+			Assert.True(walker.PedestrianPosition.x > -20f + 6f);
+			Assert.Equal(8f, walker.PedestrianPosition.z, 3);
+			Assert.True(walker.Controller.GetBool("Move"));
+
+			Host.RunSeconds(30f);
+			float x = walker.PedestrianPosition.x;
+			Host.RunFrames(10);
+			Assert.True(walker.PedestrianPosition.x < x);
+		}
+
+		[Fact]
+		public void TheGpsFindsAPathThroughTheCrossingAndUpdatesItAsThePlayerMoves()
+		{
+			BuildTrafficScene();
+			TrafficGPS gps = TrafficGPS.Instance;
+			Assert.Equal(9, gps.pathPointsPositions.Count);
+			Assert.Contains(Vector3.zero, gps.pathPointsPositions);
+			Assert.Equal(new Vector3(40f, 0f, 0f), gps.pathPointsPositions.Last());
+			Assert.Equal(80f, gps.PathLength, 3);
+
+			int changes = 0;
+			gps.onPatchChanged += () => changes++;
+			gps.transform.position = new Vector3(0f, 0f, -28f);
+			Host.RunSeconds(gps.updateInterval + 0.1f);
+			Assert.Equal(1, changes);
+			Assert.Equal(new Vector3(0f, 0f, -30f), gps.pathPointsPositions[0]);
+			Assert.Equal(70f, gps.PathLength, 3);
+			GPSPath ribbon = gps.GetComponent<GPSPath>();
+			Assert.Equal(new Vector3(-3f, 0f, -30f), ribbon._vericles[0]);
+			Assert.Equal(new Vector3(3f, 0f, -30f), ribbon._vericles[1]);
+		}
+
+		[Fact]
+		public void TheGpsFindsNoPathToADisabledOrUnreachableLane()
+		{
+			BuildTrafficScene();
+			TrafficGPS gps = TrafficGPS.Instance;
+			TrafficLineGroup east = Lane("Lane East");
+			TrafficLineGroup west = Lane("Lane West");
+
+			east.Disabled = true;
+			gps.SetTargetPoint(gps.FindClosestTrafficPoints(new Vector3(40f, 0f, 0f), false), new Vector3(40f, 0f, 0f));
+			Assert.Empty(gps.pathPointsPositions);
+			Assert.Same(west.points[4], gps.FindClosestTrafficPoints(new Vector3(40f, 0f, 0f), true));
+
+			east.Disabled = false;
+			gps.transform.position = new Vector3(40f, 0f, 0f);
+			gps.SetTargetPoint(west.points[0], west.points[0].cachedGlobalPosition);
+			Assert.Empty(gps.pathPointsPositions);
+		}
+
+		[Fact]
+		public void TheGpsTakesTheShorterOfTwoWays()
+		{
+			TrafficLineGroup Make(params Vector3[] points)
+			{
+				TrafficLineGroup g = new GameObject("lane").AddComponent<TrafficLineGroup>();
+				g.points.AddRange(points.Select(p => new TrafficPointData(p, Vector3.zero)));
+				return g;
+			}
+			TrafficLineGroup start = Make(new Vector3(0f, 0f, 0f), new Vector3(10f, 0f, 0f));
+			TrafficLineGroup longWay = Make(new Vector3(10f, 0f, 0f), new Vector3(10f, 0f, 50f), new Vector3(30f, 0f, 50f), new Vector3(30f, 0f, 0f));
+			TrafficLineGroup shortWay = Make(new Vector3(10f, 0f, 0f), new Vector3(20f, 0f, -5f), new Vector3(30f, 0f, 0f));
+			TrafficLineGroup goal = Make(new Vector3(30f, 0f, 0f), new Vector3(40f, 0f, 0f));
+			start.nextGroups.Add(new GroupConnection(longWay, ParkingGame.Traffic_v2.Direction.Left));
+			start.nextGroups.Add(new GroupConnection(shortWay, ParkingGame.Traffic_v2.Direction.Right));
+			longWay.nextGroups.Add(new GroupConnection(goal, ParkingGame.Traffic_v2.Direction.Right));
+			shortWay.nextGroups.Add(new GroupConnection(goal, ParkingGame.Traffic_v2.Direction.Left));
+			TrafficGPS gps = new GameObject("GPS").AddComponent<TrafficGPS>();
+			Host.RunFrames(1);
+
+			gps.SetTargetPoint(goal.points[1], new Vector3(40f, 0f, 0f));
+			Assert.Contains(new Vector3(20f, 0f, -5f), gps.pathPointsPositions);
+			Assert.DoesNotContain(new Vector3(10f, 0f, 50f), gps.pathPointsPositions);
+
+			shortWay.Disabled = true;
+			gps.SetTargetPoint(goal.points[1], new Vector3(40f, 0f, 0f));
+			Assert.Contains(new Vector3(10f, 0f, 50f), gps.pathPointsPositions);
+		}
+
+		[Fact]
+		public void DrivingThroughAStopSignsEndLineWithoutStoppingCostsAComfortPoint()
+		{
+			new GameObject("Game").AddComponent<GameManager>();
+			ComfortPoints comfort = new GameObject("Comfort").AddComponent<ComfortPoints>();
+			GameObject signObject = new GameObject("Stop Sign");
+			SignStop sign = signObject.AddComponent<SignStop>();
+			GameObject endLine = new GameObject("End Line");
+			endLine.transform.parent = signObject.transform;
+			endLine.transform.position = new Vector3(0f, 0f, 10f);
+			endLine.AddComponent<BoxCollider>().isTrigger = true;
+			endLine.AddComponent<SignEndLineTrigger>().triggerLayer = 1;
+			GameObject car = new GameObject("Car");
+			car.AddComponent<BoxCollider>();
+			Rigidbody body = car.AddComponent<Rigidbody>();
+			Host.RunFrames(1);
+			float points = comfort.currentPoints;
+
+			sign.state = Sign.SignState.PlayerInZone;
+			body.velocity = new Vector3(0f, 0f, 10f);
+			Host.RunSeconds(1.5f);
+			Assert.Equal(points - 1f, comfort.currentPoints);
+			Assert.Equal(Sign.SignState.PlayerOutsideZone, sign.state);
+
+			car.transform.position = Vector3.zero;
+			Host.RunFrames(2);
+			sign.state = Sign.SignState.PlayerStoppedInZone;
+			Host.RunSeconds(1.5f);
+			Assert.Equal(points - 1f, comfort.currentPoints);
+			Assert.Equal(Sign.SignState.PlayerOutsideZone, sign.state);
+		}
+
+		[Fact]
+		public void TheRouteSerializerCarriesTheRoutesAndDisabledLanesIntoALoadedLevel()
+		{
+			BuildTrafficScene();
+			TrafficRouteContainer container = Object.FindObjectOfType<TrafficRouteContainer>();
+			TrafficRouteSerializer saving = container.gameObject.AddComponent<TrafficRouteSerializer>();
+			container.disabledGroups.Add(Lane("Lane East").GUID);
+			ParkingGame.Levels.LevelElementSerializable data = saving.ElementSerializable;
+			Assert.False(Lane("Lane East").Disabled);
+
+			TrafficRouteSerializer loading = new GameObject("Loaded Routes").AddComponent<TrafficRouteSerializer>();
+			loading.ElementSerializable = data;
+			Assert.True(Lane("Lane East").Disabled);
+			Assert.False(Lane("Lane West").Disabled);
+			Assert.Equal(2, loading.RouteContainer.routes.Count);
+
+			loading.RouteContainer.CacheRoutes(Object.FindObjectsOfType<TrafficLineGroup>().ToList());
+			Assert.Same(Lane("Lane West").points[0], loading.RouteContainer.routes[0].SpawnPoints[0].data);
+			Assert.Equal(SpawnType.Begin, loading.RouteContainer.routes[1].SpawnPoints[0].SpawnType);
+		}
+	}
+}

@@ -19,11 +19,11 @@ public class ConditionalButton : Button
 		ContinueAsyncConditions();
 	}
 
-	private void ContinueAsyncConditions()
+	private void ContinueAsyncConditions(ButtonConditionAsync fulfilled = null)
 	{
 		foreach (ButtonConditionAsync condition in GetComponents<ButtonConditionAsync>())
 		{
-			if (!condition.IsFullfiled())
+			if (condition != fulfilled && !condition.IsFullfiled())
 			{
 				pending = condition;
 				condition.ConditionFullfilled += HandleConditionFullfilled;
@@ -46,7 +46,8 @@ public class ConditionalButton : Button
 	private void HandleConditionFullfilled(ButtonConditionAsync condition)
 	{
 		Detach();
-		ContinueAsyncConditions();
+		// The condition that just reported fulfilment may have used up what fulfilled it (a video's credit).
+		ContinueAsyncConditions(condition);
 	}
 
 	private void HandleConditionFailed(ButtonConditionAsync condition)

@@ -75,6 +75,7 @@ public class CurrencyIAPCondition : ButtonConditionAsync {
 
     private void HandleCurrencyEarningFail () {
         ChangeCurrencyHandlersAttachment(false);
+        OnConditionFailedEvent();
     }
 
     void HandleStoreManagerInstanceInAppPurchuaseFail (string obj) {

@@ -7,8 +7,9 @@ namespace Start
 	{
 		/// <summary>
 		/// The menu's choices and level list, left of and below the menus: buttons CareerButton and
-		/// SandboxButton (SetGameModeCommand), NormalButton and KidsButton (SetGameDifficultyCommand), CarButton
-		/// (SetVehicleTypeCommand), the ModeName text naming the chosen mode, and a LevelListManager that shows one
+		/// SandboxButton (SetGameModeCommand), NormalButton and KidsButton (SetGameDifficultyCommand), CarButton and,
+		/// below, AirplaneButton, BoatButton and SpaceshipButton (SetVehicleTypeCommand; the craft takes the car's
+		/// place), the ModeName text naming the chosen mode, and a LevelListManager that shows one
 		/// LevelButton per level of the chosen mode (named after the level: level1, level2...; a state text
 		/// LOCKED / OPEN / GOLD, stars, best time and score) that loads the level into the game scene when tapped,
 		/// or opens the UnlockLevel menu when locked.
@@ -21,6 +22,10 @@ namespace Start
 			FlowButton(choices.transform, "NormalButton", 0f).AddComponent<SetGameDifficultyCommand>().gameDifficulty = GameDifficulty.Normal;
 			FlowButton(choices.transform, "KidsButton", -1f).AddComponent<SetGameDifficultyCommand>().gameDifficulty = GameDifficulty.Kids;
 			FlowButton(choices.transform, "CarButton", -2f).AddComponent<SetVehicleTypeCommand>().vehicleType = VehicleType.Car;
+			// The other crafts below, at the screen's left edge and left of the level list (clear of the options' BackButton).
+			FlowButton(choices.transform, "AirplaneButton", -3f, -1.1f).AddComponent<SetVehicleTypeCommand>().vehicleType = VehicleType.Airplane;
+			FlowButton(choices.transform, "BoatButton", -3.9f, -1.1f).AddComponent<SetVehicleTypeCommand>().vehicleType = VehicleType.Boat;
+			FlowButton(choices.transform, "SpaceshipButton", -3.9f, 1.4f).AddComponent<SetVehicleTypeCommand>().vehicleType = VehicleType.Spaceship;
 
 			GameObject modeName = Make("ModeName", choices.transform, new Vector3(0f, 3f, 0f));
 			modeName.AddComponent<exSpriteFont>();
@@ -94,10 +99,10 @@ namespace Start
 				: "FAILED";
 		}
 
-		/// <summary>A tappable button of the flow (flat collider, touch observer, Button) at height y of its parent.</summary>
-		static GameObject FlowButton(Transform parent, string name, float y)
+		/// <summary>A tappable button of the flow (flat collider, touch observer, Button) at height y (and x) of its parent.</summary>
+		static GameObject FlowButton(Transform parent, string name, float y, float x = 0f)
 		{
-			GameObject button = Make(name, parent, new Vector3(0f, y, 0f));
+			GameObject button = Make(name, parent, new Vector3(x, y, 0f));
 			button.AddComponent<BoxCollider>().size = new Vector3(2.4f, 0.8f, 0.1f);
 			button.AddComponent<ExtendedObserverCollider>();
 			button.AddComponent<Button>();

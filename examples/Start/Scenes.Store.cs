@@ -1,4 +1,5 @@
-// The store's part of the menu scene: store, device performance, audio and dimming, and the currency display.
+// The store's part of the menu scene: store, device performance, audio and dimming, the currency display, and
+// buttons for the store's commands, the quality classes and the sound volume.
 using IAP;
 using Performance;
 using UnityEngine;
@@ -7,6 +8,15 @@ namespace Start
 {
 	public static partial class Scenes
 	{
+		/// <summary>
+		/// The managers (once), the dimmer, the Currency display, and tappable buttons: AddCurrencyButton (+100),
+		/// UnlockLevelsButton (buys iap_level_all for 500 currency, then unlocks all levels), SkipLevelButton (buys
+		/// iap_skip_level with currency, else the smallest currency pack with real money), BuyCoinsButton (a real-money
+		/// pack), RestoreButton, AddHintButton / UseHintButton with the HintCount text; QualitySlowButton,
+		/// QualityMediumButton, QualityFastButton (the device's performance class) with scenery whose shader, lighting
+		/// and fog follow the class; VolumeDownButton / VolumeUpButton on the sound volume bar; SettingsReport tells
+		/// the class, shader, lighting, fog and volume.
+		/// </summary>
 		static void MenuStore(Transform root, Transform managers)
 		{
 			if (managers != null)
@@ -25,13 +35,161 @@ namespace Start
 			everything.SetActive(false);
 			dimm.AddComponent<DimmManager>().everythingDimm = everything;
 
-			GameObject currency = Make("Currency", root, new Vector3(3f, 4f, 0f));
-			currency.AddComponent<exSpriteFont>();
-			Label label = currency.AddComponent<Label>();
-			DisplayItemCount count = currency.AddComponent<DisplayItemCount>();
+			GameObject currency = StoreCount(Make("Currency", root, new Vector3(3f, 4f, 0f)), string.Empty);
+			currency.AddComponent<DisplayCurrencyCount>().countDisplay = currency.GetComponent<DisplayItemCount>();
+
+			// The store's buttons, in a column between the mode choices and the main menu.
+			Transform store = Make("StoreButtons", root, new Vector3(-3.3f, 0f, 0f)).transform;
+			StoreButton<Button>(store, "AddCurrencyButton", 3f).AddComponent<AddCurrencyCommand>().currencyCount = 100;
+
+			GameObject unlock = StoreButton<ConditionalButton>(store, "UnlockLevelsButton", 2.4f);
+			unlock.AddComponent<CurrencyIAPCondition>().itemID = IAPItemID.iap_level_all;
+			unlock.AddComponent<UnlockAllLevelsCommand>();
+
+			GameObject skip = StoreButton<ConditionalButton>(store, "SkipLevelButton", 1.8f);
+			skip.AddComponent<CurrencyOnlyCondition>().itemID = IAPItemID.iap_skip_level;
+			skip.AddComponent<UseConsumableIAPCommand>().itemID = IAPItemID.iap_skip_level;
+
+			GameObject coins = StoreButton<ConditionalButton>(store, "BuyCoinsButton", 1.2f);
+			coins.AddComponent<IAPCondition>().itemID = IAPItemID.iap_currency_big;
+			coins.AddComponent<UseConsumableIAPCommand>().itemID = IAPItemID.iap_currency_big;
+
+			StoreButton<Button>(store, "RestoreButton", 0.6f).AddComponent<RestorePurchaseCommand>();
+			StoreButton<Button>(store, "AddHintButton", 0f).AddComponent<AddGameItemCommand>().itemID = GameItemID.hint;
+			StoreButton<Button>(store, "UseHintButton", -0.6f).AddComponent<UseGameItemCommand>().itemID = GameItemID.hint;
+			GameObject hints = StoreCount(Make("HintCount", store, new Vector3(0f, -1.2f, 0f)), "Hints: {0}");
+			DisplayGameItemCount hintCount = hints.AddComponent<DisplayGameItemCount>();
+			hintCount.itemID = GameItemID.hint;
+			hintCount.itemCountDisplay = hints.GetComponent<DisplayItemCount>();
+
+			// The quality classes, above the main menu's button.
+			GameObject qualityButtons = Make("QualityButtons", root, new Vector3(0.9f, 0f, 0f));
+			Transform quality = qualityButtons.transform;
+			StoreQuality(quality, "QualitySlowButton", 2.6f, DevicePerformanceClass.Slow);
+			StoreQuality(quality, "QualityMediumButton", 2f, DevicePerformanceClass.Medium_Fast);
+			StoreQuality(quality, "QualityFastButton", 1.4f, DevicePerformanceClass.Fast);
+			qualityButtons.AddComponent<SwitchButtonGroup>();
+
+			// Scenery the classes change: a material's shader, the lighting set, the fog distances.
+			GameObject scenery = Make("QualityScenery", root, new Vector3(0.5f, -3f, 1f));
+			Material material = new Material(Shader.Find("Standard"));
+			scenery.AddComponent<MeshRenderer>().sharedMaterial = material;
+			ChangeShadersOnTargetPerformance shaders = scenery.AddComponent<ChangeShadersOnTargetPerformance>();
+			shaders.shaderQualityChange = new[]
+			{
+				new ChangeShadersOnTargetPerformance.ShaderQualityCahnge
+				{
+					baseShader = Shader.Find("Standard"),
+					mode = ChangeShadersOnTargetPerformance.StandardShaderMode.Opaque,
+					shaderQualityPair = new[]
+					{
+						new ChangeShadersOnTargetPerformance.ShaderQualityPair { devicePerformance = DevicePerformanceClass.Slow, changeToShader = Shader.Find("Mobile/Diffuse") },
+						new ChangeShadersOnTargetPerformance.ShaderQualityPair { devicePerformance = DevicePerformanceClass.Medium_Fast, changeToShader = Shader.Find("Legacy Shaders/Diffuse") },
+						new ChangeShadersOnTargetPerformance.ShaderQualityPair { devicePerformance = DevicePerformanceClass.Fast, changeToShader = Shader.Find("Standard") }
+					},
+					shaderDeviceTypePair = new ChangeShadersOnTargetPerformance.ShaderDeviceTypePair[0]
+				}
+			};
+
+			GameObject staticLight = Make("StaticLighting", scenery.transform);
+			GameObject dynamicLight = Make("DynamicLighting", scenery.transform);
+			ChangeLightingOnTargetPerformance lighting = scenery.AddComponent<ChangeLightingOnTargetPerformance>();
+			lighting.functionality = PerformanceFunctionality.LIGHTING;
+			lighting.perClassParams.Add(new PerClassLighting { devicePerformanceClass = DevicePerformanceClass.Slow, lightingType = LightingType.NONE });
+			lighting.perClassParams.Add(new PerClassLighting { devicePerformanceClass = DevicePerformanceClass.Medium_Fast, lightingType = LightingType.STATIC });
+			lighting.perClassParams.Add(new PerClassLighting { devicePerformanceClass = DevicePerformanceClass.Fast, lightingType = LightingType.DYNAMIC });
+			lighting.lightingObjects.Add(new ChangeLightingOnTargetPerformance.LightingHelperClass { lightingType = LightingType.STATIC, lightingObject = staticLight });
+			lighting.lightingObjects.Add(new ChangeLightingOnTargetPerformance.LightingHelperClass { lightingType = LightingType.DYNAMIC, lightingObject = dynamicLight });
+
+			ChangeFogParamsOnTargetPerformance fog = scenery.AddComponent<ChangeFogParamsOnTargetPerformance>();
+			fog.cameraClassParameters = new[]
+			{
+				new ChangeFogParamsOnTargetPerformance.FogClassParameters { devicePerformance = DevicePerformanceClass.Slow, minDistance = 10f, maxDistance = 60f },
+				new ChangeFogParamsOnTargetPerformance.FogClassParameters { devicePerformance = DevicePerformanceClass.Medium_Fast, minDistance = 30f, maxDistance = 150f },
+				new ChangeFogParamsOnTargetPerformance.FogClassParameters { devicePerformance = DevicePerformanceClass.Fast, minDistance = 50f, maxDistance = 300f }
+			};
+			fog.cameraDeviceParameters = new ChangeFogParamsOnTargetPerformance.FogDeviceParameters[0];
+
+			// The sound volume: a bar of five segments, stepped by two buttons, kept in the Sound pref.
+			GameObject volume = Make("VolumeBar", root, new Vector3(-0.5f, -1.8f, 0f));
+			ElementsBar bar = volume.AddComponent<ElementsBar>();
+			bar.elements = new GameObject[5];
+			for (int i = 0; i < bar.elements.Length; i++)
+			{
+				bar.elements[i] = Make("Volume" + (i + 1), volume.transform, new Vector3(0.5f * i, 0f, 0f));
+				bar.elements[i].AddComponent<exSpriteFont>().text = "#";
+			}
+			ElementsBarSlider slider = volume.AddComponent<ElementsBarSlider>();
+			slider.buttons = new[]
+			{
+				MenuUIButton<Button>(root, "VolumeUpButton", new Vector3(1.6f, -1.2f, 0f)).GetComponent<Button>(),
+				MenuUIButton<Button>(root, "VolumeDownButton", new Vector3(-0.6f, -1.2f, 0f)).GetComponent<Button>()
+			};
+			foreach (Button b in slider.buttons)
+			{
+				b.GetComponent<BoxCollider>().size = new Vector3(1.8f, 0.5f, 0.1f);
+				b.gameObject.AddComponent<exSpriteFont>().text = b.name.Replace("Button", string.Empty);
+			}
+			volume.AddComponent<AudioSlider>().pref = PrefNames.Sound;
+
+			SettingsReport report = Make("SettingsReport", root, new Vector3(0.5f, -2.4f, 0f)).AddComponent<SettingsReport>();
+			report.material = material;
+			report.staticLight = staticLight;
+			report.dynamicLight = dynamicLight;
+		}
+
+		/// <summary>A small tappable button of the store column at height y, labelled with its name.</summary>
+		static GameObject StoreButton<T>(Transform parent, string name, float y) where T : Button
+		{
+			GameObject button = MenuUIButton<T>(parent, name, new Vector3(0f, y, 0f));
+			button.GetComponent<BoxCollider>().size = new Vector3(2.6f, 0.5f, 0.1f);
+			button.AddComponent<exSpriteFont>().text = name.Replace("Button", string.Empty);
+			return button;
+		}
+
+		/// <summary>A switch that makes its class the device's performance class (shown ON while it is the class).</summary>
+		static void StoreQuality(Transform parent, string name, float y, DevicePerformanceClass performanceClass)
+		{
+			GameObject button = MenuUIButton<SwitchButton>(parent, name, new Vector3(0f, y, 0f));
+			button.GetComponent<BoxCollider>().size = new Vector3(2.4f, 0.5f, 0.1f);
+			SwitchButton switchButton = button.GetComponent<SwitchButton>();
+			string label = name.Replace("Button", string.Empty);
+			switchButton.stateOn = Make(name + "On", button.transform);
+			switchButton.stateOn.AddComponent<exSpriteFont>().text = label + ": ON";
+			switchButton.stateOff = Make(name + "Off", button.transform);
+			switchButton.stateOff.AddComponent<exSpriteFont>().text = label + ": OFF";
+			button.AddComponent<QualityChangeButtonCommand>().setPerformanceTo = performanceClass;
+		}
+
+		/// <summary>A count text: a label shown through DisplayItemCount (quick count roll).</summary>
+		static GameObject StoreCount(GameObject go, string format)
+		{
+			go.AddComponent<exSpriteFont>();
+			Label label = go.AddComponent<Label>();
+			DisplayItemCount count = go.AddComponent<DisplayItemCount>();
 			count.label = label;
-			count.animate = false;
-			currency.AddComponent<DisplayCurrencyCount>().countDisplay = count;
+			count.baseAnimationtime = 0.04f;
+			count.displayFormat = format;
+			return go;
+		}
+	}
+
+	/// <summary>What the performance class has set in the scene: the class, the material's shader, the lighting on, the fog and the sound volume.</summary>
+	public class SettingsReport : MonoBehaviour
+	{
+		public Material material;
+		public GameObject staticLight;
+		public GameObject dynamicLight;
+
+		public string text
+		{
+			get
+			{
+				string lighting = dynamicLight.activeSelf ? "DYNAMIC" : staticLight.activeSelf ? "STATIC" : "NONE";
+				string performance = DevicePerformance.Instance != null ? DevicePerformance.Instance.PerformanceClass.ToString() : "-";
+				string volume = AudioManager.Instance != null && AudioManager.Instance.soundSource != null ? AudioManager.Instance.soundSource.volume.ToString("0.0") : "-";
+				return "class " + performance + ", shader " + material.shader.name + ", lighting " + lighting + ", fog " + RenderSettings.fogStartDistance + "-" + RenderSettings.fogEndDistance + ", volume " + volume;
+			}
 		}
 	}
 }

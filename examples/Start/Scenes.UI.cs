@@ -34,6 +34,7 @@ namespace Start
 			gearboxSwitch.stateOff = Make("GearboxOff", gearbox.transform);
 			gearboxSwitch.stateOff.AddComponent<exSpriteFont>().text = "Manual gearbox: OFF";
 			gearbox.AddComponent<PrefSwitchButtonCommand>().pref = PrefNamesInt.ManualGearBox;
+			MenuPluginsWindows(menus.transform);
 		}
 
 		/// <summary>A menu window with a title label.</summary>

@@ -28,6 +28,22 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheAirplaneChosenInTheMenuTakesTheCarsPlaceInTheLevel()
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			Host.RunFrames(2);
+			Tap("AirplaneButton");
+			Tap("level1");
+			Host.RunFrames(2);
+			Assert.Equal(UnitySceneManager.GameSceneName, Application.loadedLevelName);
+			FlightSimulator plane = Object.FindObjectOfType<FlightSimulator>();
+			Assert.NotNull(plane);
+			Assert.Same(plane, GameManager.Instance.Vehicle);
+			Assert.Null(Object.FindObjectOfType<Car>());
+		}
+
+		[Fact]
 		public void TheAirplaneTakesThrottleAndStickAndChangesSpeedAndAttitude()
 		{
 			FlightSimulator plane = LoadGame<FlightSimulator>(VehicleType.Airplane);

@@ -101,6 +101,52 @@ namespace ParkingGame.Tests
 			}
 		}
 
+		/// <summary>The start's menu with the stand-in ad network's video setting, the application initialized.</summary>
+		static void LoadMenuWithVideoAds(string setting)
+		{
+			System.Environment.SetEnvironmentVariable("PARKING_VIDEO_ADS", setting);
+			Start.Scenes.Register();
+			Host.LoadScene(ParkingGame.Gameplay.UnitySceneManager.MenuSceneName);
+			Host.RunFrames(2);
+			ApplicationInitialization.Initialize();
+		}
+
+		[Fact]
+		public void TheMenusVideoRewardButtonPlaysAVideoAndGrantsItsCoins()
+		{
+			try
+			{
+				LoadMenuWithVideoAds("ready");
+				int coins = IAP.StoreManager.Instance.CurrencyCount;
+				int credit = VideoAdRequest.VideoAdCredit;
+				Tap("VideoRewardButton");
+				Host.RunFrames(10);
+				Assert.Equal(coins + 50, IAP.StoreManager.Instance.CurrencyCount);
+				Assert.Equal((coins + 50).ToString(), GameObject.Find("Currency").GetComponent<exSpriteFont>().text);
+				Assert.Equal(credit, VideoAdRequest.VideoAdCredit);
+				Assert.Null(GameObject.Find("VideoAdNotAvailableMenu"));
+			}
+			finally
+			{
+				System.Environment.SetEnvironmentVariable("PARKING_VIDEO_ADS", null);
+				PMUABinding.VideoReady = false;
+			}
+		}
+
+		[Fact]
+		public void WithoutAVideoTheMenusVideoRewardButtonSaysSoAndGrantsNothing()
+		{
+			LoadMenuWithVideoAds(null);
+			int coins = IAP.StoreManager.Instance.CurrencyCount;
+			Tap("VideoRewardButton");
+			Host.RunFrames(2);
+			Assert.True(GameObject.Find("VideoAdNotAvailableMenu") != null);
+			Tap("VideoAdOkButton");
+			Assert.Null(GameObject.Find("VideoAdNotAvailableMenu"));
+			Assert.True(GameObject.Find("main") != null);
+			Assert.Equal(coins, IAP.StoreManager.Instance.CurrencyCount);
+		}
+
 		[Fact]
 		public void AdsShowUntilBoughtOff()
 		{

@@ -91,5 +91,114 @@ namespace ParkingGame.Tests
 			Assert.False(DevicePerformance.Instance.ClassSlowerEqual(local, DevicePerformanceClass.Fast));
 			Assert.Equal(PlayerPrefs.GetInt("DevicePerformanceClass"), (int)DevicePerformanceClass.Slow);
 		}
+
+		/// <summary>Starts the menu scene as the start does (the application's data ready first, as after the game's splash).</summary>
+		static void StartMenu()
+		{
+			ApplicationInitialization.Initialize();
+			Start.Scenes.Register();
+			Host.LoadScene(ParkingGame.Gameplay.UnitySceneManager.MenuSceneName);
+			Host.RunFrames(3);
+		}
+
+		/// <summary>Ends the run and starts the menu again on the same saved data.</summary>
+		static void RestartMenu()
+		{
+			string data = Application.persistentDataPath;
+			Host.Reset();
+			Application.persistentDataPath = data;
+			StartMenu();
+		}
+
+		static string TextOf(string name)
+		{
+			Host.RunFrames(5);
+			return GameObject.Find(name).GetComponent<exSpriteFont>().text;
+		}
+
+		[Fact]
+		public void TheMenusAddCurrencyButtonRaisesTheShownBalance()
+		{
+			StartMenu();
+			Assert.Equal("0", TextOf("Currency"));
+			Tap("AddCurrencyButton");
+			Assert.Equal("100", TextOf("Currency"));
+		}
+
+		[Fact]
+		public void TheMenusLevelPurchaseIsRefusedUntilAffordableThenSpendsAndStaysUnlockedAcrossARestart()
+		{
+			StartMenu();
+			Tap("UnlockLevelsButton");
+			Assert.False(StoreManager.Instance.ItemPurchuaseCheck(IAPItemID.iap_level_all));
+			for (int i = 0; i < 6; i++) Tap("AddCurrencyButton");
+			Tap("UnlockLevelsButton");
+			Assert.Equal("100", TextOf("Currency"));
+
+			RestartMenu();
+			Assert.True(StoreManager.Instance.ItemPurchuaseCheck(IAPItemID.iap_level_all));
+			Assert.Equal("100", TextOf("Currency"));
+		}
+
+		[Fact]
+		public void TheMenusUnaffordableSkipIsRefusedWhenTheCurrencyPackGoesUnpaid()
+		{
+			StartMenu();
+			string failed = null;
+			StoreManager.Instance.InAppPurchuaseFail += k => failed = k;
+			Tap("SkipLevelButton");
+			Assert.Equal("iap_currency_small", failed);
+			Assert.False(StoreManager.Instance.ItemPurchuaseCheck(IAPItemID.iap_skip_level));
+			Assert.Equal("0", TextOf("Currency"));
+		}
+
+		[Fact]
+		public void TheMenusRealMoneyCoinsFailUnpaidAndRestoreFindsNothing()
+		{
+			StartMenu();
+			string failed = null;
+			StoreManager.Instance.InAppPurchuaseFail += k => failed = k;
+			Tap("BuyCoinsButton");
+			Assert.Equal("iap_currency_big", failed);
+			Tap("RestoreButton");
+			Assert.False(StoreManager.Instance.ItemPurchuaseCheck(IAPItemID.iap_currency_big));
+			Assert.False(StoreManager.Instance.ItemPurchuaseCheck(IAPItemID.iap_level_all));
+			Assert.Equal("0", TextOf("Currency"));
+		}
+
+		[Fact]
+		public void TheMenusHintButtonsAddAndUseGameItemsAndShowTheCount()
+		{
+			StartMenu();
+			Tap("AddHintButton");
+			Tap("AddHintButton");
+			Tap("UseHintButton");
+			Assert.Equal(1, StoreManager.Instance.GetGameItemCount(GameItemID.hint));
+			Assert.Equal("Hints: 1", TextOf("HintCount"));
+		}
+
+		[Fact]
+		public void TheMenusQualityButtonSetsTheClassAndItsShaderLightingAndFog()
+		{
+			StartMenu();
+			Tap("QualitySlowButton");
+			Host.RunFrames(30);
+			Assert.Equal(DevicePerformanceClass.Slow, DevicePerformance.Instance.PerformanceClass);
+			string report = GameObject.Find("SettingsReport").GetComponent<Start.SettingsReport>().text;
+			Assert.Contains("shader Mobile/Diffuse, lighting NONE, fog 10-60", report);
+			Assert.False(GameObject.Find("QualityFastButton").GetComponent<SwitchButton>().State);
+		}
+
+		[Fact]
+		public void TheMenusVolumeSliderValuePersistsAcrossARestart()
+		{
+			StartMenu();
+			Tap("VolumeUpButton");
+			Assert.Equal(3, GameObject.Find("VolumeBar").GetComponent<ElementsBar>().ValueInt);
+
+			RestartMenu();
+			Assert.Equal(3, GameObject.Find("VolumeBar").GetComponent<ElementsBar>().ValueInt);
+			Assert.Equal(0.6f, AudioManager.Instance.soundSource.volume, 3);
+		}
 	}
 }

@@ -61,6 +61,7 @@ namespace Start
 			zone.AddComponent<BoxCollider>().size = new Vector3(12f, 4f, 10f);
 			zone.GetComponent<BoxCollider>().isTrigger = true;
 			CameraSettingsCollider limits = zone.AddComponent<CameraSettingsCollider>();
+			Readout.Add(buttons.transform, "FollowCamera", () => "Follow distance " + manager.CarCamera.distance.ToString("0.#") + ", pitch " + manager.CarCamera.pitchAngle.ToString("0.#"));
 			limits.heightMax = 6f;
 			limits.pitchAngleMin = 10f;
 			limits.pitchAngleMax = 20f;

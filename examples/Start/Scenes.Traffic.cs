@@ -9,23 +9,33 @@ namespace Start
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// A small road net: lane West runs east to a crossing at the origin, lane South runs north
-		/// to it, and both lead into lane East. One car starts on each of the two routes the same
-		/// distance from the crossing, so one gives way to the other; both loop. A pedestrian walks
-		/// a pavement beside the road, and the GPS (sitting where the player starts, at the west
-		/// end) has a path to the east end of the net, which GPSPath turns into a ribbon mesh.
+		/// Where the road net's crossing is: beside the player's route (the car starts at the origin
+		/// and drives +z), so traffic and the pedestrian stay clear of it.
+		/// </summary>
+		public static readonly Vector3 TrafficNet = new Vector3(60f, 0f, 0f);
+
+		/// <summary>
+		/// A small road net beside the player's route: lane West runs east to a crossing at
+		/// TrafficNet, lane South runs north to it, and both lead into lane East. One car starts on
+		/// each of the two routes the same distance from the crossing, so one gives way to the other;
+		/// both loop. A pedestrian walks a pavement beside the road, and the GPS (following the
+		/// player; without one it sits at the west end) has a path to the east end of the net, which
+		/// GPSPath turns into a ribbon mesh. GPSStatus and TrafficStatus show the path and the cars.
+		/// A stop sign stands on the player's route (its zone z 6.5-12, end line at z 12.5); the
+		/// round is scored in comfort mode so the Comfort bar shows what the sign costs.
 		/// </summary>
 		static void GameTraffic(Transform root)
 		{
-			TrafficLineGroup west = Lane(root, "Lane West", PointType.Traffic, new Vector3(-40f, 0f, 0f), new Vector3(10f, 0f, 0f), 5);
-			TrafficLineGroup south = Lane(root, "Lane South", PointType.Traffic, new Vector3(0f, 0f, -40f), new Vector3(0f, 0f, 10f), 5);
-			TrafficLineGroup east = Lane(root, "Lane East", PointType.Traffic, new Vector3(10f, 0f, 0f), new Vector3(10f, 0f, 0f), 4);
+			TrafficLineGroup west = Lane(root, "Lane West", PointType.Traffic, TrafficNet + new Vector3(-40f, 0f, 0f), new Vector3(10f, 0f, 0f), 5);
+			TrafficLineGroup south = Lane(root, "Lane South", PointType.Traffic, TrafficNet + new Vector3(0f, 0f, -40f), new Vector3(0f, 0f, 10f), 5);
+			TrafficLineGroup east = Lane(root, "Lane East", PointType.Traffic, TrafficNet + new Vector3(10f, 0f, 0f), new Vector3(10f, 0f, 0f), 4);
 			west.nextGroups.Add(new GroupConnection(east, ParkingGame.Traffic_v2.Direction.Straight));
 			south.nextGroups.Add(new GroupConnection(east, ParkingGame.Traffic_v2.Direction.Right));
-			Lane(root, "Pavement", PointType.Pavement, new Vector3(-20f, 0f, 8f), new Vector3(5f, 0f, 0f), 9);
+			Lane(root, "Pavement", PointType.Pavement, TrafficNet + new Vector3(-20f, 0f, 8f), new Vector3(5f, 0f, 0f), 9);
 
 			GameObject crossing = new GameObject("Crossing");
 			crossing.transform.parent = root;
+			crossing.transform.position = TrafficNet;
 			crossing.AddComponent<TrafficCrossing>().radius = 1f;
 
 			GameObject routes = new GameObject("Traffic Routes");
@@ -57,12 +67,49 @@ namespace Start
 
 			GameObject gpsObject = new GameObject("GPS");
 			gpsObject.transform.parent = root;
-			gpsObject.transform.position = new Vector3(-40f, 0f, 0f);
+			gpsObject.transform.position = TrafficNet + new Vector3(-40f, 0f, 0f);
 			TrafficGPS gps = gpsObject.AddComponent<TrafficGPS>();
 			gpsObject.AddComponent<MeshFilter>();
 			gpsObject.AddComponent<GPSPath>();
-			Vector3 target = new Vector3(40f, 0f, 0f);
+			Label gpsText = StatusText(root, "GPSStatus");
+			gps.onPatchChanged += () => gpsText.Text = gps.pathPointsPositions.Count == 0 ? "GPS: no path"
+				: "GPS path: " + gps.pathPointsPositions.Count + " points, " + gps.PathLength.ToString("0.#") + " m, from " + gps.pathPointsPositions[0] + " to " + gps.pathPointsPositions[gps.pathPointsPositions.Count - 1];
+			Vector3 target = TrafficNet + new Vector3(40f, 0f, 0f);
 			gps.SetTargetPoint(gps.FindClosestTrafficPoints(target, false), target);
+			StatusText(root, "TrafficStatus").gameObject.AddComponent<TrafficReport>();
+
+			StopSign(root);
+		}
+
+		/// <summary>
+		/// A stop sign facing +z on the player's route: its start line is the zone (z 6.5-12) and its
+		/// end line a strip at z 12.5, both triggered by the Vehicle layer. Crossing the end line
+		/// without having stood still in the zone costs a comfort point.
+		/// </summary>
+		static void StopSign(Transform root)
+		{
+			GameObject sign = Make("StopSign", root, new Vector3(3f, 0f, 6.5f));
+			sign.AddComponent<SignStop>();
+			int vehicle = 1 << LayerMask.NameToLayer("Vehicle");
+			GameObject start = Make("Start Line", sign.transform);
+			start.transform.position = new Vector3(0f, 0.5f, 9.25f);
+			BoxCollider zone = start.AddComponent<BoxCollider>();
+			zone.isTrigger = true;
+			zone.size = new Vector3(6f, 2f, 5.5f);
+			start.AddComponent<SignStartLineTrigger>().triggerLayer = vehicle;
+			GameObject end = Make("End Line", sign.transform);
+			end.transform.position = new Vector3(0f, 0.5f, 12.5f);
+			BoxCollider line = end.AddComponent<BoxCollider>();
+			line.isTrigger = true;
+			line.size = new Vector3(6f, 2f, 0.5f);
+			end.AddComponent<SignEndLineTrigger>().triggerLayer = vehicle;
+		}
+
+		static Label StatusText(Transform root, string name)
+		{
+			GameObject go = Make(name, root);
+			go.AddComponent<exSpriteFont>();
+			return go.AddComponent<Label>();
 		}
 
 		/// <summary>A lane of count points from start, step apart.</summary>
@@ -87,6 +134,24 @@ namespace Start
 			route.GroupsGUIDS = new List<string> { first.GUID, second.GUID };
 			route.SpawnPoints = new List<SpawnPoint> { new SpawnPoint { PointId = 0, SpawnType = spawnType, VehicleType = TrafficVehicleType.Car0 } };
 			return route;
+		}
+	}
+
+	/// <summary>Each traffic car's place and whether it is on or waiting at the crossing, from the cars' own state.</summary>
+	public class TrafficReport : MonoBehaviour
+	{
+		void LateUpdate()
+		{
+			if (TrafficManager.Instance == null) return;
+			List<string> cars = new List<string>();
+			foreach (RouteWrapper car in TrafficManager.Instance.cars)
+			{
+				TrafficCarBehaviour behaviour = car.GetComponent<TrafficCarBehaviour>();
+				string state = !car.gameObject.activeInHierarchy ? "off" : behaviour.WaitingOnCrossroad ? "waiting at the crossing" : behaviour.OnCrossroad ? "on the crossing" : behaviour.Velocity > 0f ? "driving" : "stopped";
+				Vector3 p = car.transform.position;
+				cars.Add("car " + (cars.Count + 1) + " (" + p.x.ToString("0") + ", " + p.z.ToString("0") + ") " + state);
+			}
+			GetComponent<Label>().Text = "Traffic: " + string.Join("; ", cars);
 		}
 	}
 }

@@ -20,6 +20,9 @@ namespace ParkingGame.Tests
 
 		static TrafficLineGroup Lane(string name) => GameObject.Find(name).GetComponent<TrafficLineGroup>();
 
+		/// <summary>Where the start puts the road net's crossing, beside the player's route.</summary>
+		static readonly Vector3 Net = Start.Scenes.TrafficNet;
+
 		[Fact]
 		public void TrafficCarsFollowTheirRoutesAndOneGivesWayAtTheCrossing()
 		{
@@ -72,9 +75,9 @@ namespace ParkingGame.Tests
 			BuildTrafficScene();
 			PedestrianBehaviour walker = PedestrianManager.Instance.activePedestrians.Single();
 			Assert.True(walker.Initialized);
-			Assert.True(Vector3.Distance(new Vector3(-20f, 0f, 8f), walker.PedestrianPosition) < 0.1f);
+			Assert.True(Vector3.Distance(Net + new Vector3(-20f, 0f, 8f), walker.PedestrianPosition) < 0.1f);
 			Host.RunSeconds(5f);
-			Assert.True(walker.PedestrianPosition.x > -20f + 6f);
+			Assert.True(walker.PedestrianPosition.x > Net.x - 20f + 6f);
 			Assert.Equal(8f, walker.PedestrianPosition.z, 3);
 			Assert.True(walker.Controller.GetBool("Move"));
 
@@ -90,20 +93,20 @@ namespace ParkingGame.Tests
 			BuildTrafficScene();
 			TrafficGPS gps = TrafficGPS.Instance;
 			Assert.Equal(9, gps.pathPointsPositions.Count);
-			Assert.Contains(Vector3.zero, gps.pathPointsPositions);
-			Assert.Equal(new Vector3(40f, 0f, 0f), gps.pathPointsPositions.Last());
+			Assert.Contains(Net, gps.pathPointsPositions);
+			Assert.Equal(Net + new Vector3(40f, 0f, 0f), gps.pathPointsPositions.Last());
 			Assert.Equal(80f, gps.PathLength, 3);
 
 			int changes = 0;
 			gps.onPatchChanged += () => changes++;
-			gps.transform.position = new Vector3(0f, 0f, -28f);
+			gps.transform.position = Net + new Vector3(0f, 0f, -28f);
 			Host.RunSeconds(gps.updateInterval + 0.1f);
 			Assert.Equal(1, changes);
-			Assert.Equal(new Vector3(0f, 0f, -30f), gps.pathPointsPositions[0]);
+			Assert.Equal(Net + new Vector3(0f, 0f, -30f), gps.pathPointsPositions[0]);
 			Assert.Equal(70f, gps.PathLength, 3);
 			GPSPath ribbon = gps.GetComponent<GPSPath>();
-			Assert.Equal(new Vector3(-3f, 0f, -30f), ribbon._vericles[0]);
-			Assert.Equal(new Vector3(3f, 0f, -30f), ribbon._vericles[1]);
+			Assert.Equal(Net + new Vector3(-3f, 0f, -30f), ribbon._vericles[0]);
+			Assert.Equal(Net + new Vector3(3f, 0f, -30f), ribbon._vericles[1]);
 		}
 
 		[Fact]
@@ -115,12 +118,12 @@ namespace ParkingGame.Tests
 			TrafficLineGroup west = Lane("Lane West");
 
 			east.Disabled = true;
-			gps.SetTargetPoint(gps.FindClosestTrafficPoints(new Vector3(40f, 0f, 0f), false), new Vector3(40f, 0f, 0f));
+			gps.SetTargetPoint(gps.FindClosestTrafficPoints(Net + new Vector3(40f, 0f, 0f), false), Net + new Vector3(40f, 0f, 0f));
 			Assert.Empty(gps.pathPointsPositions);
-			Assert.Same(west.points[4], gps.FindClosestTrafficPoints(new Vector3(40f, 0f, 0f), true));
+			Assert.Same(west.points[4], gps.FindClosestTrafficPoints(Net + new Vector3(40f, 0f, 0f), true));
 
 			east.Disabled = false;
-			gps.transform.position = new Vector3(40f, 0f, 0f);
+			gps.transform.position = Net + new Vector3(40f, 0f, 0f);
 			gps.SetTargetPoint(west.points[0], west.points[0].cachedGlobalPosition);
 			Assert.Empty(gps.pathPointsPositions);
 		}
@@ -184,6 +187,64 @@ namespace ParkingGame.Tests
 			Host.RunSeconds(1.5f);
 			Assert.Equal(points - 1f, comfort.currentPoints);
 			Assert.Equal(Sign.SignState.PlayerOutsideZone, sign.state);
+		}
+
+		/// <summary>The start's game scene, its start lights waited out.</summary>
+		static void LoadGameAndWaitForTheLights()
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(UnitySceneManager.GameSceneName);
+			Host.RunFrames(2);
+			Host.RunSeconds(4.5f);
+		}
+
+		static string Text(string name) => GameObject.Find(name).GetComponent<exSpriteFont>().text;
+
+		[Fact]
+		public void InTheStartRunningTheStopSignCostsAComfortPointAndStoppingInItsZoneDoesNot()
+		{
+			LoadGameAndWaitForTheLights();
+			DriveTo(19.5f);
+			Assert.Equal(-1f, ComfortPoints.Instance.currentPoints);
+			Assert.Equal("-1", Text("Comfort"));
+			Assert.Equal(GameState.EndGameScreen, GameManager.Instance.GameState);
+
+			Host.Reset();
+			ResetSettings();
+			LoadGameAndWaitForTheLights();
+			DriveTo(9f);
+			Host.SetKey(KeyCode.Space, true);
+			Host.RunFrames(10);
+			Host.SetKey(KeyCode.Space, false);
+			Assert.Equal(Sign.SignState.PlayerStoppedInZone, Object.FindObjectOfType<SignStop>().state);
+			float points = ComfortPoints.Instance.currentPoints;
+			DriveTo(19.5f);
+			Assert.Equal(points, ComfortPoints.Instance.currentPoints);
+			Assert.True(points >= 0f);
+			Assert.Equal(GameState.EndGameScreen, GameManager.Instance.GameState);
+		}
+
+		[Fact]
+		public void InTheStartTheTrafficTextsShowTheGpsPathAndACarWaitingAtTheCrossing()
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(UnitySceneManager.GameSceneName);
+			Host.RunFrames(2);
+			// The path runs from the net's point nearest the player's car, at the origin, to the net's east end.
+			Assert.Equal(Vector3.zero, GameManager.Instance.Vehicle.transform.position);
+			Assert.Equal("GPS path: 9 points, 80 m, from " + (Net + new Vector3(-40f, 0f, 0f)) + " to " + (Net + new Vector3(40f, 0f, 0f)), Text("GPSStatus"));
+
+			string traffic = null;
+			for (int i = 0; i < 400 && traffic == null; i++)
+			{
+				Host.RunFrames(1);
+				if (TrafficManager.Instance.cars.Any(c => c.GetComponent<TrafficCarBehaviour>().WaitingOnCrossroad))
+				{
+					traffic = Text("TrafficStatus");
+				}
+			}
+			Assert.Contains("waiting at the crossing", traffic);
+			Assert.Contains("on the crossing", traffic);
 		}
 
 		[Fact]

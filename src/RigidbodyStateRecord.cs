@@ -2,18 +2,11 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// One recorded frame of a Rigidbody: local pose and speeds, as plain floats.
+/// One recorded frame of a Rigidbody: its local pose, as a moved object's record holds it, and its speeds, as plain floats.
 /// </summary>
 [Serializable]
-public class RigidbodyStateRecord : IFrameRecord
+public class RigidbodyStateRecord : MovingObjectStateRecord
 {
-	public float bodyPositionX;
-	public float bodyPositionY;
-	public float bodyPositionZ;
-	public float bodyRotationX;
-	public float bodyRotationY;
-	public float bodyRotationZ;
-	public float bodyRotationW;
 	public float velocityX;
 	public float velocityY;
 	public float velocityZ;
@@ -21,27 +14,11 @@ public class RigidbodyStateRecord : IFrameRecord
 	public float angularVelocityY;
 	public float angularVelocityZ;
 
-	public RigidbodyStateRecord()
-	{
-		FrameTime = -1f;
-	}
-
-	public float FrameTime { get; set; }
-
 	public void SetRecordValue(float time, Rigidbody body)
 	{
-		FrameTime = time;
-		Vector3 position = body.transform.localPosition;
-		Quaternion rotation = body.transform.localRotation;
+		SetRecordValue(time, body.transform);
 		Vector3 velocity = body.velocity;
 		Vector3 angularVelocity = body.angularVelocity;
-		bodyPositionX = position.x;
-		bodyPositionY = position.y;
-		bodyPositionZ = position.z;
-		bodyRotationX = rotation.x;
-		bodyRotationY = rotation.y;
-		bodyRotationZ = rotation.z;
-		bodyRotationW = rotation.w;
 		velocityX = velocity.x;
 		velocityY = velocity.y;
 		velocityZ = velocity.z;

@@ -1,7 +1,9 @@
-// The start's developer tools: the build label, the OnGUI developer buttons and the car-settings download.
+// The start's developer tools: the build label, the OnGUI developer buttons, text fields and labels, the lightmap
+// debug, the menu with the game over it, and the car-settings download.
 using System;
 using System.Collections;
 using BuildVersionInfo;
+using ParkingGame.Gameplay;
 using UnityEngine;
 
 namespace Start
@@ -11,15 +13,29 @@ namespace Start
 		/// <summary>The scene MenuButtonDemo's "Menu" button loads: the menu again.</summary>
 		public const string DemoMenuSceneName = "Demo Menu";
 
-		/// <summary>The build label (a persistent singleton, built once) and the "UNLOCK ALL LEVELS" button.</summary>
+		/// <summary>The scene the menu's "LOAD Menu Additive" button loads: the menu, whose LoadMenuAdditive puts the game scene over it.</summary>
+		public const string MenuAdditiveSceneName = "Menu Additive";
+
+		/// <summary>
+		/// The build label (a persistent singleton, built once), the "UNLOCK ALL LEVELS" and "SET SHADER" buttons,
+		/// and a "LOAD Menu Additive" button beside "LOAD game".
+		/// </summary>
 		static void MenuDevTools(Transform root)
 		{
 			if (UnityEngine.Object.FindObjectOfType<BuildVersion>() == null) Make("Build Version").AddComponent<BuildVersion>();
 			root.gameObject.AddComponent<GUIUnlockAll>();
+			root.gameObject.AddComponent<GUISetShaders>();
+			Host.RegisterScene(MenuAdditiveSceneName, () =>
+			{
+				BuildMenu();
+				Make("Game Over Menu").AddComponent<LoadMenuAdditive>();
+			});
+			root.GetComponent<LoadSceneGUI>().sceneName = new[] { UnitySceneManager.GameSceneName, MenuAdditiveSceneName };
 		}
 
 		/// <summary>
-		/// The time-scale field, the demo "Menu" button, the debug label, and the SettingsLoader. When
+		/// The time-scale field, the demo "Menu" button, the debug label, the scenery-name field, the lightmap debug
+		/// (shown by its "Lightmap Debug" button), and the SettingsLoader. When
 		/// PARKING_CAR_SETTINGS_URL points at a folder of "&lt;car&gt;.txt" files (file:// or a local http address),
 		/// the player car's settings ("PlayerCar.txt") are fetched once the scene runs and applied to it; the
 		/// debug label tells the outcome.
@@ -30,8 +46,30 @@ namespace Start
 			root.gameObject.AddComponent<GUITimeScale>();
 			root.gameObject.AddComponent<MenuButtonDemo>();
 			root.gameObject.AddComponent<GUIDebugLabel>();
+			root.gameObject.AddComponent<GUIDisplayLevelSettings>();
+			GameDevToolsLightmap(root);
 			SettingsLoader loader = root.gameObject.AddComponent<SettingsLoader>();
 			if (!string.IsNullOrEmpty(SettingsLoader.levelURL)) loader.StartCoroutine(LoadCarSettings("PlayerCar"));
+		}
+
+		/// <summary>
+		/// A lightmapped renderer (lightmap 0, a quarter of it) whose ExposeLightmapIndex keeps its index and offset in
+		/// its fields, with the FontLightmapDebug text that tells them, turned to the car camera; hidden until the
+		/// GUIObjectEnabler's "Lightmap Debug" button shows it.
+		/// </summary>
+		static void GameDevToolsLightmap(Transform root)
+		{
+			GameObject lit = Make("Lightmap Debug", root, new Vector3(2f, 1f, 6f));
+			MeshRenderer renderer = lit.AddComponent<MeshRenderer>();
+			renderer.lightmapIndex = 0;
+			renderer.lightmapScaleOffset = new Vector4(0.5f, 0.5f, 0.5f, 0f);
+			lit.AddComponent<ExposeLightmapIndex>();
+			GameObject text = Make("LightmapInfo", lit.transform, new Vector3(0f, 1f, 0f));
+			FontLightmapDebug debug = lit.AddComponent<FontLightmapDebug>();
+			debug.font = text.AddComponent<exSpriteFont>();
+			debug.fontPivot = text.transform;
+			lit.SetActive(false);
+			root.gameObject.AddComponent<GUIObjectEnabler>().gameObjects = new[] { lit };
 		}
 
 		static IEnumerator LoadCarSettings(string carName)

@@ -14,7 +14,7 @@ namespace Start
 		/// iap_skip_level with currency, else the smallest currency pack with real money), BuyCoinsButton (a real-money
 		/// pack), RestoreButton, AddHintButton / UseHintButton with the HintCount text; QualitySlowButton,
 		/// QualityMediumButton, QualityFastButton (the device's performance class) with scenery whose shader, lighting
-		/// and fog follow the class; VolumeDownButton / VolumeUpButton on the sound volume bar; SettingsReport tells
+		/// and fog follow the class; VolumeDownButton / VolumeUpButton on the sound volume bar (each plays the Button cue); SettingsReport tells
 		/// the class, shader, lighting, fog and volume.
 		/// </summary>
 		static void MenuStore(Transform root, Transform managers)
@@ -28,6 +28,8 @@ namespace Start
 				AudioManager audioManager = audio.AddComponent<AudioManager>();
 				audioManager.soundSource = audio.AddComponent<AudioSource>();
 				audioManager.musicSource = audio.AddComponent<AudioSource>();
+				// The sound cues' clips, one per Sound, as blank placeholders named after the cue.
+				audioManager.clips = System.Array.ConvertAll(System.Enum.GetNames(typeof(Sound)), cue => new AudioClip { name = cue });
 			}
 
 			GameObject dimm = Make("Dimm Manager", root);
@@ -129,6 +131,7 @@ namespace Start
 			{
 				b.GetComponent<BoxCollider>().size = new Vector3(1.8f, 0.5f, 0.1f);
 				b.gameObject.AddComponent<exSpriteFont>().text = b.name.Replace("Button", string.Empty);
+				b.gameObject.AddComponent<ButtonSound>().sound = Sound.Button;
 			}
 			volume.AddComponent<AudioSlider>().pref = PrefNames.Sound;
 

@@ -29,6 +29,8 @@ namespace Start
 			{
 				managers = Make("Managers");
 				managers.AddComponent<DontDestroyOnLoad>();
+				// The application's data loads as the application starts, before the first scene's objects wake.
+				_ = ParkingGame.GameConfiguration.GameConfigDataManager.Instance;
 			}
 			return managers.transform;
 		}
@@ -55,6 +57,7 @@ namespace Start
 			MenuUI(Make("UI").transform);
 			MenuFlow(Make("Flow").transform);
 			MenuGarage(Make("Garage").transform);
+			MenuDevices(Make("Devices").transform, fresh ? managers : null);
 		}
 
 		static void BuildGame()

@@ -23,15 +23,18 @@ namespace Performance
 
 		public DevicePerformanceClass PerformanceClass { get; private set; }
 
+		/// <summary>
+		/// The class is chosen as the manager wakes, so objects that read it as they wake see it; listeners hear
+		/// PerformanceInitialized at Start.
+		/// </summary>
 		void Awake()
 		{
 			Instance = this;
-			PerformanceClass = DevicePerformanceClass.None;
+			PerformanceClass = ChooseClass();
 		}
 
 		void Start()
 		{
-			PerformanceClass = ChooseClass();
 			IsInitialized = true;
 			if (PerformanceInitialized != null)
 			{

@@ -33,6 +33,8 @@ namespace UnityEngine
 		/// <summary>The button labels that OnGUI offered in the last frame.</summary>
 		public static IList<string> GuiButtons { get { return GUI.lastButtons; } }
 		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
+		/// <summary>The model SystemInfo.deviceModel names (a desktop "PC" until set).</summary>
+		public static void SetDeviceModel(string model) { SystemInfo.deviceModel = model; }
 
 		/// <summary>Forgets every object, timer, input and time: a fresh host, for tests.</summary>
 		public static void Reset()

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 
 namespace UnityEngine
@@ -24,8 +25,8 @@ namespace UnityEngine
 			string name = Path.GetFileName(path);
 			if (type == typeof(Object) || type == typeof(GameObject)) return new GameObject(name, false);
 			if (typeof(ScriptableObject).IsAssignableFrom(type)) { ScriptableObject s = ScriptableObject.CreateInstance(type); s.name = name; return s; }
-			if (type.IsAbstract || typeof(Component).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
-			Object blank = (Object)Activator.CreateInstance(type);
+			if (type.IsAbstract || typeof(Component).IsAssignableFrom(type) || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+			Object blank = (Object)Activator.CreateInstance(type, true);
 			blank.name = name;
 			return blank;
 		}

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AudioSource, AudioClip and AudioListener; nothing is heard.
+// Stand-in for the Unity engine: AudioSource, AudioClip and AudioListener; nothing is heard, a source prints what it plays.
 namespace UnityEngine
 {
 	/// <summary>A clip is only its name and length in seconds.</summary>
@@ -12,7 +12,8 @@ namespace UnityEngine
 	/// <summary>
 	/// Play starts its clip (nothing happens without one); it plays until Stop, or, unless it
 	/// loops, until the clip's length (scaled by pitch) of game time has passed when the clip has a
-	/// length. PlayOneShot sounds alongside and does not change isPlaying.
+	/// length. PlayOneShot sounds alongside and does not change isPlaying. Each sound started prints
+	/// "sound: CLIP at volume V" (the source's volume under AudioListener.volume).
 	/// </summary>
 	public sealed class AudioSource : Behaviour
 	{
@@ -41,11 +42,14 @@ namespace UnityEngine
 			if (clip == null) return;
 			started = true;
 			startTime = Time.time;
+			Report(clip);
 		}
 
 		public void Stop() { started = false; }
 
-		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip) { if (clip != null) Report(clip); }
+
+		void Report(AudioClip sound) { Debug.Log("sound: " + sound.name + " at volume " + (volume * AudioListener.volume).ToString("0.0#", System.Globalization.CultureInfo.InvariantCulture)); }
 	}
 
 	public static class AudioListener

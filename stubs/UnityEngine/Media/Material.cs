@@ -137,6 +137,9 @@ namespace UnityEngine
 		int w, h;
 		Color[] pixels;
 
+		/// <summary>A blank placeholder (Resources.Load of a texture the project has no art for).</summary>
+		internal Texture2D() : this(0, 0) { }
+
 		public Texture2D(int width, int height)
 		{
 			w = width < 0 ? 0 : width;

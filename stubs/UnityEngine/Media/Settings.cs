@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: RenderSettings (fog distances) and SystemInfo (fixed values of a desktop machine).
+// Stand-in for the Unity engine: RenderSettings (fog distances) and SystemInfo (fixed values of a desktop machine; the device model is a setting).
 namespace UnityEngine
 {
 	public static class RenderSettings
@@ -12,6 +12,6 @@ namespace UnityEngine
 		/// <summary>Megabytes of RAM.</summary>
 		public static int systemMemorySize { get { return 16384; } }
 		public static string operatingSystem { get { return "Windows 10  (10.0.19045) 64bit"; } }
-		public static string deviceModel { get { return "PC"; } }
+		public static string deviceModel { get; internal set; } = "PC";
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A button whose press goes on (ButtonUp) only when every ButtonCondition on its object is met and
 /// every ButtonConditionAsync is met or, after TryFulfilling, reports fulfilment. The asynchronous
-/// conditions are tried one at a time; a failure drops the press.
+/// conditions are tried one at a time; a failure drops the press, and so does a new press.
 /// </summary>
 public class ConditionalButton : Button
 {
@@ -11,7 +11,9 @@ public class ConditionalButton : Button
 
 	protected override void OnButtonUp()
 	{
-		if (pending != null) return;
+		// A condition still pending from an earlier press (one that handed the purchase to a menu, as IAPCondition does
+		// with the currency menu, never reports) is dropped, and the conditions are checked afresh.
+		Detach();
 		foreach (ButtonCondition condition in GetComponents<ButtonCondition>())
 		{
 			if (!condition.IsFullfiled()) return;

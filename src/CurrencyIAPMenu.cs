@@ -25,9 +25,20 @@ public class CurrencyIAPMenu : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Opens the menu for the item: its price labels show the item's price and its currency purchases buy it.
+	/// </summary>
 	public void OpenMenu(IAP.IAPItemID itemID)
 	{
 		ItemID = itemID;
+		foreach (DisplayIAPCurrencyCost cost in GetComponentsInChildren<DisplayIAPCurrencyCost>(true))
+		{
+			cost.ItemID = itemID;
+		}
+		foreach (CurrencyIAPCondition condition in GetComponentsInChildren<CurrencyIAPCondition>(true))
+		{
+			condition.itemID = itemID;
+		}
 		MenuManager.Instance.OpenMenu(name);
 	}
 }

@@ -10,9 +10,11 @@ namespace Start
 	{
 		/// <summary>
 		/// The managers (once), the dimmer, the Currency display, and tappable buttons: AddCurrencyButton (+100),
-		/// UnlockLevelsButton (buys iap_level_all for 500 currency, then unlocks all levels), SkipLevelButton (buys
-		/// iap_skip_level with currency, else the smallest currency pack with real money), BuyCoinsButton (a real-money
-		/// pack), RestoreButton, AddHintButton / UseHintButton with the HintCount text; QualitySlowButton,
+		/// UnlockLevelsButton (unlocks all levels once iap_level_all is owned or the stars reach it, else opens
+		/// StarsPurchaseMenu) with its UnlockLevelsPrice, SkipLevelButton (buys iap_skip_level with currency, else the
+		/// smallest currency pack with real money) with its SkipLevelPrice, BuyCoinsButton (a real-money pack),
+		/// RestoreButton, AddHintButton / UseHintButton (only with a hint held) / BuyHintsButton (opens CurrencyIAPMenu
+		/// for iap_item_pack) with the HintCount text; QualitySlowButton,
 		/// QualityMediumButton, QualityFastButton (the device's performance class) with scenery whose shader, lighting
 		/// and fog follow the class; VolumeDownButton / VolumeUpButton on the sound volume bar; SettingsReport tells
 		/// the class, shader, lighting, fog and volume.
@@ -42,25 +44,43 @@ namespace Start
 			Transform store = Make("StoreButtons", root, new Vector3(-3.3f, 0f, 0f)).transform;
 			StoreButton<Button>(store, "AddCurrencyButton", 3f).AddComponent<AddCurrencyCommand>().currencyCount = 100;
 
+			// All levels: unlocked by enough stars or by the purchase the StarsPurchaseMenu popup offers. The price
+			// shows while the item is neither bought nor reached with stars.
 			GameObject unlock = StoreButton<ConditionalButton>(store, "UnlockLevelsButton", 2.4f);
-			unlock.AddComponent<CurrencyIAPCondition>().itemID = IAPItemID.iap_level_all;
+			StarOrIAPCondition stars = unlock.AddComponent<StarOrIAPCondition>();
+			stars.itemID = IAPItemID.iap_level_all;
+			stars.menuPopupName = StarsPurchaseMenuName;
 			unlock.AddComponent<UnlockAllLevelsCommand>();
+			StorePrice(unlock.transform, "UnlockLevelsPrice", IAPItemID.iap_level_all).AddComponent<ShowElementWithIAPAndStars>().itemID = IAPItemID.iap_level_all;
 
+			// The skip item: bought with currency (else the smallest currency pack with real money) and held until a
+			// round's SkipLevel uses it; the price shows while none is held.
 			GameObject skip = StoreButton<ConditionalButton>(store, "SkipLevelButton", 1.8f);
 			skip.AddComponent<CurrencyOnlyCondition>().itemID = IAPItemID.iap_skip_level;
-			skip.AddComponent<UseConsumableIAPCommand>().itemID = IAPItemID.iap_skip_level;
+			StorePrice(skip.transform, "SkipLevelPrice", IAPItemID.iap_skip_level).AddComponent<ShowElementWithIAP>().itemID = IAPItemID.iap_skip_level;
 
+			// The real-money buttons show once the platform store has initialized.
 			GameObject coins = StoreButton<ConditionalButton>(store, "BuyCoinsButton", 1.2f);
 			coins.AddComponent<IAPCondition>().itemID = IAPItemID.iap_currency_big;
 			coins.AddComponent<UseConsumableIAPCommand>().itemID = IAPItemID.iap_currency_big;
+			coins.AddComponent<ShowElementWithStoreInitialized>().stateWithStoreInitialized = true;
 
-			StoreButton<Button>(store, "RestoreButton", 0.6f).AddComponent<RestorePurchaseCommand>();
+			GameObject restore = StoreButton<Button>(store, "RestoreButton", 0.6f);
+			restore.AddComponent<RestorePurchaseCommand>();
+			restore.AddComponent<ShowElementWithStoreInitialized>().stateWithStoreInitialized = true;
+
+			// Hints: added free, used only while one is held, bought as a pack through the CurrencyIAPMenu; the count
+			// shows while one is held.
 			StoreButton<Button>(store, "AddHintButton", 0f).AddComponent<AddGameItemCommand>().itemID = GameItemID.hint;
-			StoreButton<Button>(store, "UseHintButton", -0.6f).AddComponent<UseGameItemCommand>().itemID = GameItemID.hint;
-			GameObject hints = StoreCount(Make("HintCount", store, new Vector3(0f, -1.2f, 0f)), "Hints: {0}");
+			GameObject useHint = StoreButton<ConditionalButton>(store, "UseHintButton", -0.6f);
+			useHint.AddComponent<GameItemCondition>().itemID = GameItemID.hint;
+			useHint.AddComponent<UseGameItemCommand>().itemID = GameItemID.hint;
+			StoreButton<ConditionalButton>(store, "BuyHintsButton", -1.2f).AddComponent<IAPCondition>().itemID = IAPItemID.iap_item_pack;
+			GameObject hints = StoreCount(Make("HintCount", store, new Vector3(0f, -1.8f, 0f)), "Hints: {0}");
 			DisplayGameItemCount hintCount = hints.AddComponent<DisplayGameItemCount>();
 			hintCount.itemID = GameItemID.hint;
 			hintCount.itemCountDisplay = hints.GetComponent<DisplayItemCount>();
+			hints.AddComponent<ShowElementWithGameItemCount>().itemID = GameItemID.hint;
 
 			// The quality classes, above the main menu's button.
 			GameObject qualityButtons = Make("QualityButtons", root, new Vector3(0.9f, 0f, 0f));
@@ -136,6 +156,52 @@ namespace Start
 			report.material = material;
 			report.staticLight = staticLight;
 			report.dynamicLight = dynamicLight;
+		}
+
+		const string StarsPurchaseMenuName = "StarsPurchaseMenu";
+
+		/// <summary>
+		/// The store's popups, in front of the menu (built before the MenuManager, so they wake while open):
+		/// StarsPurchaseMenu (opened by UnlockLevelsButton with too few stars: the StarsCount text, StarsBuyButton
+		/// buying iap_level_all with currency and unlocking all levels, with its StarsBuyPrice, and StarsBackButton) and
+		/// CurrencyIAPMenu (opened by BuyHintsButton: the offered item's CurrencyIAPPrice, CurrencyBuyButton buying it
+		/// with currency and going back, and CurrencyBackButton).
+		/// </summary>
+		static void MenuStoreWindows(Transform menus)
+		{
+			GameObject starsMenu = MenuUIWindow(menus, StarsPurchaseMenuName, "Unlock all levels");
+			starsMenu.transform.localPosition = new Vector3(0f, 0f, -5f);
+			starsMenu.AddComponent<StarsPurchaseMenu>();
+			GameObject starsCount = Make("StarsCount", starsMenu.transform, new Vector3(0f, 1.2f, 0f));
+			starsCount.AddComponent<exSpriteFont>();
+			StarsCountDisplay starsCountDisplay = starsCount.AddComponent<StarsCountDisplay>();
+			starsCountDisplay.itemID = IAPItemID.iap_level_all;
+			starsCountDisplay.label = starsCount.AddComponent<Label>();
+			GameObject starsBuy = StoreButton<ConditionalButton>(starsMenu.transform, "StarsBuyButton", 0f);
+			starsBuy.AddComponent<CurrencyIAPCondition>().itemID = IAPItemID.iap_level_all;
+			starsBuy.AddComponent<UnlockAllLevelsCommand>();
+			StorePrice(starsBuy.transform, "StarsBuyPrice", IAPItemID.iap_level_all);
+			StoreButton<Button>(starsMenu.transform, "StarsBackButton", -0.8f).AddComponent<MenuBackCommand>();
+
+			GameObject currencyMenu = MenuUIWindow(menus, "CurrencyIAPMenu", "Buy with coins");
+			currencyMenu.transform.localPosition = new Vector3(0f, 0f, -5f);
+			currencyMenu.AddComponent<CurrencyIAPMenu>();
+			GameObject currencyBuy = StoreButton<ConditionalButton>(currencyMenu.transform, "CurrencyBuyButton", 0f);
+			currencyBuy.AddComponent<CurrencyIAPCondition>();
+			currencyBuy.AddComponent<MenuBackCommand>();
+			StorePrice(currencyBuy.transform, "CurrencyIAPPrice", IAPItemID.iap_item_pack);
+			StoreButton<Button>(currencyMenu.transform, "CurrencyBackButton", -0.8f).AddComponent<MenuBackCommand>();
+		}
+
+		/// <summary>An item's price in currency, right of its button (DisplayIAPCurrencyCost).</summary>
+		static GameObject StorePrice(Transform button, string name, IAPItemID itemID)
+		{
+			GameObject price = Make(name, button, new Vector3(1.8f, 0f, 0f));
+			price.AddComponent<exSpriteFont>();
+			DisplayIAPCurrencyCost cost = price.AddComponent<DisplayIAPCurrencyCost>();
+			cost.label = price.AddComponent<Label>();
+			cost.itemID = itemID;
+			return price;
 		}
 
 		/// <summary>A small tappable button of the store column at height y, labelled with its name.</summary>

@@ -19,6 +19,7 @@ namespace Start
 			guiCamera.AddComponent<DragObserver>().Cam = cam;
 
 			GameObject menus = Make("Menus", root);
+			MenuStoreWindows(menus.transform);
 			menus.AddComponent<MenuManager>();
 
 			GameObject main = MenuUIWindow(menus.transform, "main", "Main menu");

@@ -5,7 +5,6 @@ namespace IAP
 	/// </summary>
 	public enum GameItemID
 	{
-		hint,
-		time_bonus
+		hint
 	}
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using ParkingGame.GameConfiguration;
+using ParkingGame.Scoring;
 using UnityEngine;
 
 namespace IAP
@@ -8,7 +10,8 @@ namespace IAP
 	/// The game's store: currency, game items, items bought with currency or stars, and real-money
 	/// purchases through the platform store bridge (WSAStoreConnector). Currency and game items are
 	/// kept in ShopData through StoreDataManager; owned store items in PlayerPrefs. The catalog is
-	/// read from Resources/IAP/StoreItems.
+	/// read from Resources/IAP/StoreItems. The stars collected in every mode and difficulty unlock the items
+	/// that require that many stars.
 	/// </summary>
 	public class StoreManager : MonoBehaviour
 	{
@@ -57,6 +60,8 @@ namespace IAP
 			Instance = this;
 			shopData = StoreDataManager.LoadStoreData();
 			LoadCatalog();
+			LevelScoreDataManager.Instance.ScoreReloadHandler += CountStars;
+			CountStars();
 		}
 
 		void Start()
@@ -76,6 +81,7 @@ namespace IAP
 			{
 				Instance = null;
 			}
+			LevelScoreDataManager.Instance.ScoreReloadHandler -= CountStars;
 		}
 
 		void LoadCatalog()
@@ -305,6 +311,41 @@ namespace IAP
 			return PlayerPrefs.GetInt(PrefNamesInt.StarCount.ToString(), 0);
 		}
 
+		/// <summary>
+		/// Keeps the stars of every saved level score in the StarCount pref; each item whose required stars the
+		/// count reaches for the first time is unlocked (owned) and ItemUnlockedWithStars is raised.
+		/// </summary>
+		void CountStars()
+		{
+			int before = GetCurencyStarCount();
+			int count = 0;
+			foreach (GameMode gameMode in GameConfigDataManager.Instance.Config.ModeConfigs.Keys)
+			{
+				foreach (GameDifficulty gameDifficulty in Enum.GetValues(typeof(GameDifficulty)))
+				{
+					foreach (LevelScoreData score in LevelScoreDataManager.Instance.LoadModeScores(gameMode, gameDifficulty, VehicleType.Car))
+					{
+						count += score.StarCount;
+					}
+				}
+			}
+			PlayerPrefs.SetInt(PrefNamesInt.StarCount.ToString(), count);
+			PlayerPrefs.Save();
+
+			foreach (KeyValuePair<IAPItemID, StoreItem> pair in catalog)
+			{
+				int required = pair.Value.requiredStars;
+				if (required >= 0 && before < required && count >= required)
+				{
+					SetOwnedCount(pair.Key, 1);
+					if (ItemUnlockedWithStars != null)
+					{
+						ItemUnlockedWithStars(pair.Key);
+					}
+				}
+			}
+		}
+
 		#endregion
 
 		#region Purchases
@@ -360,12 +401,11 @@ namespace IAP
 
 		/// <summary>
 		/// Starts a real-money purchase through the store bridge; the bridge answers with success
-		/// or failure. An owned non-consumable answers success at once.
+		/// or failure. An owned item (a held consumable too, which its user then uses up) answers success at once.
 		/// </summary>
 		public void TryPurchuase(IAPItemID itemID, bool informIfAlreadyPurchuased)
 		{
-			StoreItem item = GetItem(itemID);
-			if ((item == null || !item.consumable) && ItemPurchuaseCheck(itemID))
+			if (ItemPurchuaseCheck(itemID))
 			{
 				if (informIfAlreadyPurchuased)
 				{

@@ -68,9 +68,8 @@ namespace ParkingGame.Tests
 			store.SetCurrencyCount(80);
 			store.TryCurrencyPurchase(IAPItemID.iap_item_pack);
 			Assert.Equal(3, store.GetGameItemCount(GameItemID.hint));
-			store.UseGameItem(GameItemID.time_bonus);
-			store.UseGameItem(GameItemID.time_bonus);
-			Assert.Equal(0, store.GetGameItemCount(GameItemID.time_bonus));
+			for (int i = 0; i < 4; i++) store.UseGameItem(GameItemID.hint);
+			Assert.Equal(0, store.GetGameItemCount(GameItemID.hint));
 		}
 
 		[Fact]
@@ -93,7 +92,7 @@ namespace ParkingGame.Tests
 		}
 
 		/// <summary>Starts the menu scene as the start does (the application's data ready first, as after the game's splash).</summary>
-		static void StartMenu()
+		internal static void StartMenu()
 		{
 			ApplicationInitialization.Initialize();
 			Start.Scenes.Register();
@@ -110,7 +109,7 @@ namespace ParkingGame.Tests
 			StartMenu();
 		}
 
-		static string TextOf(string name)
+		internal static string TextOf(string name)
 		{
 			Host.RunFrames(5);
 			return GameObject.Find(name).GetComponent<exSpriteFont>().text;
@@ -126,14 +125,16 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void TheMenusLevelPurchaseIsRefusedUntilAffordableThenSpendsAndStaysUnlockedAcrossARestart()
+		public void TheStarsPopupsLevelPurchaseIsRefusedUntilAffordableThenSpendsUnlocksAndStaysAcrossARestart()
 		{
 			StartMenu();
 			Tap("UnlockLevelsButton");
+			Tap("StarsBuyButton");
 			Assert.False(StoreManager.Instance.ItemPurchuaseCheck(IAPItemID.iap_level_all));
 			for (int i = 0; i < 6; i++) Tap("AddCurrencyButton");
-			Tap("UnlockLevelsButton");
+			Tap("StarsBuyButton");
 			Assert.Equal("100", TextOf("Currency"));
+			Assert.True(GameObject.Find("level3").transform.Find("OPEN").gameObject.activeSelf);
 
 			RestartMenu();
 			Assert.True(StoreManager.Instance.ItemPurchuaseCheck(IAPItemID.iap_level_all));
@@ -167,9 +168,11 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void TheMenusHintButtonsAddAndUseGameItemsAndShowTheCount()
+		public void TheMenusHintIsUsedOnlyWhileHeldAndItsCountShowsWhileHeld()
 		{
 			StartMenu();
+			Tap("UseHintButton");
+			Assert.Null(GameObject.Find("HintCount"));
 			Tap("AddHintButton");
 			Tap("AddHintButton");
 			Tap("UseHintButton");

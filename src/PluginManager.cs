@@ -278,14 +278,30 @@ public class PluginManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// There is no native prompt to type in: the prompt is printed and reported cancelled.
+	/// The prompt is the on-screen keyboard: what is typed there finishes it, closing the keyboard cancels it.
 	/// </summary>
 	public static void ShowPrompt(string title, string message, string placeholder, bool secure)
 	{
-		Debug.Log("PluginManager prompt: " + title + " | " + message + " (cancelled: no input)");
-		if (PromptCancelledEvent != null)
+		Debug.Log("PluginManager prompt: " + title + " | " + message);
+		Instance.StartCoroutine(WaitForPrompt(TouchScreenKeyboard.Open(placeholder, TouchScreenKeyboardType.Default, false, false, secure)));
+	}
+
+	static System.Collections.IEnumerator WaitForPrompt(TouchScreenKeyboard keyboard)
+	{
+		while (!keyboard.done)
 		{
-			PromptCancelledEvent();
+			yield return null;
+		}
+		if (keyboard.wasCanceled)
+		{
+			if (PromptCancelledEvent != null)
+			{
+				PromptCancelledEvent();
+			}
+		}
+		else if (PromptWithOneFieldFinishedEvent != null)
+		{
+			PromptWithOneFieldFinishedEvent(keyboard.text);
 		}
 	}
 

@@ -4,13 +4,14 @@ using UnityEngine;
 
 namespace Start
 {
+	/// <summary>Marks its object's text as the start's readout (`show` prints it apart); with a value, it writes that text each frame.</summary>
 	public class Readout : MonoBehaviour
 	{
 		public Func<string> value;
 
 		void LateUpdate()
 		{
-			GetComponent<exSpriteFont>().text = value();
+			if (value != null) GetComponent<exSpriteFont>().text = value();
 		}
 
 		public static void Add(Transform parent, string name, Func<string> value)

@@ -43,6 +43,7 @@ namespace Start
 			CameraButton(buttons.transform, "CameraCabin", -1.5f, CameraType.Cabin, RelativeCameraPosition.Back);
 			GameObject view = Make("CameraView", buttons.transform, new Vector3(2f, 0f, 0f));
 			view.AddComponent<exSpriteFont>();
+			view.AddComponent<Readout>();
 			Label label = view.AddComponent<Label>();
 			label.Text = "View: Outside Back";
 			manager.CameraPositionChanged += (position, type) =>

@@ -73,34 +73,21 @@ namespace Start
 			indicator.animationData = new[] { new AnimationData { animationType = AnimationData.AnimationType.Move, isUsed = true } };
 			colors.AddComponent<GarageColorsList>().currentColorIndicatorAnimation = indicator;
 
-			Make("GarageStatus", garage.transform, new Vector3(0f, -3f, 0f)).AddComponent<exSpriteFont>();
+			GameObject garageStatus = Make("GarageStatus", garage.transform, new Vector3(0f, -3f, 0f));
+			garageStatus.AddComponent<exSpriteFont>();
+			garageStatus.AddComponent<Readout>();
 			garage.GetComponent<GarageManager>().GarageVehicleChanged += GarageShowStatus;
 			colors.GetComponent<GarageColorsList>().GarageVehicleColorChanged += id => GarageShowStatus(GarageVehiclesList.Instance.CurrentGarageVehicle);
 		}
 
 		/// <summary>
 		/// The round's upgrade controls in the game scene: the game's GarageUpgradesTest overlay with its "-" and "+"
-		/// buttons (gui - / gui +), which change the level's vehicle's upgrade level and restart the level, and the
-		/// UpgradeStatus text naming the vehicle and the upgrade level it was loaded with.
+		/// buttons (gui - / gui +), which change the level's vehicle's upgrade level and restart the level, and its label
+		/// naming the vehicle and its upgrade level.
 		/// </summary>
 		static void GameGarage(Transform root)
 		{
 			Make("GarageUpgrades", root).AddComponent<GarageUpgradesTest>();
-			Make("UpgradeStatus", root, new Vector3(6f, 3.5f, -5f)).AddComponent<exSpriteFont>();
-			GameManager.InstanceInit += GarageOnGameManager;
-		}
-
-		static void GarageOnGameManager()
-		{
-			GameManager.InstanceInit -= GarageOnGameManager;
-			GameManager.Instance.VehicleLoaded += GarageShowUpgrade;
-		}
-
-		static void GarageShowUpgrade()
-		{
-			VehicleType vehicleType = Settings.GameSettings.Instance.loadedLevelSettings.VehicleType;
-			GarageVehicleSerializableParameters parameters = GarageConfigDataManager.Instance.Config.GetSerializableParameters(vehicleType);
-			GameObject.Find("UpgradeStatus").GetComponent<exSpriteFont>().text = vehicleType + " upgrade " + parameters.upgradeLevel + "/" + parameters.maxUpgradeLevel;
 		}
 
 		static void GarageShowStatus(GarageVehicle vehicle)

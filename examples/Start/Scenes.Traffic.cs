@@ -109,6 +109,7 @@ namespace Start
 		{
 			GameObject go = Make(name, root);
 			go.AddComponent<exSpriteFont>();
+			go.AddComponent<Readout>();
 			return go.AddComponent<Label>();
 		}
 

@@ -129,7 +129,7 @@ namespace ParkingGame.Tests
 			}
 			Assert.Equal(3, GarageConfigDataManager.Instance.Config.GetSerializableParameters(VehicleType.Car).upgradeLevel);
 			Assert.Equal(basePower + 3 * 50f, drivetrain.maxPower);
-			Assert.Equal("Car upgrade 3/3", GameObject.Find("UpgradeStatus").GetComponent<exSpriteFont>().text);
+			Assert.Contains("Car: 3/3", Host.GuiTexts);
 
 			// Past the top level the upgrade is refused and the car stays as it is.
 			Assert.False(GarageUpgrades.UpgradeVehicle(VehicleType.Car));

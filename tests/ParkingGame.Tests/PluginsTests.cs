@@ -199,6 +199,8 @@ namespace ParkingGame.Tests
 				ApplicationInitialization.Initialize();
 				GameObject badge = GameObject.Find("BuildInfoBadge");
 				Assert.True(badge != null && badge.activeSelf);
+				Host.RunFrames(1);
+				Assert.Contains(BuildVersionInfo.BuildInfoDataManager.LoadBuildInfo().ToString(), Host.GuiTexts);
 				GameObject rate = GameObject.Find("RateButton");
 				Assert.True(PluginManager.CanShowRateThisApp());
 				rate.SendMessage("HandlePressed", rate.GetComponent<Button>());

@@ -88,6 +88,10 @@ namespace UnityEngine
 		static bool clickTaken;
 		internal static List<string> lastButtons = new List<string>();
 		static List<string> buttons = new List<string>();
+		internal static List<string> lastTexts = new List<string>();
+		static List<string> texts = new List<string>();
+		/// <summary>What the host typed for the next text field drawn.</summary>
+		internal static string typedText;
 
 		public static GUISkin skin { get; set; } = new GUISkin();
 		public static Color color { get; set; } = Color.white;
@@ -98,10 +102,11 @@ namespace UnityEngine
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 		public static bool changed { get; set; }
 
-		internal static void BeginFrame() { buttons = new List<string>(); clickTaken = false; }
+		internal static void BeginFrame() { buttons = new List<string>(); texts = new List<string>(); clickTaken = false; }
 		internal static void EndFrame()
 		{
 			lastButtons = buttons;
+			lastTexts = texts;
 			if (pendingClick != null && !clickTaken) Debug.LogWarning("No OnGUI button labelled '" + pendingClick + "' this frame");
 			pendingClick = null;
 		}
@@ -116,6 +121,17 @@ namespace UnityEngine
 			return true;
 		}
 
+		/// <summary>A text drawn this frame.</summary>
+		internal static void Drawn(string text) { if (!string.IsNullOrEmpty(text)) texts.Add(text); }
+
+		/// <summary>A text field drawn this frame: it takes the text the host typed, if any.</summary>
+		internal static string Field(string text)
+		{
+			if (typedText != null && enabled) { text = typedText; typedText = null; changed = true; }
+			Drawn(text);
+			return text;
+		}
+
 		public static bool Button(Rect position, string text) { return Clicked(text); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(text); }
 		public static bool Button(Rect position, GUIContent content) { return Clicked(content.text); }
@@ -123,17 +139,17 @@ namespace UnityEngine
 		public static bool Button(Rect position, Texture image) { return Clicked(image?.name ?? ""); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Clicked(image?.name ?? ""); }
 		public static bool RepeatButton(Rect position, string text) { return Clicked(text); }
-		public static void Label(Rect position, string text) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
-		public static void Label(Rect position, GUIContent content) { }
-		public static void Label(Rect position, GUIContent content, GUIStyle style) { }
+		public static void Label(Rect position, string text) { Drawn(text); }
+		public static void Label(Rect position, string text, GUIStyle style) { Drawn(text); }
+		public static void Label(Rect position, GUIContent content) { Drawn(content.text); }
+		public static void Label(Rect position, GUIContent content, GUIStyle style) { Drawn(content.text); }
 		public static void Label(Rect position, Texture image) { }
-		public static void Box(Rect position, string text) { }
-		public static void Box(Rect position, string text, GUIStyle style) { }
+		public static void Box(Rect position, string text) { Drawn(text); }
+		public static void Box(Rect position, string text, GUIStyle style) { Drawn(text); }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
-		public static string TextField(Rect position, string text) { return text; }
-		public static string TextField(Rect position, string text, GUIStyle style) { return text; }
+		public static string TextField(Rect position, string text) { return Field(text); }
+		public static string TextField(Rect position, string text, GUIStyle style) { return Field(text); }
 		public static bool Toggle(Rect position, bool value, string text) { return Clicked(text) ? !value : value; }
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
 		public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) { return value; }
@@ -159,16 +175,16 @@ namespace UnityEngine
 		public static bool Button(GUIContent content, params GUILayoutOption[] options) { return GUI.Clicked(content.text); }
 		public static bool Button(Texture image, params GUILayoutOption[] options) { return GUI.Clicked(image?.name ?? ""); }
 		public static bool RepeatButton(string text, params GUILayoutOption[] options) { return GUI.Clicked(text); }
-		public static void Label(string text, params GUILayoutOption[] options) { }
-		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
-		public static void Label(GUIContent content, params GUILayoutOption[] options) { }
+		public static void Label(string text, params GUILayoutOption[] options) { GUI.Drawn(text); }
+		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Drawn(text); }
+		public static void Label(GUIContent content, params GUILayoutOption[] options) { GUI.Drawn(content.text); }
 		public static void Label(Texture image, params GUILayoutOption[] options) { }
-		public static void Box(string text, params GUILayoutOption[] options) { }
-		public static string TextField(string text, params GUILayoutOption[] options) { return text; }
-		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
-		public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return text; }
-		public static string TextArea(string text, params GUILayoutOption[] options) { return text; }
-		public static string TextArea(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
+		public static void Box(string text, params GUILayoutOption[] options) { GUI.Drawn(text); }
+		public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Field(text); }
+		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Field(text); }
+		public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return GUI.Field(text); }
+		public static string TextArea(string text, params GUILayoutOption[] options) { return GUI.Field(text); }
+		public static string TextArea(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Field(text); }
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Clicked(text) ? !value : value; }
 		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Clicked(text) ? !value : value; }
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }

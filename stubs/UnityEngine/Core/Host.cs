@@ -28,6 +28,25 @@ namespace UnityEngine
 		public static void SetAcceleration(Vector3 value) { Input.acceleration = value; }
 		/// <summary>Queues a touch for the next frame (one touch per frame and finger).</summary>
 		public static void Touch(int fingerId, Vector2 position, TouchPhase phase) { Input.QueueTouch(fingerId, position, phase); }
+		/// <summary>
+		/// A drag: a touch that begins at the point, moves by the offset in even steps over the frames and ends
+		/// (with no offset, a hold); the frames run.
+		/// </summary>
+		public static void Drag(Vector2 from, Vector2 offset, int frames)
+		{
+			frames = Math.Max(frames, 1);
+			Input.QueueTouch(0, from, TouchPhase.Began);
+			for (int i = 1; i <= frames; i++)
+				Input.QueueTouch(0, from + offset * ((float)i / frames), offset == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved);
+			Input.QueueTouch(0, from + offset, TouchPhase.Ended);
+			RunFrames(frames + 3);
+		}
+		/// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to the active behaviours.</summary>
+		public static void ApplicationPause(bool paused) { PlayerLoop.SendApplicationPause(paused); }
+		/// <summary>Answers the open on-screen keyboard (a prompt), else the next one opened or the next OnGUI text field drawn; null cancels an open keyboard.</summary>
+		public static void TypeText(string text) { TouchScreenKeyboard.Type(text); }
+		/// <summary>The texts (labels, boxes, text fields) that OnGUI drew in the last frame.</summary>
+		public static IList<string> GuiTexts { get { return GUI.lastTexts; } }
 		/// <summary>The OnGUI button with this label returns true in the next frame.</summary>
 		public static void ClickGui(string label) { GUI.pendingClick = label; }
 		/// <summary>The button labels that OnGUI offered in the last frame.</summary>
@@ -41,6 +60,8 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			GUI.pendingClick = null;
+			GUI.typedText = null;
+			TouchScreenKeyboard.Reset();
 			QuitRequested = false;
 			Application.loadedLevelName = "";
 			Scenes.Clear();

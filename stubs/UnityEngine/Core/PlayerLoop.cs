@@ -253,6 +253,52 @@ namespace UnityEngine
 				if (b.started && !b.destroyed && b.isActiveAndEnabled) Send(b, message);
 		}
 
+		/// <summary>OnApplicationPause(paused) to every active behaviour, as when the app goes to the background and back.</summary>
+		internal static void SendApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour b in LiveBehaviours().ToList())
+				if (!b.destroyed && b.isActiveAndEnabled) SendWithValue(b, "OnApplicationPause", paused);
+		}
+
+		static GameObject mouseDownOn;
+
+		/// <summary>
+		/// The first finger stands for the mouse: where it begins on a collider that object gets OnMouseDown, where it
+		/// ends that object gets OnMouseUp, and OnMouseUpAsButton when the finger is still over it.
+		/// </summary>
+		static void SendMouseMessages()
+		{
+			foreach (Touch t in Input.touches)
+			{
+				if (t.fingerId != 0) continue;
+				if (t.phase == TouchPhase.Began)
+				{
+					mouseDownOn = MouseHit(t.position);
+					if (mouseDownOn != null) mouseDownOn.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+				}
+				else if ((t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) && mouseDownOn != null)
+				{
+					GameObject down = mouseDownOn;
+					mouseDownOn = null;
+					down.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+					if (t.phase == TouchPhase.Ended && down != null && MouseHit(t.position) == down)
+						down.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+				}
+			}
+		}
+
+		/// <summary>The object whose collider is nearest under the screen point, through the enabled cameras.</summary>
+		static GameObject MouseHit(Vector2 point)
+		{
+			foreach (Camera cam in Camera.allCameras)
+			{
+				Vector3 origin = cam.ScreenToWorldPoint(new Vector3(point.x, point.y, cam.nearClipPlane));
+				Vector3 direction = cam.ScreenToWorldPoint(new Vector3(point.x, point.y, cam.nearClipPlane + 1f)) - origin;
+				if (Physics.Raycast(new Ray(origin, direction), out RaycastHit hit, cam.farClipPlane)) return hit.collider.gameObject;
+			}
+			return null;
+		}
+
 		internal static void RunFrame()
 		{
 			InFrame = true;
@@ -262,6 +308,7 @@ namespace UnityEngine
 				Time.BeginFrame();
 				Input.BeginFrame();
 				RunStarts();
+				SendMouseMessages();
 				fixedAccumulator += Time.deltaTime;
 				while (fixedAccumulator >= Time.fixedDeltaTime * 0.999f && Time.fixedDeltaTime > 0f)
 				{
@@ -301,7 +348,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in Roots().ToList()) g.DestroyNow();
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); deferred.Clear();
-			deferDepth = 0; fixedAccumulator = 0f; pendingScene = null; Frame = 0;
+			deferDepth = 0; fixedAccumulator = 0f; pendingScene = null; Frame = 0; mouseDownOn = null;
 		}
 	}
 }

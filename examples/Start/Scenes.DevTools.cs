@@ -34,8 +34,9 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The time-scale field, the demo "Menu" button, the debug label, the scenery-name field, the lightmap debug
-		/// (shown by its "Lightmap Debug" button), and the SettingsLoader. When
+		/// The time-scale field, the demo "Menu" button, the debug label, the scenery-name field and the lightmap debug
+		/// (the GUIObjectEnabler's "Time Scale", "Level Settings" and "Lightmap Debug" buttons show and hide them;
+		/// typed text goes to the first field shown, so only the time scale is shown at first), and the SettingsLoader. When
 		/// PARKING_CAR_SETTINGS_URL points at a folder of "&lt;car&gt;.txt" files (file:// or a local http address),
 		/// the player car's settings ("PlayerCar.txt") are fetched once the scene runs and applied to it; the
 		/// debug label tells the outcome.
@@ -43,21 +44,23 @@ namespace Start
 		static void GameDevTools(Transform root)
 		{
 			Host.RegisterScene(DemoMenuSceneName, BuildMenu);
-			root.gameObject.AddComponent<GUITimeScale>();
+			GameObject timeScale = Make("Time Scale", root);
+			timeScale.AddComponent<GUITimeScale>();
 			root.gameObject.AddComponent<MenuButtonDemo>();
 			root.gameObject.AddComponent<GUIDebugLabel>();
-			root.gameObject.AddComponent<GUIDisplayLevelSettings>();
-			GameDevToolsLightmap(root);
+			GameObject levelSettings = Make("Level Settings", root);
+			levelSettings.AddComponent<GUIDisplayLevelSettings>();
+			levelSettings.SetActive(false);
+			root.gameObject.AddComponent<GUIObjectEnabler>().gameObjects = new[] { timeScale, levelSettings, GameDevToolsLightmap(root) };
 			SettingsLoader loader = root.gameObject.AddComponent<SettingsLoader>();
 			if (!string.IsNullOrEmpty(SettingsLoader.levelURL)) loader.StartCoroutine(LoadCarSettings("PlayerCar"));
 		}
 
 		/// <summary>
 		/// A lightmapped renderer (lightmap 0, a quarter of it) whose ExposeLightmapIndex keeps its index and offset in
-		/// its fields, with the FontLightmapDebug text that tells them, turned to the car camera; hidden until the
-		/// GUIObjectEnabler's "Lightmap Debug" button shows it.
+		/// its fields, with the FontLightmapDebug text that tells them, turned to the car camera; hidden at first.
 		/// </summary>
-		static void GameDevToolsLightmap(Transform root)
+		static GameObject GameDevToolsLightmap(Transform root)
 		{
 			GameObject lit = Make("Lightmap Debug", root, new Vector3(2f, 1f, 6f));
 			MeshRenderer renderer = lit.AddComponent<MeshRenderer>();
@@ -69,7 +72,7 @@ namespace Start
 			debug.font = text.AddComponent<exSpriteFont>();
 			debug.fontPivot = text.transform;
 			lit.SetActive(false);
-			root.gameObject.AddComponent<GUIObjectEnabler>().gameObjects = new[] { lit };
+			return lit;
 		}
 
 		static IEnumerator LoadCarSettings(string carName)

@@ -86,6 +86,8 @@ namespace ParkingGame.Tests
 				Assert.Equal(30000f, axles.rearAxle.suspensionRate);
 				Assert.Null(GameObject.Find("PlayerCar").GetComponent<Setup>());
 				Assert.Equal("CAR SETTINGS LOADED", GUIDebugLabel.labelContent);
+				Host.RunFrames(1);
+				Assert.Contains("CAR SETTINGS LOADED", Host.GuiTexts);
 
 				// Given directly, the text applies at once; a missing file reports that the settings were not found.
 				SettingsLoader.LoadCar("[frontAxle]\nbrakeFrictionTorque=1800\n", null);

@@ -1,31 +1,79 @@
 using UnityEngine;
 
 /// <summary>
-/// Banners, interstitials and the more-games window. Ads are shown unless they were bought off
-/// (PrefNamesInt.DisableAds); no ad network is reached, so there is never an ad to show.
+/// Banners, interstitials and the more-games window, through the ad providers the platform's plugin
+/// manager started. Ads are shown unless they were bought off (PrefNamesInt.DisableAds); the providers'
+/// answers decide whether there is an ad or a more-games list to show.
 /// </summary>
 public static class AdManager
 {
+	const string MoreGamesVariant = "DEFAULT";
+
 	public static bool ShowAdsCheck()
 	{
 		return PlayerPrefs.GetInt(PrefNamesInt.DisableAds.ToString(), 0) == 0;
 	}
 
 	/// <summary>
-	/// The more-games list comes from the ad network; with none there is nothing to show.
+	/// The more-games list is the one the ad network has handed over (PMMGAppList).
 	/// </summary>
 	public static bool IsMoreGamesAvailable()
 	{
-		return false;
+		return PMMGAppList.mgAppList != null && PMMGAppList.mgAppList.Count > 0;
 	}
 
+	/// <summary>
+	/// Asks each ad provider in turn to show its more-games window, until one does.
+	/// </summary>
 	public static void ShowMoreGames()
 	{
+		foreach (IAdsProvider provider in PlatformPluginManager.GetProviders<IAdsProvider>())
+		{
+			if (provider.ShowMoreGames(MoreGamesVariant))
+			{
+				return;
+			}
+		}
 		Debug.Log("AdManager: no more games available");
+	}
+
+	/// <summary>
+	/// Shows a cached interstitial of the first provider that has one, if ads are on.
+	/// </summary>
+	public static bool ShowInterstitial(string variant)
+	{
+		if (!ShowAdsCheck())
+		{
+			return false;
+		}
+		foreach (ICachedInterstitial cached in PlatformPluginManager.GetProviders<ICachedInterstitial>())
+		{
+			if (cached.IsInterstitialCached() && (cached as IAdsProvider).ShowAd(variant))
+			{
+				return true;
+			}
+		}
+		foreach (ICachedInterstitial cached in PlatformPluginManager.GetProviders<ICachedInterstitial>())
+		{
+			cached.CacheInterstitial(variant);
+		}
+		foreach (IAdsProvider provider in PlatformPluginManager.GetProviders<IAdsProvider>())
+		{
+			if (!(provider is ICachedInterstitial) && provider.ShowAd(variant))
+			{
+				return true;
+			}
+		}
+		Debug.Log("AdManager: no interstitial available (" + variant + ")");
+		return false;
 	}
 
 	public static void UnblockAllAds()
 	{
+		foreach (IProvider provider in PlatformPluginManager.GetProviders<IAdsProvider>())
+		{
+			provider.IsProviderEnable = true;
+		}
 		Debug.Log("AdManager: ads unblocked");
 	}
 
@@ -35,6 +83,6 @@ public static class AdManager
 		{
 			return;
 		}
-		Debug.Log("AdManager: no banner available");
+		ValvitixBanner.Instance.ShowSmallBanner();
 	}
 }

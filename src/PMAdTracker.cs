@@ -30,7 +30,11 @@ public class PMAdTracker : MonoBehaviour {
 	public static PMAdTracker instance;
 	
 	private bool adTrackerOn = true;
-	private string serverUrl = "http://tracking.adserver.example";
+	/// <summary>
+	/// The default tracking server, from the setting PM_AD_TRACKER_SERVER (an address on this machine);
+	/// the PM_AD_TRACKER_URL parameter takes precedence.
+	/// </summary>
+	private string serverUrl = Environment.GetEnvironmentVariable("PM_AD_TRACKER_SERVER") ?? "http://127.0.0.1";
 	
 	// configuration params
 	private string uniqueAppName = string.Empty;
@@ -222,8 +226,8 @@ public class PMAdTracker : MonoBehaviour {
 		
 		PlatformPluginManager.ConfigurationWasChangedEvent += SetConfigiration;
 		
-		SetConfigiration();
 		SetAllParams();
+		SetConfigiration();
 		
 
 		if(adTrackerOn)

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Cross-promotion interstitial videos. The videos come from the publisher's servers, which are not
-/// reached: every cache request fails, so no cross-promo video is ever shown.
+/// reached: every cache request fails, so no cross-promo video is ever shown, and a show request is
+/// answered at once as cancelled to the video player's callback object, as the native player does.
 /// </summary>
 public class PMCrossPromoMechanism
 {
@@ -28,5 +29,10 @@ public class PMCrossPromoMechanism
 	public void ShowInterstitialVideo(string variant)
 	{
 		Debug.Log("PMCrossPromoMechanism: no cross-promo video to show for " + variant);
+		GameObject receiver = GameObject.Find("CrossPromoInterstitialVideoAdsManager");
+		if (receiver != null)
+		{
+			receiver.SendMessage("InterstitialVideoCanceled", variant, SendMessageOptions.DontRequireReceiver);
+		}
 	}
 }

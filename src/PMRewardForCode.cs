@@ -7,6 +7,12 @@ using UnityEngine;
 
 public class PMRewardForCode : MonoBehaviour {
     private static PMRewardForCode instance = null;
+
+    /// <summary>
+    /// The reward and profile server, from the setting PM_REWARD_SERVER (an address on this machine);
+    /// the remote parameters PM_REWARD_URL, PM_GET_PRO_URL and PM_SEND_PRO_URL still take precedence.
+    /// </summary>
+    public static string server = Environment.GetEnvironmentVariable("PM_REWARD_SERVER") ?? "http://127.0.0.1";
     public static event AdActionString FailToGetRewardEvent;
     public static event AdActionString FailToSendProfileEvent;
     public static event AdActionString FailToGetProfileEvent;
@@ -79,7 +85,7 @@ public class PMRewardForCode : MonoBehaviour {
     }
 
     IEnumerator GetProfileCoroutine(string code) {
-        string url = "http://203.0.113.10/GameProfiles/Profile/read";
+        string url = server + "/GameProfiles/Profile/read";
         if (PluginManager.GetRemoteParameter("PM_GET_PRO_URL") != string.Empty)
             url = PluginManager.GetRemoteParameter("PM_GET_PRO_URL");
 
@@ -129,7 +135,7 @@ public class PMRewardForCode : MonoBehaviour {
     }
 
     IEnumerator SendProfileCoroutine(string profile) {
-        string url = "http://203.0.113.10/GameProfiles/Profile/write";
+        string url = server + "/GameProfiles/Profile/write";
         if (PluginManager.GetRemoteParameter("PM_SEND_PRO_URL") != string.Empty)
             url = PluginManager.GetRemoteParameter("PM_SEND_PRO_URL");
 
@@ -215,7 +221,7 @@ public class PMRewardForCode : MonoBehaviour {
     }
 
     IEnumerator GetRewardFromServer(string code) {
-        string url = "http://203.0.113.10/CodeRewards/Rewards";
+        string url = server + "/CodeRewards/Rewards";
         if (PluginManager.GetRemoteParameter("PM_REWARD_URL") != string.Empty)
             url = PluginManager.GetRemoteParameter("PM_REWARD_URL");
 

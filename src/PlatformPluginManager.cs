@@ -3,10 +3,14 @@ using UnityEngine;
 
 /// <summary>
 /// Base of the per-platform plugin managers: parameters, the config address and the ad and utility
-/// providers the platform starts.
+/// providers the platform starts. The base is the manager of the platform this build runs on (the
+/// Android build: Unity Ads video "UA", cross-promo interstitial videos "AAV", the Valvitix ads "AM"
+/// and Valinta music "VP"); the other platforms' managers derive from it.
 /// </summary>
-public abstract class PlatformPluginManager : MonoBehaviour
+public class PlatformPluginManager : MonoBehaviour
 {
+	public static PlatformPluginManager Instance { get; private set; }
+
 	/// <summary>
 	/// Address of the remote config that a platform sets; used when PluginManager has no other.
 	/// </summary>
@@ -25,8 +29,99 @@ public abstract class PlatformPluginManager : MonoBehaviour
 
 	public virtual void Initialize()
 	{
+		Instance = this;
+		PMAdTracker tracker = new GameObject("PMAdTracker").AddComponent<PMAdTracker>();
+		tracker.transform.parent = transform;
+		tracker.Initialize();
+		PMRewardForCode.InitIfDoesntExist(transform);
 		InitUtilityProviders();
 		InitAdProviders();
+		if (PluginManager.IsPluginManagerReady)
+		{
+			StartDebug();
+		}
+		else
+		{
+			PluginManager.PluginManagerIsReadyEvent += StartDebug;
+		}
+	}
+
+	/// <summary>
+	/// The hidden config console, which the remote config switches on (ENABLE_TEST_GESTURE).
+	/// </summary>
+	void StartDebug()
+	{
+		PluginManager.PluginManagerIsReadyEvent -= StartDebug;
+		PMHelper.StartDebug();
+	}
+
+	private void OnDestroy()
+	{
+		ConsentManager.Instance.ConsentsReadyEvent -= InitUtilityProviders;
+		PluginManager.PluginManagerIsReadyEvent -= StartDebug;
+		if (Instance == this)
+		{
+			Instance = null;
+		}
+	}
+
+	/// <summary>
+	/// The provider of the given kind under this tag, or null.
+	/// </summary>
+	public static T GetProvider<T>(string tag) where T : class
+	{
+		IProvider provider;
+		return Instance != null && Instance.providers.TryGetValue(tag, out provider) ? provider as T : null;
+	}
+
+	/// <summary>
+	/// Every provider of the given kind, in the order they were started.
+	/// </summary>
+	public static List<T> GetProviders<T>() where T : class
+	{
+		List<T> result = new List<T>();
+		if (Instance != null)
+		{
+			foreach (IProvider provider in Instance.providers.Values)
+			{
+				if (provider is T)
+				{
+					result.Add(provider as T);
+				}
+			}
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Makes a provider's object, tells it the player's advertising consent when it takes one, and
+	/// starts it under this manager.
+	/// </summary>
+	protected T AddProvider<T>(string tag, params string[] ids) where T : MonoBehaviour, IProvider
+	{
+		T provider = new GameObject(typeof(T).Name).AddComponent<T>();
+		if (provider is IConsent)
+		{
+			(provider as IConsent).SetConsent(ConsentManager.Instance.HasConsent(ConsentType.advertisements));
+		}
+		providers[tag] = provider;
+		provider.Initialize(transform, ids);
+		if (provider.transform.parent == null)
+		{
+			provider.transform.parent = transform;
+		}
+		return provider;
+	}
+
+	/// <summary>
+	/// Passes a changed advertising consent to the providers that take one.
+	/// </summary>
+	public static void ChangeConsent(bool consent)
+	{
+		foreach (IConsent provider in GetProviders<IConsent>())
+		{
+			provider.ChangeConsent(consent);
+		}
 	}
 
 	public virtual void DisplayAppInStore(string appId, string campaignId, string affiliateId)
@@ -38,12 +133,29 @@ public abstract class PlatformPluginManager : MonoBehaviour
 	{
 	}
 
+	/// <summary>
+	/// The music player takes its consent once, when it starts: it starts once the consents are ready.
+	/// </summary>
 	protected virtual void InitUtilityProviders()
 	{
+		ConsentManager.Instance.ConsentsReadyEvent -= InitUtilityProviders;
+		if (!ConsentManager.Instance.ConsentsReady)
+		{
+			ConsentManager.Instance.ConsentsReadyEvent += InitUtilityProviders;
+			return;
+		}
+		if (!providers.ContainsKey("VP"))
+		{
+			AddProvider<VPlayerProvider>("VP", PluginManager.GetParameter("ValintaAppId"));
+		}
 	}
 
 	protected virtual void InitAdProviders()
 	{
+		AddProvider<PMUAProvider>("UA", PluginManager.GetParameter("UnityAdsAppId"));
+		PMCrossPromoIVProvider crossPromo = AddProvider<PMCrossPromoIVProvider>("AAV");
+		crossPromo.EndOfAdEvent += EndOfAd;
+		AddProvider<ValvitixAdsProvider>("AM").EndOfAdEvent += EndOfAd;
 	}
 
 	/// <summary>

@@ -62,6 +62,7 @@ public class PluginManager : MonoBehaviour
 		{
 			return;
 		}
+		gameObject.AddComponent<PlatformPluginManager>().Initialize();
 		if (!RefreshConfigFrom(ConfigUrl))
 		{
 			SetReady();
@@ -74,6 +75,7 @@ public class PluginManager : MonoBehaviour
 		{
 			Instance = null;
 			IsPluginManagerReady = false;
+			popups.Clear();
 		}
 	}
 
@@ -265,7 +267,8 @@ public class PluginManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// There is no native popup: the popup is printed and no button is ever clicked.
+	/// The native popup's stand-in: the popup is printed and offered on screen (OnGUI, one at a time)
+	/// until one of its buttons is clicked, which raises PopupButtonClickEvent with that button's text.
 	/// </summary>
 	public static void ShowPopup(string title, string message, string button)
 	{
@@ -275,6 +278,31 @@ public class PluginManager : MonoBehaviour
 	public static void ShowPopup(string title, string message, string[] buttons)
 	{
 		Debug.Log("PluginManager popup: " + title + " | " + message + " [" + string.Join(", ", buttons ?? new string[0]) + "]");
+		popups.Add(new KeyValuePair<string, string[]>(title + " | " + message, buttons ?? new string[0]));
+	}
+
+	static readonly List<KeyValuePair<string, string[]>> popups = new List<KeyValuePair<string, string[]>>();
+
+	private void OnGUI()
+	{
+		if (Instance != this || popups.Count == 0)
+		{
+			return;
+		}
+		KeyValuePair<string, string[]> popup = popups[0];
+		GUILayout.Label(popup.Key);
+		foreach (string button in popup.Value)
+		{
+			if (GUILayout.Button(button))
+			{
+				popups.Remove(popup);
+				if (PopupButtonClickEvent != null)
+				{
+					PopupButtonClickEvent(button);
+				}
+				return;
+			}
+		}
 	}
 
 	/// <summary>

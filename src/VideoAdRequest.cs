@@ -74,25 +74,21 @@ public class VideoAdRequest
 	}
 
 	/// <summary>
-	/// The video provider under the plugin manager, made on first use.
+	/// The video provider ("UA") that the platform's plugin manager started; its events are followed
+	/// from the first use.
 	/// </summary>
 	static PMUAProvider GetProvider()
 	{
-		if (provider != null)
+		PMUAProvider current = PlatformPluginManager.GetProvider<PMUAProvider>("UA");
+		if (current != null && current != provider)
 		{
-			return provider;
+			provider = current;
+			provider.VideoWatchedWithSuccessEvent += HandleWatched;
+			provider.VideoWatchingCaneceledEvent += HandleCanceled;
+			provider.FailWhileWathchingVideoEvent += HandleFailed;
+			provider.VideoCachedSuccessfulEvent += HandleCached;
 		}
-		if (PluginManager.Instance == null)
-		{
-			return null;
-		}
-		provider = new GameObject("PMUAProvider").AddComponent<PMUAProvider>();
-		provider.Initialize(PluginManager.Instance.transform, new string[] { PluginManager.GetParameter("UnityAdsAppId") });
-		provider.VideoWatchedWithSuccessEvent += HandleWatched;
-		provider.VideoWatchingCaneceledEvent += HandleCanceled;
-		provider.FailWhileWathchingVideoEvent += HandleFailed;
-		provider.VideoCachedSuccessfulEvent += HandleCached;
-		return provider;
+		return current;
 	}
 
 	static void HandleWatched(int points)

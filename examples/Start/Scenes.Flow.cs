@@ -79,6 +79,7 @@ namespace Start
 			result.AddComponent<exSpriteFont>();
 			FlowButton(end.transform, "NextLevelButton", 0f).AddComponent<LoadNextLevelCommand>();
 			FlowButton(end.transform, "MenuButton", -1f).AddComponent<LoadLevelCommand>().levelName = UnitySceneManager.MenuSceneName;
+			FlowButton(end.transform, "LeaderboardButton", -2f).AddComponent<OpenCurrentLeaderbordsCommand>();
 			menus.AddComponent<MenuManager>();
 			GameManager.InstanceInit += FlowOnGameManager;
 		}

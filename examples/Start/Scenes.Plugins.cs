@@ -19,6 +19,8 @@ namespace Start
 			{
 				Make("PluginManager", managers).AddComponent<PluginManager>().configUrl = System.Environment.GetEnvironmentVariable("PM_CONFIG_URL") ?? string.Empty;
 				PMUABinding.VideoReady = System.Environment.GetEnvironmentVariable("PARKING_VIDEO_ADS") == "ready";
+				// The developers' hidden console (corner taps while the "Shop" window shows), started with the game.
+				DevGUITools.Instance.Init();
 			}
 
 			GameObject badge = Make("BuildInfoBadge", root, new Vector3(0f, -4.5f, 0f));
@@ -44,12 +46,66 @@ namespace Start
 
 		/// <summary>
 		/// The plugin layer's menu windows, among the menus (called from MenuUI): the popup the video reward
-		/// button opens when no video is available, closed by its VideoAdOkButton.
+		/// button opens when no video is available, closed by its VideoAdOkButton; the "plugins" window that the
+		/// main window's PluginsButton opens (more games, offer wall, social, leaderboards, achievements, the
+		/// reward code, the consent panel and the "Shop" window, where DevGUITools listens for its corner taps).
 		/// </summary>
 		static void MenuPluginsWindows(Transform menus)
 		{
 			GameObject noVideo = MenuUIWindow(menus, VideoAdNotAvailableMenu, "No video available");
 			MenuUIButton<Button>(noVideo.transform, "VideoAdOkButton", new Vector3(0f, 0f, 0f)).AddComponent<MenuBackCommand>();
+
+			GameObject opener = PluginsButton(menus.Find("main"), "PluginsButton", new Vector3(0f, 0.75f, 0f));
+			opener.GetComponent<BoxCollider>().size = new Vector3(3f, 0.4f, 0.1f);
+			opener.AddComponent<OpenMenuCommand>().menuName = "plugins";
+
+			Transform plugins = MenuUIWindow(menus, "plugins", "Extras").transform;
+			PluginsButton(plugins, "PluginsBackButton", new Vector3(-4f, -3f, 0f)).AddComponent<MenuBackCommand>();
+			GameObject moreGames = PluginsButton(plugins, "MoreGamesButton", new Vector3(3.4f, 3.2f, 0f));
+			moreGames.AddComponent<ShowMoreGamesCommand>();
+			moreGames.AddComponent<ShowElementWithMoreGamesAvailable>();
+			GameObject offerWall = PluginsButton(plugins, "OfferWallButton", new Vector3(3.4f, 2.6f, 0f));
+			offerWall.AddComponent<OpenOfferWall>();
+			offerWall.AddComponent<ShowElementWithOfferWall>();
+			PluginsButton(plugins, "FacebookLikeButton", new Vector3(3.4f, 2f, 0f)).AddComponent<FacebookLikeCommand>();
+			PluginsButton(plugins, "TwitterFollowButton", new Vector3(3.4f, 1.4f, 0f)).AddComponent<TwitterFollowCommand>();
+			PluginsButton(plugins, "TwitterButton", new Vector3(3.4f, 0.8f, 0f)).AddComponent<OpenTwitterCommand>();
+			PluginsButton(plugins, "LinkButton", new Vector3(3.4f, 0.2f, 0f)).AddComponent<OpenURLCommand>().url = "https://parkinggame.example/";
+			PluginsButton(plugins, "AppStorePageButton", new Vector3(3.4f, -0.4f, 0f)).AddComponent<OpenAppStorePageCommand>();
+			PluginsButton(plugins, "LeaderboardsButton", new Vector3(3.4f, -1f, 0f)).AddComponent<OpenLeaderbordsCommand>();
+			PluginsButton(plugins, "AchievementsButton", new Vector3(3.4f, -1.6f, 0f)).AddComponent<ParkingGame.Achievements.OpenAchievementsCommand>();
+			PluginsButton(plugins, "RegisterAchievementButton", new Vector3(3.4f, -2.2f, 0f)).AddComponent<ParkingGame.Achievements.RegisterAchievementCommand>();
+			// The reward-code button, wired to the plugin layer's prompt as a scene wires a button's event.
+			PluginsButton(plugins, "RedeemCodeButton", new Vector3(0f, 0.8f, 0f)).GetComponent<Button>().ButtonUp += button => PMRewardForCode.GetRewardForCode();
+			PluginsButton(plugins, "RodoButton", new Vector3(0f, 0.2f, 0f)).AddComponent<RodoCommandButton>();
+			PluginsButton(plugins, "ShopButton", new Vector3(0f, -0.4f, 0f)).AddComponent<OpenMenuCommand>().menuName = "Shop";
+
+			// The remote offers for a like or a follow, shown while they are on and not yet taken.
+			PluginsOffer(plugins, "FacebookBribe", new Vector3(6f, 2f, 0f), "Like us: a reward!").AddComponent<ShowElementWithFacebookLiked>();
+			PluginsOffer(plugins, "TwitterBribe", new Vector3(6f, 1.4f, 0f), "Follow us: a reward!").AddComponent<ShowElementWithTwitterFollowed>();
+			PluginsOffer(plugins, "AdsOn", new Vector3(0f, -2.2f, 0f), "Ads: ON").AddComponent<ShowElementWithAds>().stateWithAds = true;
+			PluginsOffer(plugins, "GameCenter", new Vector3(6f, -1f, 0f), "Leaderboards: signed in").AddComponent<ShowElementWithGameCenterAvailable>();
+			PluginsOffer(plugins, "AdIcons", new Vector3(0f, -2.8f, 0f), "Ad icons").AddComponent<ShowElementWithAdIconsAvailable>();
+
+			Transform shop = MenuUIWindow(menus, "Shop", "Shop").transform;
+			PluginsButton(shop, "ShopBackButton", new Vector3(-4f, -3f, 0f)).AddComponent<MenuBackCommand>();
+		}
+
+		/// <summary>A button of the plugin layer, labelled with its name.</summary>
+		static GameObject PluginsButton(Transform parent, string name, Vector3 position)
+		{
+			GameObject button = MenuUIButton<Button>(parent, name, position);
+			button.GetComponent<BoxCollider>().size = new Vector3(1.6f, 0.5f, 0.1f);
+			button.AddComponent<exSpriteFont>().text = name.Replace("Button", string.Empty);
+			return button;
+		}
+
+		/// <summary>A text that a ShowElementWith… component shows or hides.</summary>
+		static GameObject PluginsOffer(Transform parent, string name, Vector3 position, string text)
+		{
+			GameObject offer = Make(name, parent, position);
+			offer.AddComponent<exSpriteFont>().text = text;
+			return offer;
 		}
 	}
 }

@@ -18,6 +18,11 @@ namespace BRANODEX.Utils
 
 		public static event Action LocalizationManagerReadyEvent;
 
+		/// <summary>
+		/// The country lookup, from the setting PM_GEO_URL (an address on this machine).
+		/// </summary>
+		public static string geoUrl = Environment.GetEnvironmentVariable("PM_GEO_URL") ?? "http://127.0.0.1/geo/me";
+
 		private string _mccCode = string.Empty;
 		private string _countryByIp = string.Empty;
 		private string _deviceRegion = string.Empty;
@@ -224,7 +229,7 @@ namespace BRANODEX.Utils
 
 		private IEnumerator LoadLocalizationByIp()
 		{
-			WWW www = new WWW("http://tracking.example/geo/me");
+			WWW www = new WWW(geoUrl);
 			yield return www;
 			// A network error, malformed JSON, a non-object reply or a missing "country" key all
 			// map to "Unknown", never leaving the field empty.

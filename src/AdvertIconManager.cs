@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Ad icons shown on menu screens. The icons come from the ad network; with none reached there are
-/// none, whatever the screen.
+/// Ad icons shown on menu screens: the promoted apps of the ad network's more-games list (PMMGAppList),
+/// handed to the interactive icons placed in a scene (a PMInteractiveIconController with a scene icon
+/// number), the n-th icon showing the n-th app.
 /// </summary>
 public class AdvertIconManager
 {
@@ -15,7 +16,33 @@ public class AdvertIconManager
 
 	public bool IconsAvailable()
 	{
-		return false;
+		return PMMGAppList.mgAppList != null && PMMGAppList.mgAppList.Count > 0;
+	}
+
+	/// <summary>
+	/// Gives each scene icon that has none the promoted app of its number.
+	/// </summary>
+	public void RegisterSceneInteractiveIcons()
+	{
+		if (!IconsAvailable())
+		{
+			return;
+		}
+		foreach (GameObjectAnimationPMGUI place in Object.FindObjectsOfType<GameObjectAnimationPMGUI>())
+		{
+			PMInteractiveIconController controller = place.GetComponent<PMInteractiveIconController>();
+			if (controller != null && controller.InteractiveIcon == null && place.sceneIconId >= 0)
+			{
+				PMInteractiveIcon icon = new PMInteractiveIcon();
+				icon.appId = PMMGAppList.mgAppList[place.sceneIconId % PMMGAppList.mgAppList.Count].appId;
+				controller.InteractiveIcon = icon;
+				PMActivityTracker.TrackAppImpression(icon.appId, PMImpressionType.interactive_icon);
+				if (PMAdTracker.instance != null)
+				{
+					PMAdTracker.instance.TrackDisplay("II", PMAdType.interactive_icon, icon.appId, "scene", string.Empty);
+				}
+			}
+		}
 	}
 
 	/// <summary>

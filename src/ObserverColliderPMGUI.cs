@@ -69,6 +69,10 @@ public class PMInteractiveIcon
 	public void Clicked()
 	{
 		PluginManager.LogEvent("InteractiveIcon Clicked", new System.Collections.Generic.Dictionary<string, string> { { "appId", appId } });
+		if (PMAdTracker.instance != null)
+		{
+			PMAdTracker.instance.TrackClick("II", PMAdType.interactive_icon, appId, "scene", string.Empty);
+		}
 		PluginManager.DisplayAppInStore(appId, "interactive_icon", PluginManager.GetLocalParameter("appId"));
 	}
 }

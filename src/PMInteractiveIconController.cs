@@ -143,6 +143,7 @@ public class PMInteractiveIconController : MonoBehaviour
         {
             icon.Clicked();
         }
+        BlockIcon = false;
     }
 
     void RegisterClick()

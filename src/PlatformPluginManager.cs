@@ -36,6 +36,7 @@ public class PlatformPluginManager : MonoBehaviour
 		PMRewardForCode.InitIfDoesntExist(transform);
 		InitUtilityProviders();
 		InitAdProviders();
+		LoadMoreGames();
 		if (PluginManager.IsPluginManagerReady)
 		{
 			StartDebug();
@@ -44,6 +45,27 @@ public class PlatformPluginManager : MonoBehaviour
 		{
 			PluginManager.PluginManagerIsReadyEvent += StartDebug;
 		}
+	}
+
+	/// <summary>
+	/// The promoted apps of the ad network's more-games feed, for the more-games list and the ad icons,
+	/// which the icons of each scene loaded get.
+	/// </summary>
+	void LoadMoreGames()
+	{
+		PMMGAppList.ClearMGAppList();
+		string[] apps = PMMoreGamesBinding.GetApps();
+		for (int i = 0; i < apps.Length; i++)
+		{
+			PMMGAppList.AddMGApp(apps[i], i, apps[i], string.Empty, 0f);
+		}
+		AdvertIconManager.Instance.RegisterSceneInteractiveIcons();
+		ParkingGame.Gameplay.UnitySceneManager.LoadSceneFinished += RegisterSceneInteractiveIcons;
+	}
+
+	void RegisterSceneInteractiveIcons(string sceneName)
+	{
+		AdvertIconManager.Instance.RegisterSceneInteractiveIcons();
 	}
 
 	/// <summary>
@@ -59,6 +81,7 @@ public class PlatformPluginManager : MonoBehaviour
 	{
 		ConsentManager.Instance.ConsentsReadyEvent -= InitUtilityProviders;
 		PluginManager.PluginManagerIsReadyEvent -= StartDebug;
+		ParkingGame.Gameplay.UnitySceneManager.LoadSceneFinished -= RegisterSceneInteractiveIcons;
 		if (Instance == this)
 		{
 			Instance = null;

@@ -21,6 +21,7 @@ namespace Start
 				PMUABinding.VideoReady = System.Environment.GetEnvironmentVariable("PARKING_VIDEO_ADS") == "ready";
 				// The developers' hidden console (corner taps while the "Shop" window shows), started with the game.
 				DevGUITools.Instance.Init();
+				PMMoreGamesBinding.Apps = (System.Environment.GetEnvironmentVariable("PARKING_MORE_GAMES") ?? string.Empty).Split(';', System.StringSplitOptions.RemoveEmptyEntries);
 			}
 
 			GameObject badge = Make("BuildInfoBadge", root, new Vector3(0f, -4.5f, 0f));
@@ -34,6 +35,11 @@ namespace Start
 			rate.AddComponent<RateThisAppCommand>();
 			rate.AddComponent<ShowElementWithRateThisAppAvailable>();
 			MenuUIButton<Button>(root, "ShareButton", new Vector3(4f, -4f, 0f)).AddComponent<SocialShareCommand>();
+
+			// Two ad icons showing the ad network's promoted apps: one touched through the plugin layer's touch
+			// source (the GUI camera's DragObserverPMGUI), one placed in the scene and pressed with the mouse messages.
+			PluginsIcon(root, "AdIcon", new Vector3(-1.2f, 2.6f, 0f), 0, true);
+			PluginsIcon(root, "SceneAdIcon", new Vector3(-1.2f, 2f, 0f), 1, false).AddComponent<PMSceneInteractiveIconButton>();
 
 			GameObject video = MenuUIButton<ConditionalButton>(root, "VideoRewardButton", new Vector3(7.2f, -4f, 0f));
 			video.AddComponent<exSpriteFont>().text = "Watch a video: +" + VideoRewardCoins + " coins";
@@ -87,6 +93,8 @@ namespace Start
 			PluginsOffer(plugins, "GameCenter", new Vector3(6f, -1f, 0f), "Leaderboards: signed in").AddComponent<ShowElementWithGameCenterAvailable>();
 			PluginsOffer(plugins, "AdIcons", new Vector3(0f, -2.8f, 0f), "Ad icons").AddComponent<ShowElementWithAdIconsAvailable>();
 
+			menus.parent.Find("GUI Camera").gameObject.AddComponent<DragObserverPMGUI>();
+
 			Transform shop = MenuUIWindow(menus, "Shop", "Shop").transform;
 			PluginsButton(shop, "ShopBackButton", new Vector3(-4f, -3f, 0f)).AddComponent<MenuBackCommand>();
 		}
@@ -98,6 +106,22 @@ namespace Start
 			button.GetComponent<BoxCollider>().size = new Vector3(1.6f, 0.5f, 0.1f);
 			button.AddComponent<exSpriteFont>().text = name.Replace("Button", string.Empty);
 			return button;
+		}
+
+		/// <summary>
+		/// An interactive ad icon (scene icon number id) whose child, returned, is the touched picture; its
+		/// touch target takes touches when touched is set.
+		/// </summary>
+		static GameObject PluginsIcon(Transform parent, string name, Vector3 position, int id, bool touched)
+		{
+			GameObject icon = Make(name, parent, position);
+			icon.AddComponent<GameObjectAnimationPMGUI>().sceneIconId = id;
+			GameObject picture = Make(name + "Picture", icon.transform);
+			picture.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.5f, 0.1f);
+			picture.AddComponent<exSpriteFont>().text = name;
+			picture.AddComponent<ObserverColliderPMGUI>().enabled = touched;
+			icon.AddComponent<PMInteractiveIconController>();
+			return picture;
 		}
 
 		/// <summary>A text that a ShowElementWith… component shows or hides.</summary>

@@ -74,6 +74,15 @@ public class PlatformPluginManager : MonoBehaviour
 	void StartDebug()
 	{
 		PluginManager.PluginManagerIsReadyEvent -= StartDebug;
+		StartCoroutine(StartDebugAfterRefresh());
+	}
+
+	/// <summary>
+	/// A frame later, so that the console does not take the refresh that made the manager ready for its own.
+	/// </summary>
+	System.Collections.IEnumerator StartDebugAfterRefresh()
+	{
+		yield return null;
 		PMHelper.StartDebug();
 	}
 

@@ -62,7 +62,7 @@ public class PluginManager : MonoBehaviour
 		{
 			return;
 		}
-		gameObject.AddComponent<PlatformPluginManager>().Initialize();
+		gameObject.AddComponent<PlatformPluginManager>();
 		if (!RefreshConfigFrom(ConfigUrl))
 		{
 			SetReady();
@@ -151,6 +151,11 @@ public class PluginManager : MonoBehaviour
 			return;
 		}
 		IsPluginManagerReady = true;
+		// The platform's providers start with the parameters in force.
+		if (Instance != null)
+		{
+			Instance.GetComponent<PlatformPluginManager>().Initialize();
+		}
 		if (PluginManagerIsReadyEvent != null)
 		{
 			PluginManagerIsReadyEvent();

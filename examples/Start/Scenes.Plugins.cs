@@ -119,8 +119,9 @@ namespace Start
 			GameObject picture = Make(name + "Picture", icon.transform);
 			picture.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.5f, 0.1f);
 			picture.AddComponent<exSpriteFont>().text = name;
-			picture.AddComponent<ObserverColliderPMGUI>().enabled = touched;
-			icon.AddComponent<PMInteractiveIconController>();
+			ObserverColliderPMGUI target = picture.AddComponent<ObserverColliderPMGUI>();
+			target.enabled = touched;
+			icon.AddComponent<PMInteractiveIconController>().colliderPMGUI = target;
 			return picture;
 		}
 

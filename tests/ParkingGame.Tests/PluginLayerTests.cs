@@ -1,0 +1,227 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using PluginAgents;
+using UnityEngine;
+using Xunit;
+
+namespace ParkingGame.Tests
+{
+	/// <summary>The publisher's plugin layer as the start's menu joins it: providers, ads, icons, social, achievements, reward code, consent, tracking.</summary>
+	public class PluginLayerTests : HostTest
+	{
+		static void LoadMenu(string moreGames = null)
+		{
+			Environment.SetEnvironmentVariable("PARKING_MORE_GAMES", moreGames);
+			try
+			{
+				Start.Scenes.Register();
+				Host.LoadScene(ParkingGame.Gameplay.UnitySceneManager.MenuSceneName);
+				Host.RunFrames(3);
+				ApplicationInitialization.Initialize();
+			}
+			finally { Environment.SetEnvironmentVariable("PARKING_MORE_GAMES", null); }
+		}
+
+		static string Output(Action action)
+		{
+			StringWriter output = new StringWriter();
+			TextWriter previous = Console.Out;
+			Console.SetOut(output);
+			try { action(); }
+			finally { Console.SetOut(previous); }
+			return output.ToString();
+		}
+
+		/// <summary>A local server that answers every request with the given JSON and counts the requests.</summary>
+		sealed class LocalServer : IDisposable
+		{
+			readonly HttpListener listener = new HttpListener();
+			public readonly string Url;
+			public int Requests;
+
+			public LocalServer(string json)
+			{
+				int port = 20000 + new System.Random().Next(20000);
+				Url = "http://127.0.0.1:" + port;
+				listener.Prefixes.Add(Url + "/");
+				listener.Start();
+				new Thread(() =>
+				{
+					try
+					{
+						while (listener.IsListening)
+						{
+							HttpListenerContext context = listener.GetContext();
+							Interlocked.Increment(ref Requests);
+							byte[] body = Encoding.UTF8.GetBytes(json);
+							context.Response.OutputStream.Write(body, 0, body.Length);
+							context.Response.Close();
+						}
+					}
+					catch (HttpListenerException) { }
+				}) { IsBackground = true }.Start();
+			}
+
+			public void Dispose() { listener.Close(); }
+		}
+
+		static void RunUntil(Func<bool> done)
+		{
+			for (int i = 0; i < 300 && !done(); i++)
+			{
+				Host.RunFrames(1);
+				Thread.Sleep(5);
+			}
+		}
+
+		[Fact]
+		public void ThePlatformsProvidersAnswerForTheAdsAndACrossPromoAdGivesTouchesBack()
+		{
+			LoadMenu();
+			Assert.NotNull(PlatformPluginManager.GetProvider<PMUAProvider>("UA"));
+			PMCrossPromoIVProvider crossPromo = PlatformPluginManager.GetProvider<PMCrossPromoIVProvider>("AAV");
+			Assert.NotNull(PlatformPluginManager.GetProvider<ValvitixAdsProvider>("AM"));
+			Assert.False(AdManager.IsMoreGamesAvailable());
+			Assert.Contains("AdManager: no more games available", Output(AdManager.ShowMoreGames));
+			Assert.False(AdManager.ShowInterstitial("menu"));
+			Assert.False(crossPromo.IsInterstitialCached());
+
+			int disabled = 0, enabled = 0;
+			crossPromo.TouchesDisableEvent += () => disabled++;
+			crossPromo.TouchesEnableEvent += () => enabled++;
+			Assert.True(crossPromo.ShowAd("menu"));
+			Assert.Equal(1, disabled);
+			Assert.Equal(1, enabled);
+		}
+
+		[Fact]
+		public void TheAdNetworksAppsReachTheMenusIconsAndAnIconTakesMoreThanOneClick()
+		{
+			LoadMenu("com.other.app;com.second.app");
+			Assert.True(AdManager.IsMoreGamesAvailable());
+			Assert.True(AdvertIconManager.Instance.IconsAvailable());
+			string clicks = Output(() =>
+			{
+				Tap("AdIconPicture");
+				Tap("AdIconPicture");
+				Tap("SceneAdIconPicture");
+			});
+			Assert.Equal(2, clicks.Split("OpenURL: market://details?id=com.other.app").Length - 1);
+			Assert.Contains("OpenURL: market://details?id=com.second.app", clicks);
+			Assert.Contains("Provider=II&Type=ii&From=com.other.app", clicks);
+		}
+
+		[Fact]
+		public void LikingOpensTheLocalPageAndEndsTheOffer()
+		{
+			LoadMenu();
+			Tap("PluginsButton");
+			Assert.Contains("OpenURL: https://facebook.example/parkinggame", Output(() => Tap("FacebookLikeButton")));
+			Assert.True(SocialAgent.IsFacebookLiked());
+			Assert.Null(GameObject.Find("FacebookBribe"));
+		}
+
+		[Fact]
+		public void TheTestAchievementIsReportedAndTheAchievementsScreenCountsIt()
+		{
+			LoadMenu();
+			Tap("PluginsButton");
+			Tap("RegisterAchievementButton");
+			Assert.Equal(100f, ParkingGame.Achievements.AchievementManager.Progress["achievement_Achievement01"]);
+			Assert.Contains("Achievements: 1 reported", Output(() => Tap("AchievementsButton")));
+		}
+
+		[Fact]
+		public void ATypedCodeIsSentToTheRewardServerAndAWrongCodeGrantsNothing()
+		{
+			string previous = PMRewardForCode.server;
+			string failure = null;
+			int rewards = 0;
+			AdActionString onFail = code => failure = code;
+			AdAction<string, int> onReward = (type, count) => rewards++;
+			PMRewardForCode.FailToGetRewardEvent += onFail;
+			PMRewardForCode.GetRewardSuccessEvent += onReward;
+			using (LocalServer server = new LocalServer("{\"Success\":false,\"Error\":\"WRONG_CODE\"}"))
+			{
+				try
+				{
+					PMRewardForCode.server = server.Url;
+					LoadMenu();
+					Tap("PluginsButton");
+					Tap("RedeemCodeButton");
+					Host.TypeText("GIFT42");
+					RunUntil(() => failure != null);
+					Assert.Equal("WRONG_CODE", failure);
+					Assert.Equal(1, server.Requests);
+					Assert.Equal(0, rewards);
+					Assert.Contains("WRONG CODE, PLEASE TRY AGAIN", string.Join(" | ", Host.GuiTexts));
+				}
+				finally
+				{
+					PMRewardForCode.server = previous;
+					PMRewardForCode.FailToGetRewardEvent -= onFail;
+					PMRewardForCode.GetRewardSuccessEvent -= onReward;
+				}
+			}
+		}
+
+		[Fact]
+		public void InTheEuConsentsWaitForThePanelsAnswer()
+		{
+			string previous = BRANODEX.Utils.PMLocalizationManager.geoUrl;
+			using (LocalServer server = new LocalServer("{\"country\":\"DE\"}"))
+			{
+				try
+				{
+					BRANODEX.Utils.PMLocalizationManager.geoUrl = server.Url + "/geo/me";
+					LoadMenu();
+					RunUntil(() => BRANODEX.Utils.PMLocalizationManager.IsReady);
+					Assert.True(BRANODEX.Utils.PMLocalizationManager.IsInEu);
+					Assert.False(ConsentManager.Instance.ConsentsReady);
+					Assert.False(ConsentManager.Instance.HasConsent(ConsentType.analytics));
+
+					Tap("PluginsButton");
+					Tap("RodoButton");
+					Host.RunFrames(1);
+					Host.ClickGui("Decline");
+					Host.RunFrames(2);
+					Assert.True(ConsentManager.Instance.ConsentsReady);
+					Assert.False(ConsentManager.Instance.HasConsent(ConsentType.advertisements));
+				}
+				finally { BRANODEX.Utils.PMLocalizationManager.geoUrl = previous; }
+			}
+		}
+
+		[Fact]
+		public void TheFirstInstallReportCarriesTheAppsParameters()
+		{
+			string output = Output(() =>
+			{
+				LoadMenu();
+				RunUntil(() => BRANODEX.Utils.PMLocalizationManager.IsReady);
+				Host.RunFrames(2);
+			});
+			int install = output.IndexOf("/trackcp/installed?", StringComparison.Ordinal);
+			Assert.True(install >= 0);
+			Assert.StartsWith("/trackcp/installed?r=", output.Substring(install));
+			Assert.Contains("&App=com.parkinggame&Platform=android", output.Substring(install, 200));
+		}
+
+		[Fact]
+		public void CornerTapsInTheShopWindowOpenTheDevelopersConsole()
+		{
+			LoadMenu();
+			Tap("PluginsButton");
+			Tap("ShopButton");
+			foreach (Vector2 corner in new[] { new Vector2(-620f, -340f), new Vector2(620f, -340f), new Vector2(620f, 340f), new Vector2(-620f, 340f), new Vector2(620f, -340f) })
+			{
+				Start.Program.Tap("Shop", corner);
+			}
+			Host.RunFrames(1);
+			Assert.Contains("PM 1", Host.GuiButtons);
+		}
+	}
+}

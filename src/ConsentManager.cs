@@ -77,7 +77,6 @@ public class ConsentManager
 
 	void HandleLocalizationReady()
 	{
-		PMLocalizationManager.LocalizationManagerReadyEvent -= HandleLocalizationReady;
 		if (Answered)
 		{
 			return;

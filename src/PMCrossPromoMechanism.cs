@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Cross-promotion interstitial videos. The videos come from the publisher's servers, which are not
 /// reached: every cache request fails, so no cross-promo video is ever shown, and a show request is
-/// answered at once as cancelled to the video player's callback object, as the native player does.
+/// answered as cancelled to the video player's callback object, as the native player does.
 /// </summary>
 public class PMCrossPromoMechanism
 {
@@ -29,10 +29,19 @@ public class PMCrossPromoMechanism
 	public void ShowInterstitialVideo(string variant)
 	{
 		Debug.Log("PMCrossPromoMechanism: no cross-promo video to show for " + variant);
-		GameObject receiver = GameObject.Find("CrossPromoInterstitialVideoAdsManager");
+		CrossPromoInterstitialVideoAdsManager receiver = Object.FindObjectOfType<CrossPromoInterstitialVideoAdsManager>();
 		if (receiver != null)
 		{
-			receiver.SendMessage("InterstitialVideoCanceled", variant, SendMessageOptions.DontRequireReceiver);
+			receiver.StartCoroutine(AnswerCanceled(receiver, variant));
 		}
+	}
+
+	/// <summary>
+	/// The player's answer arrives in a later frame, as a native callback does.
+	/// </summary>
+	static System.Collections.IEnumerator AnswerCanceled(CrossPromoInterstitialVideoAdsManager receiver, string variant)
+	{
+		yield return null;
+		receiver.InterstitialVideoCanceled(variant);
 	}
 }

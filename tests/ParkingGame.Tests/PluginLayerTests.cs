@@ -93,6 +93,7 @@ namespace ParkingGame.Tests
 			crossPromo.TouchesDisableEvent += () => disabled++;
 			crossPromo.TouchesEnableEvent += () => enabled++;
 			Assert.True(crossPromo.ShowAd("menu"));
+			Host.RunFrames(2);
 			Assert.Equal(1, disabled);
 			Assert.Equal(1, enabled);
 		}
@@ -211,17 +212,24 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void CornerTapsInTheShopWindowOpenTheDevelopersConsole()
+		public void CornerTapsOpenThePublishersConsoleWhenTheConfigSwitchesItOn()
 		{
-			LoadMenu();
-			Tap("PluginsButton");
-			Tap("ShopButton");
-			foreach (Vector2 corner in new[] { new Vector2(-620f, -340f), new Vector2(620f, -340f), new Vector2(620f, 340f), new Vector2(-620f, 340f), new Vector2(620f, -340f) })
+			string file = Path.Combine(Application.persistentDataPath, "console.xml");
+			File.WriteAllText(file, "<config><ENABLE_TEST_GESTURE>true</ENABLE_TEST_GESTURE></config>");
+			Environment.SetEnvironmentVariable("PM_CONFIG_URL", file);
+			try
 			{
-				Start.Program.Tap("Shop", corner);
+				LoadMenu();
+				RunUntil(() => PluginManager.IsPluginManagerReady);
+				Host.RunFrames(2);
+				foreach (Vector2 corner in new[] { new Vector2(-620f, -340f), new Vector2(620f, -340f), new Vector2(620f, 340f), new Vector2(-620f, 340f), new Vector2(620f, -340f) })
+				{
+					Start.Program.Tap("Menus", corner);
+				}
+				Host.RunFrames(1);
+				Assert.Contains("Load Test Config", Host.GuiButtons);
 			}
-			Host.RunFrames(1);
-			Assert.Contains("PM 1", Host.GuiButtons);
+			finally { Environment.SetEnvironmentVariable("PM_CONFIG_URL", null); }
 		}
 	}
 }

@@ -90,6 +90,9 @@ namespace Start
 			PluginsOffer(plugins, "FacebookBribe", new Vector3(6f, 2f, 0f), "Like us: a reward!").AddComponent<ShowElementWithFacebookLiked>();
 			PluginsOffer(plugins, "TwitterBribe", new Vector3(6f, 1.4f, 0f), "Follow us: a reward!").AddComponent<ShowElementWithTwitterFollowed>();
 			PluginsOffer(plugins, "AdsOn", new Vector3(0f, -2.2f, 0f), "Ads: ON").AddComponent<ShowElementWithAds>().stateWithAds = true;
+			ShowElementWithVideoAdAvailable videoSwitch = PluginsOffer(plugins, "VideoAdReady", new Vector3(6f, -0.4f, 0f), "Video ready").AddComponent<ShowElementWithVideoAdAvailable>();
+			videoSwitch.stateWithVideoAdSupport = true;
+			videoSwitch.videoAdVariant = VideoAdRequest.VideoAdVariant.CURRENCY_REWARD_DOUBLE;
 			PluginsOffer(plugins, "GameCenter", new Vector3(6f, -1f, 0f), "Leaderboards: signed in").AddComponent<ShowElementWithGameCenterAvailable>();
 			PluginsOffer(plugins, "AdIcons", new Vector3(0f, -2.8f, 0f), "Ad icons").AddComponent<ShowElementWithAdIconsAvailable>();
 

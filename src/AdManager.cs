@@ -37,37 +37,6 @@ public static class AdManager
 		Debug.Log("AdManager: no more games available");
 	}
 
-	/// <summary>
-	/// Shows a cached interstitial of the first provider that has one, if ads are on.
-	/// </summary>
-	public static bool ShowInterstitial(string variant)
-	{
-		if (!ShowAdsCheck())
-		{
-			return false;
-		}
-		foreach (ICachedInterstitial cached in PlatformPluginManager.GetProviders<ICachedInterstitial>())
-		{
-			if (cached.IsInterstitialCached() && (cached as IAdsProvider).ShowAd(variant))
-			{
-				return true;
-			}
-		}
-		foreach (ICachedInterstitial cached in PlatformPluginManager.GetProviders<ICachedInterstitial>())
-		{
-			cached.CacheInterstitial(variant);
-		}
-		foreach (IAdsProvider provider in PlatformPluginManager.GetProviders<IAdsProvider>())
-		{
-			if (!(provider is ICachedInterstitial) && provider.ShowAd(variant))
-			{
-				return true;
-			}
-		}
-		Debug.Log("AdManager: no interstitial available (" + variant + ")");
-		return false;
-	}
-
 	public static void UnblockAllAds()
 	{
 		foreach (IProvider provider in PlatformPluginManager.GetProviders<IAdsProvider>())

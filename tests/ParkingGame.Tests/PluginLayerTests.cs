@@ -86,7 +86,7 @@ namespace ParkingGame.Tests
 			Assert.NotNull(PlatformPluginManager.GetProvider<ValvitixAdsProvider>("AM"));
 			Assert.False(AdManager.IsMoreGamesAvailable());
 			Assert.Contains("AdManager: no more games available", Output(AdManager.ShowMoreGames));
-			Assert.False(AdManager.ShowInterstitial("menu"));
+			crossPromo.CacheInterstitial("menu");
 			Assert.False(crossPromo.IsInterstitialCached());
 
 			int disabled = 0, enabled = 0;

@@ -12,8 +12,9 @@ namespace Start
 		/// CameraSettingsManager that takes the vehicle GameManager loads as target; switch buttons
 		/// CameraBack, CameraTop, CameraFront and CameraCabin above the game camera's view, with the
 		/// CameraView text naming the current view; a camera zone 40 units ahead of the start that
-		/// brings the follow camera closer and flatter; the action camera; the radar and the map
-		/// with a pointer for the player's vehicle (when it is built before this).
+		/// brings the follow camera closer and flatter; the action camera; the radar (its range what the
+		/// radar camera sees; the RadarStatus readout lists its pointers) and the map with a pointer for
+		/// the player's vehicle (when it is built before this); the camera helpers (GameViews).
 		/// </summary>
 		static void GameCameras(Transform root)
 		{
@@ -92,6 +93,9 @@ namespace Start
 				marker.alwaysShowOnRadar = true;
 				marker.updateRadarPosition = true;
 			}
+			radarDisplay.range = radarCam.orthographicSize;
+			Readout.Add(root, "RadarStatus", () => RadarStatus(radar.transform));
+			GameViews(rig.transform, buttons.transform, follow, cabinCamera.cabCam, vehicle);
 		}
 
 		/// <summary>A switch button whose CameraPositionCommand chooses a view.</summary>
@@ -105,6 +109,19 @@ namespace Start
 			command.button = switchButton;
 			command.cameraType = type;
 			command.cameraPosition = position;
+		}
+
+		/// <summary>The radar's pointers: the object each points at, its type, and where it shows, if it does.</summary>
+		static string RadarStatus(Transform radar)
+		{
+			System.Collections.Generic.List<string> pointers = new System.Collections.Generic.List<string>();
+			foreach (MRRadarPointer pointer in radar.GetComponentsInChildren<MRRadarPointer>(true))
+			{
+				if (pointer.ObjectPointed == null) continue;
+				Vector3 p = pointer.transform.position;
+				pointers.Add(pointer.pointerType + " " + pointer.ObjectPointed.name + (pointer.gameObject.activeSelf ? " shown at (" + p.x.ToString("0") + ", " + p.z.ToString("0") + ")" : " hidden"));
+			}
+			return "Radar: " + string.Join("; ", pointers);
 		}
 
 		/// <summary>The inactive pointer the radar and map copy, one renderer per object type.</summary>

@@ -10,8 +10,9 @@ namespace Start
 		/// <summary>
 		/// Level elements on the car's path (it starts at the origin facing +z, the level's parking place is at
 		/// z 20): two labeled waypoints to drive through in order, at z 5 and in the parking place (made again on
-		/// each level load, since loading a level clears the level elements), with the monitor that lets the round
-		/// finish only when both are visited; a coin (z 10) and the coin count; the comfort score; the message
+		/// each level load, since loading a level clears the level elements; targets on the radar, their labels
+		/// turned to the camera), with the monitor that lets the round finish only when both are visited; a coin
+		/// (z 10, its sprite turned as the camera) and the coin count; the comfort score; the message
 		/// display and the end-zone trigger (z 15) whose warning it shows on entering.
 		/// </summary>
 		static void GameElements(Transform root)
@@ -27,6 +28,7 @@ namespace Start
 			coin.AddComponent<BoxCollider>().isTrigger = true;
 			coin.GetComponent<BoxCollider>().size = new Vector3(3f, 2f, 2f);
 			coin.AddComponent<PersistentCoin>();
+			Make("CoinSprite", coin.transform).AddComponent<exSprite>().gameObject.AddComponent<RotateAsCamera>();
 
 			GameObject coins = Make("Coins", root);
 			coins.AddComponent<exSpriteFont>();
@@ -67,6 +69,8 @@ namespace Start
 				waypoint.index = i;
 				waypoint.message = (LabeledWaypoint.Message)i;
 				waypoint.font = Make("Label", point.transform).AddComponent<exSpriteFont>();
+				waypoint.font.gameObject.AddComponent<LookAtCamera>();
+				point.AddComponent<MRObjectDetectedOnRadar>().objectType = Radar3DObjectType.TARGET;
 			}
 			Make("WaypointGroup").AddComponent<WaypointGroup>().ID = 0;
 		}

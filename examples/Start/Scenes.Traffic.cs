@@ -19,8 +19,9 @@ namespace Start
 		/// TrafficNet, lane South runs north to it, and both lead into lane East. One car starts on
 		/// each of the two routes the same distance from the crossing, so one gives way to the other;
 		/// both loop. A pedestrian walks a pavement beside the road, and the GPS (following the
-		/// player; without one it sits at the west end) has a path to the east end of the net, which
-		/// GPSPath turns into a ribbon mesh. GPSStatus and TrafficStatus show the path and the cars.
+		/// player; without one it sits at the west end) finds a path to the target the player taps on
+		/// its map (GameGps, built after the round's GameManager), which GPSPath turns into a ribbon mesh. GPSStatus and TrafficStatus show
+		/// the path and the cars.
 		/// A stop sign stands on the player's route (its zone z 6.5-12, end line at z 12.5); the
 		/// round is scored in comfort mode so the Comfort bar shows what the sign costs.
 		/// </summary>
@@ -48,6 +49,9 @@ namespace Start
 			carPrefab.transform.parent = root;
 			carPrefab.SetActive(false);
 			carPrefab.AddComponent<RouteWrapper>();
+			MRObjectDetectedOnRadar onRadar = carPrefab.AddComponent<MRObjectDetectedOnRadar>();
+			onRadar.objectType = Radar3DObjectType.ENEMY;
+			onRadar.updateRadarPosition = true;
 			GameObject pedestrianPrefab = new GameObject("Pedestrian");
 			pedestrianPrefab.transform.parent = root;
 			pedestrianPrefab.SetActive(false);
@@ -72,10 +76,9 @@ namespace Start
 			gpsObject.AddComponent<MeshFilter>();
 			gpsObject.AddComponent<GPSPath>();
 			Label gpsText = StatusText(root, "GPSStatus");
+			gpsText.Text = "GPS: no target";
 			gps.onPatchChanged += () => gpsText.Text = gps.pathPointsPositions.Count == 0 ? "GPS: no path"
 				: "GPS path: " + gps.pathPointsPositions.Count + " points, " + gps.PathLength.ToString("0.#") + " m, from " + gps.pathPointsPositions[0] + " to " + gps.pathPointsPositions[gps.pathPointsPositions.Count - 1];
-			Vector3 target = TrafficNet + new Vector3(40f, 0f, 0f);
-			gps.SetTargetPoint(gps.FindClosestTrafficPoints(target, false), target);
 			StatusText(root, "TrafficStatus").gameObject.AddComponent<TrafficReport>();
 
 			StopSign(root);

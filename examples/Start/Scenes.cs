@@ -77,6 +77,7 @@ namespace Start
 			GameTraffic(Make("Traffic").transform);
 			GameGarage(Make("Garage").transform);
 			GameFlow(Make("Flow").transform);
+			GameGps(Make("GPS UI").transform);
 			if (craft) GameCraft(Make("Craft").transform, type);
 		}
 	}

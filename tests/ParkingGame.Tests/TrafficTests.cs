@@ -92,6 +92,8 @@ namespace ParkingGame.Tests
 		{
 			BuildTrafficScene();
 			TrafficGPS gps = TrafficGPS.Instance;
+			Assert.Empty(gps.pathPointsPositions);
+			gps.SetTargetPoint(gps.FindClosestTrafficPoints(Net + new Vector3(40f, 0f, 0f), false), Net + new Vector3(40f, 0f, 0f));
 			Assert.Equal(9, gps.pathPointsPositions.Count);
 			Assert.Contains(Net, gps.pathPointsPositions);
 			Assert.Equal(Net + new Vector3(40f, 0f, 0f), gps.pathPointsPositions.Last());

@@ -105,7 +105,11 @@ namespace ParkingGame.Traffic_v2
 				cars.Add(wrapper);
 				if (TrafficGPS.Instance != null)
 				{
-					TrafficGPS.Instance.RegisterTrafficCar(car.transform);
+					GameObject icon = TrafficGPS.Instance.RegisterTrafficCar(car.transform);
+					if (icon != null)
+					{
+						icon.SetActive(true);
+					}
 				}
 			}
 			return wrapper;

@@ -7,12 +7,14 @@ namespace Start
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// The GPS's map parts, a UI in front of the game camera: the minimap camera high above the
-		/// vehicle (GPSCameraPlayer, the GPS's minimapCamera); the Minimap (GPSMiniMap), where the GPS
-		/// puts an icon (GPSMarker) for each traffic car; the full map GPSMap, closed at first, with the
-		/// route (GPSPath), the player's icon (GPSMarkerPlayer) and GPSMapGetTarget, so a tap on the map
-		/// chooses the GPS's target; MapButton opens and closes the map in the minimap's place
-		/// (GPSMapUITmp). The Minimap and Map readouts show where the icons and the route lie.
+		/// The GPS's map parts: the minimap camera high above the vehicle (GPSCameraPlayer, the GPS's
+		/// minimapCamera) and a UI in screen pixels: the Minimap (GPSMiniMap) at the top left, where the
+		/// GPS puts an icon (GPSMarker) for each traffic car; the full map GPSMap, closed at first, in
+		/// the screen's middle, one pixel a map unit (half a metre of the world, from the world's
+		/// origin), with the route (GPSPath), the player's icon (GPSMarkerPlayer) and GPSMapGetTarget,
+		/// so a tap on the map chooses the GPS's target; MapButton under the minimap opens and closes the
+		/// map in the minimap's place (GPSMapUITmp). The MinimapView and MapView readouts show where the
+		/// icons and the route lie.
 		/// </summary>
 		static void GameGps(Transform root)
 		{
@@ -24,8 +26,7 @@ namespace Start
 			gps.minimapCamera.orthographicSize = 90f;
 			minimapCamera.AddComponent<GPSCameraPlayer>();
 
-			GameObject ui = Make("GPSUI", root, new Vector3(-7f, 0.5f, -5f));
-			GameObject minimap = UIRect("Minimap", ui.transform, Vector3.zero, 0.01f);
+			GameObject minimap = UIRect("Minimap", root, new Vector3(130f, 590f, 0f), 0.5f);
 			GPSMiniMap miniMap = minimap.AddComponent<GPSMiniMap>();
 			GameObject icon = UIRect("TrafficCarIcon", minimap.transform, Vector3.zero, 1f);
 			icon.AddComponent<MeshRenderer>();
@@ -37,8 +38,8 @@ namespace Start
 			miniMap.trafficCarIconPrefab = icon;
 			Readout.Add(minimap.transform, "MinimapView", () => MinimapStatus(gps, minimap.transform));
 
-			GameObject map = UIRect("GPSMap", ui.transform, new Vector3(7f, -0.5f, 0f), 0.1f);
-			map.GetComponent<RectTransform>().sizeDelta = new Vector2(160f, 80f);
+			GameObject map = UIRect("GPSMap", root, new Vector3(Screen.width / 2f, Screen.height / 2f, 0f), 1f);
+			map.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
 			map.AddComponent<GPSMapGetTarget>();
 			map.AddComponent<CanvasRenderer>();
 			GPSPath route = map.AddComponent<GPSPath>();
@@ -51,14 +52,15 @@ namespace Start
 				+ "; route from " + Middle(route._vericles, 0) + " to " + Middle(route._vericles, route._vericles.Length - 2));
 			map.SetActive(false);
 
-			GPSMapUITmp mapUI = ui.AddComponent<GPSMapUITmp>();
+			GPSMapUITmp mapUI = root.gameObject.AddComponent<GPSMapUITmp>();
 			mapUI.minimap = minimap;
 			mapUI.map = map;
-			GameObject mapButton = Make("MapButton", ui.transform, new Vector3(0f, -2f, 0f));
+			GameObject mapButton = UIRect("MapButton", root, new Vector3(130f, 440f, 0f), 1f);
+			mapButton.GetComponent<RectTransform>().sizeDelta = new Vector2(120f, 40f);
 			mapButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(mapUI.OpenMap);
 		}
 
-		/// <summary>A UI element: its rect in the parent's, scaled from UI units to the parent's.</summary>
+		/// <summary>A UI element at a place in its parent, scaled from its UI units to the parent's.</summary>
 		static GameObject UIRect(string name, Transform parent, Vector3 position, float scale)
 		{
 			GameObject go = new GameObject(name, typeof(RectTransform));

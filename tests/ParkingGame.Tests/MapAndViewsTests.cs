@@ -108,6 +108,9 @@ namespace ParkingGame.Tests
 		[Fact]
 		public void TheWaypointLabelsFaceTheCameraTheCoinTurnsAsItAndTheSideCameraKeepsBehindTheCar()
 		{
+			// A coin taken in an earlier test stays taken (and hidden) for the run.
+			var kept = typeof(ParkingGame.Pickups.PersistentPickup).GetField("keptState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+			((ParkingGame.Levels.PersistentLevelState)kept).ObjectsState.Clear();
 			Vehicle vehicle = LoadGame();
 			Drive(1f, 1f, 30);
 			Host.RunFrames(2);
@@ -119,6 +122,22 @@ namespace ParkingGame.Tests
 			Transform side = GameObject.Find("Side Camera").transform;
 			Assert.Equal(vehicle.transform.position + new Vector3(0f, 10f, -10f), side.position);
 			Assert.True(Vector3.Distance((vehicle.transform.position - side.position).normalized, side.forward) < 0.001f);
+		}
+
+		[Fact]
+		public void TheFrameRateIsCappedAndTheFarClipFieldSetsTheGameCamerasFarClipPlane()
+		{
+			Application.targetFrameRate = -1;
+			LoadGame();
+			Assert.Equal(30, Application.targetFrameRate);
+			Camera gameCamera = GameObject.Find("Game Camera").GetComponent<Camera>();
+			Assert.Contains("1000", Host.GuiTexts);
+			Host.TypeText("800");
+			Host.RunFrames(2);
+			Assert.Equal(800f, gameCamera.farClipPlane);
+			Host.TypeText("far");
+			Host.RunFrames(2);
+			Assert.Equal(800f, gameCamera.farClipPlane);
 		}
 
 		[Fact]

@@ -232,8 +232,10 @@ namespace ParkingGame.Tests
 			Start.Scenes.Register();
 			Host.LoadScene(UnitySceneManager.GameSceneName);
 			Host.RunFrames(2);
-			// The path runs from the net's point nearest the player's car, at the origin, to the net's east end.
+			// The path runs from the net's point nearest the player's car, at the origin, to the net's east end, tapped on the map.
 			Assert.Equal(Vector3.zero, GameManager.Instance.Vehicle.transform.position);
+			Start.Program.Tap("MapButton");
+			Start.Program.Tap("GPSMap", new Vector2(50f, 0f));
 			Assert.Equal("GPS path: 9 points, 80 m, from " + (Net + new Vector3(-40f, 0f, 0f)) + " to " + (Net + new Vector3(40f, 0f, 0f)), Text("GPSStatus"));
 
 			string traffic = null;

@@ -1,6 +1,6 @@
 // The start: plays Unity's part for the game. It registers a builder for each scene the game names, loads the menu,
 // runs frames and takes host events from standard input, one a line:
-//   frames N | tap NAME [DX DY] | drag NAME DX DY [FRAMES] | gui LABEL | type [TEXT] | pause on|off | key K [up] | axis NAME VALUE | show | quit
+//   frames N | tap NAME [DX DY] | drag NAME DX DY [FRAMES] | gui LABEL | type [#N] [TEXT] | pause on|off | key K [up] | axis NAME VALUE | show | quit
 using System;
 using System.IO;
 using System.Linq;
@@ -49,7 +49,18 @@ namespace Start
 					if (d.Length < 3) { Console.WriteLine("drag NAME DX DY [FRAMES]"); break; }
 					Drag(d[0], Number(d[1]), Number(d[2]), d.Length > 3 ? (int)Number(d[3]) : 10);
 					break;
-				case "type": Host.TypeText(parts.Length > 1 ? parts[1] : null); Host.RunFrames(2); break;
+				case "type":
+					int field = 0;
+					string typed = parts.Length > 1 ? arg : null;
+					if (typed != null && typed.StartsWith("#"))
+					{
+						string[] f = typed.Split(new[] { ' ' }, 2);
+						int.TryParse(f[0].Substring(1), out field);
+						typed = f.Length > 1 ? f[1] : "";
+					}
+					Host.TypeText(typed, field);
+					Host.RunFrames(2);
+					break;
 				case "pause": Host.ApplicationPause(arg != "off"); Host.RunFrames(1); break;
 				case "key":
 					string[] k = arg.Split(' ');
@@ -137,6 +148,7 @@ namespace Start
 				else Console.WriteLine("  " + line);
 			}
 			if (Host.GuiTexts.Count > 0) Console.WriteLine("  gui text: " + string.Join(" | ", Host.GuiTexts));
+			if (Host.GuiFields.Count > 0) Console.WriteLine("  gui fields: " + string.Join(" | ", Host.GuiFields.Select((f, i) => "#" + (i + 1) + " " + f)));
 			if (Host.GuiButtons.Count > 0) Console.WriteLine("  gui: " + string.Join(" | ", Host.GuiButtons));
 			foreach (string line in readouts) Console.WriteLine("  readout " + line);
 		}

@@ -131,7 +131,7 @@ namespace ParkingGame.Tests
 			LoadGame();
 			Assert.Equal(30, Application.targetFrameRate);
 			Camera gameCamera = GameObject.Find("Game Camera").GetComponent<Camera>();
-			Assert.Contains("1000", Host.GuiTexts);
+			Assert.Contains("1000", Host.GuiFields);
 			Host.TypeText("800");
 			Host.RunFrames(2);
 			Assert.Equal(800f, gameCamera.farClipPlane);

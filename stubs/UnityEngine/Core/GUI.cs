@@ -90,8 +90,11 @@ namespace UnityEngine
 		static List<string> buttons = new List<string>();
 		internal static List<string> lastTexts = new List<string>();
 		static List<string> texts = new List<string>();
-		/// <summary>What the host typed for the next text field drawn.</summary>
+		internal static List<string> lastFields = new List<string>();
+		static List<string> fields = new List<string>();
+		/// <summary>What the host typed for the next text field drawn: the field's number in drawing order (1 up), 0 for the first.</summary>
 		internal static string typedText;
+		internal static int typedField;
 
 		public static GUISkin skin { get; set; } = new GUISkin();
 		public static Color color { get; set; } = Color.white;
@@ -102,11 +105,12 @@ namespace UnityEngine
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 		public static bool changed { get; set; }
 
-		internal static void BeginFrame() { buttons = new List<string>(); texts = new List<string>(); clickTaken = false; }
+		internal static void BeginFrame() { buttons = new List<string>(); texts = new List<string>(); fields = new List<string>(); clickTaken = false; }
 		internal static void EndFrame()
 		{
 			lastButtons = buttons;
 			lastTexts = texts;
+			lastFields = fields;
 			if (pendingClick != null && !clickTaken) Debug.LogWarning("No OnGUI button labelled '" + pendingClick + "' this frame");
 			pendingClick = null;
 		}
@@ -124,11 +128,11 @@ namespace UnityEngine
 		/// <summary>A text drawn this frame.</summary>
 		internal static void Drawn(string text) { if (!string.IsNullOrEmpty(text)) texts.Add(text); }
 
-		/// <summary>A text field drawn this frame: it takes the text the host typed, if any.</summary>
+		/// <summary>A text field drawn this frame: it takes the text the host typed for it, if any.</summary>
 		internal static string Field(string text)
 		{
-			if (typedText != null && enabled) { text = typedText; typedText = null; changed = true; }
-			Drawn(text);
+			fields.Add(text);
+			if (typedText != null && enabled && (typedField == 0 || typedField == fields.Count)) { text = typedText; typedText = null; changed = true; }
 			return text;
 		}
 

@@ -43,8 +43,13 @@ namespace UnityEngine
 		}
 		/// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to the active behaviours.</summary>
 		public static void ApplicationPause(bool paused) { PlayerLoop.SendApplicationPause(paused); }
-		/// <summary>Answers the open on-screen keyboard (a prompt), else the next one opened or the next OnGUI text field drawn; null cancels an open keyboard.</summary>
-		public static void TypeText(string text) { TouchScreenKeyboard.Type(text); }
+		/// <summary>
+		/// Answers the open on-screen keyboard (a prompt), else the next one opened or the next OnGUI text field drawn (the
+		/// field-th in drawing order, when field is above 0); null cancels an open keyboard.
+		/// </summary>
+		public static void TypeText(string text, int field = 0) { GUI.typedField = field; TouchScreenKeyboard.Type(text); }
+		/// <summary>The values of the OnGUI text fields drawn in the last frame, in drawing order.</summary>
+		public static IList<string> GuiFields { get { return GUI.lastFields; } }
 		/// <summary>The texts (labels, boxes, text fields) that OnGUI drew in the last frame.</summary>
 		public static IList<string> GuiTexts { get { return GUI.lastTexts; } }
 		/// <summary>The OnGUI button with this label returns true in the next frame.</summary>

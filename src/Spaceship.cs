@@ -131,14 +131,14 @@ public class Spaceship : Vehicle
 					forceInputMultiplier = throttle;
 					if (forceInputMultiplier != 0f)
                     {
-						GetComponent<Rigidbody>().AddRelativeForce(-thrusters[i].transform.forward * thrusters[i].maxForce * forceInputMultiplier);
+						GetComponent<Rigidbody>().AddRelativeForce(transform.InverseTransformDirection(-thrusters[i].transform.forward) * thrusters[i].maxForce * forceInputMultiplier);
 					}
 					break;
 				case Thruster.ThrusterType.Brakes:
 					forceInputMultiplier = brakes;
 					if (forceInputMultiplier != 0f)
                     {
-						GetComponent<Rigidbody>().AddRelativeForce(-thrusters[i].transform.forward * thrusters[i].maxForce * forceInputMultiplier);
+						GetComponent<Rigidbody>().AddRelativeForce(transform.InverseTransformDirection(-thrusters[i].transform.forward) * thrusters[i].maxForce * forceInputMultiplier);
 					}
 					break;
 				case Thruster.ThrusterType.Horizontal:

@@ -197,6 +197,7 @@ namespace Start
 			surface.hqWater.AddComponent<WaterScript>();
 
 			GameObject boat = Make("PlayerBoat", root);
+			boat.layer = LayerMask.NameToLayer("Vehicle");
 			Rigidbody body = boat.AddComponent<Rigidbody>();
 			body.useGravity = false;
 			body.freezeRotation = true;
@@ -221,6 +222,7 @@ namespace Start
 		static void GameSpaceship(Transform root)
 		{
 			GameObject ship = Make("PlayerSpaceship", root);
+			ship.layer = LayerMask.NameToLayer("Vehicle");
 			Rigidbody body = ship.AddComponent<Rigidbody>();
 			body.useGravity = false;
 			body.mass = 1000f;

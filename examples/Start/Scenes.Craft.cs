@@ -16,7 +16,7 @@ namespace Start
 		/// The chosen craft in place of the car, at the level's start (GameManager places it), with the input
 		/// holder (PlayerInput, steering options) and the vehicle settings the cameras read when the scene has none, its speed text (Velocity) and its
 		/// touch controls: the airplane (FlightSimulator) on a runway 100 units long with its FlightManager,
-		/// finish monitor, flight camera, cockpit arrows, throttle lever, joystick, invert and brake buttons;
+		/// finish monitor, flight camera, cockpit arrows, wing loop, engine smog, throttle lever, two joysticks, invert and brake buttons;
 		/// the boat (Boat, BoatController) on the water with its rudders, propellers, wheel indicator,
 		/// steering buttons and pedals; the spaceship (Spaceship with touch input) with its thrusters, steering
 		/// buttons and pedals. Call it instead of GameVehicles when the vehicle type is not Car, after GameFlow
@@ -85,6 +85,12 @@ namespace Start
 			prop.FastPropeller3 = CraftBlade(propeller.transform, "FastPropeller3");
 			model.AddComponent<activateTrails>();
 			Make("WingTrail", model.transform).AddComponent<ParticleEmitter>();
+			// The wings' loop (a blank placeholder clip) and the engine's start burst and smog.
+			model.AddComponent<Animation>().AddClip(new AnimationClip { name = "wing", length = 1f }, "wing");
+			model.AddComponent<WignAnim>();
+			ConcordeEngineSmog engine = model.AddComponent<ConcordeEngineSmog>();
+			engine.startEngine = Make("StartEngine", model.transform, new Vector3(0f, 1.5f, -3f)).AddComponent<ParticleSystem>();
+			engine.smog = Make("Smog", model.transform, new Vector3(0f, 1.5f, -3f)).AddComponent<ParticleSystem>();
 
 			FlightSimulator sim = plane.AddComponent<FlightSimulator>();
 			sim.rayPoint = Make("RayPoint", plane.transform, new Vector3(0f, 0.5f, 0f));
@@ -93,6 +99,8 @@ namespace Start
 			sim.propellerSound = new PropellerSound { sound = plane.AddComponent<AudioSource>() };
 			sim.propellerSound.sound.clip = new AudioClip { name = "Propeller", length = 1f };
 			plane.AddComponent<ShowVelocity>().font = Make("Velocity", root).AddComponent<exSpriteFont>();
+			Readout.Add(root, "FlightEffects", () => "Wing x" + model.GetComponent<Animation>()["wing"].speed.ToString("0.00")
+				+ (engine.smog.isPlaying ? ", smog " + engine.smog.startSpeed.ToString("0.0") : ", no smog"));
 
 			GameObject flight = Make("FlightManager", root);
 			FlightManager manager = flight.AddComponent<FlightManager>();
@@ -130,6 +138,16 @@ namespace Start
 			stick.joystickOuterRing.AddComponent<exSprite>();
 			stick.joystickPad = Make("JoystickPad", stick.joystickTotal.transform);
 			stick.joystickPad.AddComponent<exSprite>();
+
+			// The plain stick of the same axes, above the first.
+			GameObject simple = Make("SimpleJoystick", controls.transform, new Vector3(-5.5f, 1.5f, 0f));
+			simple.AddComponent<BoxCollider>().size = new Vector3(3f, 3f, 0.1f);
+			simple.AddComponent<ObserverCollider>();
+			JoystickController simpleStick = simple.AddComponent<JoystickController>();
+			simpleStick.joystickRange = 1f;
+			simpleStick.joystickTotal = Make("SimpleJoystickTotal", simple.transform);
+			simpleStick.joystickOuterRing = Make("SimpleJoystickRing", simpleStick.joystickTotal.transform);
+			simpleStick.joystickPad = Make("SimpleJoystickPad", simpleStick.joystickTotal.transform);
 
 			GameObject invert = Make("InvertJoystickButton", controls.transform, new Vector3(-8f, -1f, 0f));
 			invert.AddComponent<BoxCollider>().size = new Vector3(1.2f, 1.2f, 0.1f);

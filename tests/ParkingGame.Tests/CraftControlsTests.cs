@@ -4,8 +4,8 @@ using Xunit;
 
 namespace ParkingGame.Tests
 {
-	/// <summary>The crafts' rounds on the level's way, and the spaceship's brake after a turn.</summary>
-	public class CraftRoundsTests : HostTest
+	/// <summary>The crafts' rounds on the level's way, the spaceship's brake after a turn and the airplane's stick and effects.</summary>
+	public class CraftControlsTests : HostTest
 	{
 		static Vehicle LoadCraft(VehicleType type)
 		{
@@ -50,6 +50,41 @@ namespace ParkingGame.Tests
 			Host.RunFrames(50);
 			Assert.True(Vector3.Angle(body.velocity - before, -ship.transform.forward) < 5f);
 			Assert.True(body.velocity.magnitude < before.magnitude - 3f);
+		}
+
+		[Fact]
+		public void TheAirplanesWingsAndEngineSmogFollowItsThrottleAndSpeed()
+		{
+			Vehicle plane = LoadCraft(VehicleType.Airplane);
+			Animation wings = GameObject.Find("Model").GetComponent<Animation>();
+			ParticleSystem smog = GameObject.Find("Smog").GetComponent<ParticleSystem>();
+			Host.RunFrames(5);
+			Assert.True(wings.IsPlaying("wing"));
+			Assert.Equal(0.5f, wings["wing"].speed);
+			Assert.False(smog.isPlaying);
+
+			Host.SetAxis("Vertical", 1f);
+			Host.RunFrames(100);
+			Assert.True(GameObject.Find("StartEngine").GetComponent<ParticleSystem>().isPlaying);
+			Assert.True(smog.isPlaying);
+			Assert.InRange(smog.startSpeed, plane.Velocity - 0.2f, plane.Velocity);
+			Assert.Equal(1.2f, wings["wing"].speed, 2);
+		}
+
+		[Fact]
+		public void ThePlainStickFeedsPitchWhileHeld()
+		{
+			LoadCraft(VehicleType.Airplane);
+			Host.Touch(1, ScreenPoint("SimpleJoystick"), TouchPhase.Began);
+			Host.RunFrames(2);
+			Host.Touch(1, ScreenPoint("SimpleJoystick", Vector3.up * 2f), TouchPhase.Moved);
+			Host.RunFrames(30);
+			Assert.True(PlayerInput.Instance.CyclicUpDown > 0.5f);
+			Assert.True(FlightManager.Instance.joystickIsInUse);
+			Host.Touch(1, ScreenPoint("SimpleJoystick", Vector3.up * 2f), TouchPhase.Ended);
+			Host.RunFrames(2);
+			Assert.Equal(0f, PlayerInput.Instance.CyclicUpDown);
+			Assert.False(FlightManager.Instance.joystickIsInUse);
 		}
 	}
 }

@@ -70,6 +70,8 @@ namespace Start
 			Rigidbody body = plane.AddComponent<Rigidbody>();
 			body.useGravity = false;
 			body.mass = 20000f;
+			// Its turning dies away once the stick is let go.
+			body.angularDrag = 2f;
 			// The fuselage clears the ground; only the three wheels touch it.
 			plane.AddComponent<BoxCollider>().center = new Vector3(0f, 1.5f, 0f);
 			plane.GetComponent<BoxCollider>().size = new Vector3(2f, 1f, 6f);
@@ -244,6 +246,8 @@ namespace Start
 			Rigidbody body = ship.AddComponent<Rigidbody>();
 			body.useGravity = false;
 			body.mass = 1000f;
+			// Its turning dies away once the steering is let go.
+			body.angularDrag = 2f;
 			ship.AddComponent<BoxCollider>().size = new Vector3(3f, 1f, 6f);
 			ship.AddComponent<TouchSpaceshipController>();
 			Spaceship spaceship = ship.AddComponent<Spaceship>();

@@ -35,21 +35,35 @@ namespace ParkingGame.Tests
 			Rigidbody body = ship.GetComponent<Rigidbody>();
 			Host.SetAxis("Vertical", 1f);
 			Host.RunFrames(50);
-			// Turned right, then steered back until it no longer spins.
+			// Turned right, then let go until it no longer spins.
 			Host.SetAxis("Horizontal", 1f);
-			Host.RunFrames(40);
-			Host.SetAxis("Horizontal", -1f);
 			Host.RunFrames(40);
 			Host.SetAxis("Horizontal", 0f);
 			Host.SetAxis("Vertical", 0f);
-			Host.RunFrames(1);
-			Assert.True(ship.transform.eulerAngles.y > 30f && ship.transform.eulerAngles.y < 45f);
+			Host.RunFrames(150);
+			Assert.True(body.angularVelocity.magnitude < 0.01f);
+			Assert.InRange(ship.transform.eulerAngles.y, 20f, 60f);
 
 			Vector3 before = body.velocity;
 			Host.SetAxis("Vertical", -1f);
 			Host.RunFrames(50);
 			Assert.True(Vector3.Angle(body.velocity - before, -ship.transform.forward) < 5f);
 			Assert.True(body.velocity.magnitude < before.magnitude - 3f);
+		}
+
+		[Fact]
+		public void TheStickDraggedAtSpeedLiftsTheAirplaneOffTheRunwayAndItStopsPitchingOnRelease()
+		{
+			FlightSimulator plane = (FlightSimulator)LoadCraft(VehicleType.Airplane);
+			Rigidbody body = plane.GetComponent<Rigidbody>();
+			Host.SetAxis("Vertical", 1f);
+			Host.RunFrames(250);
+			Assert.True(plane.planeIsOnLand);
+			Start.Program.Drag("Joystick", 0f, -60f, 40);
+			Host.RunFrames(100);
+			Assert.False(plane.planeIsOnLand);
+			Assert.True(body.velocity.y > 5f);
+			Assert.True(body.angularVelocity.magnitude < 0.05f);
 		}
 
 		[Fact]

@@ -8,8 +8,8 @@ namespace UnityEngine
 	/// <summary>
 	/// A body that Physics.Simulate moves by its velocity and turns by its angular velocity (radians per
 	/// second about world axes) once per fixed step. Forces are gathered between steps and turned into
-	/// velocity at the next step. There is no gravity, drag, inertia tensor or contact response: torque is
-	/// divided by mass, as if the body had unit inertia per unit mass.
+	/// velocity at the next step. There is no gravity, linear drag, inertia tensor or contact response: torque is
+	/// divided by mass, as if the body had unit inertia per unit mass. Angular drag slows the turning each step.
 	/// </summary>
 	public class Rigidbody : Component
 	{
@@ -32,6 +32,8 @@ namespace UnityEngine
 		public bool detectCollisions { get; set; } = true;
 		/// <summary>When on, the body is never turned by its angular velocity or by torques.</summary>
 		public bool freezeRotation { get; set; }
+		/// <summary>Each step the angular velocity loses this share per second (Unity's default 0.05).</summary>
+		public float angularDrag { get; set; } = 0.05f;
 		/// <summary>Local point that AddForceAtPosition takes torque about; the transform's origin by default.</summary>
 		public Vector3 centerOfMass { get; set; }
 		public RigidbodyInterpolation interpolation { get; set; }
@@ -128,7 +130,7 @@ namespace UnityEngine
 
 			linearVelocity += acceleration * dt + velocityChange;
 			if (freezeRotation) spin = Vector3.zero;
-			else spin += angularAcceleration * dt + angularVelocityChange;
+			else spin = (spin + angularAcceleration * dt + angularVelocityChange) * Mathf.Max(0f, 1f - angularDrag * dt);
 
 			Transform t = transform;
 			if (linearVelocity.sqrMagnitude > 0f) t.position += linearVelocity * dt;

@@ -36,7 +36,7 @@ namespace Start
 		/// <summary>
 		/// The time-scale field, the demo "Menu" button, the debug label, the scenery-name field and the lightmap debug
 		/// (the GUIObjectEnabler's "Time Scale", "Level Settings" and "Lightmap Debug" buttons show and hide them;
-		/// typed text goes to the first field shown, so only the time scale is shown at first), and the SettingsLoader. When
+		/// the scenery-name field is hidden at first), and the SettingsLoader. When
 		/// PARKING_CAR_SETTINGS_URL points at a folder of "&lt;car&gt;.txt" files (file:// or a local http address),
 		/// the player car's settings ("PlayerCar.txt") are fetched once the scene runs and applied to it; the
 		/// debug label tells the outcome.

@@ -155,15 +155,15 @@ namespace ParkingGame.Tests
 			LoadMenu();
 			Host.ClickGui("LOAD game");
 			Host.RunFrames(3);
-			Host.TypeText("0.5");
+			Host.TypeText("0.5", Host.GuiFields.IndexOf("1") + 1);
 			Host.RunFrames(2);
 			Assert.Equal(0.5f, Time.timeScale);
 
 			Host.ClickGui("Time Scale");
 			Host.RunFrames(1);
 			Host.ClickGui("Level Settings");
-			Host.RunFrames(1);
-			Host.TypeText("Harbour");
+			Host.RunFrames(2);
+			Host.TypeText("Harbour", Host.GuiFields.IndexOf(Settings.GameSettings.Instance.levelSettings.SceneryName) + 1);
 			Host.RunFrames(2);
 			Assert.Equal("Harbour", Settings.GameSettings.Instance.levelSettings.SceneryName);
 			Assert.Equal(0.5f, Time.timeScale);

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Ad provider over the Valvitix banner SDK. The SDK has no ad to give, so every request fails.
+/// Ad provider over the Valvitix banner SDK. The SDK has no ad to give, so every ad request fails; the
+/// more-games window shows the more-games feed's apps.
 /// </summary>
 public class ValvitixAdsProvider : MonoBehaviour, IProvider, IAdsProvider
 {
@@ -46,8 +47,11 @@ public class ValvitixAdsProvider : MonoBehaviour, IProvider, IAdsProvider
 		return false;
 	}
 
+	/// <summary>
+	/// The more-games window, with the apps of the ad network's more-games feed.
+	/// </summary>
 	public bool ShowMoreGames(string variant)
 	{
-		return false;
+		return ValvitixMoreGamesWindowManager.Instance.ShowMoreGames();
 	}
 }

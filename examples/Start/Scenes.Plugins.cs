@@ -98,6 +98,13 @@ namespace Start
 
 			menus.parent.Find("GUI Camera").gameObject.AddComponent<DragObserverPMGUI>();
 
+			Transform moreGamesWindow = MenuUIWindow(menus, ValvitixMoreGamesWindowManager.WindowName, "More games").transform;
+			PluginsButton(moreGamesWindow, "MoreGamesBackButton", new Vector3(-4f, -3f, 0f)).AddComponent<MenuBackCommand>();
+			for (int i = 0; i < 3; i++)
+			{
+				MoreGamesTile(moreGamesWindow, "MoreGamesApp" + i, new Vector3(-3f + 3f * i, 1f, 0f));
+			}
+
 			Transform shop = MenuUIWindow(menus, "Shop", "Shop").transform;
 			PluginsButton(shop, "ShopBackButton", new Vector3(-4f, -3f, 0f)).AddComponent<MenuBackCommand>();
 		}
@@ -126,6 +133,29 @@ namespace Start
 			target.enabled = touched;
 			icon.AddComponent<PMInteractiveIconController>().colliderPMGUI = target;
 			return picture;
+		}
+
+		/// <summary>
+		/// A tile of the more-games window (the window's app prefab): its frame holds the installed and not-installed
+		/// marks, the rating stars (five empty, five filled), the app's icon and name.
+		/// </summary>
+		static void MoreGamesTile(Transform window, string name, Vector3 position)
+		{
+			GameObject tile = Make(name, window, position);
+			Transform frame = Make("Frame", tile.transform).transform;
+			Make("HasApp", frame);
+			Make("DontHaveApp", frame);
+			Transform stars = Make("Stars", frame).transform;
+			for (int i = 0; i < 10; i++)
+			{
+				Make("Star" + i, stars).AddComponent<UnityEngine.UI.Image>();
+			}
+			UnityEngine.UI.RawImage icon = Make(name + "Icon", frame).AddComponent<UnityEngine.UI.RawImage>();
+			icon.enabled = false;
+			UnityEngine.UI.Text title = Make(name + "Name", frame, new Vector3(0f, -0.8f, 0f)).AddComponent<UnityEngine.UI.Text>();
+			BRANODEX.MoreGames.AppIcon appIcon = tile.AddComponent<BRANODEX.MoreGames.AppIcon>();
+			appIcon.icon = icon;
+			appIcon.appName = title;
 		}
 
 		/// <summary>A text that a ShowElementWith… component shows or hides.</summary>

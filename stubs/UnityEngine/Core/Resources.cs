@@ -24,6 +24,7 @@ namespace UnityEngine
 			string name = Path.GetFileName(path);
 			if (type == typeof(Object) || type == typeof(GameObject)) return new GameObject(name, false);
 			if (typeof(ScriptableObject).IsAssignableFrom(type)) { ScriptableObject s = ScriptableObject.CreateInstance(type); s.name = name; return s; }
+			if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(1, 1) { name = name };
 			if (type.IsAbstract || typeof(Component).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
 			Object blank = (Object)Activator.CreateInstance(type);
 			blank.name = name;

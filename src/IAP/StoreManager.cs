@@ -458,15 +458,20 @@ namespace IAP
 		}
 
 		/// <summary>
-		/// No offer wall provider is set up in this build.
+		/// An offer wall is there when the platform started an offer wall provider.
 		/// </summary>
 		public bool IsOfferWallAvailable()
 		{
-			return false;
+			return PlatformPluginManager.GetProviders<IOfferWallProvider>().Count > 0;
 		}
 
 		public void OpenOfferWall(string variant)
 		{
+			foreach (IOfferWallProvider provider in PlatformPluginManager.GetProviders<IOfferWallProvider>())
+			{
+				provider.ShowOfferWall();
+				return;
+			}
 			Debug.Log("Store: no offer wall available (" + variant + ")");
 		}
 

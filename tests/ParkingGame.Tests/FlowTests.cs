@@ -210,22 +210,6 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void TheAchievementCommandReportsTheAchievement()
-		{
-			RegisterAchievementCommand command = null;
-			Host.Build(() =>
-			{
-				GameObject go = new GameObject("AchievementButton");
-				go.AddComponent<Button>();
-				command = go.AddComponent<RegisterAchievementCommand>();
-			});
-			Host.RunFrames(1);
-			command.GetComponent<Button>().HandleColliderTouchUp(null);
-			Assert.Equal(100f, AchievementManager.Progress["achievement_Achievement01"]);
-			Assert.False(LeaderboardManager.Instance.IsLeaderboardsAvailable());
-		}
-
-		[Fact]
 		public void ScoreRulesKeepOneEntryPerLevelSlotAndTheSlotsKey()
 		{
 			Assert.Empty(ScoreRules.ExtractScores(VehicleType.Car, null));

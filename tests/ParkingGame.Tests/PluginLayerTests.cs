@@ -126,13 +126,13 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void TheTestAchievementIsReportedAndTheAchievementsScreenCountsIt()
+		public void TheTestAchievementIsUnlockedOnTheGameServiceAndShownOnItsScreenWhileNoLeaderboardIsThere()
 		{
 			LoadMenu();
 			Tap("PluginsButton");
-			Tap("RegisterAchievementButton");
-			Assert.Equal(100f, ParkingGame.Achievements.AchievementManager.Progress["achievement_Achievement01"]);
-			Assert.Contains("Achievements: 1 reported", Output(() => Tap("AchievementsButton")));
+			Assert.Contains("Leaderboards are not available", Output(() => Tap("LeaderboardsButton")));
+			Assert.Contains("Game service: achievement_Achievement01 unlocked", Output(() => Tap("RegisterAchievementButton")));
+			Assert.Contains("Game service achievements: achievement_Achievement01 unlocked", Output(() => Tap("AchievementsButton")));
 		}
 
 		[Fact]

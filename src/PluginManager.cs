@@ -13,9 +13,9 @@ using UnityEngine;
 public class PluginManager : MonoBehaviour
 {
 	/// <summary>
-	/// Player preferences key holding the last downloaded remote parameters, one "key=value" a line.
+	/// File, among the config downloader's saved configs, holding the last downloaded remote config.
 	/// </summary>
-	const string RemoteParamsPrefKey = "PMRemoteParams";
+	const string SavedConfigFile = "PMRemoteConfig.xml";
 	const string ConfigUrlKey = "xmlUrl";
 
 	public static PluginManager Instance { get; private set; }
@@ -38,7 +38,7 @@ public class PluginManager : MonoBehaviour
 	static Dictionary<string, string> localParameters = new Dictionary<string, string>();
 	static Dictionary<string, string> remoteParameters = new Dictionary<string, string>();
 
-	PMXmlDownloader downloader;
+	PMConfigDownloader downloader;
 
 	private void Awake()
 	{
@@ -50,10 +50,10 @@ public class PluginManager : MonoBehaviour
 		Instance = this;
 		IsPluginManagerReady = false;
 		LoadLocalParameters();
-		remoteParameters = LoadSavedRemoteParameters();
-		downloader = gameObject.AddComponent<PMXmlDownloader>();
-		downloader.XmlDownloadedEvent += HandleXmlDownloaded;
-		downloader.XmlDownloadFailedEvent += HandleXmlDownloadFailed;
+		downloader = gameObject.AddComponent<PMConfigDownloader>();
+		downloader.ConfigDownloadedEvent += HandleConfigDownloaded;
+		downloader.ConfigDownloadFailedEvent += HandleXmlDownloadFailed;
+		remoteParameters = ParametersOf(downloader.LoadConfigFromFile(SavedConfigFile));
 	}
 
 	private void Start()
@@ -97,26 +97,34 @@ public class PluginManager : MonoBehaviour
 		}
 	}
 
-	static Dictionary<string, string> LoadSavedRemoteParameters()
+	/// <summary>
+	/// The parameters of a config: the root's child elements, name and text; the last of a repeated name wins.
+	/// </summary>
+	static Dictionary<string, string> ParametersOf(System.Xml.XmlDocument config)
 	{
 		Dictionary<string, string> result = new Dictionary<string, string>();
-		string saved = PlayerPrefs.GetString(RemoteParamsPrefKey, string.Empty);
-		foreach (string line in saved.Split('\n'))
+		if (config != null && config.DocumentElement != null)
 		{
-			int split = line.IndexOf('=');
-			if (split > 0)
+			foreach (System.Xml.XmlNode item in config.DocumentElement.ChildNodes)
 			{
-				result[line.Substring(0, split)] = line.Substring(split + 1);
+				result[item.Name] = item.InnerText;
 			}
 		}
 		return result;
 	}
 
+	/// <summary>
+	/// A downloaded config is saved, to be in force at the next start.
+	/// </summary>
+	void HandleConfigDownloaded(string url, System.Xml.XmlDocument config)
+	{
+		downloader.SaveConfigToFile(SavedConfigFile, config.OuterXml);
+		HandleXmlDownloaded(url, ParametersOf(config));
+	}
+
 	void HandleXmlDownloaded(string url, Dictionary<string, string> parameters)
 	{
 		remoteParameters = parameters;
-		PlayerPrefs.SetString(RemoteParamsPrefKey, string.Join("\n", parameters.Select(p => p.Key + "=" + p.Value.Replace("\n", " "))));
-		PlayerPrefs.Save();
 		Debug.Log("PluginManager: config refreshed from " + url);
 		SetReady();
 		PlatformPluginManager.OnConfigurationWasChanged();
@@ -250,7 +258,7 @@ public class PluginManager : MonoBehaviour
 		{
 			return false;
 		}
-		downloader.DownloadXml(url);
+		downloader.DownloadConfig(url);
 		return true;
 	}
 

@@ -116,6 +116,18 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void MoreGamesOpensTheWindowWithATilePerAppAndATileOpensItsStorePage()
+		{
+			LoadMenu("com.other.app;com.second.app");
+			Tap("PluginsButton");
+			Tap("MoreGamesButton");
+			Assert.Equal("moregames", MenuManager.Instance.CurrentMenu.name);
+			Assert.Equal("com.second.app", GameObject.Find("MoreGamesApp1Name").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Null(GameObject.Find("MoreGamesApp2"));
+			Assert.Contains("OpenURL: market://details?id=com.second.app", Output(() => Tap("MoreGamesApp1")));
+		}
+
+		[Fact]
 		public void LikingOpensTheLocalPageAndEndsTheOffer()
 		{
 			LoadMenu();

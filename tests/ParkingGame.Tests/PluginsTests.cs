@@ -40,6 +40,21 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void ADownloadedConfigIsSavedAndInForceAtTheNextStart()
+		{
+			string file = Path.Combine(Application.persistentDataPath, "config.xml");
+			File.WriteAllText(file, "<config><POPUP_TIME_LIMIT>12.5</POPUP_TIME_LIMIT></config>");
+			PluginManager first = MakeManager(file);
+			Host.RunFrames(1);
+			RunUntilReady();
+			Object.Destroy(first.gameObject);
+			Host.RunFrames(1);
+			File.Delete(file);
+			MakeManager(string.Empty);
+			Assert.Equal("12.5", PluginManager.GetRemoteParameter("POPUP_TIME_LIMIT"));
+		}
+
+		[Fact]
 		public void AFailedDownloadLeavesTheLocalValuesAndReportsFailure()
 		{
 			bool failed = false;

@@ -10,6 +10,7 @@ namespace Start
 		{
 			Host.RegisterScene(UnitySceneManager.MenuSceneName, BuildMenu);
 			Host.RegisterScene(UnitySceneManager.GameSceneName, BuildGame);
+			RegisterPrefabs();
 		}
 
 		static GameObject Make(string name, Transform parent = null, Vector3 position = default(Vector3))

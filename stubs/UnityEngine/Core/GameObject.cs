@@ -10,6 +10,8 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool inScene;
 		internal bool keepOnLoad;
+		/// <summary>Above 0 while a prefab asset is being built: objects made then are assets, outside the scene.</summary>
+		internal static int assetDepth;
 		bool isActive = true;
 		Transform ownTransform;
 
@@ -20,7 +22,7 @@ namespace UnityEngine
 		internal GameObject(string name, bool inScene, params Type[] types)
 		{
 			this.name = name;
-			this.inScene = inScene;
+			this.inScene = inScene && assetDepth == 0;
 			Type transformType = types.FirstOrDefault(t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
 			ownTransform = (Transform)Activator.CreateInstance(transformType, true);
 			ownTransform.owner = this;

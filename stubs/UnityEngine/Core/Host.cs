@@ -10,10 +10,13 @@ namespace UnityEngine
 		public static float FrameTime = 0.02f;
 		public static bool QuitRequested;
 		internal static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
+		internal static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>();
 
 		/// <summary>The builder runs when Application.LoadLevel names the scene; Awake and OnEnable follow once it has set the fields.</summary>
 		public static void RegisterScene(string name, Action build) { Scenes[name] = build; }
 		public static void LoadScene(string name) { Application.LoadLevel(name); }
+		/// <summary>Registers a prefab, e.g. <c>Host.RegisterPrefab("LevelElements/Cone", cone => cone.AddComponent&lt;BoxCollider&gt;())</c>: the first Resources.Load of the path builds the asset once, outside the scene (no messages; children made inside build are assets too), and Instantiate copies it with its components and children.</summary>
+		public static void RegisterPrefab(string path, Action<GameObject> build) { Prefabs[path] = build; Resources.Forget(path); }
 		/// <summary>Builds objects as a scene does: Awake and OnEnable run after build returns.</summary>
 		public static void Build(Action build) { PlayerLoop.Deferred(build); }
 
@@ -44,6 +47,8 @@ namespace UnityEngine
 			QuitRequested = false;
 			Application.loadedLevelName = "";
 			Scenes.Clear();
+			Prefabs.Clear();
+			Resources.Forget(null);
 		}
 	}
 }

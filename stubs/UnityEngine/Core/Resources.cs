@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Resources (text assets read from the Resources folder beside the program; other assets blank), TextAsset, ScriptableObject.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -14,9 +15,12 @@ namespace UnityEngine
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-		/// <summary>A file under the root with that path (any extension) is a TextAsset; anything else asked for is a blank placeholder of the type.</summary>
+		/// <summary>A registered prefab's asset (or its root's component of the type); a file under the root with that path (any extension) is a TextAsset; anything else asked for is a blank placeholder of the type.</summary>
 		public static Object Load(string path, Type type)
 		{
+			GameObject prefab = Prefab(path);
+			if (prefab != null && (type == typeof(Object) || type == typeof(GameObject))) return prefab;
+			if (prefab != null && typeof(Component).IsAssignableFrom(type)) return prefab.GetComponent(type);
 			string file = Find(path);
 			if (file != null && type.IsAssignableFrom(typeof(TextAsset)))
 				return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
@@ -40,6 +44,27 @@ namespace UnityEngine
 		public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
 		public static void UnloadAsset(Object asset) { }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+
+		static readonly Dictionary<string, GameObject> prefabAssets = new Dictionary<string, GameObject>();
+
+		/// <summary>The prefab registered for the path (Host.RegisterPrefab), built once as an asset outside the scene; null when none is registered.</summary>
+		static GameObject Prefab(string path)
+		{
+			if (!Host.Prefabs.TryGetValue(path, out Action<GameObject> build)) return null;
+			if (prefabAssets.TryGetValue(path, out GameObject asset) && asset != null) return asset;
+			asset = new GameObject(Path.GetFileName(path), false);
+			GameObject.assetDepth++;
+			try { build(asset); }
+			finally { GameObject.assetDepth--; }
+			return prefabAssets[path] = asset;
+		}
+
+		/// <summary>Drops the built asset of a path (all of them for null), so that the next Load builds it again.</summary>
+		internal static void Forget(string path)
+		{
+			if (path == null) prefabAssets.Clear();
+			else prefabAssets.Remove(path);
+		}
 
 		static string Find(string path)
 		{

@@ -51,6 +51,7 @@ public class ParticleWaypointVisualBuoy : WaypointVisual
 		base.transform.localScale = Vector3.one;
 		startingBounds = Util.CalculateObjectBounds(base.gameObject);
 		CreateOutline(startingBounds);
+		InitMaterials();
 	}
 
 	/// <summary>

@@ -8,11 +8,9 @@ namespace Start
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Level elements on the car's path (it starts at the origin facing +z, the level's parking place is at
-		/// z 20): two labeled waypoints to drive through in order, at z 5 and in the parking place (made again on
-		/// each level load, since loading a level clears the level elements), with the monitor that lets the round
-		/// finish only when both are visited; a coin (z 10) and the coin count; the comfort score; the message
-		/// display and the end-zone trigger (z 15) whose warning it shows on entering.
+		/// What the level elements report to, in the game scene (the elements themselves - waypoints, coins, the end-zone
+		/// warning - come from the level file, see Scenes.Levels.cs): the waypoint manager and the monitor that lets the
+		/// round finish only when a level's waypoints are all visited; the comfort score; the coin count; the message display.
 		/// </summary>
 		static void GameElements(Transform root)
 		{
@@ -22,11 +20,6 @@ namespace Start
 
 			GameObject comfort = Make("Comfort", root);
 			comfort.AddComponent<ComfortBar>().scores = comfort.AddComponent<exSpriteFont>();
-
-			GameObject coin = Make("Coin", root, new Vector3(0f, 0.5f, 10f));
-			coin.AddComponent<BoxCollider>().isTrigger = true;
-			coin.GetComponent<BoxCollider>().size = new Vector3(3f, 2f, 2f);
-			coin.AddComponent<PersistentCoin>();
 
 			GameObject coins = Make("Coins", root);
 			coins.AddComponent<exSpriteFont>();
@@ -40,35 +33,6 @@ namespace Start
 			MessageLabel label = message.AddComponent<MessageLabel>();
 			label.font = message.AddComponent<exSpriteFont>();
 			display.label = label;
-
-			GameObject warning = Make("EndZoneWarning", root, new Vector3(0f, 0.5f, 15f));
-			warning.AddComponent<BoxCollider>().isTrigger = true;
-			warning.GetComponent<BoxCollider>().size = new Vector3(6f, 2f, 2f);
-			warning.AddComponent<EndGameWarningTrigger>();
-
-			GameManager.InstanceInit += WaypointsOnLevelLoad;
-		}
-
-		static void WaypointsOnLevelLoad()
-		{
-			GameManager.InstanceInit -= WaypointsOnLevelLoad;
-			GameManager.Instance.LevelLoaded += Waypoints;
-		}
-
-		static void Waypoints()
-		{
-			for (int i = 0; i < 2; i++)
-			{
-				GameObject point = Make("Waypoint" + (i + 1), null, new Vector3(0f, 0.5f, 5f + 15f * i));
-				point.AddComponent<BoxCollider>().isTrigger = true;
-				point.GetComponent<BoxCollider>().size = new Vector3(6f, 2f, 2f);
-				LabeledWaypoint waypoint = point.AddComponent<LabeledWaypoint>();
-				waypoint.groupID = 0;
-				waypoint.index = i;
-				waypoint.message = (LabeledWaypoint.Message)i;
-				waypoint.font = Make("Label", point.transform).AddComponent<exSpriteFont>();
-			}
-			Make("WaypointGroup").AddComponent<WaypointGroup>().ID = 0;
 		}
 	}
 }

@@ -27,7 +27,10 @@ namespace Start
 			body.useGravity = false;
 			body.freezeRotation = true;
 			body.mass = 1300f;
-			car.AddComponent<BoxCollider>().size = new Vector3(1.8f, 1.4f, 4.2f);
+			// The body's collider two levels down, as in the car's prefab (level triggers look two parents up from it).
+			GameObject bodyCollider = Make("Body", Make("Colliders", car.transform).transform);
+			bodyCollider.layer = car.layer;
+			bodyCollider.AddComponent<BoxCollider>().size = new Vector3(1.8f, 1.4f, 4.2f);
 			Drivetrain drivetrain = car.AddComponent<Drivetrain>();
 			Axles axles = car.AddComponent<Axles>();
 			car.AddComponent<CarDynamics>();

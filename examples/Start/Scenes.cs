@@ -78,6 +78,7 @@ namespace Start
 			GameTraffic(Make("Traffic").transform);
 			GameGarage(Make("Garage").transform);
 			GameFlow(Make("Flow").transform);
+			GameLevels(Make("Levels").transform);
 			if (craft) GameCraft(Make("Craft").transform, type);
 		}
 	}

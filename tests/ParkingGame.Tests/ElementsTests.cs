@@ -1,4 +1,5 @@
 using ParkingGame.Gameplay;
+using ParkingGame.Levels;
 using ParkingGame.Pickups.Coins;
 using ParkingGame.Story;
 using ParkingGame.Waypoints;
@@ -35,16 +36,16 @@ namespace ParkingGame.Tests
 		public void DrivingThroughTheWaypointsVisitsThemInOrder()
 		{
 			LoadGame();
-			Waypoint first = GameObject.Find("Waypoint1").GetComponent<Waypoint>();
-			Waypoint second = GameObject.Find("Waypoint2").GetComponent<Waypoint>();
+			Waypoint first = FindWaypoint(0);
+			Waypoint second = FindWaypoint(1);
 			Assert.Same(first, WaypointManager.Instance.ActiveWaypoint);
 			Assert.False(WaypointManager.Instance.VisitedAll);
 
 			System.Collections.Generic.List<string> visits = new System.Collections.Generic.List<string>();
-			WaypointManager.Instance.WaypointVisited += (w, counted) => visits.Add(w.name + ":" + counted);
+			WaypointManager.Instance.WaypointVisited += (w, counted) => visits.Add(w.index + ":" + counted);
 			DriveUntil(() => WaypointManager.Instance.VisitedAll);
 
-			Assert.Equal(new[] { "Waypoint1:True", "Waypoint2:True" }, visits);
+			Assert.Equal(new[] { "0:True", "1:True" }, visits);
 			Assert.True(first.Visited && second.Visited);
 			Assert.Null(WaypointManager.Instance.ActiveWaypoint);
 		}
@@ -53,8 +54,8 @@ namespace ParkingGame.Tests
 		public void AWaypointEnteredOutOfOrderDoesNotCount()
 		{
 			LoadGame();
-			Waypoint first = GameObject.Find("Waypoint1").GetComponent<Waypoint>();
-			Waypoint second = GameObject.Find("Waypoint2").GetComponent<Waypoint>();
+			Waypoint first = FindWaypoint(0);
+			Waypoint second = FindWaypoint(1);
 			bool? result = null;
 			WaypointManager.Instance.WaypointVisited += (w, counted) => result = counted;
 
@@ -82,11 +83,16 @@ namespace ParkingGame.Tests
 			Assert.Equal(0f, comfort.currentPoints);
 		}
 
-		/// <summary>The coin, found even when it is picked (inactive), under the parent it shares with the coin count.</summary>
+		/// <summary>The level's coin, found even when it is picked (inactive), among the level's elements.</summary>
 		static PersistentCoin FindCoin()
 		{
-			Transform root = Object.FindObjectOfType<CollectedCoinsDisplay>().transform.parent;
-			return root.GetComponentsInChildren<PersistentCoin>(true)[0];
+			return System.Linq.Enumerable.First(LevelElementManager.Instance.Elements, e => e.GetComponent<PersistentCoin>() != null).GetComponent<PersistentCoin>();
+		}
+
+		/// <summary>The level file's waypoint with that index in its group.</summary>
+		static Waypoint FindWaypoint(int index)
+		{
+			return System.Linq.Enumerable.First(Object.FindObjectsOfType<Waypoint>(), w => w.index == index);
 		}
 
 		[Fact]
@@ -95,13 +101,9 @@ namespace ParkingGame.Tests
 			LoadGame();
 			PersistentCoin coin = FindCoin();
 			int before = PickupCoinManager.Instance.CurrentlyCollectedCoinsCount;
-			// Picked coins stay picked for the whole run, so an earlier test may have taken it already.
-			if (!coin.PickedUp)
-			{
-				DriveUntil(() => coin.PickedUp);
-				Assert.Equal(before + 1, PickupCoinManager.Instance.CurrentlyCollectedCoinsCount);
-				Assert.False(coin.gameObject.activeSelf);
-			}
+			DriveUntil(() => coin.PickedUp);
+			Assert.Equal(before + 1, PickupCoinManager.Instance.CurrentlyCollectedCoinsCount);
+			Assert.False(coin.gameObject.activeSelf);
 			int collected = PickupCoinManager.Instance.CurrentlyCollectedCoinsCount;
 
 			LoadGame();

@@ -410,8 +410,17 @@ namespace ParkingGame.Gameplay
 			return size;
 		}
 
+		/// <summary>
+		/// A crash into a level's obstacle lets it react and adds its time penalty to the round.
+		/// </summary>
 		private void HandleVehicleCollision(Collision collision)
 		{
+			Obstacle obstacle = collision.collider != null ? collision.collider.GetComponentInParent<Obstacle>() : null;
+			if (obstacle != null && GameState == GameState.Playing)
+			{
+				obstacle.ReactToCollision(collision);
+				PenaltyTime += obstacle.collisionPenalty;
+			}
 			if (GameState == GameState.Playing && GameConfigDataManager.Instance.Config.EndGameAtCrash)
 			{
 				EndGame(GameResult.Failed);

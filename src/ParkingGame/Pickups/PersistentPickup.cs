@@ -1,19 +1,20 @@
 using System.Collections.Generic;
+using DataManagement;
 using UnityEngine;
 using ParkingGame.Levels;
 
 namespace ParkingGame.Pickups
 {
 	/// <summary>
-	/// A pickup the vehicle takes by driving into its trigger. Once taken it stays taken for the rest of
-	/// the run: its state is kept by ElementGUID and given back when the level is loaded or restarted.
+	/// A pickup the vehicle takes by driving into its trigger. Once taken it stays taken: its state is
+	/// saved by ElementGUID and given back when the level is loaded or restarted, and at the game's next start.
 	/// </summary>
 	public class PersistentPickup : MonoBehaviour, IPersistentLevelObject
 	{
 		/// <summary>
-		/// States of the pickups taken so far, kept across level loads.
+		/// Where the states of the pickups taken so far are saved, kept across level loads and starts of the game.
 		/// </summary>
-		private static PersistentLevelState keptState = new PersistentLevelState { ObjectsState = new List<PersistentObjectState>() };
+		private const string KeptStatePath = "persistent_pickups";
 
 		[SerializeField]
 		private string elementGUID;
@@ -45,7 +46,7 @@ namespace ParkingGame.Pickups
 
 		protected virtual void Start()
 		{
-			foreach (PersistentObjectState state in keptState.ObjectsState)
+			foreach (PersistentObjectState state in LoadKeptState().ObjectsState)
 			{
 				if (state.ObjectGUID == ElementGUID)
 				{
@@ -71,12 +72,19 @@ namespace ParkingGame.Pickups
 		/// </summary>
 		protected virtual void OnPickedUp()
 		{
+			PersistentLevelState keptState = LoadKeptState();
 			keptState.ObjectsState.Add(new PersistentObjectState { ObjectGUID = ElementGUID, ObjectState = true });
+			new DocsDataManager().SaveData(KeptStatePath, keptState);
 			SetObjectState(true);
 			if (StateChanged != null)
 			{
 				StateChanged(this, true);
 			}
+		}
+
+		private static PersistentLevelState LoadKeptState()
+		{
+			return new DocsDataManager().LoadData<PersistentLevelState>(KeptStatePath) ?? new PersistentLevelState { ObjectsState = new List<PersistentObjectState>() };
 		}
 
 		/// <summary>

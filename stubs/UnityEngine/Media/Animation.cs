@@ -148,6 +148,10 @@ namespace UnityEngine
 		/// <summary>The default clip, played by Play().</summary>
 		public AnimationClip clip { get; set; }
 		public WrapMode wrapMode { get; set; }
+		/// <summary>As in Unity, on by default: the default clip plays when the component is enabled.</summary>
+		public bool playAutomatically { get; set; } = true;
+
+		void OnEnable() { if (playAutomatically && !isPlaying) Play(); }
 
 		/// <summary>States belong to this component; a copy made by Instantiate rebuilds its own from the clips.</summary>
 		List<AnimationState> States

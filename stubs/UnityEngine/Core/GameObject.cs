@@ -27,7 +27,7 @@ namespace UnityEngine
 			ownTransform = (Transform)Activator.CreateInstance(transformType, true);
 			ownTransform.owner = this;
 			this.components.Add(ownTransform);
-			if (inScene) PlayerLoop.Register(this);
+			if (this.inScene) PlayerLoop.Register(this);
 			foreach (Type t in types) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
 		}
 

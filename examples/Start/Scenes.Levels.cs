@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ParkingGame.Cameras;
 using ParkingGame.Gameplay;
 using ParkingGame.Levels;
@@ -52,6 +53,7 @@ namespace Start
 		static void GameLevels(Transform root)
 		{
 			Make("MineManager", root).AddComponent<MineManager>();
+			LevelReadouts(root);
 
 			GameObject story = Make("Story", root, new Vector3(0f, 1.5f, -5f));
 			StoryManager manager = story.AddComponent<StoryManager>();
@@ -68,6 +70,25 @@ namespace Start
 			tutorial.AddComponent<MenuWindow>();
 			tutorial.AddComponent<GameplayPausingMenu>();
 			FlowButton(tutorial.transform, "TutorialCloseButton", 0f).AddComponent<CloseMenuCommand>().menuName = "Tutorial_0";
+		}
+
+		/// <summary>The start's readouts of the level's elements: which there are, and the states the elements change.</summary>
+		static void LevelReadouts(Transform root)
+		{
+			Readout.Add(root, "LevelElements", () => string.Join(", ", LevelElementManager.Instance.Elements.Where(e => e != null)
+				.GroupBy(e => e.name).Select(g => g.Key + (g.Count() > 1 ? " x" + g.Count() : ""))));
+			Readout.Add(root, "ElementStates", () =>
+			{
+				List<string> states = new List<string>();
+				foreach (Animation a in Object.FindObjectsOfType<Animation>())
+					states.Add(a.name + " " + string.Join("+", a.Cast<AnimationState>().Where(st => a.IsPlaying(st.name)).Select(st => st.name).DefaultIfEmpty("still")));
+				foreach (ParticleSystem p in Object.FindObjectsOfType<ParticleSystem>()) states.Add(p.name + (p.isPlaying ? " playing" : " off"));
+				foreach (TrafficGroupTrigger t in Object.FindObjectsOfType<TrafficGroupTrigger>()) states.Add("traffic group " + t.trafficGroupID + (t.wasVisited ? " started" : " waiting"));
+				foreach (Mine m in Object.FindObjectsOfType<Mine>()) states.Add(m.CanApplyForce ? "mine armed" : "mine went off");
+				if (ActionCameraController.Instance != null) states.Add("action camera " + (ActionCameraController.Instance.cam.enabled ? "on" : "off"));
+				states.Add("penalty " + GameManager.Instance.PenaltyTime + " s; menu " + (MenuManager.Instance.CurrentMenu != null ? MenuManager.Instance.CurrentMenu.name : "none") + (GameManager.Instance.IsPaused ? ", paused" : ""));
+				return string.Join("; ", states);
+			});
 		}
 
 		static BoxCollider Trigger(GameObject go, Vector3 size)

@@ -49,7 +49,10 @@ namespace ParkingGame.Tests
 			Assert.Equal(new Vector3(-2.5f, 0f, 20f), cones[0].transform.position);
 			Assert.Equal("LevelElements/Cone", cones[0].elementPath);
 			Assert.NotNull(cones[1].GetComponent<BoxCollider>());
-			Assert.Equal(new[] { "Msg 1", "Msg 2" }, Object.FindObjectsOfType<ParkingGame.Waypoints.LabeledWaypoint>().OrderBy(w => w.index).Select(w => w.font.text));
+			ParkingGame.Waypoints.LabeledWaypoint[] waypoints = Object.FindObjectsOfType<ParkingGame.Waypoints.LabeledWaypoint>().OrderBy(w => w.index).ToArray();
+			Assert.Equal(new[] { "Msg 1", "Msg 2" }, waypoints.Select(w => w.font.text));
+			// The labels have turned to the camera, which looks down on the car.
+			Assert.InRange(Vector3.Angle(waypoints[0].font.transform.forward, ParkingGame.Cameras.CameraSettingsManager.Instance.CarCamera.transform.forward), 0f, 20f);
 			// The prefab is one asset, outside the scene: it never wakes and is not found there.
 			GameObject asset = Resources.Load<GameObject>("LevelElements/Cone");
 			Assert.Same(asset, Resources.Load("LevelElements/Cone"));

@@ -32,7 +32,7 @@ namespace Start
 			Host.RegisterPrefab("LevelElements/Trials_ActionCamInTrigger", ActionCamTrigger);
 			Host.RegisterPrefab("LevelElements/Trials_ActionCamOutTrigger", ActionCamTrigger);
 			Host.RegisterPrefab("LevelElements/NoEntrySign", NoEntrySign);
-			Host.RegisterPrefab("LevelElements/Coin", coin => { Trigger(coin, new Vector3(3f, 2f, 2f)); coin.AddComponent<PersistentCoin>(); });
+			Host.RegisterPrefab("LevelElements/Coin", Coin);
 			Host.RegisterPrefab("LevelElements/EndZoneWarning", w => { Trigger(w, new Vector3(6f, 2f, 2f)); w.AddComponent<EndGameWarningTrigger>(); });
 			Host.RegisterPrefab("LevelElements/WaypointGroup", group => group.AddComponent<WaypointGroup>());
 			Host.RegisterPrefab("LevelElements/LabeledWaypoint", point => Waypoint(point, "WaypointVisuals/Column"));
@@ -181,10 +181,19 @@ namespace Start
 			trigger.AddComponent<ActionCameraTriggerController>().spawnedCameraPositionObjects = new List<GameObject>();
 		}
 
-		/// <summary>A no-entry sign facing +z: its zone (start line) and end line, met by the Vehicle layer.</summary>
+		/// <summary>A coin to take on the way, its sprite turned as the camera.</summary>
+		static void Coin(GameObject coin)
+		{
+			Trigger(coin, new Vector3(3f, 2f, 2f));
+			coin.AddComponent<PersistentCoin>();
+			Make("CoinSprite", coin.transform, new Vector3(0f, 0.5f, 0f)).AddComponent<exSprite>().gameObject.AddComponent<RotateAsCamera>();
+		}
+
+		/// <summary>A no-entry sign facing +z, its board turning to the camera: its zone (start line) and end line, met by the Vehicle layer.</summary>
 		static void NoEntrySign(GameObject sign)
 		{
 			sign.AddComponent<NoEntrySign>();
+			Make("Board", sign.transform, new Vector3(3f, 2f, 0f)).AddComponent<SmartRotateToCamera>();
 			int vehicle = 1 << LayerMask.NameToLayer("Vehicle");
 			BoxCollider zone = Trigger(Make("Start Line", sign.transform, new Vector3(0f, 0f, 2f)), new Vector3(6f, 2f, 4f));
 			zone.gameObject.AddComponent<SignStartLineTrigger>().triggerLayer = vehicle;
@@ -199,8 +208,9 @@ namespace Start
 			LabeledWaypoint waypoint = point.AddComponent<LabeledWaypoint>();
 			GameObject label = Make("Label", point.transform, new Vector3(0f, 2f, 0f));
 			waypoint.font = label.AddComponent<exSpriteFont>();
-			label.AddComponent<SmartRotateToCamera>();
+			label.AddComponent<LookAtCamera>();
 			waypoint.waypointVisual = Resources.Load<WaypointVisual>(visual);
+			point.AddComponent<MRObjectDetectedOnRadar>().objectType = Radar3DObjectType.TARGET;
 		}
 
 		/// <summary>A waypoint's visual: one renderer with its own tinted material (the visual fades it).</summary>

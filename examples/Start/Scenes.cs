@@ -79,6 +79,7 @@ namespace Start
 			GameGarage(Make("Garage").transform);
 			GameFlow(Make("Flow").transform);
 			GameLevels(Make("Levels").transform);
+			GameGps(Make("GPS UI").transform);
 			if (craft) GameCraft(Make("Craft").transform, type);
 		}
 	}

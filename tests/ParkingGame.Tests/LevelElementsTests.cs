@@ -51,8 +51,6 @@ namespace ParkingGame.Tests
 			Assert.NotNull(cones[1].GetComponent<BoxCollider>());
 			ParkingGame.Waypoints.LabeledWaypoint[] waypoints = Object.FindObjectsOfType<ParkingGame.Waypoints.LabeledWaypoint>().OrderBy(w => w.index).ToArray();
 			Assert.Equal(new[] { "Msg 1", "Msg 2" }, waypoints.Select(w => w.font.text));
-			// The labels have turned to the camera, which looks down on the car.
-			Assert.InRange(Vector3.Angle(waypoints[0].font.transform.forward, ParkingGame.Cameras.CameraSettingsManager.Instance.CarCamera.transform.forward), 0f, 20f);
 			// The prefab is one asset, outside the scene: it never wakes and is not found there.
 			GameObject asset = Resources.Load<GameObject>("LevelElements/Cone");
 			Assert.Same(asset, Resources.Load("LevelElements/Cone"));
@@ -92,6 +90,8 @@ namespace ParkingGame.Tests
 			Assert.True(Element<TrafficGroupTrigger>().wasVisited);
 			Assert.False(Element<Mine>().CanApplyForce);
 			Assert.True(GameObject.Find("GateBar").GetComponent<Animation>().IsPlaying("open"));
+			// The sign's board has turned as the camera, which looks down on the car.
+			Assert.InRange(Vector3.Angle(GameObject.Find("Board").transform.forward, ParkingGame.Cameras.CameraSettingsManager.Instance.CarCamera.transform.forward), 0f, 20f);
 
 			Drive(40, 0.5f);
 			Assert.Contains(Object.FindObjectsOfType<AnimatedObstacle>(), cone => cone.GetComponent<Animation>().isPlaying);

@@ -72,6 +72,20 @@ namespace Start
 			FlowButton(tutorial.transform, "TutorialCloseButton", 0f).AddComponent<CloseMenuCommand>().menuName = "Tutorial_0";
 		}
 
+		/// <summary>A craft's body collider two levels down, as in its prefab (level triggers look two parents up from it).</summary>
+		static void NestBodyCollider()
+		{
+			Vehicle vehicle = Object.FindObjectOfType<Vehicle>();
+			BoxCollider box = vehicle != null ? vehicle.GetComponent<BoxCollider>() : null;
+			if (box == null) return;
+			GameObject body = Make("Body", Make("Colliders", vehicle.transform).transform);
+			body.layer = vehicle.gameObject.layer;
+			BoxCollider nested = body.AddComponent<BoxCollider>();
+			nested.center = box.center;
+			nested.size = box.size;
+			Object.DestroyImmediate(box);
+		}
+
 		/// <summary>The start's readouts of the level's elements: which there are, and the states the elements change.</summary>
 		static void LevelReadouts(Transform root)
 		{
@@ -80,9 +94,9 @@ namespace Start
 			Readout.Add(root, "ElementStates", () =>
 			{
 				List<string> states = new List<string>();
-				foreach (Animation a in Object.FindObjectsOfType<Animation>())
+				foreach (Animation a in Object.FindObjectsOfType<Animation>().Where(a => a.GetComponentInParent<LevelElement>() != null))
 					states.Add(a.name + " " + string.Join("+", a.Cast<AnimationState>().Where(st => a.IsPlaying(st.name)).Select(st => st.name).DefaultIfEmpty("still")));
-				foreach (ParticleSystem p in Object.FindObjectsOfType<ParticleSystem>()) states.Add(p.name + (p.isPlaying ? " playing" : " off"));
+				foreach (ParticleSystem p in Object.FindObjectsOfType<ParticleSystem>().Where(p => p.GetComponentInParent<LevelElement>() != null)) states.Add(p.name + (p.isPlaying ? " playing" : " off"));
 				foreach (TrafficGroupTrigger t in Object.FindObjectsOfType<TrafficGroupTrigger>()) states.Add("traffic group " + t.trafficGroupID + (t.wasVisited ? " started" : " waiting"));
 				foreach (Mine m in Object.FindObjectsOfType<Mine>()) states.Add(m.CanApplyForce ? "mine armed" : "mine went off");
 				if (ActionCameraController.Instance != null) states.Add("action camera " + (ActionCameraController.Instance.cam.enabled ? "on" : "off"));

@@ -80,7 +80,11 @@ namespace Start
 			GameFlow(Make("Flow").transform);
 			GameLevels(Make("Levels").transform);
 			GameGps(Make("GPS UI").transform);
-			if (craft) GameCraft(Make("Craft").transform, type);
+			if (craft)
+			{
+				GameCraft(Make("Craft").transform, type);
+				NestBodyCollider();
+			}
 		}
 	}
 }

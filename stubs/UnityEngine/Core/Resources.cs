@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources (text assets read from the Resources folder beside the program; other assets blank), TextAsset, ScriptableObject.
+// Stand-in for the Unity engine: Resources (text assets read from the Resources folder beside the program; prefabs the host registers per path; other assets blank), TextAsset, ScriptableObject.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -98,6 +98,8 @@ namespace Start
 					states.Add(a.name + " " + string.Join("+", a.Cast<AnimationState>().Where(st => a.IsPlaying(st.name)).Select(st => st.name).DefaultIfEmpty("still")));
 				foreach (ParticleSystem p in Object.FindObjectsOfType<ParticleSystem>().Where(p => p.GetComponentInParent<LevelElement>() != null)) states.Add(p.name + (p.isPlaying ? " playing" : " off"));
 				foreach (TrafficGroupTrigger t in Object.FindObjectsOfType<TrafficGroupTrigger>()) states.Add("traffic group " + t.trafficGroupID + (t.wasVisited ? " started" : " waiting"));
+				foreach (PersistentCoin c in LevelElementManager.Instance.Elements.Where(e => e != null).Select(e => e.GetComponent<PersistentCoin>()).Where(c => c != null))
+					states.Add(c.PickedUp ? "coin taken" : "coin to take");
 				foreach (Mine m in Object.FindObjectsOfType<Mine>()) states.Add(m.CanApplyForce ? "mine armed" : "mine went off");
 				if (ActionCameraController.Instance != null) states.Add("action camera " + (ActionCameraController.Instance.cam.enabled ? "on" : "off"));
 				states.Add("penalty " + GameManager.Instance.PenaltyTime + " s; menu " + (MenuManager.Instance.CurrentMenu != null ? MenuManager.Instance.CurrentMenu.name : "none") + (GameManager.Instance.IsPaused ? ", paused" : ""));

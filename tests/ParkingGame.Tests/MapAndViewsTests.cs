@@ -40,7 +40,7 @@ namespace ParkingGame.Tests
 			LoadGame();
 			MRRadarPointer[] pointers = GameObject.Find("Radar").GetComponentsInChildren<MRRadarPointer>(true).Where(p => p.ObjectPointed != null).ToArray();
 			Assert.Equal(2, pointers.Count(p => p.pointerType == Radar3DObjectType.ENEMY));
-			Assert.Equal(new[] { "Waypoint1", "Waypoint2" }, pointers.Where(p => p.pointerType == Radar3DObjectType.TARGET).Select(p => p.ObjectPointed.name).OrderBy(n => n));
+			Assert.Equal(new[] { 0, 1 }, pointers.Where(p => p.pointerType == Radar3DObjectType.TARGET).Select(p => p.ObjectPointed.GetComponent<ParkingGame.Waypoints.Waypoint>().index).OrderBy(n => n));
 
 			Transform radarCamera = GameObject.Find("Radar Camera").transform;
 			MRRadarPointer car = pointers.First(p => p.pointerType == Radar3DObjectType.ENEMY);
@@ -108,14 +108,11 @@ namespace ParkingGame.Tests
 		[Fact]
 		public void TheWaypointLabelsFaceTheCameraTheCoinTurnsAsItAndTheSideCameraKeepsBehindTheCar()
 		{
-			// A coin taken in an earlier test stays taken (and hidden) for the run.
-			var kept = typeof(ParkingGame.Pickups.PersistentPickup).GetField("keptState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-			((ParkingGame.Levels.PersistentLevelState)kept).ObjectsState.Clear();
 			Vehicle vehicle = LoadGame();
 			Drive(1f, 1f, 30);
 			Host.RunFrames(2);
 			Transform cam = CameraSettingsManager.Instance.CarCamera.transform;
-			Transform label = GameObject.Find("Waypoint2/Label").transform;
+			Transform label = Object.FindObjectsOfType<ParkingGame.Waypoints.LabeledWaypoint>().First(w => w.index == 1).font.transform;
 			Assert.True(Vector3.Distance((cam.position - label.position).normalized, label.forward) < 0.05f);
 			Assert.True(Quaternion.Angle(cam.rotation, GameObject.Find("CoinSprite").transform.rotation) < 3f);
 

@@ -16,7 +16,10 @@ namespace Start
 		{
 			Make("WaypointManager", root).AddComponent<WaypointManager>();
 			Make("WaypointFinishMonitor", root).AddComponent<WaypointFinishMonitor>();
-			Make("ComfortPoints", root).AddComponent<ComfortPoints>();
+			GameObject comfortPoints = Make("ComfortPoints", root);
+			comfortPoints.AddComponent<ComfortPoints>();
+			// Recorded while the round is (see GameRewind).
+			if (GameObject.Find("GameStateRecorder") != null) comfortPoints.AddComponent<GameStateRecording.ComfortStateRecorder>();
 
 			GameObject comfort = Make("Comfort", root);
 			comfort.AddComponent<ComfortBar>().scores = comfort.AddComponent<exSpriteFont>();

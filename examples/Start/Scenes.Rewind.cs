@@ -1,5 +1,7 @@
+using System.Linq;
 using CyroRex;
 using ParkingGame.Gameplay;
+using ParkingGame.Traffic_v2;
 using UnityEngine;
 
 namespace Start
@@ -8,14 +10,15 @@ namespace Start
 	{
 		/// <summary>
 		/// Rewind and ghosts in the game scene (build it after GameVehicles: the player's car gets its
-		/// RigidbodyStateRecorder here). The GameStateRecorder records the round; the rewind UI (above the
+		/// RigidbodyStateRecorder here; the traffic cars and pedestrians carry theirs in their prefabs, the
+		/// comfort points theirs in GameElements). The readouts show the pedestrians and the ghost car. The GameStateRecorder records the round; the rewind UI (above the
 		/// car controls) holds the RewindButton (shown while idle), the RewindOnDemandButton that slides
 		/// in after a crash, and the RewindPanel that slides in while rewinding, with the RewindSlider
 		/// (drag to a time), the RewindPlayButton (shown after a step back; resumes from the time set)
 		/// and the RewindCloseButton (resumes from the newest time); a tint fades in while rewinding.
-		/// The GhostManager records each round's drive and saves it when the round is finished; on the
-		/// next loads a GhostTrigger (a level element at z 3, met by the car's GhostSensor) replays it
-		/// on the Ghost car.
+		/// The GhostManager records each round's drive and saves it, per level, when the round is finished;
+		/// on the level's next loads a GhostTrigger (a level element at z 3, met by the car's GhostSensor)
+		/// replays it on the Ghost car.
 		/// </summary>
 		static void GameRewind(Transform root)
 		{
@@ -33,6 +36,10 @@ namespace Start
 				sensor.layer = LayerMask.NameToLayer("Vehicle");
 				sensor.AddComponent<BoxCollider>().isTrigger = true;
 			}
+
+			Readout.Add(root, "Pedestrians", () => PedestrianManager.Instance == null ? "" : string.Join("; ",
+				PedestrianManager.Instance.GetComponentsInChildren<PedestrianBehaviour>(true).Select(p => "(" + p.transform.position.x.ToString("0.0")
+					+ ", " + p.transform.position.z.ToString("0.0") + ") " + (!p.gameObject.activeInHierarchy ? "gone" : p.Crashed ? "knocked down" : p.Velocity > 0f ? "walking" : "standing"))));
 
 			GameObject ui = Make("RewindUI", root, new Vector3(0f, 0f, -5f));
 			ui.AddComponent<ShowElementWithGameRecorder>();
@@ -76,7 +83,7 @@ namespace Start
 			tint.AddComponent<MakeSpriteTransparentWithGameRecorderState>().stateTransparent = GameStateRecorder.RecorderState.Rewinding;
 
 			GameObject ghost = Make("Ghost", root);
-			ghost.AddComponent<exSpriteFont>().text = "GHOST";
+			Readout.Add(root, "GhostCar", () => ghost.activeSelf ? "ghost car at (" + ghost.transform.position.x.ToString("0.0") + ", " + ghost.transform.position.z.ToString("0.0") + ")" : "no ghost");
 			GhostManager ghostManager = Make("GhostManager", root).AddComponent<GhostManager>();
 			ghostManager.ghostBody = ghost.transform;
 			ghostManager.ghostWheels = new[] { Make("GhostWheelFront", ghost.transform).transform, Make("GhostWheelRear", ghost.transform).transform };

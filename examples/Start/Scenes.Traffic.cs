@@ -44,17 +44,8 @@ namespace Start
 			container.routes.Add(Route(west, east, SpawnType.Certain));
 			container.routes.Add(Route(south, east, SpawnType.Begin));
 
-			GameObject carPrefab = new GameObject("Traffic Car");
-			carPrefab.transform.parent = root;
-			carPrefab.SetActive(false);
-			carPrefab.AddComponent<RouteWrapper>();
-			GameObject pedestrianPrefab = new GameObject("Pedestrian");
-			pedestrianPrefab.transform.parent = root;
-			pedestrianPrefab.SetActive(false);
-			GameObject walker = new GameObject("Walker");
-			walker.transform.parent = pedestrianPrefab.transform;
-			walker.AddComponent<Animator>();
-			walker.AddComponent<PedestrianBehaviour>();
+			GameObject carPrefab = Resources.Load<GameObject>("Traffic/Traffic Car");
+			GameObject pedestrianPrefab = Resources.Load<GameObject>("Traffic/Pedestrian");
 
 			GameObject traffic = new GameObject("Traffic");
 			traffic.transform.parent = root;

@@ -11,6 +11,7 @@ namespace Start
 			Host.RegisterScene(UnitySceneManager.MenuSceneName, BuildMenu);
 			Host.RegisterScene(UnitySceneManager.GameSceneName, BuildGame);
 			RegisterPrefabs();
+			RegisterTrafficPrefabs();
 		}
 
 		static GameObject Make(string name, Transform parent = null, Vector3 position = default(Vector3))

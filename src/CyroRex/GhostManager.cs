@@ -1,5 +1,6 @@
 using System.IO;
 using ParkingGame.Gameplay;
+using Settings;
 using UnityEngine;
 
 namespace CyroRex
@@ -14,7 +15,7 @@ namespace CyroRex
 		public static GhostManager Instance { get; private set; }
 
 		/// <summary>
-		/// File name of the saved ghost under Application.persistentDataPath (Save adds the extension).
+		/// Start of the saved ghosts' file names under Application.persistentDataPath (Save adds the extension).
 		/// </summary>
 		public string ghostFileName = "ghost";
 		public string ghostFileExtension = ".bin";
@@ -107,9 +108,15 @@ namespace CyroRex
 			SetGhostPose(ghost.Data[0], ghost.Data[0], 0f);
 		}
 
+		/// <summary>
+		/// A ghost per level: the file is named after the loaded level's mode, name and vehicle, as the
+		/// level's ghost data is kept (GhostDataHelper).
+		/// </summary>
 		private string GhostFilePath()
 		{
-			return Path.Combine(Application.persistentDataPath, ghostFileName + ghostFileExtension);
+			LevelSelection level = GameSettings.Instance.loadedLevelSettings;
+			string name = ghostFileName + "_" + level.GameMode + "_" + level.LevelName + "_" + level.VehicleType;
+			return Path.Combine(Application.persistentDataPath, name + ghostFileExtension);
 		}
 
 		/// <summary>

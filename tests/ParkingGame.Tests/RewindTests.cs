@@ -166,7 +166,7 @@ namespace ParkingGame.Tests
 			DriveTo(19.5f);
 			Assert.Equal(GameState.EndGameScreen, GameManager.Instance.GameState);
 			Assert.Equal(GameResult.Finished, GameManager.Instance.GameResult);
-			string file = Path.Combine(Application.persistentDataPath, "ghost.bin");
+			string file = Path.Combine(Application.persistentDataPath, "ghost_Career_level1_Car.bin");
 			Assert.True(File.Exists(file));
 			GhostRecordsTable table = Serializer.Deserialize<GhostRecordsTable>(File.ReadAllBytes(file));
 			Assert.True(table.Count > 20);

@@ -10,9 +10,10 @@ namespace ParkingGame.Tests
 {
 	public class TrafficTests : HostTest
 	{
-		/// <summary>Builds the start's traffic scene (Scenes.GameTraffic) and runs its first frame.</summary>
+		/// <summary>Builds the start's traffic scene (Scenes.GameTraffic, its prefabs registered) and runs its first frame.</summary>
 		static void BuildTrafficScene()
 		{
+			Start.Scenes.Register();
 			MethodInfo build = typeof(Start.Scenes).GetMethod("GameTraffic", BindingFlags.NonPublic | BindingFlags.Static);
 			Host.Build(() => build.Invoke(null, new object[] { new GameObject("Level").transform }));
 			Host.RunFrames(1);

@@ -32,7 +32,7 @@ namespace Start
 			Host.RegisterPrefab("LevelElements/Trials_ActionCamInTrigger", ActionCamTrigger);
 			Host.RegisterPrefab("LevelElements/Trials_ActionCamOutTrigger", ActionCamTrigger);
 			Host.RegisterPrefab("LevelElements/NoEntrySign", NoEntrySign);
-			Host.RegisterPrefab("LevelElements/Coin", coin => { Trigger(coin, new Vector3(3f, 2f, 2f)); coin.AddComponent<PersistentCoin>(); });
+			Host.RegisterPrefab("LevelElements/Coin", Coin);
 			Host.RegisterPrefab("LevelElements/EndZoneWarning", w => { Trigger(w, new Vector3(6f, 2f, 2f)); w.AddComponent<EndGameWarningTrigger>(); });
 			Host.RegisterPrefab("LevelElements/WaypointGroup", group => group.AddComponent<WaypointGroup>());
 			Host.RegisterPrefab("LevelElements/LabeledWaypoint", point => Waypoint(point, "WaypointVisuals/Column"));
@@ -72,6 +72,20 @@ namespace Start
 			FlowButton(tutorial.transform, "TutorialCloseButton", 0f).AddComponent<CloseMenuCommand>().menuName = "Tutorial_0";
 		}
 
+		/// <summary>A craft's body collider two levels down, as in its prefab (level triggers look two parents up from it).</summary>
+		static void NestBodyCollider()
+		{
+			Vehicle vehicle = Object.FindObjectOfType<Vehicle>();
+			BoxCollider box = vehicle != null ? vehicle.GetComponent<BoxCollider>() : null;
+			if (box == null) return;
+			GameObject body = Make("Body", Make("Colliders", vehicle.transform).transform);
+			body.layer = vehicle.gameObject.layer;
+			BoxCollider nested = body.AddComponent<BoxCollider>();
+			nested.center = box.center;
+			nested.size = box.size;
+			Object.DestroyImmediate(box);
+		}
+
 		/// <summary>The start's readouts of the level's elements: which there are, and the states the elements change.</summary>
 		static void LevelReadouts(Transform root)
 		{
@@ -80,10 +94,12 @@ namespace Start
 			Readout.Add(root, "ElementStates", () =>
 			{
 				List<string> states = new List<string>();
-				foreach (Animation a in Object.FindObjectsOfType<Animation>())
+				foreach (Animation a in Object.FindObjectsOfType<Animation>().Where(a => a.GetComponentInParent<LevelElement>() != null))
 					states.Add(a.name + " " + string.Join("+", a.Cast<AnimationState>().Where(st => a.IsPlaying(st.name)).Select(st => st.name).DefaultIfEmpty("still")));
-				foreach (ParticleSystem p in Object.FindObjectsOfType<ParticleSystem>()) states.Add(p.name + (p.isPlaying ? " playing" : " off"));
+				foreach (ParticleSystem p in Object.FindObjectsOfType<ParticleSystem>().Where(p => p.GetComponentInParent<LevelElement>() != null)) states.Add(p.name + (p.isPlaying ? " playing" : " off"));
 				foreach (TrafficGroupTrigger t in Object.FindObjectsOfType<TrafficGroupTrigger>()) states.Add("traffic group " + t.trafficGroupID + (t.wasVisited ? " started" : " waiting"));
+				foreach (PersistentCoin c in LevelElementManager.Instance.Elements.Where(e => e != null).Select(e => e.GetComponent<PersistentCoin>()).Where(c => c != null))
+					states.Add(c.PickedUp ? "coin taken" : "coin to take");
 				foreach (Mine m in Object.FindObjectsOfType<Mine>()) states.Add(m.CanApplyForce ? "mine armed" : "mine went off");
 				if (ActionCameraController.Instance != null) states.Add("action camera " + (ActionCameraController.Instance.cam.enabled ? "on" : "off"));
 				states.Add("penalty " + GameManager.Instance.PenaltyTime + " s; menu " + (MenuManager.Instance.CurrentMenu != null ? MenuManager.Instance.CurrentMenu.name : "none") + (GameManager.Instance.IsPaused ? ", paused" : ""));
@@ -181,10 +197,19 @@ namespace Start
 			trigger.AddComponent<ActionCameraTriggerController>().spawnedCameraPositionObjects = new List<GameObject>();
 		}
 
-		/// <summary>A no-entry sign facing +z: its zone (start line) and end line, met by the Vehicle layer.</summary>
+		/// <summary>A coin to take on the way, its sprite turned as the camera.</summary>
+		static void Coin(GameObject coin)
+		{
+			Trigger(coin, new Vector3(3f, 2f, 2f));
+			coin.AddComponent<PersistentCoin>();
+			Make("CoinSprite", coin.transform, new Vector3(0f, 0.5f, 0f)).AddComponent<exSprite>().gameObject.AddComponent<RotateAsCamera>();
+		}
+
+		/// <summary>A no-entry sign facing +z, its board turning to the camera: its zone (start line) and end line, met by the Vehicle layer.</summary>
 		static void NoEntrySign(GameObject sign)
 		{
 			sign.AddComponent<NoEntrySign>();
+			Make("Board", sign.transform, new Vector3(3f, 2f, 0f)).AddComponent<SmartRotateToCamera>();
 			int vehicle = 1 << LayerMask.NameToLayer("Vehicle");
 			BoxCollider zone = Trigger(Make("Start Line", sign.transform, new Vector3(0f, 0f, 2f)), new Vector3(6f, 2f, 4f));
 			zone.gameObject.AddComponent<SignStartLineTrigger>().triggerLayer = vehicle;
@@ -199,8 +224,9 @@ namespace Start
 			LabeledWaypoint waypoint = point.AddComponent<LabeledWaypoint>();
 			GameObject label = Make("Label", point.transform, new Vector3(0f, 2f, 0f));
 			waypoint.font = label.AddComponent<exSpriteFont>();
-			label.AddComponent<SmartRotateToCamera>();
+			label.AddComponent<LookAtCamera>();
 			waypoint.waypointVisual = Resources.Load<WaypointVisual>(visual);
+			point.AddComponent<MRObjectDetectedOnRadar>().objectType = Radar3DObjectType.TARGET;
 		}
 
 		/// <summary>A waypoint's visual: one renderer with its own tinted material (the visual fades it).</summary>

@@ -17,7 +17,7 @@ namespace Start
 			Host.RegisterPrefab("Traffic/Pedestrian", Pedestrian);
 		}
 
-		/// <summary>A car that follows its route; the MovingObjectStateRecorder takes its pose back on a rewind.</summary>
+		/// <summary>A car that follows its route, on the radar as an enemy; the MovingObjectStateRecorder takes its pose back on a rewind.</summary>
 		static void TrafficCar(GameObject car)
 		{
 			car.SetActive(false);
@@ -26,6 +26,9 @@ namespace Start
 			body.center = new Vector3(0f, 0.75f, 0f);
 			body.size = new Vector3(2f, 1.5f, 4.5f);
 			car.AddComponent<MovingObjectStateRecorder>();
+			MRObjectDetectedOnRadar onRadar = car.AddComponent<MRObjectDetectedOnRadar>();
+			onRadar.objectType = Radar3DObjectType.ENEMY;
+			onRadar.updateRadarPosition = true;
 		}
 
 		/// <summary>The pooled pedestrian: its PedestrianStateRecorder on the root, the walker (PedestrianBehaviour, body) its first child.</summary>

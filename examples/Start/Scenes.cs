@@ -80,7 +80,12 @@ namespace Start
 			GameGarage(Make("Garage").transform);
 			GameFlow(Make("Flow").transform);
 			GameLevels(Make("Levels").transform);
-			if (craft) GameCraft(Make("Craft").transform, type);
+			GameGps(Make("GPS UI").transform);
+			if (craft)
+			{
+				GameCraft(Make("Craft").transform, type);
+				NestBodyCollider();
+			}
 		}
 	}
 }

@@ -54,6 +54,7 @@ namespace Start
 			onDemandController.gameObjectAnimation = RewindMove(onDemand.gameObject, new Vector3(12f, 1f, 0f), new Vector3(6f, 1f, 0f));
 			onDemandController.rewindTimeButton = onDemand;
 			onDemandController.stateWithRewindOnDemand = true;
+			Readout.Add(root, "RewindOnDemand", () => onDemand.transform.localPosition.x < 11.9f ? "button in view" : "button out of view");
 
 			GameObject panel = Make("RewindPanel", ui.transform, new Vector3(0f, 8f, 0f));
 			GameObject sliderObject = Make("RewindSlider", panel.transform, new Vector3(-1f, 0f, 0f));

@@ -95,6 +95,7 @@ namespace Start
 			if (target == null) { Console.WriteLine("no active object named " + name); return; }
 			UnityEngine.EventSystems.IPointerClickHandler[] handlers = target.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>();
 			Vector2 point = ScreenPoint(target) + offset;
+			if (point.x < 0f || point.y < 0f || point.x > Screen.width || point.y > Screen.height) { Console.WriteLine(name + " is off the screen"); return; }
 			if (handlers.Length > 0)
 			{
 				foreach (UnityEngine.EventSystems.IPointerClickHandler handler in handlers)

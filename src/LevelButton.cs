@@ -168,6 +168,8 @@ public class LevelButton : Button, ILevelButton
 		// the "levelN" form.
 		if (this.state == LevelState.Closed)
 		{
+			// A purchase made in the unlock menu it opens unlocks all levels.
+			this.ChangeInAppHAndlersAttachment(true);
 			UnlockLevel.Instance.OpenMenu(this.levelID);
 		}
 		else

@@ -108,7 +108,8 @@ public class SlideList : TouchSurface
 		}
 		currentElement = index;
 		StopAllCoroutines();
-		if (moveTime > 0f && gameObject.activeInHierarchy)
+		// Already in place (as the list is made): the focus changes now, not at the end of a move that a choice made meanwhile would outlive.
+		if (moveTime > 0f && gameObject.activeInHierarchy && content.localPosition != OffsetFor(index))
 		{
 			StartCoroutine(MoveToElement(index));
 		}

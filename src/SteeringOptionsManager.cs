@@ -1,4 +1,5 @@
 using System;
+using ParkingGame.VehicleSettings;
 using PluginAgents;
 using UnityEngine;
 
@@ -44,6 +45,16 @@ public class SteeringOptionsManager : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+	}
+
+	/// <summary>
+	/// Loads the setup of the current vehicle's steering settings; the default settings' where no vehicle has set
+	/// its own (the menu).
+	/// </summary>
+	void Start()
+	{
+		VehicleSettingsManager settings = VehicleSettingsManager.Instance;
+		LoadSteeringSetup((settings != null && settings.CurrentVehicleSettings != null ? settings.CurrentVehicleSettings.SteeringSettings : new VehicleSteeringSettings()).SteeringSetup);
 	}
 
 	void OnDestroy()

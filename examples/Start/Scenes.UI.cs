@@ -35,6 +35,7 @@ namespace Start
 			gearboxSwitch.stateOff.AddComponent<exSpriteFont>().text = "Manual gearbox: OFF";
 			gearbox.AddComponent<PrefSwitchButtonCommand>().pref = PrefNamesInt.ManualGearBox;
 			MenuPluginsWindows(menus.transform);
+			MenuWindows(menus.transform, main, options);
 		}
 
 		/// <summary>A menu window with a title label.</summary>

@@ -52,8 +52,10 @@ namespace Start
 			Transform managers = Managers(out bool fresh);
 			MenuPlugins(Make("Plugins").transform, fresh ? managers : null);
 			MenuStore(Make("Store").transform, fresh ? managers : null);
+			MenuOverlay(Make("Overlay").transform);
 			MenuUI(Make("UI").transform);
 			MenuFlow(Make("Flow").transform);
+			MenuChoicesShown(Make("ChoicesShown", null, new Vector3(-6.5f, 0f, 0f)).transform);
 			MenuGarage(Make("Garage").transform);
 		}
 
@@ -77,6 +79,7 @@ namespace Start
 			GameTraffic(Make("Traffic").transform);
 			GameGarage(Make("Garage").transform);
 			GameFlow(Make("Flow").transform);
+			GameChoicesShown(Make("RoundSigns").transform);
 			if (craft) GameCraft(Make("Craft").transform, type);
 		}
 	}

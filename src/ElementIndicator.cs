@@ -50,6 +50,9 @@ public class ElementIndicator : MonoBehaviour {
                     this.currentIndicator.SetStateWithoutEvent(false);
                 }
                 this.currentIndicator = this.indicators[listElementIndex];
+                if (this.currentIndicator != null) {
+                    this.currentIndicator.SetStateWithoutEvent(true);
+                }
                 // The first element hides the previous arrow and the last hides the next one; with
                 // a single element both are hidden.
                 if (listElementIndex == 0) {

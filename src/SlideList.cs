@@ -7,7 +7,7 @@ using UnityEngine;
 /// A list of ListElements under content, laid out elementSpacing apart along the alignment axis
 /// (rightwards, or downwards for Vertical), one of which is in focus at the list's origin. Dragging
 /// moves the content and, on release, it settles on the nearest element; SetCurrentElement and
-/// SwitchToElementByOne move to an element. With Rotation bounds stepping past an end wraps round.
+/// SwitchToElementByOne move to an element. BeginMove is raised as a drag or a move to an element begins. With Rotation bounds stepping past an end wraps round.
 /// </summary>
 public class SlideList : TouchSurface
 {
@@ -111,6 +111,7 @@ public class SlideList : TouchSurface
 		// Already in place (as the list is made): the focus changes now, not at the end of a move that a choice made meanwhile would outlive.
 		if (moveTime > 0f && gameObject.activeInHierarchy && content.localPosition != OffsetFor(index))
 		{
+			if (BeginMove != null) BeginMove();
 			StartCoroutine(MoveToElement(index));
 		}
 		else

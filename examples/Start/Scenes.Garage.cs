@@ -73,7 +73,9 @@ namespace Start
 			indicator.animationData = new[] { new AnimationData { animationType = AnimationData.AnimationType.Move, isUsed = true } };
 			colors.AddComponent<GarageColorsList>().currentColorIndicatorAnimation = indicator;
 
-			Make("GarageStatus", garage.transform, new Vector3(0f, -3f, 0f)).AddComponent<exSpriteFont>();
+			GameObject status = Make("GarageStatus", garage.transform, new Vector3(0f, -3f, 0f));
+			status.AddComponent<exSpriteFontLayout>().SpriteFont = status.AddComponent<exSpriteFont>();
+			GarageListParts(garage.transform, slideList, platformParent.transform);
 			garage.GetComponent<GarageManager>().GarageVehicleChanged += GarageShowStatus;
 			colors.GetComponent<GarageColorsList>().GarageVehicleColorChanged += id => GarageShowStatus(GarageVehiclesList.Instance.CurrentGarageVehicle);
 		}
@@ -108,7 +110,57 @@ namespace Start
 			GameObject status = GameObject.Find("GarageStatus");
 			if (status == null) return;
 			GarageVehicleSerializableParameters parameters = GarageConfigDataManager.Instance.Config.GetSerializableParameters(vehicle.vehicleType);
-			status.GetComponent<exSpriteFont>().text = vehicle.vehicleType + ", colour " + vehicle.CurrentColorID + ", upgrade " + parameters.upgradeLevel + "/" + parameters.maxUpgradeLevel;
+			status.GetComponent<exSpriteFontLayout>().text = vehicle.vehicleType + ", colour " + vehicle.CurrentColorID + ", upgrade " + parameters.upgradeLevel + "/" + parameters.maxUpgradeLevel;
+		}
+
+		/// <summary>
+		/// The vehicle list's helpers: the page dots and the GaragePrevButton / GarageNextButton arrows (ElementIndicator;
+		/// an arrow hides at its end), the clip rect handed to the elements' material (ListClipping), the elements out of
+		/// focus moved to the GUIInvisible layer (SlideListElementHider), a backdrop sprite scaled to the screen's aspect,
+		/// and the platform's shadow (GaragePlatformShadow) turning with the platform (FolowObjectRotation).
+		/// </summary>
+		static void GarageListParts(Transform garage, SlideList slideList, Transform platformParent)
+		{
+			GameObject indicator = Make("GarageIndicator", garage, new Vector3(0f, 3.5f, 0f));
+			GameObject dot = Make("GarageDot", indicator.transform);
+			dot.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.1f);
+			dot.AddComponent<ExtendedObserverCollider>();
+			SwitchButton dotSwitch = dot.AddComponent<SwitchButton>();
+			dotSwitch.stateOn = Make("DotOn", dot.transform);
+			dotSwitch.stateOn.AddComponent<exSpriteFont>().text = "o";
+			dotSwitch.stateOff = Make("DotOff", dot.transform);
+			dotSwitch.stateOff.AddComponent<exSpriteFont>().text = ".";
+			dot.SetActive(false);
+			ElementIndicator elementIndicator = indicator.AddComponent<ElementIndicator>();
+			elementIndicator.slideList = slideList;
+			elementIndicator.indicatorModel = dotSwitch;
+			elementIndicator.buttonNext = GarageArrow(indicator.transform, "GarageNextButton", ">");
+			elementIndicator.buttonPrevius = GarageArrow(indicator.transform, "GaragePrevButton", "<");
+
+			ListClipping clipping = slideList.gameObject.AddComponent<ListClipping>();
+			clipping.list = slideList;
+			clipping.elementMaterials = new[] { new Material(Shader.Find("Standard")) };
+			slideList.gameObject.AddComponent<SlideListElementHider>().hideArea = SlideListElementHider.HideArea.ListVisibleArea;
+
+			SetSpriteScaleToAspect backdrop = Make("GarageBackdrop", garage, new Vector3(0f, 0f, 3f)).AddComponent<SetSpriteScaleToAspect>();
+			backdrop.sprite = backdrop.gameObject.AddComponent<exSprite>();
+			backdrop.aspectMin = new Vector2(4f, 3f);
+			backdrop.aspectMax = new Vector2(16f, 9f);
+			backdrop.scaleMin = 1f;
+			backdrop.scaleMax = 1.5f;
+
+			FolowObjectRotation shadow = Make("GaragePlatformShadow", garage, platformParent.localPosition).AddComponent<FolowObjectRotation>();
+			shadow.anchor = platformParent;
+			shadow.axisY = true;
+		}
+
+		static Button GarageArrow(Transform parent, string name, string label)
+		{
+			GameObject arrow = Make(name, parent);
+			arrow.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.5f, 0.1f);
+			arrow.AddComponent<ExtendedObserverCollider>();
+			arrow.AddComponent<exSpriteFont>().text = label;
+			return arrow.AddComponent<Button>();
 		}
 
 		/// <summary>An element of the vehicle list: tap it to choose its vehicle.</summary>

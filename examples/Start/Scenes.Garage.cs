@@ -7,8 +7,8 @@ namespace Start
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// The garage, right of the menus: a slide list of the two vehicles (CarElement, TruckElement: tap one to
-		/// choose it), the platform showing the chosen vehicle (GarageCar or GarageTruck) turned by GarageRotation
+		/// The garage, right of the menus: a slide list of the two vehicles (CarElement, TruckElement: tap one, or drag
+		/// the GarageVehicleList, to choose it), the platform showing the chosen vehicle (GarageCar or GarageTruck) turned by GarageRotation
 		/// (drag on GarageTurntable; idle it spins slowly) with the garage camera zooming to each vehicle, the colour
 		/// swatches Color0 (the vehicle's own colour) to Color3, and the GarageStatus text naming the vehicle, its
 		/// colour and its upgrade level, set whenever the vehicle or its colour changes.
@@ -18,14 +18,16 @@ namespace Start
 			GameObject garage = Make("Garage", root, new Vector3(6f, 0f, 0f));
 			garage.AddComponent<GarageManager>().colorPicker = true;
 
-			GameObject list = Make("GarageVehicleList", garage.transform, new Vector3(0f, 2.5f, 0f));
-			list.AddComponent<BoxCollider>().size = new Vector3(5f, 1f, 0.1f);
+			// The elements ride on a content above the list's middle, so a drag can begin on the list itself.
+			GameObject list = Make("GarageVehicleList", garage.transform, new Vector3(0f, 2.2f, 0f));
+			list.AddComponent<BoxCollider>().size = new Vector3(5f, 1.2f, 0.1f);
 			list.AddComponent<ExtendedObserverCollider>();
 			SlideList slideList = list.AddComponent<SlideList>();
 			slideList.elementSpacing = 2f;
+			slideList.content = Make("GarageVehicleContent", list.transform, new Vector3(0f, 0.5f, 0f)).transform;
 			list.AddComponent<RefreshCurrentGarageVehicleOnSlideListWhenItWasChangedOutside>().slideList = slideList;
-			GarageElement(list.transform, "CarElement", VehicleType.Car);
-			GarageElement(list.transform, "TruckElement", VehicleType.Truck);
+			GarageElement(slideList.content, "CarElement", VehicleType.Car);
+			GarageElement(slideList.content, "TruckElement", VehicleType.Truck);
 
 			GameObject platformParent = Make("GaragePlatformParent", garage.transform, new Vector3(0f, 0.5f, 0f));
 			GameObject platform = Make("GaragePlatform", platformParent.transform);
@@ -75,6 +77,7 @@ namespace Start
 
 			GameObject status = Make("GarageStatus", garage.transform, new Vector3(0f, -3f, 0f));
 			status.AddComponent<exSpriteFontLayout>().SpriteFont = status.AddComponent<exSpriteFont>();
+			status.AddComponent<Readout>();
 			GarageListParts(garage.transform, slideList, platformParent.transform);
 			garage.GetComponent<GarageManager>().GarageVehicleChanged += GarageShowStatus;
 			colors.GetComponent<GarageColorsList>().GarageVehicleColorChanged += id => GarageShowStatus(GarageVehiclesList.Instance.CurrentGarageVehicle);
@@ -82,27 +85,12 @@ namespace Start
 
 		/// <summary>
 		/// The round's upgrade controls in the game scene: the game's GarageUpgradesTest overlay with its "-" and "+"
-		/// buttons (gui - / gui +), which change the level's vehicle's upgrade level and restart the level, and the
-		/// UpgradeStatus text naming the vehicle and the upgrade level it was loaded with.
+		/// buttons (gui - / gui +), which change the level's vehicle's upgrade level and restart the level, and its label
+		/// naming the vehicle and its upgrade level.
 		/// </summary>
 		static void GameGarage(Transform root)
 		{
 			Make("GarageUpgrades", root).AddComponent<GarageUpgradesTest>();
-			Make("UpgradeStatus", root, new Vector3(6f, 3.5f, -5f)).AddComponent<exSpriteFont>();
-			GameManager.InstanceInit += GarageOnGameManager;
-		}
-
-		static void GarageOnGameManager()
-		{
-			GameManager.InstanceInit -= GarageOnGameManager;
-			GameManager.Instance.VehicleLoaded += GarageShowUpgrade;
-		}
-
-		static void GarageShowUpgrade()
-		{
-			VehicleType vehicleType = Settings.GameSettings.Instance.loadedLevelSettings.VehicleType;
-			GarageVehicleSerializableParameters parameters = GarageConfigDataManager.Instance.Config.GetSerializableParameters(vehicleType);
-			GameObject.Find("UpgradeStatus").GetComponent<exSpriteFont>().text = vehicleType + " upgrade " + parameters.upgradeLevel + "/" + parameters.maxUpgradeLevel;
 		}
 
 		static void GarageShowStatus(GarageVehicle vehicle)

@@ -246,6 +246,15 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void DraggingTheGarageListAcrossChoosesTheNextVehicle()
+		{
+			Host.RunFrames(20);
+			Start.Program.Drag("GarageVehicleList", -400f, 0f);
+			Host.RunFrames(30);
+			Assert.Equal(VehicleType.Truck, GameSettings.Instance.levelSettings.VehicleType);
+		}
+
+		[Fact]
 		public void TheBackdropScalesToTheScreensAspectAndTheShadowTurnsWithThePlatform()
 		{
 			Assert.Equal(1.5f, GameObject.Find("GarageBackdrop").GetComponent<exSprite>().scale.x, 3);

@@ -53,7 +53,7 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void ALockedLevelOpensTheUnlockPopupWhoseUnpaidPurchaseUnlocksNothingAndWhichClosesOnItsTimer()
+		public void ALockedLevelOpensTheUnlockPopupWhoseUnpaidPurchaseUnlocksNothingAndWhichClosesOnItsTimerNotWhilePaused()
 		{
 			Tap("level2");
 			Assert.Equal("UnlockLevel", Current);
@@ -64,6 +64,10 @@ namespace ParkingGame.Tests
 			Host.RunFrames(5);
 			Assert.True(GameObject.Find("level2").transform.Find("LOCKED").gameObject.activeSelf);
 
+			Host.ApplicationPause(true);
+			Host.RunSeconds(6f);
+			Assert.Equal("UnlockLevel", Current);
+			Host.ApplicationPause(false);
 			Host.RunSeconds(5.5f);
 			Assert.Equal("main", Current);
 		}

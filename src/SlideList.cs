@@ -7,7 +7,8 @@ using UnityEngine;
 /// A list of ListElements under content, laid out elementSpacing apart along the alignment axis
 /// (rightwards, or downwards for Vertical), one of which is in focus at the list's origin. Dragging
 /// moves the content and, on release, it settles on the nearest element; SetCurrentElement and
-/// SwitchToElementByOne move to an element. BeginMove is raised as a drag or a move to an element begins. With Rotation bounds stepping past an end wraps round.
+/// SwitchToElementByOne move to an element. BeginMove is raised as a drag or a move to an element
+/// begins. With Rotation bounds stepping past an end wraps round.
 /// </summary>
 public class SlideList : TouchSurface
 {
@@ -41,6 +42,7 @@ public class SlideList : TouchSurface
 	public event Action BeginMove;
 
 	private int currentElement;
+	private bool placing;
 	private Vector3 lastTouchWorld;
 
 	public Vector2 VisibleArea
@@ -85,10 +87,13 @@ public class SlideList : TouchSurface
 			elements.Add(element);
 			if (ElementAdded != null) ElementAdded(element);
 		}
+		// The element its ListCreated handlers choose (the first by default) is put in place at once, with no move.
+		placing = true;
 		if (ListCreated != null) ListCreated();
+		placing = false;
 		if (elements.Count > 0)
 		{
-			SetOffset(0);
+			SetOffset(currentElement);
 			OnFocusChange();
 		}
 	}
@@ -108,8 +113,9 @@ public class SlideList : TouchSurface
 		}
 		currentElement = index;
 		StopAllCoroutines();
-		// Already in place (as the list is made): the focus changes now, not at the end of a move that a choice made meanwhile would outlive.
-		if (moveTime > 0f && gameObject.activeInHierarchy && content.localPosition != OffsetFor(index))
+		// Made or already in place: the focus changes now, not at the end of a move that a choice made
+		// meanwhile would outlive.
+		if (moveTime > 0f && !placing && gameObject.activeInHierarchy && content.localPosition != OffsetFor(index))
 		{
 			if (BeginMove != null) BeginMove();
 			StartCoroutine(MoveToElement(index));

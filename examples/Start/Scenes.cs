@@ -80,6 +80,7 @@ namespace Start
 			GameGarage(Make("Garage").transform);
 			GameFlow(Make("Flow").transform);
 			GameChoicesShown(Make("RoundSigns").transform);
+			GameGps(Make("GPS UI").transform);
 			if (craft) GameCraft(Make("Craft").transform, type);
 		}
 	}

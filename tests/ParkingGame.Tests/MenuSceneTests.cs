@@ -53,17 +53,27 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void ALockedLevelOpensTheUnlockPopupWhoseUnpaidPurchaseUnlocksNothingAndWhichClosesOnItsTimerNotWhilePaused()
+		public void ALockedLevelOpensTheUnlockPopupWhoseCoinPurchaseUnlocksAllLevels()
 		{
+			for (int i = 0; i < 5; i++) Tap("AddCurrencyButton");
 			Tap("level2");
 			Assert.Equal("UnlockLevel", Current);
 			Assert.Equal(2, UnlockLevel.Instance.LevelNumber);
 
 			Host.RunFrames(20);
 			Tap("UnlockBuyButton");
-			Host.RunFrames(5);
-			Assert.True(GameObject.Find("level2").transform.Find("LOCKED").gameObject.activeSelf);
+			Assert.Equal("CurrencyIAPMenu", Current);
+			Host.RunFrames(20);
+			Tap("CurrencyBuyButton");
+			Host.RunFrames(30);
+			Assert.True(GameObject.Find("level3").transform.Find("OPEN").gameObject.activeSelf);
+		}
 
+		[Fact]
+		public void TheUnlockPopupClosesOnItsTimerButNotWhileTheAppIsPaused()
+		{
+			Tap("level2");
+			Host.RunFrames(20);
 			Host.ApplicationPause(true);
 			Host.RunSeconds(6f);
 			Assert.Equal("UnlockLevel", Current);

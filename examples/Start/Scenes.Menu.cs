@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using IAP;
 using ParkingGame.UI;
-using Settings;
 using UnityEngine;
 
 namespace Start
@@ -32,7 +31,7 @@ namespace Start
 			dimmer.animationTime = 0.3f;
 			dimmer.defaultColor = new Color(0f, 0f, 0f, 0f);
 			dimmer.menus = new List<JulesDimmer.DimHelperClass>();
-			foreach (string menu in new[] { UnlockLevelMenu, ShopMenu, VideoAdCanceledMenu })
+			foreach (string menu in new[] { UnlockLevelMenu, ShopMenu, VideoAdCanceledMenu, StarsPurchaseMenuName, "CurrencyIAPMenu" })
 			{
 				dimmer.menus.Add(new JulesDimmer.DimHelperClass { menuName = menu, dimColor = new Color(0f, 0f, 0f, 0.6f), goToDefaultOnMenuClose = true });
 			}

@@ -9,7 +9,6 @@ namespace Start
 	public static partial class Scenes
 	{
 		const string UnlockLevelMenu = "UnlockLevel";
-		const string ShopMenu = "Shop";
 		const string VideoAdCanceledMenu = "VideoAdCanceledMenu";
 
 		/// <summary>
@@ -31,7 +30,7 @@ namespace Start
 			dimmer.animationTime = 0.3f;
 			dimmer.defaultColor = new Color(0f, 0f, 0f, 0f);
 			dimmer.menus = new List<JulesDimmer.DimHelperClass>();
-			foreach (string menu in new[] { UnlockLevelMenu, ShopMenu, VideoAdCanceledMenu, StarsPurchaseMenuName, "CurrencyIAPMenu" })
+			foreach (string menu in new[] { UnlockLevelMenu, "Shop", VideoAdCanceledMenu, StarsPurchaseMenuName, "CurrencyIAPMenu" })
 			{
 				dimmer.menus.Add(new JulesDimmer.DimHelperClass { menuName = menu, dimColor = new Color(0f, 0f, 0f, 0.6f), goToDefaultOnMenuClose = true });
 			}
@@ -63,13 +62,13 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The windows the game's code opens by name, among the menus (called from MenuUI), and what main and options
-		/// offer besides: the UnlockLevel popup a locked level opens (UnlockBuyButton buys all levels, a real-money item
-		/// that fails unpaid; UnlockCloseButton), Loading (opened as a level loads), VideoAdCanceledMenu
-		/// (VideoAdCanceledOkButton) and the Shop (ShopButton in main, ShopCloseButton). The popups scale in and out,
-		/// and their buttons shrink when pressed (a second press within 0.3 s is ignored) with the button sound.
+		/// The windows the game's code opens by name, among the menus (called from MenuUI), and the options' controls:
+		/// the UnlockLevel popup a locked level opens (UnlockBuyButton buys all levels, offered for coins in the
+		/// CurrencyIAPMenu; UnlockCloseButton), Loading (opened as a level loads) and VideoAdCanceledMenu
+		/// (VideoAdCanceledOkButton). The popups scale in and out, and their buttons shrink when pressed (a second press
+		/// within 0.3 s is ignored) with the button sound.
 		/// </summary>
-		static void MenuWindows(Transform menus, GameObject main, GameObject options)
+		static void MenuWindows(Transform menus, GameObject options)
 		{
 			GameObject unlock = MenuPopup(menus, UnlockLevelMenu, "Unlock level");
 			Readout.Add(unlock.transform, "UnlockLevelNumber", () => "level " + UnlockLevel.Instance.LevelNumber);
@@ -85,12 +84,6 @@ namespace Start
 			GameObject canceled = MenuPopup(menus, VideoAdCanceledMenu, "Video canceled");
 			MenuPopupButton<Button>(canceled.transform, "VideoAdCanceledOkButton", -1f).AddComponent<CloseMenuCommand>().menuName = VideoAdCanceledMenu;
 
-			GameObject shop = MenuPopup(menus, ShopMenu, "Shop");
-			MenuPopupButton<Button>(shop.transform, "ShopCloseButton", -1f).AddComponent<CloseMenuCommand>().menuName = ShopMenu;
-			GameObject shopButton = MenuUIButton<Button>(main.transform, "ShopButton", new Vector3(0f, -0.65f, 0f));
-			shopButton.GetComponent<BoxCollider>().size = new Vector3(1.6f, 0.4f, 0.1f);
-			shopButton.AddComponent<OpenMenuCommand>().menuName = ShopMenu;
-			shopButton.AddComponent<exSpriteFont>().text = "Shop";
 
 			MenuOptions(options.transform);
 		}

@@ -83,23 +83,25 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void APopupScalesInUnderTheDimmerIgnoresAQuickSecondPressAndClosesWithItsButton()
+		public void APopupScalesInUnderTheDimmerAndItsButtonIgnoresASecondPressWithinItsTween()
 		{
-			Host.RunFrames(20);
-			Tap("ShopButton");
-			Assert.Equal("Shop", Current);
+			Tap("level2");
 			Assert.True(MenuManager.Instance.CurrentMenu.IsAnimating);
-			Assert.True(GameObject.Find("Shop").transform.localScale.x < 1f);
+			Assert.True(GameObject.Find("UnlockLevel").transform.localScale.x < 1f);
 			Host.RunFrames(20);
-			Assert.Equal(1f, GameObject.Find("Shop").transform.localScale.x, 3);
+			Assert.Equal(1f, MenuManager.Instance.CurrentMenu.transform.localScale.x, 3);
 			Assert.Equal(0.6f, GameObject.Find("MenuDimmer").GetComponent<MeshFilter>().sharedMesh.colors[0].a, 3);
 
-			Tap("ShopCloseButton");
+			Button close = GameObject.Find("UnlockCloseButton").GetComponent<Button>();
+			close.HandleColliderTouchUp(null);
 			Assert.Equal("main", Current);
-			Tap("ShopButton");
-			Assert.Equal("main", Current);
+			MenuManager.Instance.OpenMenu("UnlockLevel", false);
+			close.HandleColliderTouchUp(null);
+			Assert.Equal("UnlockLevel", Current);
 			Host.RunFrames(20);
-			Assert.False(Shown("Shop"));
+			close.HandleColliderTouchUp(null);
+			Host.RunFrames(20);
+			Assert.Equal("main", Current);
 			Assert.Equal(0f, GameObject.Find("MenuDimmer").GetComponent<MeshFilter>().sharedMesh.colors[0].a, 3);
 		}
 

@@ -84,7 +84,6 @@ namespace Start
 			GameObject canceled = MenuPopup(menus, VideoAdCanceledMenu, "Video canceled");
 			MenuPopupButton<Button>(canceled.transform, "VideoAdCanceledOkButton", -1f).AddComponent<CloseMenuCommand>().menuName = VideoAdCanceledMenu;
 
-
 			MenuOptions(options.transform);
 		}
 

@@ -10,6 +10,8 @@ namespace Start
 		{
 			Host.RegisterScene(UnitySceneManager.MenuSceneName, BuildMenu);
 			Host.RegisterScene(UnitySceneManager.GameSceneName, BuildGame);
+			RegisterPrefabs();
+			RegisterTrafficPrefabs();
 		}
 
 		static GameObject Make(string name, Transform parent = null, Vector3 position = default(Vector3))
@@ -80,8 +82,13 @@ namespace Start
 			GameGarage(Make("Garage").transform);
 			GameFlow(Make("Flow").transform);
 			GameChoicesShown(Make("RoundSigns").transform);
+			GameLevels(Make("Levels").transform);
 			GameGps(Make("GPS UI").transform);
-			if (craft) GameCraft(Make("Craft").transform, type);
+			if (craft)
+			{
+				GameCraft(Make("Craft").transform, type);
+				NestBodyCollider();
+			}
 		}
 	}
 }

@@ -52,15 +52,25 @@ public class MenuManager : MonoBehaviour
 		foreach (MenuWindow menu in menus)
 		{
 			menu.Opened += HandleMenuOpened;
-			menu.gameObject.SetActive(false);
 		}
 	}
 
+	/// <summary>
+	/// The windows close here rather than in Awake, so the behaviours on windows built before the manager have
+	/// started (and subscribed) before their window first opens.
+	/// </summary>
 	void Start()
 	{
 		foreach (MenuWindow menu in menus)
 		{
-			if (menu.isDefault)
+			if (menu != CurrentMenu)
+			{
+				menu.gameObject.SetActive(false);
+			}
+		}
+		foreach (MenuWindow menu in menus)
+		{
+			if (menu.isDefault && CurrentMenu == null)
 			{
 				OpenMenu(menu.name, false);
 				break;

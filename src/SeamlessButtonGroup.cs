@@ -18,6 +18,15 @@ public class SeamlessButtonGroup : GUIMember
 		if(corneredElement == null) {
 			corneredElement = GetComponent<CorneredElement>();
 		}
+		if(corneredElement != null){
+			corneredElement.ElementPlaced += InitButtonAreas;
+		}
+	}
+
+	void OnDestroy () {
+		if(corneredElement != null){
+			corneredElement.ElementPlaced -= InitButtonAreas;
+		}
 	}
 
 	public void InitButtonAreas(){

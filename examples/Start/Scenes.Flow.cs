@@ -46,18 +46,14 @@ namespace Start
 		}
 
 		/// <summary>
-		/// What a round needs in the game scene: the GameManager (loads the chosen level from the data, places the
-		/// vehicle, runs and scores the round), the resume countdown, the GUI camera holder, the start lights
-		/// (DelayStart with the CountDown text), the TimeLeft bar, the LevelName text, and a GameEnd menu opened when
-		/// the round ends, with the result text (Result), NextLevelButton and MenuButton.
+		/// What a round needs in the game scene: the round's HUD first (the start lights with the CountDown text,
+		/// the TimeLeft bar and the rest of RoundHud, which hear the first level load), then the GameManager (loads
+		/// the chosen level from the data, places the vehicle, runs and scores the round), the resume countdown, the
+		/// GUI camera holder, and the game's menus (the pause, the options and the end window, RoundPause and
+		/// RoundEnd) with PauseManager beside their MenuManager.
 		/// </summary>
 		static void GameFlow(Transform root)
 		{
-			GameObject flow = Make("GameFlow", root);
-			flow.AddComponent<GameManager>();
-			flow.AddComponent<MessageManager>();
-			flow.AddComponent<PlacementManager>().cam = GameObject.FindWithTag("MainCamera").GetComponent<UnityEngine.Camera>();
-
 			GameObject hud = Make("RoundHud", root, new Vector3(0f, 2.5f, -5f));
 			DelayStart delay = Make("StartLights", hud.transform).AddComponent<DelayStart>();
 			delay.number = Make("CountDown", delay.transform).AddComponent<exSpriteFont>();
@@ -66,46 +62,35 @@ namespace Start
 			delay.LightFrames = FlowLights(delay.transform, "Frame");
 			GameObject timeBar = Make("TimeLeft", hud.transform, new Vector3(-6f, 0f, 0f));
 			timeBar.AddComponent<TimeProgressBar>().bar = Make("Bar", timeBar.transform).transform;
-			GameObject levelName = Make("LevelName", hud.transform, new Vector3(6f, 0f, 0f));
-			levelName.AddComponent<exSpriteFont>();
-			levelName.AddComponent<SetLevelName>().label = levelName.AddComponent<Label>();
+			Transform parkingPlace = RoundHud(hud.transform);
 
-			// The window's buttons are built before the MenuManager, so they wake (and hear the round's end) before
-			// the manager closes the window.
+			GameObject flow = Make("GameFlow", root);
+			GameManager game = flow.AddComponent<GameManager>();
+			game.parkingPlace = parkingPlace;
+			MessageManager messages = flow.AddComponent<MessageManager>();
+			flow.AddComponent<PlacementManager>().cam = GameObject.FindWithTag("MainCamera").GetComponent<UnityEngine.Camera>();
+
+			// The windows' buttons are built before the MenuManager, so they wake (and hear the round's end) before
+			// the manager closes the windows.
 			GameObject menus = Make("GameMenus", root, new Vector3(0f, 0.5f, -5f));
-			GameObject end = Make("GameEnd", menus.transform);
-			end.AddComponent<MenuWindow>();
-			GameObject result = Make("Result", end.transform, new Vector3(0f, 1f, 0f));
-			result.AddComponent<exSpriteFont>();
-			FlowButton(end.transform, "NextLevelButton", 0f).AddComponent<LoadNextLevelCommand>();
-			FlowButton(end.transform, "MenuButton", -1f).AddComponent<LoadLevelCommand>().levelName = UnitySceneManager.MenuSceneName;
+			RoundPause(hud.transform, menus.transform, messages);
+			RoundEnd(menus.transform);
 			menus.AddComponent<MenuManager>();
-			GameManager.InstanceInit += FlowOnGameManager;
-		}
-
-		static void FlowOnGameManager()
-		{
-			GameManager.InstanceInit -= FlowOnGameManager;
-			GameManager.Instance.GameFinished += FlowShowResult;
-		}
-
-		static void FlowShowResult()
-		{
-			GameManager game = GameManager.Instance;
-			MenuManager.Instance.OpenMenu("GameEnd", false);
-			exSpriteFont result = GameObject.Find("Result").GetComponent<exSpriteFont>();
-			result.text = game.GameResult == GameResult.Finished
-				? "PARKED! " + game.Score.StarCount + " stars, " + TextUtils.TimeFormater(game.Score.ScoredTime) + ", " + game.Score.finalScore + " points"
-				: "FAILED";
+			menus.AddComponent<PauseManager>();
 		}
 
 		/// <summary>A tappable button of the flow (flat collider, touch observer, Button) at height y (and x) of its parent.</summary>
 		static GameObject FlowButton(Transform parent, string name, float y, float x = 0f)
 		{
+			return FlowButton<Button>(parent, name, y, x);
+		}
+
+		static GameObject FlowButton<T>(Transform parent, string name, float y, float x = 0f) where T : Button
+		{
 			GameObject button = Make(name, parent, new Vector3(x, y, 0f));
 			button.AddComponent<BoxCollider>().size = new Vector3(2.4f, 0.8f, 0.1f);
 			button.AddComponent<ExtendedObserverCollider>();
-			button.AddComponent<Button>();
+			button.AddComponent<T>();
 			button.AddComponent<exSpriteFont>().text = name.Replace("Button", string.Empty);
 			return button;
 		}

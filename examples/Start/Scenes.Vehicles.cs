@@ -28,6 +28,7 @@ namespace Start
 			body.freezeRotation = true;
 			body.mass = 1300f;
 			car.AddComponent<BoxCollider>().size = new Vector3(1.8f, 1.4f, 4.2f);
+			CarBody(car, body, Settings.GameSettings.Instance.levelSettings.VehicleType);
 			Drivetrain drivetrain = car.AddComponent<Drivetrain>();
 			Axles axles = car.AddComponent<Axles>();
 			car.AddComponent<CarDynamics>();
@@ -83,6 +84,8 @@ namespace Start
 			AddSwitchButton("SirenButton", controls.transform, 5.5f, -2.5f).AddComponent<ToggleSirenCommand>();
 			// On: manual reverse (reverse through the gear stick); off: the brake reverses from a standstill.
 			AddSwitchButton("GearshiftButton", controls.transform, 7f, -2.5f).AddComponent<GearshiftButtonCommand>().pref = PrefNamesInt.ManualGearBox;
+			CarControlGroups(controls.transform);
+			CarParts(root, car, drivetrain);
 		}
 
 		static GameObject AddSwitchButton(string name, Transform parent, float x, float y)

@@ -26,6 +26,11 @@ namespace ParkingGame.Gameplay
 		/// </summary>
 		public float standingSpeed = 0.5f;
 
+		/// <summary>
+		/// The scene's parking place marker, put where each loaded level has its parking place.
+		/// </summary>
+		public Transform parkingPlace;
+
 		public static event Action InstanceInit;
 
 		public event Action LevelPreload;
@@ -152,6 +157,11 @@ namespace ParkingGame.Gameplay
 
 			LevelData levelData = LevelDataManager.Instance.LoadLevelData(selection.GameMode, selection.LevelName);
 			CurrentLevelSettings = levelData != null && levelData.Settings != null ? levelData.Settings : new LevelSettings();
+			if (parkingPlace != null)
+			{
+				parkingPlace.position = CurrentLevelSettings.ParkingPosition;
+				parkingPlace.rotation = Quaternion.Euler(0f, CurrentLevelSettings.ParkingRotation, 0f);
+			}
 			LevelElementManager.Instance.ClearElements();
 			if (levelData != null && levelData.Elements != null)
 			{

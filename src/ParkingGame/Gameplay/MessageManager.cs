@@ -12,6 +12,11 @@ namespace ParkingGame.Gameplay
 	{
 		public float countDownTime = 3f;
 
+		/// <summary>
+		/// Shows the whole seconds left while the countdown runs.
+		/// </summary>
+		public exSpriteFont number;
+
 		public event Action CountdownFinished;
 		public event Action CountdownCanceled;
 
@@ -47,6 +52,7 @@ namespace ParkingGame.Gameplay
 				return;
 			}
 			StopCoroutine("CountDown");
+			ShowNumber(string.Empty);
 			CountDownRunning = false;
 			if (CountdownCanceled != null)
 			{
@@ -60,12 +66,22 @@ namespace ParkingGame.Gameplay
 			float end = Time.realtimeSinceStartup + countDownTime;
 			while (Time.realtimeSinceStartup < end)
 			{
+				ShowNumber(Mathf.CeilToInt(end - Time.realtimeSinceStartup).ToString());
 				yield return null;
 			}
+			ShowNumber(string.Empty);
 			CountDownRunning = false;
 			if (CountdownFinished != null)
 			{
 				CountdownFinished();
+			}
+		}
+
+		private void ShowNumber(string text)
+		{
+			if (number != null)
+			{
+				number.text = text;
 			}
 		}
 

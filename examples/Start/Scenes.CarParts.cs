@@ -7,14 +7,13 @@ namespace Start
 {
 	public static partial class Scenes
 	{
-		/// <summary>The player's body as chosen in the menu: the truck is longer, taller and heavier than the car.</summary>
+		/// <summary>The player's body as chosen in the menu: the truck is longer, wider and heavier than the car.</summary>
 		static void CarBody(GameObject car, Rigidbody body, VehicleType type)
 		{
 			if (type != VehicleType.Truck)
 			{
 				return;
 			}
-			car.name = "PlayerTruck";
 			body.mass = 6000f;
 			car.GetComponent<BoxCollider>().size = new Vector3(2.5f, 3f, 7f);
 		}
@@ -37,6 +36,7 @@ namespace Start
 			VehicleEffectsManager effects = Make("VehicleEffects", root).AddComponent<VehicleEffectsManager>();
 			effects.vehicle = player;
 			effects.collisionEffect = new[] { Make("Spark1", effects.transform).AddComponent<ParticleSystem>(), Make("Spark2", effects.transform).AddComponent<ParticleSystem>() };
+			Readout.Add(effects.transform, "Sparks", () => string.Join(", ", System.Array.ConvertAll(effects.collisionEffect, p => p.name + (p.isPlaying ? " at " + p.transform.position : " off"))));
 
 			ExhaustParticleController exhaust = Make("Exhaust", car.transform, new Vector3(0.5f, 0.3f, -2.2f)).AddComponent<ExhaustParticleController>();
 			exhaust.particle = exhaust.gameObject.AddComponent<ParticleSystem>();

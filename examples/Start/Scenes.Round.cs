@@ -52,6 +52,12 @@ namespace Start
 			VehiclePlacement placement = Make("Placement", place.transform).AddComponent<VehiclePlacement>();
 			placement.outlineTile = tile;
 			placement.pointer = Make("PointerArrow", templates.transform);
+			Readout.Add(placement.transform, "ParkingOutline", () =>
+			{
+				Transform side = placement.transform.Find("VehiclePlacement/CabOutline/CabinLeft");
+				Transform arrow = placement.pointerArrow != null ? placement.pointerArrow.transform : null;
+				return side == null ? "-" : "cab " + side.localScale.z.ToString("0.0") + " long at " + place.transform.position + ", arrow at " + arrow.position;
+			});
 
 			TargetDirection direction = Make("ParkingArrow", hud, new Vector3(0f, 1f, 0f)).AddComponent<TargetDirection>();
 			direction.arrow = Make("Arrow", direction.transform);

@@ -70,13 +70,14 @@ namespace Start
 			MessageManager messages = flow.AddComponent<MessageManager>();
 			flow.AddComponent<PlacementManager>().cam = GameObject.FindWithTag("MainCamera").GetComponent<UnityEngine.Camera>();
 
-			// The windows' buttons are built before the MenuManager, so they wake (and hear the round's end) before
-			// the manager closes the windows.
+			// The windows are built before the MenuManager (on an object after them), so their behaviours wake and
+			// start (and hear the round's end) before the manager closes the windows.
 			GameObject menus = Make("GameMenus", root, new Vector3(0f, 0.5f, -5f));
 			RoundPause(hud.transform, menus.transform, messages);
 			RoundEnd(menus.transform);
-			menus.AddComponent<MenuManager>();
-			menus.AddComponent<PauseManager>();
+			GameObject manager = Make("GameMenuManager", menus.transform);
+			manager.AddComponent<MenuManager>().menus = menus.GetComponentsInChildren<MenuWindow>(true);
+			manager.AddComponent<PauseManager>();
 		}
 
 		/// <summary>A tappable button of the flow (flat collider, touch observer, Button) at height y (and x) of its parent.</summary>

@@ -62,7 +62,7 @@ namespace Start
 			TargetDirection direction = Make("ParkingArrow", hud, new Vector3(0f, 1f, 0f)).AddComponent<TargetDirection>();
 			direction.arrow = Make("Arrow", direction.transform);
 			direction.target = place.transform;
-			direction.cam = GameObject.FindWithTag("MainCamera").GetComponent<UnityEngine.Camera>();
+			direction.cam = GameObject.Find("Follow Camera").GetComponent<UnityEngine.Camera>();
 			Readout.Add(direction.transform, "ParkingArrowAngle", () => Mathf.RoundToInt(Mathf.DeltaAngle(0f, direction.arrow.transform.localEulerAngles.z)) + " degrees");
 			return place.transform;
 		}
@@ -176,7 +176,7 @@ namespace Start
 			FlowButton(skipWindow.transform, "SkipBackButton", -1f).AddComponent<MenuBackCommand>();
 
 			GameObject unlockWindow = RoundWindow(menus, "UnlockLevel", "Unlock the next level");
-			unlockWindow.AddComponent<UnlockLevel>();
+			menus.gameObject.AddComponent<UnlockLevel>();
 			FlowButton(unlockWindow.transform, "UnlockBackButton", -1f).AddComponent<MenuBackCommand>();
 			FlowButton(RoundWindow(menus, "VideoAdNotAvailableMenu", "No video available").transform, "VideoAdOkButton", -1f).AddComponent<MenuBackCommand>();
 			FlowButton(RoundWindow(menus, "VideoAdCanceledMenu", "Video canceled").transform, "VideoCanceledOkButton", -1f).AddComponent<MenuBackCommand>();

@@ -100,8 +100,9 @@ public class Car : Vehicle
 	}
 
 	/// <summary>
-	/// Manual reverse: reverse only through a gear change; otherwise the brake reverses the car
-	/// from a standstill (the drivetrain's autoReverse).
+	/// Manual reverse (the manual gearbox): reverse and the forward gears change only through a gear change;
+	/// otherwise the brake reverses the car from a standstill (the drivetrain's autoReverse) and the forward
+	/// gears change by themselves.
 	/// </summary>
 	public override bool ManualReverse
 	{
@@ -110,6 +111,7 @@ public class Car : Vehicle
 		{
 			base.ManualReverse = value;
 			Drivetrain.autoReverse = !value;
+			Drivetrain.automatic = !value;
 		}
 	}
 

@@ -81,6 +81,23 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheManualGearboxSwitchedOnInTheMenuReachesTheGearbox()
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			Host.RunFrames(2);
+			Tap("OptionsButton");
+			Tap("GearboxSwitch");
+			Tap("BackButton");
+			Tap("level1");
+			Host.RunFrames(2);
+			Drivetrain drivetrain = ((Car)GameManager.Instance.Vehicle).Drivetrain;
+			Assert.False(drivetrain.automatic);
+			Assert.False(drivetrain.autoReverse);
+			Assert.True(GameObject.Find("GearD").activeSelf);
+		}
+
+		[Fact]
 		public void TheHudShowsTheLevelTheStarBarTheParkingPlaceAndTheLever()
 		{
 			PlayLevel1();
@@ -161,6 +178,8 @@ namespace ParkingGame.Tests
 			Tap("VideoAdOkButton");
 
 			StoreManager.Instance.SetCurrencyCount(100);
+			// The coin purchase waits a frame on the coroutine host, which an earlier test's reset may have destroyed.
+			typeof(MonoBehaviourSingleton<CoroutineHost>).GetField("wasInitialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 			Tap("UnlockNextButton");
 			Host.RunFrames(3);
 			LevelSelection loaded = GameSettings.Instance.loadedLevelSettings;

@@ -8,14 +8,14 @@ namespace Start
 	public static partial class Scenes
 	{
 		/// <summary>The player's body as chosen in the menu: the truck is longer, wider and heavier than the car.</summary>
-		static void CarBody(GameObject car, Rigidbody body, VehicleType type)
+		static void CarBody(Rigidbody body, BoxCollider collider, VehicleType type)
 		{
 			if (type != VehicleType.Truck)
 			{
 				return;
 			}
 			body.mass = 6000f;
-			car.GetComponent<BoxCollider>().size = new Vector3(2.5f, 3f, 7f);
+			collider.size = new Vector3(2.5f, 3f, 7f);
 		}
 
 		/// <summary>

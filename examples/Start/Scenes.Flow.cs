@@ -50,7 +50,7 @@ namespace Start
 		/// the TimeLeft bar and the rest of RoundHud, which hear the first level load), then the GameManager (loads
 		/// the chosen level from the data, places the vehicle, runs and scores the round), the resume countdown, the
 		/// GUI camera holder, and the game's menus (the pause, the options and the end window, RoundPause and
-		/// RoundEnd) with PauseManager beside their MenuManager.
+		/// RoundEnd; their MenuManager comes last in the scene, GameMenuManager).
 		/// </summary>
 		static void GameFlow(Transform root)
 		{
@@ -70,12 +70,19 @@ namespace Start
 			MessageManager messages = flow.AddComponent<MessageManager>();
 			flow.AddComponent<PlacementManager>().cam = GameObject.FindWithTag("MainCamera").GetComponent<UnityEngine.Camera>();
 
-			// The windows are built before the MenuManager (on an object after them), so their behaviours wake and
-			// start (and hear the round's end) before the manager closes the windows.
 			GameObject menus = Make("GameMenus", root, new Vector3(0f, 0.5f, -5f));
 			RoundPause(hud.transform, menus.transform, messages);
 			RoundEnd(menus.transform);
-			GameObject manager = Make("GameMenuManager", menus.transform);
+		}
+
+		/// <summary>
+		/// The game's MenuManager (with PauseManager) over every window under GameMenus, built last in the scene: the
+		/// windows' behaviours wake and start (and hear the round's end) before the manager closes the windows.
+		/// </summary>
+		static void GameMenuManager()
+		{
+			Transform menus = GameObject.Find("GameMenus").transform;
+			GameObject manager = Make("GameMenuManager", menus);
 			manager.AddComponent<MenuManager>().menus = menus.GetComponentsInChildren<MenuWindow>(true);
 			manager.AddComponent<PauseManager>();
 		}

@@ -122,7 +122,7 @@ namespace Start
 		/// (AddCurrencyRewardAtEndOfGame; NoGoldYet shows while the level lacks three stars, DoubleRewardButton
 		/// offers a video for the reward again); NextLevelButton (when the next level is open), and while it is locked
 		/// SkipButton (opens "SkipLevel"), UnlockNextButton (UnlockNextLevelCommand, for a skip item bought with
-		/// coins) and UnlockLevelButton (opens "UnlockLevel" for the next level); MenuButton. The "SkipLevel" window (SkipLevel) has SkipIAPButton,
+		/// coins) and UnlockLevelButton (opens "UnlockLevel" for the next level); MenuButton and LeaderboardButton. The "SkipLevel" window (SkipLevel) has SkipIAPButton,
 		/// SkipAdButton and SkipBackButton; "UnlockLevel" has UnlockBackButton; "VideoAdNotAvailableMenu" and
 		/// "VideoAdCanceledMenu" have OK buttons.
 		/// </summary>
@@ -168,6 +168,7 @@ namespace Start
 			unlockLevel.AddComponent<OpenUnlockLevelMenu>().autoLoadLevel = false;
 			unlockLevel.AddComponent<SkipButtonDisabler>().state = false;
 			FlowButton(end.transform, "MenuButton", -1f).AddComponent<LoadLevelCommand>().levelName = UnitySceneManager.MenuSceneName;
+			FlowButton(end.transform, "LeaderboardButton", -2f).AddComponent<OpenCurrentLeaderbordsCommand>();
 
 			GameObject skipWindow = RoundWindow(menus, "SkipLevel", "Skip this level");
 			SkipLevel skipLevel = skipWindow.AddComponent<SkipLevel>();

@@ -22,11 +22,10 @@ namespace ParkingGame.Tests
 		public void TheCraftTakesTheWaypointsAndTheCoinAndFinishesInTheParkingPlace(VehicleType type)
 		{
 			LoadCraft(type);
-			// The collected coins are counted for the whole run, across tests.
-			int before = ParkingGame.Pickups.Coins.PickupCoinManager.Instance.CurrentlyCollectedCoinsCount;
+			int coins = ParkingGame.Pickups.Coins.PickupCoinManager.Instance.CurrentlyCollectedCoinsCount;
 			DriveTo(20f);
 			Assert.True(ParkingGame.Waypoints.WaypointManager.Instance.VisitedAll);
-			Assert.Equal(before + 1, ParkingGame.Pickups.Coins.PickupCoinManager.Instance.CurrentlyCollectedCoinsCount);
+			Assert.Equal(coins + 1, ParkingGame.Pickups.Coins.PickupCoinManager.Instance.CurrentlyCollectedCoinsCount);
 			Assert.Equal(GameResult.Finished, GameManager.Instance.GameResult);
 		}
 

@@ -31,6 +31,7 @@ namespace Start
 			GameObject bodyCollider = Make("Body", Make("Colliders", car.transform).transform);
 			bodyCollider.layer = car.layer;
 			bodyCollider.AddComponent<BoxCollider>().size = new Vector3(1.8f, 1.4f, 4.2f);
+			CarBody(body, bodyCollider.GetComponent<BoxCollider>(), Settings.GameSettings.Instance.levelSettings.VehicleType);
 			Drivetrain drivetrain = car.AddComponent<Drivetrain>();
 			Axles axles = car.AddComponent<Axles>();
 			car.AddComponent<CarDynamics>();
@@ -86,6 +87,8 @@ namespace Start
 			AddSwitchButton("SirenButton", controls.transform, 5.5f, -2.5f).AddComponent<ToggleSirenCommand>();
 			// On: manual reverse (reverse through the gear stick); off: the brake reverses from a standstill.
 			AddSwitchButton("GearshiftButton", controls.transform, 7f, -2.5f).AddComponent<GearshiftButtonCommand>().pref = PrefNamesInt.ManualGearBox;
+			CarControlGroups(controls.transform);
+			CarParts(root, car, drivetrain);
 		}
 
 		static GameObject AddSwitchButton(string name, Transform parent, float x, float y)

@@ -89,6 +89,7 @@ namespace Start
 				GameCraft(Make("Craft").transform, type);
 				NestBodyCollider();
 			}
+			GameMenuManager();
 		}
 	}
 }

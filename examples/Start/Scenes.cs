@@ -10,6 +10,8 @@ namespace Start
 		{
 			Host.RegisterScene(UnitySceneManager.MenuSceneName, BuildMenu);
 			Host.RegisterScene(UnitySceneManager.GameSceneName, BuildGame);
+			RegisterPrefabs();
+			RegisterTrafficPrefabs();
 		}
 
 		static GameObject Make(string name, Transform parent = null, Vector3 position = default(Vector3))
@@ -54,8 +56,10 @@ namespace Start
 			Transform managers = Managers(out bool fresh);
 			MenuPlugins(Make("Plugins").transform, fresh ? managers : null);
 			MenuStore(Make("Store").transform, fresh ? managers : null);
+			MenuOverlay(Make("Overlay").transform);
 			MenuUI(Make("UI").transform);
 			MenuFlow(Make("Flow").transform);
+			MenuChoicesShown(Make("ChoicesShown", null, new Vector3(-6.5f, 0f, 0f)).transform);
 			MenuGarage(Make("Garage").transform);
 			MenuDevices(Make("Devices").transform, fresh ? managers : null);
 		}
@@ -80,8 +84,15 @@ namespace Start
 			GameTraffic(Make("Traffic").transform);
 			GameGarage(Make("Garage").transform);
 			GameFlow(Make("Flow").transform);
+			GameChoicesShown(Make("RoundSigns").transform);
+			GameLevels(Make("Levels").transform);
 			GameGps(Make("GPS UI").transform);
-			if (craft) GameCraft(Make("Craft").transform, type);
+			if (craft)
+			{
+				GameCraft(Make("Craft").transform, type);
+				NestBodyCollider();
+			}
+			GameMenuManager();
 		}
 	}
 }

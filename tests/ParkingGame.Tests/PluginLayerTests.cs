@@ -116,6 +116,18 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void MoreGamesOpensTheWindowWithATilePerAppAndATileOpensItsStorePage()
+		{
+			LoadMenu("com.other.app;com.second.app");
+			Tap("PluginsButton");
+			Tap("MoreGamesButton");
+			Assert.Equal("moregames", MenuManager.Instance.CurrentMenu.name);
+			Assert.Equal("com.second.app", GameObject.Find("MoreGamesApp1Name").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Null(GameObject.Find("MoreGamesApp2"));
+			Assert.Contains("OpenURL: market://details?id=com.second.app", Output(() => Tap("MoreGamesApp1")));
+		}
+
+		[Fact]
 		public void LikingOpensTheLocalPageAndEndsTheOffer()
 		{
 			LoadMenu();
@@ -126,13 +138,13 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void TheTestAchievementIsReportedAndTheAchievementsScreenCountsIt()
+		public void TheTestAchievementIsUnlockedOnTheGameServiceAndShownOnItsScreenWhileNoLeaderboardIsThere()
 		{
 			LoadMenu();
 			Tap("PluginsButton");
-			Tap("RegisterAchievementButton");
-			Assert.Equal(100f, ParkingGame.Achievements.AchievementManager.Progress["achievement_Achievement01"]);
-			Assert.Contains("Achievements: 1 reported", Output(() => Tap("AchievementsButton")));
+			Assert.Contains("Leaderboards are not available", Output(() => Tap("LeaderboardsButton")));
+			Assert.Contains("Game service: achievement_Achievement01 unlocked", Output(() => Tap("RegisterAchievementButton")));
+			Assert.Contains("Game service achievements: achievement_Achievement01 unlocked", Output(() => Tap("AchievementsButton")));
 		}
 
 		[Fact]

@@ -26,6 +26,11 @@ namespace ParkingGame.Gameplay
 		/// </summary>
 		public float standingSpeed = 0.5f;
 
+		/// <summary>
+		/// The scene's parking place marker, put where each loaded level has its parking place.
+		/// </summary>
+		public Transform parkingPlace;
+
 		public static event Action InstanceInit;
 
 		public event Action LevelPreload;
@@ -152,6 +157,11 @@ namespace ParkingGame.Gameplay
 
 			LevelData levelData = LevelDataManager.Instance.LoadLevelData(selection.GameMode, selection.LevelName);
 			CurrentLevelSettings = levelData != null && levelData.Settings != null ? levelData.Settings : new LevelSettings();
+			if (parkingPlace != null)
+			{
+				parkingPlace.position = CurrentLevelSettings.ParkingPosition;
+				parkingPlace.rotation = Quaternion.Euler(0f, CurrentLevelSettings.ParkingRotation, 0f);
+			}
 			LevelElementManager.Instance.ClearElements();
 			if (levelData != null && levelData.Elements != null)
 			{
@@ -410,8 +420,17 @@ namespace ParkingGame.Gameplay
 			return size;
 		}
 
+		/// <summary>
+		/// A crash into a level's obstacle lets it react and adds its time penalty to the round.
+		/// </summary>
 		private void HandleVehicleCollision(Collision collision)
 		{
+			Obstacle obstacle = collision.collider != null ? collision.collider.GetComponentInParent<Obstacle>() : null;
+			if (obstacle != null && GameState == GameState.Playing)
+			{
+				obstacle.ReactToCollision(collision);
+				PenaltyTime += obstacle.collisionPenalty;
+			}
 			if (GameState == GameState.Playing && GameConfigDataManager.Instance.Config.EndGameAtCrash)
 			{
 				EndGame(GameResult.Failed);

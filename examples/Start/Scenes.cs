@@ -31,8 +31,6 @@ namespace Start
 			{
 				managers = Make("Managers");
 				managers.AddComponent<DontDestroyOnLoad>();
-				// The application's data loads as the application starts, before the first scene's objects wake.
-				_ = ParkingGame.GameConfiguration.GameConfigDataManager.Instance;
 			}
 			return managers.transform;
 		}

@@ -127,9 +127,16 @@ namespace ParkingGame.Tests
 		[Fact]
 		public void TheMemoryCounterShowsWhenTheConfigSwitchesItOn()
 		{
-			PlayerPrefs.SetString("PMRemoteParams", "PM_MEM_COUNTER_SHOW=TRUE\nPM_MEM_COUNTER_POS=BRIGHT");
-			LoadMenu();
-			Assert.Contains("RAM: " + SystemInfo.systemMemorySize + " MB", Host.GuiTexts);
+			string file = Path.Combine(Application.persistentDataPath, "counter.xml");
+			File.WriteAllText(file, "<config><PM_MEM_COUNTER_SHOW>TRUE</PM_MEM_COUNTER_SHOW><PM_MEM_COUNTER_POS>BRIGHT</PM_MEM_COUNTER_POS></config>");
+			System.Environment.SetEnvironmentVariable("PM_CONFIG_URL", file);
+			try
+			{
+				LoadMenu();
+				Host.RunFrames(2);
+				Assert.Contains("RAM: " + SystemInfo.systemMemorySize + " MB", Host.GuiTexts);
+			}
+			finally { System.Environment.SetEnvironmentVariable("PM_CONFIG_URL", null); }
 		}
 
 		[Fact]

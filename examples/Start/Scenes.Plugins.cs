@@ -66,6 +66,8 @@ namespace Start
 			opener.AddComponent<OpenMenuCommand>().menuName = "plugins";
 
 			Transform plugins = MenuUIWindow(menus, "plugins", "Extras").transform;
+			// Saved closed in the scene: its elements look at what is on offer (more games, the offer wall) when it first opens.
+			plugins.gameObject.SetActive(false);
 			PluginsButton(plugins, "PluginsBackButton", new Vector3(-4f, -3f, 0f)).AddComponent<MenuBackCommand>();
 			GameObject moreGames = PluginsButton(plugins, "MoreGamesButton", new Vector3(3.4f, 3.2f, 0f));
 			moreGames.AddComponent<ShowMoreGamesCommand>();

@@ -7,7 +7,7 @@ namespace Start
 	{
 		/// <summary>
 		/// The menu's choices and level list, left of and below the menus: buttons CareerButton and
-		/// SandboxButton (SetGameModeCommand), NormalButton and KidsButton (SetGameDifficultyCommand), CarButton and,
+		/// SandboxButton (SetGameModeCommand; open once the Career levels are all open or bought, else it offers them), NormalButton and KidsButton (SetGameDifficultyCommand), CarButton and,
 		/// below, AirplaneButton, BoatButton and SpaceshipButton (SetVehicleTypeCommand; the craft takes the car's
 		/// place), the ModeName text naming the chosen mode, and a LevelListManager that shows one
 		/// LevelButton per level of the chosen mode (named after the level: level1, level2...; a state text
@@ -18,7 +18,13 @@ namespace Start
 		{
 			GameObject choices = Make("Choices", root, new Vector3(-6.5f, 0f, 0f));
 			FlowButton(choices.transform, "CareerButton", 2f).AddComponent<SetGameModeCommand>().gameMode = GameMode.Career;
-			FlowButton(choices.transform, "SandboxButton", 1f).AddComponent<SetGameModeCommand>().gameMode = GameMode.Sandbox;
+			// Sandbox opens once no Career level is locked or all levels are bought; else the StarsPurchaseMenu offers them.
+			GameObject sandbox = FlowButton<ConditionalButton>(choices.transform, "SandboxButton", 1f);
+			CarrerOrIAPCondition career = sandbox.AddComponent<CarrerOrIAPCondition>();
+			career.itemID = IAP.IAPItemID.iap_level_all;
+			career.gameMode = GameMode.Career;
+			career.menuPopupName = StarsPurchaseMenuName;
+			sandbox.AddComponent<SetGameModeCommand>().gameMode = GameMode.Sandbox;
 			FlowButton(choices.transform, "NormalButton", 0f).AddComponent<SetGameDifficultyCommand>().gameDifficulty = GameDifficulty.Normal;
 			FlowButton(choices.transform, "KidsButton", -1f).AddComponent<SetGameDifficultyCommand>().gameDifficulty = GameDifficulty.Kids;
 			FlowButton(choices.transform, "CarButton", -2f).AddComponent<SetVehicleTypeCommand>().vehicleType = VehicleType.Car;

@@ -42,6 +42,14 @@ namespace ParkingGame.Tests
 			Load(UnitySceneManager.MenuSceneName);
 			Assert.True(GameObject.Find("level3") != null);
 
+			// Sandbox waits for the Career levels: while one is locked the popup offers them all instead.
+			Tap("SandboxButton");
+			Assert.Equal(GameMode.Career, GameSettings.Instance.levelSettings.GameMode);
+			Assert.Equal("StarsPurchaseMenu", MenuManager.Instance.CurrentMenu.name);
+			Tap("StarsBackButton");
+			Host.ClickGui("UNLOCK ALL LEVELS");
+			Host.RunFrames(2);
+
 			Tap("SandboxButton");
 			Tap("KidsButton");
 			Tap("CarButton");

@@ -219,6 +219,8 @@ namespace ParkingGame.Tests
 			Assert.False(Shown("SandboxSign"));
 			Assert.Equal("0/5 missions starred", GameObject.Find("MissionsAll").GetComponent<exSpriteFont>().text);
 			Assert.Equal("0/3 missions started", GameObject.Find("MissionsCurrent").GetComponent<exSpriteFont>().text);
+			Host.ClickGui("UNLOCK ALL LEVELS");
+			Host.RunFrames(2);
 			Tap("SandboxButton");
 			Tap("KidsButton");
 			Tap("AirplaneButton");

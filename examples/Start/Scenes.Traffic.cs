@@ -16,9 +16,10 @@ namespace Start
 
 		/// <summary>
 		/// A small road net beside the player's route: lane West runs east to a crossing at
-		/// TrafficNet, lane South runs north to it, and both lead into lane East. One car starts on
-		/// each of the two routes the same distance from the crossing, so one gives way to the other;
-		/// both loop. A pedestrian walks a pavement beside the road, and the GPS (following the
+		/// TrafficNet, lane South runs north to it, and both lead into lane East (each lane has a fixed
+		/// GUID). The routes come with the level (its LevelElements/TrafficRoutes element): Career level1
+		/// starts a car on each of two routes the same distance from the crossing, so one gives way to the
+		/// other; both loop. A pedestrian walks a pavement beside the road, and the GPS (following the
 		/// player; without one it sits at the west end) finds a path to the target the player taps on
 		/// its map (GameGps, built after the round's GameManager), which GPSPath turns into a ribbon mesh. GPSStatus and TrafficStatus show
 		/// the path and the cars.
@@ -27,23 +28,17 @@ namespace Start
 		/// </summary>
 		static void GameTraffic(Transform root)
 		{
-			TrafficLineGroup west = Lane(root, "Lane West", PointType.Traffic, TrafficNet + new Vector3(-40f, 0f, 0f), new Vector3(10f, 0f, 0f), 5);
-			TrafficLineGroup south = Lane(root, "Lane South", PointType.Traffic, TrafficNet + new Vector3(0f, 0f, -40f), new Vector3(0f, 0f, 10f), 5);
-			TrafficLineGroup east = Lane(root, "Lane East", PointType.Traffic, TrafficNet + new Vector3(10f, 0f, 0f), new Vector3(10f, 0f, 0f), 4);
+			TrafficLineGroup west = Lane(root, "Lane West", LaneWest, PointType.Traffic, TrafficNet + new Vector3(-40f, 0f, 0f), new Vector3(10f, 0f, 0f), 5);
+			TrafficLineGroup south = Lane(root, "Lane South", LaneSouth, PointType.Traffic, TrafficNet + new Vector3(0f, 0f, -40f), new Vector3(0f, 0f, 10f), 5);
+			TrafficLineGroup east = Lane(root, "Lane East", LaneEast, PointType.Traffic, TrafficNet + new Vector3(10f, 0f, 0f), new Vector3(10f, 0f, 0f), 4);
 			west.nextGroups.Add(new GroupConnection(east, ParkingGame.Traffic_v2.Direction.Straight));
 			south.nextGroups.Add(new GroupConnection(east, ParkingGame.Traffic_v2.Direction.Right));
-			Lane(root, "Pavement", PointType.Pavement, TrafficNet + new Vector3(-20f, 0f, 8f), new Vector3(5f, 0f, 0f), 9);
+			Lane(root, "Pavement", "7a1e0000-0000-4000-8000-000000000004", PointType.Pavement, TrafficNet + new Vector3(-20f, 0f, 8f), new Vector3(5f, 0f, 0f), 9);
 
 			GameObject crossing = new GameObject("Crossing");
 			crossing.transform.parent = root;
 			crossing.transform.position = TrafficNet;
 			crossing.AddComponent<TrafficCrossing>().radius = 1f;
-
-			GameObject routes = new GameObject("Traffic Routes");
-			routes.transform.parent = root;
-			TrafficRouteContainer container = routes.AddComponent<TrafficRouteContainer>();
-			container.routes.Add(Route(west, east, SpawnType.Certain));
-			container.routes.Add(Route(south, east, SpawnType.Begin));
 
 			GameObject carPrefab = Resources.Load<GameObject>("Traffic/Traffic Car");
 			GameObject pedestrianPrefab = Resources.Load<GameObject>("Traffic/Pedestrian");
@@ -51,7 +46,6 @@ namespace Start
 			GameObject traffic = new GameObject("Traffic");
 			traffic.transform.parent = root;
 			TrafficManager manager = traffic.AddComponent<TrafficManager>();
-			manager.routeContainer = container;
 			manager.vehiclePools.Add(new TrafficVehiclePoolData { vehicleType = TrafficVehicleType.Car0, vehiclePrefab = carPrefab, defaultVehiclePool = 2 });
 			PedestrianManager pedestrians = traffic.AddComponent<PedestrianManager>();
 			pedestrians.poolData.pedestrianPrefab = pedestrianPrefab;
@@ -104,12 +98,16 @@ namespace Start
 			return go.AddComponent<Label>();
 		}
 
+		/// <summary>The lanes' fixed GUIDs, by which the levels' routes (LevelElements/TrafficRoutes in their files) name them.</summary>
+		const string LaneWest = "7a1e0000-0000-4000-8000-000000000001", LaneSouth = "7a1e0000-0000-4000-8000-000000000002", LaneEast = "7a1e0000-0000-4000-8000-000000000003";
+
 		/// <summary>A lane of count points from start, step apart.</summary>
-		static TrafficLineGroup Lane(Transform root, string name, PointType type, Vector3 start, Vector3 step, int count)
+		static TrafficLineGroup Lane(Transform root, string name, string guid, PointType type, Vector3 start, Vector3 step, int count)
 		{
 			GameObject go = new GameObject(name);
 			go.transform.parent = root;
 			TrafficLineGroup group = go.AddComponent<TrafficLineGroup>();
+			group.GUID = guid;
 			group.pointType = type;
 			for (int i = 0; i < count; i++)
 			{
@@ -117,15 +115,6 @@ namespace Start
 			}
 			group.CachePoints();
 			return group;
-		}
-
-		/// <summary>A looping route over two lanes with one car spawning at the first lane's start.</summary>
-		static TrafficRoute Route(TrafficLineGroup first, TrafficLineGroup second, SpawnType spawnType)
-		{
-			TrafficRoute route = new TrafficRoute { RouteType = RouteType.Predefined, RoadEndAction = RoadEndAction.Loop };
-			route.GroupsGUIDS = new List<string> { first.GUID, second.GUID };
-			route.SpawnPoints = new List<SpawnPoint> { new SpawnPoint { PointId = 0, SpawnType = spawnType, VehicleType = TrafficVehicleType.Car0 } };
-			return route;
 		}
 	}
 

@@ -15,6 +15,8 @@ namespace Start
 		{
 			Host.RegisterPrefab("Traffic/Traffic Car", TrafficCar);
 			Host.RegisterPrefab("Traffic/Pedestrian", Pedestrian);
+			// A level's traffic routes, kept with the level (the TrafficManager starts them on each level load).
+			Host.RegisterPrefab("LevelElements/TrafficRoutes", routes => routes.AddComponent<TrafficRouteSerializer>());
 		}
 
 		/// <summary>A car that follows its route, on the radar as an enemy; the MovingObjectStateRecorder takes its pose back on a rewind.</summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using ParkingGame.Gameplay;
+using ParkingGame.Levels;
 using ParkingGame.Traffic_v2;
 using UnityEngine;
 using Xunit;
@@ -10,12 +11,21 @@ namespace ParkingGame.Tests
 {
 	public class TrafficTests : HostTest
 	{
-		/// <summary>Builds the start's traffic scene (Scenes.GameTraffic, its prefabs registered) and runs its first frame.</summary>
+		/// <summary>
+		/// Builds the start's traffic scene (Scenes.GameTraffic, its prefabs registered) with Career level1's traffic routes,
+		/// made from its level file as GameManager.CreateElements makes them, and runs its first frame.
+		/// </summary>
 		static void BuildTrafficScene()
 		{
 			Start.Scenes.Register();
 			MethodInfo build = typeof(Start.Scenes).GetMethod("GameTraffic", BindingFlags.NonPublic | BindingFlags.Static);
-			Host.Build(() => build.Invoke(null, new object[] { new GameObject("Level").transform }));
+			Host.Build(() =>
+			{
+				build.Invoke(null, new object[] { new GameObject("Level").transform });
+				LevelData level = LevelDataManager.Instance.LoadLevelData(GameMode.Career, "level1");
+				GameObject routes = Object.Instantiate(Resources.Load<GameObject>("LevelElements/TrafficRoutes"));
+				routes.GetComponent<TrafficRouteSerializer>().ElementSerializable = level.Elements["LevelElements/TrafficRoutes"][0];
+			});
 			Host.RunFrames(1);
 		}
 
@@ -253,24 +263,28 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void TheRouteSerializerCarriesTheRoutesAndDisabledLanesIntoALoadedLevel()
+		public void EachLevelLoadStartsTheTrafficRoutesItsFileKeeps()
 		{
-			BuildTrafficScene();
-			TrafficRouteContainer container = Object.FindObjectOfType<TrafficRouteContainer>();
-			TrafficRouteSerializer saving = container.gameObject.AddComponent<TrafficRouteSerializer>();
-			container.disabledGroups.Add(Lane("Lane East").GUID);
-			ParkingGame.Levels.LevelElementSerializable data = saving.ElementSerializable;
-			Assert.False(Lane("Lane East").Disabled);
+			Settings.GameSettings.Instance.levelSettings.LevelName = "level2";
+			LoadGameAndWaitForTheLights();
+			// Level2's one route, South into East, waits for its traffic-group trigger; its file disables Lane West.
+			RouteWrapper car = TrafficManager.Instance.cars.Single(c => c.gameObject.activeSelf);
+			Assert.Same(Lane("Lane South"), car.currentGroup);
+			Assert.True(car.waitingForTrigger);
+			Assert.True(Lane("Lane West").Disabled);
+			Host.SetAxis("Vertical", 1f);
+			Host.RunFrames(100);
+			Assert.False(car.waitingForTrigger);
 
-			TrafficRouteSerializer loading = new GameObject("Loaded Routes").AddComponent<TrafficRouteSerializer>();
-			loading.ElementSerializable = data;
-			Assert.True(Lane("Lane East").Disabled);
+			// Level1 (a level load destroys level2's routes) brings its own two, with every lane open; level3 has none.
+			Settings.GameSettings.Instance.levelSettings.LevelName = "level1";
+			GameManager.Instance.LoadLevel();
+			Assert.Equal(2, TrafficManager.Instance.cars.Count(c => c.gameObject.activeSelf));
 			Assert.False(Lane("Lane West").Disabled);
-			Assert.Equal(2, loading.RouteContainer.routes.Count);
-
-			loading.RouteContainer.CacheRoutes(Object.FindObjectsOfType<TrafficLineGroup>().ToList());
-			Assert.Same(Lane("Lane West").points[0], loading.RouteContainer.routes[0].SpawnPoints[0].data);
-			Assert.Equal(SpawnType.Begin, loading.RouteContainer.routes[1].SpawnPoints[0].SpawnType);
+			Assert.Same(Lane("Lane West"), TrafficManager.Instance.cars[0].currentGroup);
+			Settings.GameSettings.Instance.levelSettings.LevelName = "level3";
+			GameManager.Instance.LoadLevel();
+			Assert.DoesNotContain(TrafficManager.Instance.cars, c => c.gameObject.activeSelf);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ParkingGame.Gameplay;
 using ParkingGame.Traffic_v2.Pool;
 using UnityEngine;
 using Random = UnityEngine.Random;
@@ -9,7 +10,7 @@ namespace ParkingGame.Traffic_v2
 {
 	/// <summary>
 	/// Links the level's routes to its lane groups, fills the vehicle pools and puts a car on each
-	/// spawn point when the level starts. A Triggered route's cars wait until GroupTriggered is
+	/// spawn point when a level is loaded. A Triggered route's cars wait until GroupTriggered is
 	/// called with the route's index.
 	/// </summary>
 	public class TrafficManager : MonoBehaviour
@@ -40,6 +41,10 @@ namespace ParkingGame.Traffic_v2
 
 		private void OnDestroy()
 		{
+			if (GameManager.Instance != null)
+			{
+				GameManager.Instance.LevelLoaded -= StartRoutes;
+			}
 			if (Instance == this)
 			{
 				Instance = null;
@@ -60,6 +65,23 @@ namespace ParkingGame.Traffic_v2
 				pools[data] = pool;
 			}
 
+			if (GameManager.Instance != null)
+			{
+				GameManager.Instance.LevelLoaded += StartRoutes;
+			}
+			StartRoutes();
+		}
+
+		/// <summary>
+		/// Starts the loaded level's routes (the container its TrafficRouteSerializer element brings): the cars of the
+		/// level before go back to their pools, then a car is put on each spawn point. A level without routes has no cars.
+		/// </summary>
+		private void StartRoutes()
+		{
+			foreach (RouteWrapper car in cars)
+			{
+				car.OnDisableVehicle();
+			}
 			if (routeContainer == null)
 			{
 				routeContainer = FindObjectOfType<TrafficRouteContainer>();

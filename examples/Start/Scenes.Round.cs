@@ -97,23 +97,14 @@ namespace Start
 			GameObject gearbox = Make("GearboxSwitch", options.transform);
 			gearbox.AddComponent<BoxCollider>().size = new Vector3(2.4f, 0.8f, 0.1f);
 			gearbox.AddComponent<ExtendedObserverCollider>();
-			SwitchButton gearboxSwitch = gearbox.AddComponent<SwitchButton>();
-			gearboxSwitch.stateOn = Make("GearboxOn", gearbox.transform);
-			gearboxSwitch.stateOn.AddComponent<exSpriteFont>().text = "Manual gearbox: ON";
-			gearboxSwitch.stateOff = Make("GearboxOff", gearbox.transform);
-			gearboxSwitch.stateOff.AddComponent<exSpriteFont>().text = "Manual gearbox: OFF";
-			gearbox.AddComponent<PrefSwitchButtonCommand>().pref = PrefNamesInt.ManualGearBox;
+			gearbox.AddComponent<SwitchButton>();
+			GearboxSwitch(gearbox);
 		}
 
 		/// <summary>A window of the game's menus with a title text.</summary>
 		static GameObject RoundWindow(Transform menus, string name, string title)
 		{
-			GameObject window = Make(name, menus);
-			window.AddComponent<MenuWindow>();
-			GameObject titleObject = Make(name + " title", window.transform, new Vector3(0f, 2f, 0f));
-			titleObject.AddComponent<exSpriteFont>();
-			titleObject.AddComponent<Label>().Text = title;
-			return window;
+			return MenuUIWindow(menus, name, title, 2f);
 		}
 
 		/// <summary>

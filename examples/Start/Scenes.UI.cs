@@ -28,23 +28,28 @@ namespace Start
 
 			GameObject options = MenuUIWindow(menus.transform, "options", "Options");
 			MenuUIButton<Button>(options.transform, "BackButton", new Vector3(-4f, -3f, 0f)).AddComponent<MenuBackCommand>();
-			GameObject gearbox = MenuUIButton<SwitchButton>(options.transform, "GearboxSwitch", new Vector3(0f, 0f, 0f));
+			GearboxSwitch(MenuUIButton<SwitchButton>(options.transform, "GearboxSwitch", new Vector3(0f, 0f, 0f)));
+			MenuPluginsWindows(menus.transform);
+			MenuWindows(menus.transform, options);
+		}
+
+		/// <summary>The switch button's two states, saved in the ManualGearBox pref.</summary>
+		static void GearboxSwitch(GameObject gearbox)
+		{
 			SwitchButton gearboxSwitch = gearbox.GetComponent<SwitchButton>();
 			gearboxSwitch.stateOn = Make("GearboxOn", gearbox.transform);
 			gearboxSwitch.stateOn.AddComponent<exSpriteFont>().text = "Manual gearbox: ON";
 			gearboxSwitch.stateOff = Make("GearboxOff", gearbox.transform);
 			gearboxSwitch.stateOff.AddComponent<exSpriteFont>().text = "Manual gearbox: OFF";
 			gearbox.AddComponent<PrefSwitchButtonCommand>().pref = PrefNamesInt.ManualGearBox;
-			MenuPluginsWindows(menus.transform);
-			MenuWindows(menus.transform, options);
 		}
 
-		/// <summary>A menu window with a title label.</summary>
-		static GameObject MenuUIWindow(Transform menus, string name, string title)
+		/// <summary>A menu window with a title label (titleY above its middle).</summary>
+		static GameObject MenuUIWindow(Transform menus, string name, string title, float titleY = 3.5f)
 		{
 			GameObject window = Make(name, menus);
 			window.AddComponent<MenuWindow>();
-			GameObject titleObject = Make(name + " title", window.transform, new Vector3(0f, 3.5f, 0f));
+			GameObject titleObject = Make(name + " title", window.transform, new Vector3(0f, titleY, 0f));
 			titleObject.AddComponent<exSpriteFont>();
 			titleObject.AddComponent<Label>().Text = title;
 			return window;

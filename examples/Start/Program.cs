@@ -140,10 +140,11 @@ namespace Start
 		{
 			Console.WriteLine("scene: " + Application.loadedLevelName);
 			var readouts = new System.Collections.Generic.List<string>();
+			var shown = new System.Collections.Generic.HashSet<(GameObject, object)>();
 			foreach (Component c in UnityEngine.Object.FindObjectsOfType<Component>())
 			{
 				PropertyInfo text = c.GetType().GetProperty("text", typeof(string)) ?? c.GetType().GetProperty("Text", typeof(string));
-				if (text == null || !text.CanRead || (c is Behaviour b && !b.enabled)) continue;
+				if (text == null || !text.CanRead || (c is Behaviour b && !b.enabled) || !shown.Add((c.gameObject, text.GetValue(c)))) continue;
 				string line = c.name + ": " + text.GetValue(c);
 				if (c.GetComponents<Component>().Any(o => o.GetType().Assembly == typeof(Program).Assembly)) readouts.Add(line);
 				else Console.WriteLine("  " + line);

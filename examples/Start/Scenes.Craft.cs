@@ -272,7 +272,7 @@ namespace Start
 		}
 
 		/// <summary>Steering buttons and the two pedals, where the car has them.</summary>
-		static void CraftDriveControls(Transform root, string name)
+		static GameObject CraftDriveControls(Transform root, string name)
 		{
 			GameObject controls = Make(name, root, new Vector3(0f, 0f, -5f));
 			ButtonSteer steer = Make("Steering", controls.transform).AddComponent<ButtonSteer>();
@@ -284,6 +284,7 @@ namespace Start
 			};
 			AddPedal("BrakePedal", controls.transform, 6.5f, "Brakes");
 			AddPedal("ThrottlePedal", controls.transform, 8f, "Throttle");
+			return controls;
 		}
 	}
 }

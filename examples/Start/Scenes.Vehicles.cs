@@ -58,16 +58,7 @@ namespace Start
 			meter.speedValue = Make("Speed", speed.transform).AddComponent<exSpriteFont>();
 
 			// The touch controls, in front of the car as the game camera sees them.
-			GameObject controls = Make("CarControls", root, new Vector3(0f, 0f, -5f));
-			ButtonSteer steer = Make("Steering", controls.transform).AddComponent<ButtonSteer>();
-			steer.name = "Steer";
-			steer.buttons = new ButtonSteer.Buttons
-			{
-				buttonLeft = TouchButton("SteerLeftButton", controls.transform, -8f, -4f),
-				buttonRight = TouchButton("SteerRightButton", controls.transform, -6.5f, -4f)
-			};
-			AddPedal("BrakePedal", controls.transform, 6.5f, "Brakes");
-			AddPedal("ThrottlePedal", controls.transform, 8f, "Throttle");
+			GameObject controls = CraftDriveControls(root, "CarControls");
 
 			GearStick stick = TouchButton("GearStick", controls.transform, 5f, -4f).gameObject.AddComponent<GearStick>();
 			stick.button = stick.GetComponent<Button>();

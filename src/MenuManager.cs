@@ -78,14 +78,6 @@ public class MenuManager : MonoBehaviour
 		}
 	}
 
-	void OnDestroy()
-	{
-		if (instance == this)
-		{
-			instance = null;
-		}
-	}
-
 	public MenuWindow GetMenu(string menuName)
 	{
 		foreach (MenuWindow menu in menus)

@@ -29,6 +29,23 @@ namespace ParkingGame.Tests
 			Host.RunFrames(2);
 		}
 
+		/// <summary>What the game prints while act runs.</summary>
+		static string Printed(Action act)
+		{
+			System.IO.StringWriter output = new System.IO.StringWriter();
+			System.IO.TextWriter console = Console.Out;
+			Console.SetOut(output);
+			try
+			{
+				act();
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			return output.ToString();
+		}
+
 		/// <summary>Waits out the start lights, then drives to stop at z.</summary>
 		static void WaitAndDriveTo(float z)
 		{
@@ -135,6 +152,19 @@ namespace ParkingGame.Tests
 			MenuManager.Instance.OpenMenu("GameEnd", false);
 			Press("MenuButton");
 			Assert.Equal(UnitySceneManager.MenuSceneName, UnitySceneManager.CurrentSceneName);
+		}
+
+		[Fact]
+		public void GoingBackToTheMenuUnloadsTheGameSceneWithoutAnError()
+		{
+			Load(UnitySceneManager.GameSceneName);
+			string printed = Printed(() =>
+			{
+				Host.ClickGui("LOAD menu");
+				Host.RunFrames(2);
+			});
+			Assert.Equal(UnitySceneManager.MenuSceneName, UnitySceneManager.CurrentSceneName);
+			Assert.DoesNotContain("Exception", printed);
 		}
 
 		[Fact]

@@ -116,8 +116,9 @@ namespace UnityEngine
 				if (live && c.awoken && c is Behaviour b && b.isEnabled) PlayerLoop.Send(c, "OnDisable");
 				if (inScene && c.awoken) PlayerLoop.Send(c, "OnDestroy");
 				if (c is MonoBehaviour m) { PlayerLoop.StopCoroutines(m, r => true); PlayerLoop.CancelInvoke(m, null); }
-				c.destroyed = true;
 			}
+			// Gone only once each has had its OnDestroy: there a component still reaches the others on its object.
+			foreach (Component c in components) c.destroyed = true;
 			ownTransform.SetParentInternal(null);
 			ownTransform.destroyed = true;
 			destroyed = true;

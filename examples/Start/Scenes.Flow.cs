@@ -56,7 +56,7 @@ namespace Start
 		/// the TimeLeft bar and the rest of RoundHud, which hear the first level load), then the GameManager (loads
 		/// the chosen level from the data, places the vehicle, runs and scores the round), the resume countdown, the
 		/// GUI camera holder, and the game's menus (the pause, the options and the end window, RoundPause and
-		/// RoundEnd; their MenuManager comes last in the scene, GameMenuManager).
+		/// RoundEnd, and Loading, opened as a level loads; their MenuManager comes last in the scene, GameMenuManager).
 		/// </summary>
 		static void GameFlow(Transform root)
 		{
@@ -79,6 +79,7 @@ namespace Start
 			GameObject menus = Make("GameMenus", root, new Vector3(0f, 0.5f, -5f));
 			RoundPause(hud.transform, menus.transform, messages);
 			RoundEnd(menus.transform);
+			MenuUIWindow(menus.transform, "Loading", "Loading...");
 		}
 
 		/// <summary>

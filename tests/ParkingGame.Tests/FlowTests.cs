@@ -168,6 +168,18 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheNextLevelButtonShowsTheGamesLoadingWindow()
+		{
+			Load(UnitySceneManager.GameSceneName);
+			WaitAndDriveTo(19.5f);
+			List<string> opened = new List<string>();
+			MenuManager.Instance.MenuOpen += m => opened.Add(m.name);
+			string printed = Printed(() => Press("NextLevelButton"));
+			Assert.Contains("Loading", opened);
+			Assert.DoesNotContain("no menu named", printed);
+		}
+
+		[Fact]
 		public void RunningOutOfTimeFailsTheRoundWithoutStarsOrUnlock()
 		{
 			Load(UnitySceneManager.GameSceneName);

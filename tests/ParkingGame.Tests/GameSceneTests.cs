@@ -187,6 +187,35 @@ namespace ParkingGame.Tests
 			Assert.Equal(50, StoreManager.Instance.CurrencyCount);
 		}
 
+		/// <summary>Taps the named store buttons in the menu (a short wait after each), then fails level1 on time.</summary>
+		static void FailLevel1After(params string[] storeButtons)
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			foreach (string button in storeButtons)
+			{
+				Host.RunSeconds(0.5f);
+				Tap(button);
+			}
+			Tap("level1");
+			Host.RunFrames(2);
+			Play();
+			Host.RunSeconds(61f);
+			Assert.Equal("FAILED", Text("Result"));
+		}
+
+		[Fact]
+		public void AfterASkipTheEndWindowOffersTheNextLevel()
+		{
+			FailLevel1After("AddCurrencyButton", "SkipLevelButton");
+			Tap("SkipButton");
+			Host.RunSeconds(0.5f);
+			Tap("SkipIAPButton");
+			Host.RunFrames(5);
+			Assert.NotNull(GameObject.Find("NextLevelButton"));
+			Assert.Null(GameObject.Find("SkipButton"));
+		}
+
 		[Fact]
 		public void ReversingIntoTheCratesDentsTheCarSparksAndBreaksTheRearBumperOff()
 		{

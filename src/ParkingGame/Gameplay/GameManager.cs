@@ -107,6 +107,7 @@ namespace ParkingGame.Gameplay
 		{
 			instance = this;
 			GameState = GameState.LoadingUnityScene;
+			LevelScoreDataManager.Instance.ScoreReloadHandler += HandleScoreReload;
 			if (InstanceInit != null)
 			{
 				InstanceInit();
@@ -120,6 +121,7 @@ namespace ParkingGame.Gameplay
 
 		private void OnDestroy()
 		{
+			LevelScoreDataManager.Instance.ScoreReloadHandler -= HandleScoreReload;
 			if (Vehicle != null)
 			{
 				Vehicle.VehicleCollision -= HandleVehicleCollision;
@@ -253,14 +255,38 @@ namespace ParkingGame.Gameplay
 			{
 				SaveScore();
 			}
-			GameMode nextMode = GameSettings.Instance.loadedLevelSettings.GameMode;
-			string nextLevel = GetNextLevelName(ref nextMode, LevelIndex);
-			NextUnlocked = nextLevel != null && (nextMode != GameSettings.Instance.loadedLevelSettings.GameMode || CurrentModeScoreData[LevelIndex + 1].LevelState != LevelState.Locked);
+			CheckNextUnlocked();
 
 			GameState = GameState.EndGameScreen;
 			if (GameFinished != null)
 			{
 				GameFinished();
+			}
+		}
+
+		private void CheckNextUnlocked()
+		{
+			GameMode nextMode = GameSettings.Instance.loadedLevelSettings.GameMode;
+			string nextLevel = GetNextLevelName(ref nextMode, LevelIndex);
+			NextUnlocked = nextLevel != null && (nextMode != GameSettings.Instance.loadedLevelSettings.GameMode || CurrentModeScoreData[LevelIndex + 1].LevelState != LevelState.Locked);
+		}
+
+		/// <summary>
+		/// Saved scores changed on the end screen (the next level unlocked by a skip or a purchase): the mode's scores
+		/// are read again and LevelDataReloaded raised, so the end window offers the next level.
+		/// </summary>
+		private void HandleScoreReload()
+		{
+			if (GameState != GameState.EndGameScreen)
+			{
+				return;
+			}
+			LevelSelection loaded = GameSettings.Instance.loadedLevelSettings;
+			CurrentModeScoreData = LevelScoreDataManager.Instance.LoadModeScores(loaded.GameMode, loaded.GameDifficulty, loaded.VehicleType);
+			CheckNextUnlocked();
+			if (LevelDataReloaded != null)
+			{
+				LevelDataReloaded();
 			}
 		}
 

@@ -55,8 +55,8 @@ namespace Start
 		/// What a round needs in the game scene: the round's HUD first (the start lights with the CountDown text,
 		/// the TimeLeft bar and the rest of RoundHud, which hear the first level load), then the GameManager (loads
 		/// the chosen level from the data, places the vehicle, runs and scores the round), the resume countdown, the
-		/// GUI camera holder, and the game's menus (the pause, the options and the end window, RoundPause and
-		/// RoundEnd, and Loading, opened as a level loads; their MenuManager comes last in the scene, GameMenuManager).
+		/// GUI camera holder, and the game's menus (the pause and the options, RoundPause, and Loading, opened as a level
+		/// loads; the end window, RoundEnd, comes with their MenuManager, last in the scene, GameMenuManager).
 		/// </summary>
 		static void GameFlow(Transform root)
 		{
@@ -78,18 +78,21 @@ namespace Start
 
 			GameObject menus = Make("GameMenus", root, new Vector3(0f, 0.5f, -5f));
 			RoundPause(hud.transform, menus.transform, messages);
-			RoundEnd(menus.transform);
 			MenuUIWindow(menus.transform, "Loading", "Loading...");
 		}
 
 		/// <summary>
 		/// The game's MenuManager (with PauseManager) over every window under GameMenus, built last in the scene: the
-		/// windows' behaviours wake and start (and hear the round's end) before the manager closes the windows.
+		/// windows' behaviours wake (and hear the round's end) before the manager closes the windows. Those built
+		/// before its object (the pause and options windows, the level's) start first too; the end window's (RoundEnd)
+		/// come after it, so it is closed before they start and they start when it first opens, as in a window that
+		/// starts closed.
 		/// </summary>
 		static void GameMenuManager()
 		{
 			Transform menus = GameObject.Find("GameMenus").transform;
 			GameObject manager = Make("GameMenuManager", menus);
+			RoundEnd(menus);
 			manager.AddComponent<MenuManager>().menus = menus.GetComponentsInChildren<MenuWindow>(true);
 			manager.AddComponent<PauseManager>();
 		}

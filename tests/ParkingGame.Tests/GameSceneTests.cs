@@ -205,6 +205,13 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheEndWindowOfAFailedRoundShowsTheCoinsHeld()
+		{
+			FailLevel1After("AddCurrencyButton");
+			Assert.Equal("Coins: 100", Text("Currency"));
+		}
+
+		[Fact]
 		public void AfterASkipTheEndWindowOffersTheNextLevel()
 		{
 			FailLevel1After("AddCurrencyButton", "SkipLevelButton");

@@ -19,7 +19,8 @@ namespace Start
 			Host.RegisterPrefab("LevelElements/TrafficRoutes", routes => routes.AddComponent<TrafficRouteSerializer>());
 		}
 
-		/// <summary>A car that follows its route, on the radar as an enemy; the MovingObjectStateRecorder takes its pose back on a rewind.</summary>
+		/// <summary>A car that follows its route, on the radar as an enemy; the MovingObjectStateRecorder takes its pose back on a rewind, the
+		/// NewTrafficCarStateRecorder its place on the route.</summary>
 		static void TrafficCar(GameObject car)
 		{
 			car.SetActive(false);
@@ -28,6 +29,7 @@ namespace Start
 			body.center = new Vector3(0f, 0.75f, 0f);
 			body.size = new Vector3(2f, 1.5f, 4.5f);
 			car.AddComponent<MovingObjectStateRecorder>();
+			car.AddComponent<NewTrafficCarStateRecorder>();
 			MRObjectDetectedOnRadar onRadar = car.AddComponent<MRObjectDetectedOnRadar>();
 			onRadar.objectType = Radar3DObjectType.ENEMY;
 			onRadar.updateRadarPosition = true;

@@ -63,6 +63,31 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void ATrafficCarRewoundOverItsLaneChangeGoesOnAlongItsRoute()
+		{
+			LoadGame();
+			GameStateRecorder recorder = GameStateRecorder.Instance;
+			Host.SetAxis("Vertical", 1f);
+			Host.RunFrames(10);
+			Host.SetAxis("Vertical", 0f);
+			// Car 1 drives lane East to its end, where its route starts again on lane West.
+			RouteWrapper car = TrafficManager.Instance.cars[0];
+			float time = recorder.recordingEndTime;
+			float x = car.transform.position.x;
+			TrafficPointData point = car.GetCurrentPoint();
+			Assert.Equal("Lane East", car.currentGroup.name);
+			Host.RunFrames(250);
+			Assert.Equal("Lane West", car.currentGroup.name);
+
+			Tap("RewindButton");
+			recorder.SetTime(time);
+			recorder.StopRewind(GameStateRecorder.StopRewindMethod.ContinueFromSetTime);
+			Assert.Same(point, car.GetCurrentPoint());
+			Host.RunFrames(20);
+			Assert.True(car.transform.position.x > x + 3f);
+		}
+
+		[Fact]
 		public void KnockingDownAPedestrianOffersTheRewindThatStandsItUpAgain()
 		{
 			LoadGame();

@@ -17,7 +17,7 @@ namespace ParkingGame.Traffic_v2
 
 		public bool OnCrossroad { get; set; }
 
-		public bool WaitingOnCrossroad { get; private set; }
+		public bool WaitingOnCrossroad { get; set; }
 
 		public Direction CarTurnDirection { get; set; } = Direction.None;
 

@@ -42,6 +42,9 @@ namespace Start
 			Host.RegisterPrefab("WaypointVisuals/Buoy", v => WaypointVisual(v.AddComponent<ParticleWaypointVisualBuoy>().renderers = new Renderer[1], v));
 			Host.RegisterPrefab("WaypointVisuals/Letter", v => WaypointVisual(v.AddComponent<ParticleWaypointVisualLetter>().renderers = new Renderer[1], v));
 			Host.RegisterPrefab("LevelElements/Story", story => story.AddComponent<StoryLevelElement>());
+			// The ghost's trigger sits above the ground, where only the car's GhostSensor meets it (GameRewind).
+			Host.RegisterPrefab("LevelElements/GhostTrigger", t => { Trigger(t, new Vector3(6f, 1f, 1f)).center = new Vector3(0f, 6f, 0f); t.AddComponent<CyroRex.GhostTrigger>(); });
+			Host.RegisterPrefab("LevelElements/GhostLevelElement", ghost => ghost.AddComponent<CyroRex.GhostLevelElement>());
 		}
 
 		/// <summary>

@@ -17,8 +17,8 @@ namespace Start
 		/// (drag to a time), the RewindPlayButton (shown after a step back; resumes from the time set)
 		/// and the RewindCloseButton (resumes from the newest time); a tint fades in while rewinding.
 		/// The GhostManager records each round's drive and saves it, per level, when the round is finished;
-		/// on the level's next loads a GhostTrigger (a level element at z 3, met by the car's GhostSensor)
-		/// replays it on the Ghost car.
+		/// on the level's next loads the level's GhostTrigger (an element of its file, at z 3, met by the car's GhostSensor)
+		/// replays it on the Ghost car, as the level's GhostLevelElement says.
 		/// </summary>
 		static void GameRewind(Transform root)
 		{
@@ -89,8 +89,6 @@ namespace Start
 			ghostManager.ghostBody = ghost.transform;
 			ghostManager.ghostWheels = new[] { Make("GhostWheelFront", ghost.transform).transform, Make("GhostWheelRear", ghost.transform).transform };
 			ghost.SetActive(false);
-
-			GameManager.InstanceInit += GhostTriggerOnLevelLoad;
 		}
 
 		/// <summary>A tappable rewind button with its caption.</summary>
@@ -130,22 +128,6 @@ namespace Start
 			GameObject wheel = Make(name, car, position);
 			Make(name + "Model", wheel.transform);
 			return wheel.AddComponent<Wheel>();
-		}
-
-		static void GhostTriggerOnLevelLoad()
-		{
-			GameManager.InstanceInit -= GhostTriggerOnLevelLoad;
-			GameManager.Instance.LevelLoaded += GhostTriggerElement;
-		}
-
-		/// <summary>The ghost trigger is a level element, so it is made again on each level load.</summary>
-		static void GhostTriggerElement()
-		{
-			GameObject trigger = Make("GhostTrigger", null, new Vector3(0f, 6f, 3f));
-			BoxCollider box = trigger.AddComponent<BoxCollider>();
-			box.isTrigger = true;
-			box.size = new Vector3(6f, 1f, 1f);
-			trigger.AddComponent<GhostTrigger>();
 		}
 	}
 }

@@ -161,11 +161,13 @@ namespace CyroRex
 		}
 
 		/// <summary>
-		/// Each round records a fresh ghost; the recorder needs the loaded vehicle, so it is made here.
+		/// Each round records a fresh ghost, unless the level's GhostLevelElement says not to; the recorder needs the
+		/// loaded vehicle, so it is made here.
 		/// </summary>
 		private void HandleGameStarted()
 		{
-			if (!recordGhost || GameManager.Instance.Vehicle == null)
+			GhostLevelElement element = FindObjectOfType<GhostLevelElement>();
+			if (!recordGhost || (element != null && !element.recordGhostData) || GameManager.Instance.Vehicle == null)
 			{
 				return;
 			}

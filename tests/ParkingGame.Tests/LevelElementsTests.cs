@@ -167,5 +167,22 @@ namespace ParkingGame.Tests
 			LoadLevel("level1");
 			Assert.True(Element<PersistentCoin>().PickedUp);
 		}
+
+		[Fact]
+		public void TheGhostTriggerAndTheGhostElementComeFromTheLevelFileWhichSaysWhetherToRecord()
+		{
+			LoadLevel("level2");
+			Assert.Equal(new Vector3(0f, 0f, 3f), Element<GhostTrigger>().transform.position);
+			GhostLevelElement ghost = Element<GhostLevelElement>();
+			Assert.Equal("LevelElements/GhostLevelElement", ghost.elementPath);
+			Assert.True(ghost.recordGhostData);
+			Assert.False(ghost.loadGhostFileFromResources);
+
+			LoadLevel("level1");
+			Element<GhostLevelElement>().recordGhostData = false;
+			DriveTo(19.5f);
+			Assert.Equal(GameResult.Finished, GameManager.Instance.GameResult);
+			Assert.False(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "ghost_Career_level1_Car.bin")));
+		}
 	}
 }

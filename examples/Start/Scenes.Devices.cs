@@ -43,7 +43,7 @@ namespace Start
 			sparkles.AddComponent<Animation>().AddClip(new AnimationClip { name = "Twinkle", length = 1f }, "Twinkle");
 			DestroyOnSpecifiedDevices hide = sparkles.AddComponent<DestroyOnSpecifiedDevices>();
 			hide.performanceClass = DevicePerformanceClass.Slow;
-			hide.devices = slowDevices;
+			hide.devices = new iOSDeviceType[0];
 			DestroyAnimOnSpecifiedDevices still = sparkles.AddComponent<DestroyAnimOnSpecifiedDevices>();
 			still.performanceClass = DevicePerformanceClass.Slow;
 			still.devices = slowDevices;

@@ -73,7 +73,8 @@ namespace ParkingGame.Tests
 				Assert.Equal(3.5f, GameObject.Find("Currency").transform.position.y, 3);
 				Assert.NotNull(GameObject.Find("SDScreenLabel"));
 				Assert.Null(GameObject.Find("HDScreenLabel"));
-				Assert.Null(GameObject.Find("MenuSparkles"));
+				// The decoration stays on the listed device, without its animation.
+				Assert.Null(GameObject.Find("MenuSparkles").GetComponent<Animation>());
 				Assert.Equal(CameraClearFlags.Color, GameObject.Find("Menu Camera").GetComponent<Camera>().clearFlags);
 				Material backdrop = GameObject.Find("Backdrop").GetComponent<Renderer>().sharedMaterial;
 				Assert.Equal("Backdrop_low", backdrop.mainTexture.name);

@@ -6,9 +6,8 @@ namespace Start
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// The camera helpers beside the game's cameras: the follow camera caps the frame rate
-		/// (CameraQualitySettings); the game camera (the HUD's, made first, so its field is the first
-		/// OnGUI draws) offers a text field for its far clip plane (GUICameraFarClipPlane);
+		/// The camera helpers beside the game's cameras: the follow camera, the one that shows the world, caps the
+		/// frame rate (CameraQualitySettings) and offers a text field for its far clip plane (GUICameraFarClipPlane);
 		/// a side camera (SideScrollerCamera) keeps above and behind the vehicle, aimed at it; the cab
 		/// camera looks around (MouseLook) while a finger drags the LookPad (its DynamicDpad) below the
 		/// view. The readouts FarClip, SideCamera, CabLook and Billboards (the waypoint labels turned to
@@ -18,11 +17,8 @@ namespace Start
 		{
 			UnityEngine.Camera followCam = follow.GetComponent<UnityEngine.Camera>();
 			follow.AddComponent<CameraQualitySettings>();
-			GameObject main = GameObject.FindWithTag("MainCamera");
-			UnityEngine.Camera gameCam = main != null ? main.GetComponent<UnityEngine.Camera>() : null;
-			if (gameCam != null) main.AddComponent<GUICameraFarClipPlane>();
-			Readout.Add(hud, "FarClip", () => "Follow camera far clip " + followCam.farClipPlane + ", frame rate " + Application.targetFrameRate
-				+ (gameCam != null ? "; game camera far clip " + gameCam.farClipPlane : ""));
+			follow.AddComponent<GUICameraFarClipPlane>();
+			Readout.Add(hud, "FarClip", () => "Follow camera far clip " + followCam.farClipPlane + ", frame rate " + Application.targetFrameRate);
 
 			GameObject side = Make("Side Camera", rig);
 			side.AddComponent<UnityEngine.Camera>().enabled = false;

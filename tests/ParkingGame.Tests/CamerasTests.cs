@@ -81,6 +81,19 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheFarClipFieldSetsTheFarClipPlaneOfTheCameraThatShowsTheWorld()
+		{
+			BuildScene();
+			int field = Host.GuiFields.IndexOf("1000") + 1;
+			Host.TypeText("800", field);
+			Host.RunFrames(2);
+			Assert.Equal(800f, manager.CarCamera.GetComponent<Camera>().farClipPlane);
+			Host.TypeText("far", field);
+			Host.RunFrames(2);
+			Assert.Equal(800f, manager.CarCamera.GetComponent<Camera>().farClipPlane);
+		}
+
+		[Fact]
 		public void ACameraZoneLimitsTheFollowCameraAndLeavingItRestores()
 		{
 			BuildScene();

@@ -122,19 +122,11 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void TheFrameRateIsCappedAndTheFarClipFieldSetsTheGameCamerasFarClipPlane()
+		public void TheFrameRateIsCapped()
 		{
 			Application.targetFrameRate = -1;
 			LoadGame();
 			Assert.Equal(30, Application.targetFrameRate);
-			Camera gameCamera = GameObject.Find("Game Camera").GetComponent<Camera>();
-			Assert.Contains("1000", Host.GuiFields);
-			Host.TypeText("800");
-			Host.RunFrames(2);
-			Assert.Equal(800f, gameCamera.farClipPlane);
-			Host.TypeText("far");
-			Host.RunFrames(2);
-			Assert.Equal(800f, gameCamera.farClipPlane);
 		}
 
 		[Fact]

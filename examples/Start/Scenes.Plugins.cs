@@ -7,8 +7,7 @@ namespace Start
 		/// <summary>
 		/// The publisher plugin layer of the menu: the plugin manager, whose remote config address
 		/// comes from the PM_CONFIG_URL setting (an address on this machine, or a file; without it the
-		/// local parameters stay in force); the game's build-info label (BuildVersionGUI, drawn with OnGUI)
-		/// shown when the remote parameter DISPLAY_BUILD_INFO is TRUE; rate and share buttons, the rate one hidden once rated; and a
+		/// local parameters stay in force); rate and share buttons, the rate one hidden once rated; and a
 		/// VideoRewardButton (WatchVideoAdCondition, then AddCurrencyCommand) that plays a video ad and grants
 		/// coins, or opens the VideoAdNotAvailableMenu. The stand-in ad network has a video only with the
 		/// setting PARKING_VIDEO_ADS=ready.
@@ -23,13 +22,6 @@ namespace Start
 				DevGUITools.Instance.Init();
 				PMMoreGamesBinding.Apps = (System.Environment.GetEnvironmentVariable("PARKING_MORE_GAMES") ?? string.Empty).Split(';', System.StringSplitOptions.RemoveEmptyEntries);
 			}
-
-			GameObject badge = Make("BuildInfoBadge", root, new Vector3(0f, -4.5f, 0f));
-			badge.AddComponent<BuildVersionInfo.BuildVersionGUI>();
-			ShowElementWithRemoteParameterValue badgeSwitch = badge.AddComponent<ShowElementWithRemoteParameterValue>();
-			badgeSwitch.paramName = RemoteParamName.DISPLAY_BUILD_INFO;
-			badgeSwitch.targetValue = "TRUE";
-			badgeSwitch.stateWithValue = true;
 
 			GameObject rate = MenuUIButton<Button>(root, "RateButton", new Vector3(4f, -3f, 0f));
 			rate.AddComponent<RateThisAppCommand>();

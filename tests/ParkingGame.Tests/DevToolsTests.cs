@@ -38,6 +38,23 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void WithTheConfigsBuildInfoSwitchOnTheBuildLabelIsDrawnOnce()
+		{
+			string file = Path.Combine(Application.persistentDataPath, "served.xml");
+			File.WriteAllText(file, "<config><DISPLAY_BUILD_INFO>TRUE</DISPLAY_BUILD_INFO></config>");
+			System.Environment.SetEnvironmentVariable("PM_CONFIG_URL", file);
+			try
+			{
+				LoadMenu();
+				RunUntil(() => PluginManager.IsPluginManagerReady);
+				Host.RunFrames(1);
+				Assert.True(PluginManagerUtil.GetRemoteParamBool(RemoteParamName.DISPLAY_BUILD_INFO));
+				Assert.Single(Host.GuiTexts, text => text == BuildInfoDataManager.LoadBuildInfo().ToString());
+			}
+			finally { System.Environment.SetEnvironmentVariable("PM_CONFIG_URL", null); }
+		}
+
+		[Fact]
 		public void TheUnlockAllButtonOpensEveryLevel()
 		{
 			LoadMenu();

@@ -212,8 +212,6 @@ namespace ParkingGame.Tests
 				Host.LoadScene(ParkingGame.Gameplay.UnitySceneManager.MenuSceneName);
 				RunUntilReady();
 				ApplicationInitialization.Initialize();
-				GameObject badge = GameObject.Find("BuildInfoBadge");
-				Assert.True(badge != null && badge.activeSelf);
 				Host.RunFrames(1);
 				Assert.Contains(BuildVersionInfo.BuildInfoDataManager.LoadBuildInfo().ToString(), Host.GuiTexts);
 				GameObject rate = GameObject.Find("RateButton");

@@ -1,7 +1,5 @@
 // The start's developer tools: the build label, the OnGUI developer buttons, text fields and labels, the lightmap
-// debug, the menu with the game over it, and the car-settings download.
-using System;
-using System.Collections;
+// debug, the menu with the game over it, and the car-settings window.
 using BuildVersionInfo;
 using ParkingGame.Gameplay;
 using UnityEngine;
@@ -36,10 +34,10 @@ namespace Start
 		/// <summary>
 		/// The time-scale field, the demo "Menu" button, the debug label, the scenery-name field and the lightmap debug
 		/// (the GUIObjectEnabler's "Time Scale", "Level Settings" and "Lightmap Debug" buttons show and hide them;
-		/// the scenery-name field is hidden at first), and the SettingsLoader. When
+		/// the scenery-name field is hidden at first), the SettingsLoader and the WWWLoadingWindow for the player car. When
 		/// PARKING_CAR_SETTINGS_URL points at a folder of "&lt;car&gt;.txt" files (file:// or a local http address),
-		/// the player car's settings ("PlayerCar.txt") are fetched once the scene runs and applied to it; the
-		/// debug label tells the outcome.
+		/// the window's auto-load is on: it fetches the car's settings ("PlayerCar.txt") as the scene starts and
+		/// applies them, and the debug label tells the outcome.
 		/// </summary>
 		static void GameDevTools(Transform root)
 		{
@@ -52,8 +50,10 @@ namespace Start
 			levelSettings.AddComponent<GUIDisplayLevelSettings>();
 			levelSettings.SetActive(false);
 			root.gameObject.AddComponent<GUIObjectEnabler>().gameObjects = new[] { timeScale, levelSettings, GameDevToolsLightmap(root) };
-			SettingsLoader loader = root.gameObject.AddComponent<SettingsLoader>();
-			if (!string.IsNullOrEmpty(SettingsLoader.levelURL)) loader.StartCoroutine(LoadCarSettings("PlayerCar"));
+			root.gameObject.AddComponent<SettingsLoader>();
+			WWWLoadingWindow carSettings = root.gameObject.AddComponent<WWWLoadingWindow>();
+			carSettings.carName = "PlayerCar";
+			carSettings.autoLoad = !string.IsNullOrEmpty(SettingsLoader.levelURL);
 		}
 
 		/// <summary>
@@ -73,17 +73,6 @@ namespace Start
 			debug.fontPivot = text.transform;
 			lit.SetActive(false);
 			return lit;
-		}
-
-		static IEnumerator LoadCarSettings(string carName)
-		{
-			yield return null;
-			SettingsLoader.LoadCarWWW(carName, error =>
-			{
-				if (error == null) SettingsLoader.LoadCar(carName, false);
-				GUIDebugLabel.labelContent = error ?? "CAR SETTINGS LOADED";
-				Debug.Log(GUIDebugLabel.labelContent);
-			});
 		}
 	}
 }

@@ -118,6 +118,22 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheGameScenesCarSettingsWindowTellsAMissingFileInSettingsLoadersWords()
+		{
+			string before = SettingsLoader.levelURL;
+			SettingsLoader.levelURL = new System.Uri(Path.Combine(Application.persistentDataPath, "nosettings") + "/").AbsoluteUri;
+			try
+			{
+				GUIDebugLabel.labelContent = null;
+				LoadGame();
+				Assert.NotNull(Object.FindObjectOfType<WWWLoadingWindow>());
+				RunUntil(() => GUIDebugLabel.labelContent != null);
+				Assert.Equal("CAR SETTING\nNOT FOUND", GUIDebugLabel.labelContent);
+			}
+			finally { SettingsLoader.levelURL = before; }
+		}
+
+		[Fact]
 		public void TheGridPlacesActiveBoundsObjectsRowByRowFromTheTopLeft()
 		{
 			GameObject gridObject = null;

@@ -11,7 +11,8 @@ namespace Start
 		/// the GarageVehicleList, to choose it), the platform showing the chosen vehicle (GarageCar or GarageTruck) turned by GarageRotation
 		/// (drag on GarageTurntable; idle it spins slowly) with the garage camera zooming to each vehicle, the colour
 		/// swatches Color0 (the vehicle's own colour) to Color3, and the GarageStatus text naming the vehicle, its
-		/// colour and its upgrade level, set whenever the vehicle or its colour changes.
+		/// colour and its upgrade level, set whenever the vehicle or its colour changes. The GarageModel readout tells
+		/// the colour the shown vehicle's model is painted.
 		/// </summary>
 		static void MenuGarage(Transform root)
 		{
@@ -41,6 +42,7 @@ namespace Start
 			truck.defaultColor = Color.blue;
 			truck.cameraZPos = -9f;
 			truck.MaxWidth = 1.3f;
+			foreach (GarageVehicle model in new[] { car, truck }) VehicleModel(model.transform);
 
 			// The garage's own camera stays disabled: it is only moved (zoomed), the menu's cameras do the seeing.
 			GameObject cameraParent = Make("GarageCameraParent", garage.transform);
@@ -81,16 +83,31 @@ namespace Start
 			GarageListParts(garage.transform, slideList, platformParent.transform);
 			garage.GetComponent<GarageManager>().GarageVehicleChanged += GarageShowStatus;
 			colors.GetComponent<GarageColorsList>().GarageVehicleColorChanged += id => GarageShowStatus(GarageVehiclesList.Instance.CurrentGarageVehicle);
+			Readout.Add(garage.transform, "GarageModel", () => ModelColor(GarageVehiclesList.Instance.CurrentGarageVehicle.gameObject));
+		}
+
+		/// <summary>A vehicle's model: a blank placeholder renderer with a plain material of its own.</summary>
+		static void VehicleModel(Transform vehicle)
+		{
+			Make("Model", vehicle).AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+		}
+
+		/// <summary>The colour of the vehicle's model, as its readout tells it.</summary>
+		static string ModelColor(GameObject vehicle)
+		{
+			Renderer model = System.Array.Find(vehicle.GetComponentsInChildren<Renderer>(), r => r.sharedMaterial != null);
+			return vehicle.name + (model == null ? " has no model" : " model colour " + model.sharedMaterial.color);
 		}
 
 		/// <summary>
 		/// The round's upgrade controls in the game scene: the game's GarageUpgradesTest overlay with its "-" and "+"
 		/// buttons (gui - / gui +), which change the level's vehicle's upgrade level and restart the level, and its label
-		/// naming the vehicle and its upgrade level.
+		/// naming the vehicle and its upgrade level. The VehicleColor readout tells the colour of the level's vehicle.
 		/// </summary>
 		static void GameGarage(Transform root)
 		{
 			Make("GarageUpgrades", root).AddComponent<GarageUpgradesTest>();
+			Readout.Add(root, "VehicleColor", () => GameManager.Instance == null || GameManager.Instance.Vehicle == null ? "" : ModelColor(GameManager.Instance.Vehicle.gameObject));
 		}
 
 		static void GarageShowStatus(GarageVehicle vehicle)

@@ -23,6 +23,7 @@ namespace Start
 
 			GameObject car = Make("PlayerCar", root);
 			car.layer = LayerMask.NameToLayer("Vehicle");
+			VehicleModel(car.transform);
 			Rigidbody body = car.AddComponent<Rigidbody>();
 			body.useGravity = false;
 			body.freezeRotation = true;

@@ -33,5 +33,30 @@ namespace Garage
 				GarageConfigDataManager.Instance.Save();
 			}
 		}
+
+		/// <summary>
+		/// Paints the model in the chosen colour, the vehicle's own for swatch 0, else the garage colour row's, and
+		/// keeps it for the level's vehicle of this type.
+		/// </summary>
+		public void Paint()
+		{
+			Color color = CurrentColorID == 0 ? defaultColor : GarageColorsList.Instance.GetColor(CurrentColorID);
+			Settings.GameSettings.Instance.vehicleColors[vehicleType] = color;
+			Paint(gameObject, color);
+		}
+
+		/// <summary>
+		/// Gives the material of every renderer under the model the colour.
+		/// </summary>
+		public static void Paint(GameObject model, Color color)
+		{
+			foreach (Renderer renderer in model.GetComponentsInChildren<Renderer>(true))
+			{
+				if (renderer.sharedMaterial != null)
+				{
+					renderer.material.color = color;
+				}
+			}
+		}
 	}
 }

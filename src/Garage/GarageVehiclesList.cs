@@ -3,7 +3,8 @@ using UnityEngine;
 namespace Garage
 {
 	/// <summary>
-	/// The vehicles on the garage platform, one per child; only the garage's current vehicle is shown.
+	/// The vehicles on the garage platform, one per child; only the garage's current vehicle is shown, painted in its
+	/// chosen colour and again whenever the garage's colour row changes it.
 	/// Bringing another element of the slide list into focus chooses that element's vehicle for the next level.
 	/// </summary>
 	public class GarageVehiclesList : MonoBehaviour
@@ -80,6 +81,7 @@ namespace Garage
 		private void Start()
 		{
 			ShowVehicle(CurrentGarageVehicle);
+			GarageColorsList.Instance.GarageVehicleColorChanged += HandleColorChange;
 		}
 
 		private void OnDestroy()
@@ -92,6 +94,10 @@ namespace Garage
 			{
 				slideList.FocusChange -= HandleFocusChange;
 			}
+			if (GarageColorsList.Instance != null)
+			{
+				GarageColorsList.Instance.GarageVehicleColorChanged -= HandleColorChange;
+			}
 		}
 
 		private void ShowVehicle(GarageVehicle garageVehicle)
@@ -100,6 +106,12 @@ namespace Garage
 			{
 				vehicle.gameObject.SetActive(vehicle == garageVehicle);
 			}
+			garageVehicle.Paint();
+		}
+
+		private void HandleColorChange(int id)
+		{
+			CurrentGarageVehicle.Paint();
 		}
 
 		private void HandleFocusChange(ListElement element)

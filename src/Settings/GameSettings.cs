@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using UnityEngine;
 
 namespace Settings
 {
@@ -31,6 +33,11 @@ namespace Settings
 		/// Copy of levelSettings taken when a level has been loaded.
 		/// </summary>
 		public LevelSelection loadedLevelSettings = new LevelSelection();
+
+		/// <summary>
+		/// The colour the garage shows each vehicle in, by its type; the level's vehicle of that type is painted with it.
+		/// </summary>
+		public Dictionary<VehicleType, Color> vehicleColors = new Dictionary<VehicleType, Color>();
 	}
 
 	/// <summary>

@@ -89,6 +89,19 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheChosenColourPaintsTheGarageModelAndTheRoundsCar()
+		{
+			Tap("Color2");
+			Host.RunFrames(2);
+			Color chosen = GarageColorsList.Instance.GetColor(2);
+			Assert.Equal(chosen, GameObject.Find("GarageCar").GetComponentInChildren<MeshRenderer>().sharedMaterial.color);
+
+			Host.ClickGui("LOAD game");
+			Host.RunFrames(3);
+			Assert.Equal(chosen, GameManager.Instance.Vehicle.GetComponentInChildren<MeshRenderer>().sharedMaterial.color);
+		}
+
+		[Fact]
 		public void DraggingAcrossTheTurntableSpinsThePlatformFasterThanIdle()
 		{
 			Transform platform = GameObject.Find("GaragePlatformParent").transform;

@@ -378,7 +378,8 @@ namespace ParkingGame.Gameplay
 		}
 
 		/// <summary>
-		/// Finds the scene's vehicle, puts it at the level's start standing still and measures it.
+		/// Finds the scene's vehicle, puts it at the level's start standing still, in the garage's upgrades and colour,
+		/// and measures it.
 		/// </summary>
 		private void LoadVehicle()
 		{
@@ -400,6 +401,11 @@ namespace ParkingGame.Gameplay
 				body.angularVelocity = Vector3.zero;
 			}
 			Garage.GarageUpgrades.ApplyUpgrades(Vehicle, GameSettings.Instance.loadedLevelSettings.VehicleType);
+			Color color;
+			if (GameSettings.Instance.vehicleColors.TryGetValue(GameSettings.Instance.loadedLevelSettings.VehicleType, out color))
+			{
+				Garage.GarageVehicle.Paint(Vehicle.gameObject, color);
+			}
 			VehicleSize = MeasureVehicle();
 			if (VehicleLoaded != null)
 			{

@@ -168,7 +168,9 @@ public class LevelButton : Button, ILevelButton
 		// the "levelN" form.
 		if (this.state == LevelState.Closed)
 		{
-			// A purchase made in the unlock menu it opens unlocks all levels.
+			// A purchase of all levels made in the unlock menu it opens unlocks them; attached once however often
+			// the menu opens.
+			this.ChangeInAppHAndlersAttachment(false);
 			this.ChangeInAppHAndlersAttachment(true);
 			UnlockLevel.Instance.OpenMenu(this.levelID);
 		}
@@ -188,12 +190,15 @@ public class LevelButton : Button, ILevelButton
 
 	private void HandleStoreManagerInstanceInAppPurchuaseFail(string obj)
 	{
+		// Only the all-levels item the unlock menu offers is its concern; other purchases pass.
+		if (obj != IAPItemID.iap_level_all.ToString()) return;
 		this.ChangeInAppHAndlersAttachment(false);
 		Debug.Log("In APP: FAIL");
 	}
 
 	private void HandleStoreManagerInstanceInAppPurchuaseSuccess(string obj)
 	{
+		if (obj != IAPItemID.iap_level_all.ToString()) return;
 		Debug.Log("In APP: SUCCESS");
 		this.ChangeInAppHAndlersAttachment(false);
 		// A successful purchase unlocks every level, not only the one on this button.

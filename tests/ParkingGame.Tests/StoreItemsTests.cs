@@ -83,5 +83,19 @@ namespace ParkingGame.Tests
 			Assert.Equal("20", StoreTests.TextOf("Currency"));
 			Assert.False(Shown("CurrencyBuyButton"));
 		}
+
+		[Fact]
+		public void AfterTheUnlockPopupClosesOnlyTheAllLevelsItemOpensTheLevels()
+		{
+			StoreTests.StartMenu();
+			Tap("level2");
+			Host.RunFrames(20);
+			Tap("UnlockCloseButton");
+			Host.RunFrames(20);
+			Tap("AddCurrencyButton");
+			Tap("SkipLevelButton");
+			Host.RunFrames(20);
+			Assert.True(GameObject.Find("level2").transform.Find("LOCKED").gameObject.activeSelf);
+		}
 	}
 }

@@ -105,7 +105,7 @@ namespace Garage
 		private void HandleFocusChange(ListElement element)
 		{
 			VehicleType vehicleType = element.GetComponent<GarageVehicleTypeID>().vehicleType;
-			if (Settings.GameSettings.Instance.levelSettings.VehicleType != vehicleType)
+			if (CurrentGarageVehicle.vehicleType != vehicleType)
 			{
 				Settings.GameSettings.Instance.levelSettings.VehicleType = vehicleType;
 			}

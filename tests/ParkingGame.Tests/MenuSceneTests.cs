@@ -53,6 +53,16 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void ACraftChosenInTheMenuIsKeptWhenTheMenuSceneIsBuiltAgain()
+		{
+			Host.RunFrames(30);
+			Tap("BoatButton");
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			Host.RunFrames(30);
+			Assert.Equal(VehicleType.Boat, GameSettings.Instance.levelSettings.VehicleType);
+		}
+
+		[Fact]
 		public void ALockedLevelOpensTheUnlockPopupWhoseCoinPurchaseUnlocksAllLevels()
 		{
 			for (int i = 0; i < 5; i++) Tap("AddCurrencyButton");

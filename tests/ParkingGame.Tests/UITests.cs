@@ -208,6 +208,19 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void APlainTapOnABarButtonStepsTheBarOnce()
+		{
+			LoadMenu();
+			Tap("OptionsButton");
+			Host.RunFrames(20);
+			ElementsBar bar = GameObject.Find("SensitivityBar").GetComponent<ElementsBar>();
+			int before = bar.ValueInt;
+			Tap("SensitivityUpButton");
+			Host.RunFrames(20);
+			Assert.Equal(before + 1, bar.ValueInt);
+		}
+
+		[Fact]
 		public void ATweenMovesTheObjectOverItsTimeAndBack()
 		{
 			GameObjectAnimation animation = Make<GameObjectAnimation>("tween");

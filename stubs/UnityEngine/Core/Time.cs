@@ -4,11 +4,14 @@ namespace UnityEngine
 	public static class Time
 	{
 		static float frameDelta;
+		static float lastRealtime;
 		internal static bool inFixedStep;
 
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
+		/// <summary>Unity's real-time clock moves on while a frame runs: each reading comes the least step after the one
+		/// before, from the frame's start on.</summary>
+		public static float realtimeSinceStartup { get { return lastRealtime = System.MathF.BitIncrement(System.Math.Max(lastRealtime, unscaledTime)); } }
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		internal static float levelLoadTime;
 		public static float fixedTime { get { return time; } }
@@ -32,7 +35,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			time = unscaledTime = frameDelta = unscaledDeltaTime = levelLoadTime = 0f;
+			time = unscaledTime = frameDelta = unscaledDeltaTime = levelLoadTime = lastRealtime = 0f;
 			frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f;
 		}
 	}

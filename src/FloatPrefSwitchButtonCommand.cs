@@ -15,6 +15,8 @@ public class FloatPrefSwitchButtonCommand : SwitchButtonCommand {
     }
 
     private void Start () {
+        // The saved value goes to its resource at once.
+        SetValue(button.defaultState);
 
         if (GameManager.Instance != null) {
             // Subscribed in Start, so the saved value is reapplied on every level load.
@@ -28,6 +30,7 @@ public class FloatPrefSwitchButtonCommand : SwitchButtonCommand {
 
     protected virtual void SetValue (bool val) {
         //set value depending on the resource
+        AudioManager.Instance.ChangeVolume(pref, Util.BoolToInt(val));
     }
 
     /// <summary>

@@ -34,6 +34,8 @@ public class SetSteeringLayoutTypeCommand : SwitchButtonCommand
 		else if (!button.State && obj == typeValue)
 		{
 			button.SetStateWithoutEvent(true);
+			// Its switch group takes it as the one on, as at the start.
+			button.OnInit();
 		}
 	}
 

@@ -6,7 +6,8 @@ using UnityEngine;
 /// The on-screen steering layout: its type (0 buttons, 1 tilt, as SteeringType) and the hand the
 /// controls sit for. Both are kept in the prefs; Start announces the saved ones through
 /// SteeringTypeSet / SteeringHandSet, and each change through SteeringTypeChanged /
-/// SteeringHandChanged. The layout object of the current type is shown, the others hidden.
+/// SteeringHandChanged. The layout object of the current type is shown, the others hidden. The options' layout
+/// picker, where there is one, steps the type and shows it.
 /// </summary>
 public class SteeringButtonsControll : MonoBehaviour
 {
@@ -22,6 +23,11 @@ public class SteeringButtonsControll : MonoBehaviour
 	/// </summary>
 	public GameObject[] typeLayouts;
 
+	/// <summary>
+	/// The options' layout picker (state = type); may be unset.
+	/// </summary>
+	public StateControll layoutPicker;
+
 	public int CurrentType { get; private set; }
 	public SteeringHand CurrentHand { get; private set; }
 
@@ -30,6 +36,7 @@ public class SteeringButtonsControll : MonoBehaviour
 		Instance = this;
 		CurrentType = RemotePrefsAgent.GetInt(PrefNamesInt.SteeringType.ToString(), (int)SteeringType.buttons);
 		CurrentHand = (SteeringHand)RemotePrefsAgent.GetInt(PrefNamesInt.SteeringHand.ToString(), (int)SteeringHand.Right);
+		if (layoutPicker != null) layoutPicker.StateChange += (state, lastState) => { if (state != CurrentType) SetSteeringType(state); };
 	}
 
 	void Start()
@@ -52,6 +59,7 @@ public class SteeringButtonsControll : MonoBehaviour
 		CurrentType = type;
 		RemotePrefsAgent.SetInt(PrefNamesInt.SteeringType.ToString(), type);
 		ShowLayout();
+		if (layoutPicker != null && layoutPicker.State != type) layoutPicker.State = type;
 		if (SteeringTypeChanged != null) SteeringTypeChanged(type);
 	}
 

@@ -91,20 +91,21 @@ namespace Start
 		/// The options window's controls, in front of the rest: the steering layout picker (SteeringPrevButton /
 		/// SteeringNextButton step it; LayoutButtons / LayoutTilt show it; kept in the SteeringType pref), the steering
 		/// type switches SteeringTypeButtons / SteeringTypeTilt and hand switches SteeringHandLeft / SteeringHandRight
-		/// (each group in step, through the options' SteeringButtonsControll), the MusicSwitch (the Music pref, 0 or 1;
-		/// MusicOn / MusicOff), and the wheel sensitivity bar (SensitivityDownButton / SensitivityUpButton, kept per
+		/// (each pair with one on, in step with the picker through the options' SteeringButtonsControll), the MusicSwitch
+		/// (the Music pref, 0 or 1, and the music's volume; MusicOn / MusicOff), and the wheel sensitivity bar (SensitivityDownButton / SensitivityUpButton, kept per
 		/// steering setup) with the uGUI slider and its SliderText.
 		/// </summary>
 		static void MenuOptions(Transform options)
 		{
 			GameObject steering = Make("SteeringOptions", options, new Vector3(0f, 0f, -1f));
-			steering.AddComponent<SteeringButtonsControll>();
+			SteeringButtonsControll steeringControll = steering.AddComponent<SteeringButtonsControll>();
 			steering.AddComponent<SteeringOptionsManager>().setups = new[] { new SteeringSetup { setupName = SteeringSetupName.Car } };
 
 			GameObject layout = Make("SteeringLayout", steering.transform, new Vector3(0f, 1.2f, 0f));
 			EnablingStateControll layoutStates = layout.AddComponent<EnablingStateControll>();
 			layoutStates.states = new[] { MenuText(layout.transform, "LayoutButtons", "Steering: buttons", 0f), MenuText(layout.transform, "LayoutTilt", "Steering: tilt", 0f) };
 			layout.AddComponent<PrefStateControlCommand>().pref = PrefNamesInt.SteeringType;
+			steeringControll.layoutPicker = layoutStates;
 			ChangeSteeringLayoutButtonCommand previous = MenuSmallButton<Button>(layout.transform, "SteeringPrevButton", -2.6f, "<").AddComponent<ChangeSteeringLayoutButtonCommand>();
 			previous.steeringControll = layoutStates;
 			previous.direction = ChangeSteeringLayoutButtonCommand.ChangeDirection.Decrease;
@@ -113,19 +114,25 @@ namespace Start
 			next.direction = ChangeSteeringLayoutButtonCommand.ChangeDirection.Increase;
 
 			Transform switches = Make("SteeringSwitches", steering.transform, new Vector3(0f, -0.9f, 0f)).transform;
-			MenuSwitch(switches, "SteeringTypeButtons", -3.6f).AddComponent<SetSteeringLayoutTypeCommand>().typeValue = (int)SteeringType.buttons;
-			MenuSwitch(switches, "SteeringTypeTilt", -1.2f).AddComponent<SetSteeringLayoutTypeCommand>().typeValue = (int)SteeringType.tilt;
-			MenuSwitch(switches, "SteeringHandLeft", 1.2f).AddComponent<SetSteeringLayoutHandCommand>().handValue = SteeringHand.Left;
-			MenuSwitch(switches, "SteeringHandRight", 3.6f).AddComponent<SetSteeringLayoutHandCommand>().handValue = SteeringHand.Right;
+			SetSteeringLayoutTypeCommand typeButtons = MenuSwitch(switches, "SteeringTypeButtons", -3.6f).AddComponent<SetSteeringLayoutTypeCommand>();
+			typeButtons.typeValue = (int)SteeringType.buttons;
+			SetSteeringLayoutTypeCommand typeTilt = MenuSwitch(switches, "SteeringTypeTilt", -1.2f).AddComponent<SetSteeringLayoutTypeCommand>();
+			typeTilt.typeValue = (int)SteeringType.tilt;
+			SetSteeringLayoutHandCommand handLeft = MenuSwitch(switches, "SteeringHandLeft", 1.2f).AddComponent<SetSteeringLayoutHandCommand>();
+			handLeft.handValue = SteeringHand.Left;
+			SetSteeringLayoutHandCommand handRight = MenuSwitch(switches, "SteeringHandRight", 3.6f).AddComponent<SetSteeringLayoutHandCommand>();
+			handRight.handValue = SteeringHand.Right;
+			// Each pair keeps one switch on.
+			switches.gameObject.AddComponent<SwitchButtonGroup>().buttons = new[] { typeButtons.GetComponent<SwitchButton>(), typeTilt.GetComponent<SwitchButton>() };
+			switches.gameObject.AddComponent<SwitchButtonGroup>().buttons = new[] { handLeft.GetComponent<SwitchButton>(), handRight.GetComponent<SwitchButton>() };
 
 			GameObject music = MenuSmallButton<SwitchButton>(steering.transform, "MusicSwitch", 3.6f, "Music");
 			music.transform.localPosition = new Vector3(3.6f, 0.4f, 0f);
 			music.GetComponent<SwitchButton>().defaultState = true;
 			music.AddComponent<FloatPrefSwitchButtonCommand>().pref = PrefNames.Music;
-			SwitchObjectCommand musicShown = music.AddComponent<SwitchObjectCommand>();
+			SwitchButton musicShown = music.GetComponent<SwitchButton>();
 			musicShown.stateOn = MenuText(music.transform, "MusicOn", "Music: ON", -0.4f);
 			musicShown.stateOff = MenuText(music.transform, "MusicOff", "Music: OFF", -0.4f);
-			musicShown.stateOff.SetActive(false);
 
 			GameObject sensitivity = Make("SensitivityBar", steering.transform, new Vector3(-1f, -2.2f, 0f));
 			ElementsBar bar = sensitivity.AddComponent<ElementsBar>();

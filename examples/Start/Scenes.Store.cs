@@ -243,7 +243,7 @@ namespace Start
 		}
 	}
 
-	/// <summary>What the performance class has set in the scene: the class, the material's shader, the lighting on, the fog and the sound volume.</summary>
+	/// <summary>What the performance class has set in the scene: the class, the material's shader, the lighting on, the fog, the sound volume and the music's.</summary>
 	public class SettingsReport : MonoBehaviour
 	{
 		public Material material;
@@ -257,7 +257,8 @@ namespace Start
 				string lighting = dynamicLight.activeSelf ? "DYNAMIC" : staticLight.activeSelf ? "STATIC" : "NONE";
 				string performance = DevicePerformance.Instance != null ? DevicePerformance.Instance.PerformanceClass.ToString() : "-";
 				string volume = AudioManager.Instance != null && AudioManager.Instance.soundSource != null ? AudioManager.Instance.soundSource.volume.ToString("0.0") : "-";
-				return "class " + performance + ", shader " + material.shader.name + ", lighting " + lighting + ", fog " + RenderSettings.fogStartDistance + "-" + RenderSettings.fogEndDistance + ", volume " + volume;
+				string music = AudioManager.Instance != null && AudioManager.Instance.musicSource != null ? AudioManager.Instance.musicSource.volume.ToString("0.0") : "-";
+				return "class " + performance + ", shader " + material.shader.name + ", lighting " + lighting + ", fog " + RenderSettings.fogStartDistance + "-" + RenderSettings.fogEndDistance + ", volume " + volume + ", music " + music;
 			}
 		}
 	}

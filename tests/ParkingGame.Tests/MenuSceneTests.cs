@@ -202,14 +202,31 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void TheMusicSwitchKeepsAFloatPrefAndShowsItsState()
+		public void TheMusicSwitchShowsTheSavedStateAndTurnsTheMusicSource()
+		{
+			PlayerPrefs.SetFloat(PrefNames.Music.ToString(), 0f);
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			Host.RunFrames(1);
+			Tap("OptionsButton");
+			Assert.True(Shown("MusicOff"));
+			Assert.Equal(0f, AudioManager.Instance.musicSource.volume);
+			Tap("MusicSwitch");
+			Assert.Equal(1f, PlayerPrefs.GetFloat(PrefNames.Music.ToString(), -1f));
+			Assert.True(Shown("MusicOn"));
+			Assert.Equal(1f, AudioManager.Instance.musicSource.volume);
+		}
+
+		[Fact]
+		public void TheTypeSwitchesFollowTheLayoutPickerAndATapOnTheOneOnKeepsItOn()
 		{
 			Tap("OptionsButton");
-			Assert.True(Shown("MusicOn"));
-			Tap("MusicSwitch");
-			Assert.Equal(0f, PlayerPrefs.GetFloat(PrefNames.Music.ToString(), -1f));
-			Assert.True(Shown("MusicOff"));
-			Assert.False(Shown("MusicOn"));
+			Tap("SteeringNextButton");
+			Host.RunFrames(20);
+			Assert.True(GameObject.Find("SteeringTypeTilt").GetComponent<SwitchButton>().State);
+			Tap("SteeringTypeTilt");
+			Assert.True(GameObject.Find("SteeringTypeTilt").GetComponent<SwitchButton>().State);
+			Tap("SteeringTypeButtons");
+			Assert.True(Shown("LayoutButtons"));
 		}
 
 		[Fact]

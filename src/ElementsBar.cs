@@ -3,9 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// A bar of elements (volume segments...): ValueInt of the elements are shown, and Value is the
-/// same as a fraction from 0 to 1. Each change raises ValueChange with the new Value.
+/// same as a fraction from 0 to 1. Each change raises ValueChange with the new Value. It is a slider
+/// whose value is Value, so a SliderText below it shows that.
 /// </summary>
-public class ElementsBar : MonoBehaviour
+public class ElementsBar : UnityEngine.UI.Slider
 {
 	public GameObject[] elements = new GameObject[0];
 
@@ -29,6 +30,7 @@ public class ElementsBar : MonoBehaviour
 			{
 				elements[i].SetActive(i < valueInt);
 			}
+			base.value = Value;
 			if (ValueChange != null) ValueChange(Value);
 		}
 	}

@@ -7,6 +7,18 @@ namespace Start
 {
 	public static partial class Scenes
 	{
+		/// <summary>The craft's input holder (PlayerInput, steering options) when the scene has none.</summary>
+		static void CraftInput(Transform root)
+		{
+			if (Object.FindObjectOfType<PlayerInput>() == null)
+			{
+				GameObject input = Make("PlayerInput", root);
+				input.AddComponent<PlayerInput>();
+				input.AddComponent<SteeringButtonsControll>();
+				input.AddComponent<SteeringOptionsManager>();
+			}
+		}
+
 		/// <summary>Layer of the airplane's wheel colliders.</summary>
 		const int CraftWheelsLayer = 8;
 		/// <summary>Layer of the runway the airplane may land on (not the road layer 9, whose contacts the airplane recounts).</summary>
@@ -24,13 +36,7 @@ namespace Start
 		/// </summary>
 		static void GameCraft(Transform root, VehicleType type)
 		{
-			if (Object.FindObjectOfType<PlayerInput>() == null)
-			{
-				GameObject input = Make("PlayerInput", root);
-				input.AddComponent<PlayerInput>();
-				input.AddComponent<SteeringButtonsControll>();
-				input.AddComponent<SteeringOptionsManager>();
-			}
+			CraftInput(root);
 			// The vehicle's camera and steering settings, which the cameras read as the car's are.
 			if (Object.FindObjectOfType<VehicleSettingsManager>() == null)
 			{

@@ -92,8 +92,7 @@ namespace Start
 		/// SteeringNextButton step it; LayoutButtons / LayoutTilt show it; kept in the SteeringType pref), the steering
 		/// type switches SteeringTypeButtons / SteeringTypeTilt and hand switches SteeringHandLeft / SteeringHandRight
 		/// (each pair with one on, in step with the picker through the options' SteeringButtonsControll), the MusicSwitch
-		/// (the Music pref, 0 or 1, and the music's volume; MusicOn / MusicOff), and the wheel sensitivity bar (SensitivityDownButton / SensitivityUpButton, kept per
-		/// steering setup) with the uGUI slider and its SliderText.
+		/// (the Music pref, 0 or 1, and the music's volume; MusicOn / MusicOff), and the wheel sensitivity bar.
 		/// </summary>
 		static void MenuOptions(Transform options)
 		{
@@ -134,25 +133,34 @@ namespace Start
 			musicShown.stateOn = MenuText(music.transform, "MusicOn", "Music: ON", -0.4f);
 			musicShown.stateOff = MenuText(music.transform, "MusicOff", "Music: OFF", -0.4f);
 
-			GameObject sensitivity = Make("SensitivityBar", steering.transform, new Vector3(-1f, -2.2f, 0f));
+			SensitivityBar(steering.transform, -2.2f);
+		}
+
+		/// <summary>
+		/// The wheel sensitivity bar at y of its parent: segments Sensitivity1…, stepped by SensitivityDownButton /
+		/// SensitivityUpButton, kept per steering setup and handed to PlayerInput (WheelSensitivitySlider), and the
+		/// bar's value in SensitivitySliderText.
+		/// </summary>
+		static void SensitivityBar(Transform parent, float y)
+		{
+			GameObject sensitivity = Make("SensitivityBar", parent, new Vector3(-1f, y, 0f));
 			ElementsBar bar = sensitivity.AddComponent<ElementsBar>();
-			bar.elements = new GameObject[5];
+			// Ten segments, so the sensitivity the game starts with (0.5, a neutral steering) lies on one.
+			bar.elements = new GameObject[10];
 			for (int i = 0; i < bar.elements.Length; i++)
 			{
 				bar.elements[i] = MenuText(sensitivity.transform, "Sensitivity" + (i + 1), "=", 0f);
-				bar.elements[i].transform.localPosition = new Vector3(0.5f * i, 0f, 0f);
+				bar.elements[i].transform.localPosition = new Vector3(0.25f * i, 0f, 0f);
 			}
 			sensitivity.AddComponent<ElementsBarSlider>().buttons = new[]
 			{
-				MenuSmallButton<Button>(steering.transform, "SensitivityUpButton", 3f, "+").GetComponent<Button>(),
-				MenuSmallButton<Button>(steering.transform, "SensitivityDownButton", -3f, "-").GetComponent<Button>()
+				MenuSmallButton<Button>(parent, "SensitivityUpButton", 3f, "+").GetComponent<Button>(),
+				MenuSmallButton<Button>(parent, "SensitivityDownButton", -3f, "-").GetComponent<Button>()
 			};
-			foreach (Button b in sensitivity.GetComponent<ElementsBarSlider>().buttons) b.transform.localPosition += new Vector3(0f, -2.2f, 0f);
+			foreach (Button b in sensitivity.GetComponent<ElementsBarSlider>().buttons) b.transform.localPosition += new Vector3(0f, y, 0f);
 			sensitivity.AddComponent<WheelSensitivitySlider>().pref = PrefNames.SteeringSensitivity;
 
-			GameObject slider = Make("SensitivitySlider", steering.transform, new Vector3(0f, -2.9f, 0f));
-			slider.AddComponent<UnityEngine.UI.Slider>().value = 0.5f;
-			GameObject sliderText = Make("SensitivitySliderText", slider.transform);
+			GameObject sliderText = Make("SensitivitySliderText", sensitivity.transform, new Vector3(1f, -0.7f, 0f));
 			sliderText.AddComponent<UnityEngine.UI.Text>();
 			sliderText.AddComponent<SliderText>();
 		}

@@ -80,7 +80,7 @@ namespace Start
 		/// The pause: PauseButton opens "PauseMenu" (PauseManager pauses the round; going to the background opens
 		/// it too), whose ResumeButton closes it and the resume countdown (ResumeCountDown) runs before play goes on.
 		/// OptionsButton opens "Options" (GameplayPausingMenu: paused while open, the countdown after) with the
-		/// GearboxSwitch (the ManualGearBox pref) and BackButton.
+		/// GearboxSwitch (the ManualGearBox pref), BackButton and the wheel sensitivity bar.
 		/// </summary>
 		static void RoundPause(Transform hud, Transform menus, MessageManager messages)
 		{
@@ -99,6 +99,7 @@ namespace Start
 			gearbox.AddComponent<ExtendedObserverCollider>();
 			gearbox.AddComponent<SwitchButton>();
 			GearboxSwitch(gearbox);
+			SensitivityBar(options.transform, -2.2f);
 		}
 
 		/// <summary>A window of the game's menus with a title text.</summary>

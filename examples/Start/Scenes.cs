@@ -77,6 +77,11 @@ namespace Start
 				GameVehicles(Make("Vehicles").transform);
 				GameRewind(Make("Rewind").transform);
 			}
+			else
+			{
+				// The craft's input before the game's windows, as the car's: the options' sensitivity bar hands on to it.
+				CraftInput(Make("Craft Input").transform);
+			}
 			GameElements(Make("Elements").transform);
 			GameCameras(Make("Cameras").transform);
 			GameTraffic(Make("Traffic").transform);

@@ -230,14 +230,14 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void TheWheelSensitivityBarIsKeptPerSteeringSetupAndTheSliderTextShowsTheSlider()
+		public void TheWheelSensitivityBarIsKeptPerSteeringSetupAndTheSliderTextShowsTheBar()
 		{
 			Tap("OptionsButton");
 			Host.RunFrames(20);
 			Touch("SensitivityUpButton", TouchPhase.Began);
 			Touch("SensitivityUpButton", TouchPhase.Ended);
 			Assert.Equal(0.6f, PlayerPrefs.GetFloat(PrefNames.SteeringSensitivity + "Car", -1f), 3);
-			Assert.Equal("0.5", GameObject.Find("SensitivitySliderText").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal("0.6", GameObject.Find("SensitivitySliderText").GetComponent<UnityEngine.UI.Text>().text);
 		}
 
 		[Fact]

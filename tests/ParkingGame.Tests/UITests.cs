@@ -221,6 +221,19 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheGameOptionsSensitivityBarHandsTheSavedValueToTheCarAndItsTextShowsTheBar()
+		{
+			PlayerPrefs.SetFloat(PrefNames.SteeringSensitivity + "Car", 1f);
+			Start.Scenes.Register();
+			Host.LoadScene(UnitySceneManager.GameSceneName);
+			Host.RunFrames(2);
+			Assert.Equal(PlayerInput.minSteerSensitivity, GameManager.Instance.Vehicle.SteeringSensitivity, 3);
+			Tap("OptionsButton");
+			Host.RunFrames(20);
+			Assert.Equal("1", GameObject.Find("SensitivitySliderText").GetComponent<UnityEngine.UI.Text>().text);
+		}
+
+		[Fact]
 		public void ATweenMovesTheObjectOverItsTimeAndBack()
 		{
 			GameObjectAnimation animation = Make<GameObjectAnimation>("tween");

@@ -91,20 +91,20 @@ namespace Start
 		/// The options window's controls, in front of the rest: the steering layout picker (SteeringPrevButton /
 		/// SteeringNextButton step it; LayoutButtons / LayoutTilt show it; kept in the SteeringType pref), the steering
 		/// type switches SteeringTypeButtons / SteeringTypeTilt and hand switches SteeringHandLeft / SteeringHandRight
-		/// (each group in step, through the options' SteeringButtonsControll), the MusicSwitch (the Music pref, 0 or 1;
-		/// MusicOn / MusicOff), and the wheel sensitivity bar (SensitivityDownButton / SensitivityUpButton, kept per
-		/// steering setup) with the uGUI slider and its SliderText.
+		/// (each pair with one on, in step with the picker through the options' SteeringButtonsControll), the MusicSwitch
+		/// (the Music pref, 0 or 1, and the music's volume; MusicOn / MusicOff), and the wheel sensitivity bar.
 		/// </summary>
 		static void MenuOptions(Transform options)
 		{
 			GameObject steering = Make("SteeringOptions", options, new Vector3(0f, 0f, -1f));
-			steering.AddComponent<SteeringButtonsControll>();
+			SteeringButtonsControll steeringControll = steering.AddComponent<SteeringButtonsControll>();
 			steering.AddComponent<SteeringOptionsManager>().setups = new[] { new SteeringSetup { setupName = SteeringSetupName.Car } };
 
 			GameObject layout = Make("SteeringLayout", steering.transform, new Vector3(0f, 1.2f, 0f));
 			EnablingStateControll layoutStates = layout.AddComponent<EnablingStateControll>();
 			layoutStates.states = new[] { MenuText(layout.transform, "LayoutButtons", "Steering: buttons", 0f), MenuText(layout.transform, "LayoutTilt", "Steering: tilt", 0f) };
 			layout.AddComponent<PrefStateControlCommand>().pref = PrefNamesInt.SteeringType;
+			steeringControll.layoutPicker = layoutStates;
 			ChangeSteeringLayoutButtonCommand previous = MenuSmallButton<Button>(layout.transform, "SteeringPrevButton", -2.6f, "<").AddComponent<ChangeSteeringLayoutButtonCommand>();
 			previous.steeringControll = layoutStates;
 			previous.direction = ChangeSteeringLayoutButtonCommand.ChangeDirection.Decrease;
@@ -113,39 +113,54 @@ namespace Start
 			next.direction = ChangeSteeringLayoutButtonCommand.ChangeDirection.Increase;
 
 			Transform switches = Make("SteeringSwitches", steering.transform, new Vector3(0f, -0.9f, 0f)).transform;
-			MenuSwitch(switches, "SteeringTypeButtons", -3.6f).AddComponent<SetSteeringLayoutTypeCommand>().typeValue = (int)SteeringType.buttons;
-			MenuSwitch(switches, "SteeringTypeTilt", -1.2f).AddComponent<SetSteeringLayoutTypeCommand>().typeValue = (int)SteeringType.tilt;
-			MenuSwitch(switches, "SteeringHandLeft", 1.2f).AddComponent<SetSteeringLayoutHandCommand>().handValue = SteeringHand.Left;
-			MenuSwitch(switches, "SteeringHandRight", 3.6f).AddComponent<SetSteeringLayoutHandCommand>().handValue = SteeringHand.Right;
+			SetSteeringLayoutTypeCommand typeButtons = MenuSwitch(switches, "SteeringTypeButtons", -3.6f).AddComponent<SetSteeringLayoutTypeCommand>();
+			typeButtons.typeValue = (int)SteeringType.buttons;
+			SetSteeringLayoutTypeCommand typeTilt = MenuSwitch(switches, "SteeringTypeTilt", -1.2f).AddComponent<SetSteeringLayoutTypeCommand>();
+			typeTilt.typeValue = (int)SteeringType.tilt;
+			SetSteeringLayoutHandCommand handLeft = MenuSwitch(switches, "SteeringHandLeft", 1.2f).AddComponent<SetSteeringLayoutHandCommand>();
+			handLeft.handValue = SteeringHand.Left;
+			SetSteeringLayoutHandCommand handRight = MenuSwitch(switches, "SteeringHandRight", 3.6f).AddComponent<SetSteeringLayoutHandCommand>();
+			handRight.handValue = SteeringHand.Right;
+			// Each pair keeps one switch on.
+			switches.gameObject.AddComponent<SwitchButtonGroup>().buttons = new[] { typeButtons.GetComponent<SwitchButton>(), typeTilt.GetComponent<SwitchButton>() };
+			switches.gameObject.AddComponent<SwitchButtonGroup>().buttons = new[] { handLeft.GetComponent<SwitchButton>(), handRight.GetComponent<SwitchButton>() };
 
 			GameObject music = MenuSmallButton<SwitchButton>(steering.transform, "MusicSwitch", 3.6f, "Music");
 			music.transform.localPosition = new Vector3(3.6f, 0.4f, 0f);
 			music.GetComponent<SwitchButton>().defaultState = true;
 			music.AddComponent<FloatPrefSwitchButtonCommand>().pref = PrefNames.Music;
-			SwitchObjectCommand musicShown = music.AddComponent<SwitchObjectCommand>();
+			SwitchButton musicShown = music.GetComponent<SwitchButton>();
 			musicShown.stateOn = MenuText(music.transform, "MusicOn", "Music: ON", -0.4f);
 			musicShown.stateOff = MenuText(music.transform, "MusicOff", "Music: OFF", -0.4f);
-			musicShown.stateOff.SetActive(false);
 
-			GameObject sensitivity = Make("SensitivityBar", steering.transform, new Vector3(-1f, -2.2f, 0f));
+			SensitivityBar(steering.transform, -2.2f);
+		}
+
+		/// <summary>
+		/// The wheel sensitivity bar at y of its parent: segments Sensitivity1…, stepped by SensitivityDownButton /
+		/// SensitivityUpButton, kept per steering setup and handed to PlayerInput (WheelSensitivitySlider), and the
+		/// bar's value in SensitivitySliderText.
+		/// </summary>
+		static void SensitivityBar(Transform parent, float y)
+		{
+			GameObject sensitivity = Make("SensitivityBar", parent, new Vector3(-1f, y, 0f));
 			ElementsBar bar = sensitivity.AddComponent<ElementsBar>();
-			bar.elements = new GameObject[5];
+			// Ten segments, so the sensitivity the game starts with (0.5, a neutral steering) lies on one.
+			bar.elements = new GameObject[10];
 			for (int i = 0; i < bar.elements.Length; i++)
 			{
 				bar.elements[i] = MenuText(sensitivity.transform, "Sensitivity" + (i + 1), "=", 0f);
-				bar.elements[i].transform.localPosition = new Vector3(0.5f * i, 0f, 0f);
+				bar.elements[i].transform.localPosition = new Vector3(0.25f * i, 0f, 0f);
 			}
 			sensitivity.AddComponent<ElementsBarSlider>().buttons = new[]
 			{
-				MenuSmallButton<Button>(steering.transform, "SensitivityUpButton", 3f, "+").GetComponent<Button>(),
-				MenuSmallButton<Button>(steering.transform, "SensitivityDownButton", -3f, "-").GetComponent<Button>()
+				MenuSmallButton<Button>(parent, "SensitivityUpButton", 3f, "+").GetComponent<Button>(),
+				MenuSmallButton<Button>(parent, "SensitivityDownButton", -3f, "-").GetComponent<Button>()
 			};
-			foreach (Button b in sensitivity.GetComponent<ElementsBarSlider>().buttons) b.transform.localPosition += new Vector3(0f, -2.2f, 0f);
+			foreach (Button b in sensitivity.GetComponent<ElementsBarSlider>().buttons) b.transform.localPosition += new Vector3(0f, y, 0f);
 			sensitivity.AddComponent<WheelSensitivitySlider>().pref = PrefNames.SteeringSensitivity;
 
-			GameObject slider = Make("SensitivitySlider", steering.transform, new Vector3(0f, -2.9f, 0f));
-			slider.AddComponent<UnityEngine.UI.Slider>().value = 0.5f;
-			GameObject sliderText = Make("SensitivitySliderText", slider.transform);
+			GameObject sliderText = Make("SensitivitySliderText", sensitivity.transform, new Vector3(1f, -0.7f, 0f));
 			sliderText.AddComponent<UnityEngine.UI.Text>();
 			sliderText.AddComponent<SliderText>();
 		}

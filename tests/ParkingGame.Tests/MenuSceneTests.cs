@@ -53,6 +53,16 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void ACraftChosenInTheMenuIsKeptWhenTheMenuSceneIsBuiltAgain()
+		{
+			Host.RunFrames(30);
+			Tap("BoatButton");
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			Host.RunFrames(30);
+			Assert.Equal(VehicleType.Boat, GameSettings.Instance.levelSettings.VehicleType);
+		}
+
+		[Fact]
 		public void ALockedLevelOpensTheUnlockPopupWhoseCoinPurchaseUnlocksAllLevels()
 		{
 			for (int i = 0; i < 5; i++) Tap("AddCurrencyButton");
@@ -192,25 +202,42 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void TheMusicSwitchKeepsAFloatPrefAndShowsItsState()
+		public void TheMusicSwitchShowsTheSavedStateAndTurnsTheMusicSource()
 		{
+			PlayerPrefs.SetFloat(PrefNames.Music.ToString(), 0f);
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			Host.RunFrames(1);
 			Tap("OptionsButton");
-			Assert.True(Shown("MusicOn"));
-			Tap("MusicSwitch");
-			Assert.Equal(0f, PlayerPrefs.GetFloat(PrefNames.Music.ToString(), -1f));
 			Assert.True(Shown("MusicOff"));
-			Assert.False(Shown("MusicOn"));
+			Assert.Equal(0f, AudioManager.Instance.musicSource.volume);
+			Tap("MusicSwitch");
+			Assert.Equal(1f, PlayerPrefs.GetFloat(PrefNames.Music.ToString(), -1f));
+			Assert.True(Shown("MusicOn"));
+			Assert.Equal(1f, AudioManager.Instance.musicSource.volume);
 		}
 
 		[Fact]
-		public void TheWheelSensitivityBarIsKeptPerSteeringSetupAndTheSliderTextShowsTheSlider()
+		public void TheTypeSwitchesFollowTheLayoutPickerAndATapOnTheOneOnKeepsItOn()
+		{
+			Tap("OptionsButton");
+			Tap("SteeringNextButton");
+			Host.RunFrames(20);
+			Assert.True(GameObject.Find("SteeringTypeTilt").GetComponent<SwitchButton>().State);
+			Tap("SteeringTypeTilt");
+			Assert.True(GameObject.Find("SteeringTypeTilt").GetComponent<SwitchButton>().State);
+			Tap("SteeringTypeButtons");
+			Assert.True(Shown("LayoutButtons"));
+		}
+
+		[Fact]
+		public void TheWheelSensitivityBarIsKeptPerSteeringSetupAndTheSliderTextShowsTheBar()
 		{
 			Tap("OptionsButton");
 			Host.RunFrames(20);
 			Touch("SensitivityUpButton", TouchPhase.Began);
 			Touch("SensitivityUpButton", TouchPhase.Ended);
 			Assert.Equal(0.6f, PlayerPrefs.GetFloat(PrefNames.SteeringSensitivity + "Car", -1f), 3);
-			Assert.Equal("0.5", GameObject.Find("SensitivitySliderText").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal("0.6", GameObject.Find("SensitivitySliderText").GetComponent<UnityEngine.UI.Text>().text);
 		}
 
 		[Fact]

@@ -62,6 +62,7 @@ namespace IAP
 			LoadCatalog();
 			LevelScoreDataManager.Instance.ScoreReloadHandler += CountStars;
 			CountStars();
+			PMRewardForCode.GetRewardSuccessEvent += HandleCodeReward;
 		}
 
 		void Start()
@@ -82,6 +83,7 @@ namespace IAP
 				Instance = null;
 			}
 			LevelScoreDataManager.Instance.ScoreReloadHandler -= CountStars;
+			PMRewardForCode.GetRewardSuccessEvent -= HandleCodeReward;
 		}
 
 		void LoadCatalog()
@@ -180,6 +182,26 @@ namespace IAP
 				{
 					GameItemUsed(itemID);
 				}
+			}
+		}
+
+		/// <summary>
+		/// A reward for a code, as its type names it: coins go to the currency, a game item's name to that item.
+		/// </summary>
+		void HandleCodeReward(string rewardType, int count)
+		{
+			GameItemID itemID;
+			if (rewardType == "coins")
+			{
+				SetCurrencyCount(CurrencyCount + count);
+			}
+			else if (Enum.TryParse(rewardType, out itemID))
+			{
+				AddGameItems(itemID, count);
+			}
+			else
+			{
+				Debug.Log("Store: no store item for the reward " + rewardType);
 			}
 		}
 

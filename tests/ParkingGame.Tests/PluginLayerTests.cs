@@ -147,17 +147,11 @@ namespace ParkingGame.Tests
 			Assert.Contains("Game service achievements: achievement_Achievement01 unlocked", Output(() => Tap("AchievementsButton")));
 		}
 
-		[Fact]
-		public void ATypedCodeIsSentToTheRewardServerAndAWrongCodeGrantsNothing()
+		/// <summary>Redeems a code in the menu's Extras window against a local reward server with the given answer; the requests it got.</summary>
+		static int RedeemCode(string answer, Func<bool> done)
 		{
 			string previous = PMRewardForCode.server;
-			string failure = null;
-			int rewards = 0;
-			AdActionString onFail = code => failure = code;
-			AdAction<string, int> onReward = (type, count) => rewards++;
-			PMRewardForCode.FailToGetRewardEvent += onFail;
-			PMRewardForCode.GetRewardSuccessEvent += onReward;
-			using (LocalServer server = new LocalServer("{\"Success\":false,\"Error\":\"WRONG_CODE\"}"))
+			using (LocalServer server = new LocalServer(answer))
 			{
 				try
 				{
@@ -166,19 +160,41 @@ namespace ParkingGame.Tests
 					Tap("PluginsButton");
 					Tap("RedeemCodeButton");
 					Host.TypeText("GIFT42");
-					RunUntil(() => failure != null);
-					Assert.Equal("WRONG_CODE", failure);
-					Assert.Equal(1, server.Requests);
-					Assert.Equal(0, rewards);
-					Assert.Contains("WRONG CODE, PLEASE TRY AGAIN", string.Join(" | ", Host.GuiTexts));
+					RunUntil(done);
+					return server.Requests;
 				}
-				finally
-				{
-					PMRewardForCode.server = previous;
-					PMRewardForCode.FailToGetRewardEvent -= onFail;
-					PMRewardForCode.GetRewardSuccessEvent -= onReward;
-				}
+				finally { PMRewardForCode.server = previous; }
 			}
+		}
+
+		[Fact]
+		public void ATypedCodeIsSentToTheRewardServerAndAWrongCodeGrantsNothing()
+		{
+			string failure = null;
+			int rewards = 0;
+			AdActionString onFail = code => failure = code;
+			AdAction<string, int> onReward = (type, count) => rewards++;
+			PMRewardForCode.FailToGetRewardEvent += onFail;
+			PMRewardForCode.GetRewardSuccessEvent += onReward;
+			try
+			{
+				Assert.Equal(1, RedeemCode("{\"Success\":false,\"Error\":\"WRONG_CODE\"}", () => failure != null));
+				Assert.Equal("WRONG_CODE", failure);
+				Assert.Equal(0, rewards);
+				Assert.Contains("WRONG CODE, PLEASE TRY AGAIN", string.Join(" | ", Host.GuiTexts));
+			}
+			finally
+			{
+				PMRewardForCode.FailToGetRewardEvent -= onFail;
+				PMRewardForCode.GetRewardSuccessEvent -= onReward;
+			}
+		}
+
+		[Fact]
+		public void ARedeemedCodesCoinsReachTheCurrency()
+		{
+			RedeemCode("{\"Success\":true,\"Rewards\":{\"coins\":100}}", () => IAP.StoreManager.Instance.CurrencyCount > 0);
+			Assert.Equal(100, IAP.StoreManager.Instance.CurrencyCount);
 		}
 
 		[Fact]

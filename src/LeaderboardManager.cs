@@ -1,8 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// Opens the platform's leaderboards. No leaderboard service is present in this build, so none is available
-/// and a request to show one is only logged.
+/// The platform's leaderboards, through its game service (PlayGamesLeaderboards): each level has a board that
+/// gets the score of each finished round.
 /// </summary>
 public class LeaderboardManager
 {
@@ -22,12 +20,12 @@ public class LeaderboardManager
 
 	public bool IsLeaderboardsAvailable()
 	{
-		return false;
+		return true;
 	}
 
 	public void ShowLeaderboard()
 	{
-		Debug.Log("Leaderboards are not available");
+		PlayGamesLeaderboards.ShowLeaderboards();
 	}
 
 	/// <summary>
@@ -35,6 +33,16 @@ public class LeaderboardManager
 	/// </summary>
 	public void ShowLeaderboard(GameMode gameMode, GameDifficulty gameDifficulty, VehicleType vehicleType, string levelName)
 	{
-		Debug.Log("Leaderboard " + gameMode + "_" + gameDifficulty + "_" + vehicleType + "_" + levelName + " is not available");
+		PlayGamesLeaderboards.ShowLeaderboard(GetLeaderboardID(gameMode, gameDifficulty, vehicleType, levelName));
+	}
+
+	public void ReportScore(GameMode gameMode, GameDifficulty gameDifficulty, VehicleType vehicleType, string levelName, int score)
+	{
+		PlayGamesLeaderboards.ReportScore(GetLeaderboardID(gameMode, gameDifficulty, vehicleType, levelName), score);
+	}
+
+	static string GetLeaderboardID(GameMode gameMode, GameDifficulty gameDifficulty, VehicleType vehicleType, string levelName)
+	{
+		return gameMode + "_" + gameDifficulty + "_" + vehicleType + "_" + levelName;
 	}
 }

@@ -138,12 +138,23 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void TheTestAchievementIsUnlockedOnTheGameServiceAndShownOnItsScreenWhileNoLeaderboardIsThere()
+		public void TheGameServiceShowsTheTestAchievementAndARoundsScoreOnItsLevelsBoardAlsoAfterARestart()
 		{
 			LoadMenu();
 			Tap("PluginsButton");
-			Assert.Contains("Leaderboards are not available", Output(() => Tap("LeaderboardsButton")));
 			Assert.Contains("Game service: achievement_Achievement01 unlocked", Output(() => Tap("RegisterAchievementButton")));
+			Tap("PluginsBackButton");
+			Tap("level1");
+			Host.RunSeconds(4.5f);
+			DriveTo(19.5f);
+			string board = "Career_Normal_Car_level1: " + ParkingGame.Gameplay.GameManager.Instance.Score.finalScore;
+			Assert.Contains("Game service leaderboard " + board, Output(() => Tap("LeaderboardButton")));
+
+			Host.Reset();
+			ResetSettings();
+			LoadMenu();
+			Tap("PluginsButton");
+			Assert.Contains("Game service leaderboards: " + board.Replace(":", string.Empty), Output(() => Tap("LeaderboardsButton")));
 			Assert.Contains("Game service achievements: achievement_Achievement01 unlocked", Output(() => Tap("AchievementsButton")));
 		}
 

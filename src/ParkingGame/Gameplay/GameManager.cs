@@ -351,6 +351,7 @@ namespace ParkingGame.Gameplay
 
 			LevelSelection loaded = GameSettings.Instance.loadedLevelSettings;
 			LevelScoreDataManager.Instance.SaveModeScores(loaded.GameMode, loaded.GameDifficulty, loaded.VehicleType, CurrentModeScoreData);
+			LeaderboardManager.Instance.ReportScore(loaded.GameMode, loaded.GameDifficulty, loaded.VehicleType, loaded.LevelName, Score.finalScore);
 			if (LevelIndex + 1 < CurrentModeScoreData.Count)
 			{
 				LevelScoreDataManager.Instance.UnlockLevel(loaded.GameMode, loaded.GameDifficulty, loaded.VehicleType, LevelIndex + 1);

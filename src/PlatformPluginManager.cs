@@ -32,6 +32,7 @@ public class PlatformPluginManager : MonoBehaviour
 		Instance = this;
 		PMAdTracker tracker = new GameObject("PMAdTracker").AddComponent<PMAdTracker>();
 		tracker.transform.parent = transform;
+		PMAdTracker.InstallWasTrackedEvent += TrackIconDisplays;
 		tracker.Initialize();
 		PMRewardForCode.InitIfDoesntExist(transform);
 		InitUtilityProviders();
@@ -69,6 +70,15 @@ public class PlatformPluginManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The tracker tracks the install once it is set (its parameters read, after the consents): the icons' display
+	/// reports wait for it.
+	/// </summary>
+	void TrackIconDisplays()
+	{
+		AdvertIconManager.Instance.SetTracker(GetComponentInChildren<PMAdTracker>());
+	}
+
+	/// <summary>
 	/// The hidden config console, which the remote config switches on (ENABLE_TEST_GESTURE).
 	/// </summary>
 	void StartDebug()
@@ -90,6 +100,7 @@ public class PlatformPluginManager : MonoBehaviour
 	{
 		ConsentManager.Instance.ConsentsReadyEvent -= InitUtilityProviders;
 		PluginManager.PluginManagerIsReadyEvent -= StartDebug;
+		PMAdTracker.InstallWasTrackedEvent -= TrackIconDisplays;
 		ParkingGame.Gameplay.UnitySceneManager.LoadSceneFinished -= RegisterSceneInteractiveIcons;
 		if (Instance == this)
 		{
@@ -137,12 +148,32 @@ public class PlatformPluginManager : MonoBehaviour
 			(provider as IConsent).SetConsent(ConsentManager.Instance.HasConsent(ConsentType.advertisements));
 		}
 		providers[tag] = provider;
+		if (provider is IVideoTracking)
+		{
+			TrackVideos(provider as IVideoTracking);
+		}
 		provider.Initialize(transform, ids);
 		if (provider.transform.parent == null)
 		{
 			provider.transform.parent = transform;
 		}
 		return provider;
+	}
+
+	/// <summary>
+	/// A video provider's request, display and click go to the ad tracker, the last two under the placement of the
+	/// last request.
+	/// </summary>
+	static void TrackVideos(IVideoTracking videos)
+	{
+		string placement = string.Empty;
+		videos.GetVideoRequestEvent += (providerTag, variant) =>
+		{
+			placement = variant;
+			PMAdTracker.instance.TrackRequest(providerTag, PMAdType.video, string.Empty, variant, string.Empty);
+		};
+		videos.VideoDisplayEvent += providerTag => PMAdTracker.instance.TrackDisplay(providerTag, PMAdType.video, string.Empty, placement, string.Empty);
+		videos.VideoClickEvent += providerTag => PMAdTracker.instance.TrackClick(providerTag, PMAdType.video, string.Empty, placement, string.Empty);
 	}
 
 	/// <summary>

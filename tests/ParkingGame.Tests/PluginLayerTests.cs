@@ -208,8 +208,8 @@ namespace ParkingGame.Tests
 			Assert.Equal(100, IAP.StoreManager.Instance.CurrencyCount);
 		}
 
-		[Fact]
-		public void InTheEuConsentsWaitForThePanelsAnswer()
+		/// <summary>Runs the action with the consent check's country lookup answering an EU country.</summary>
+		static void InTheEu(Action action)
 		{
 			string previous = BRANODEX.Utils.PMLocalizationManager.geoUrl;
 			using (LocalServer server = new LocalServer("{\"country\":\"DE\"}"))
@@ -217,22 +217,60 @@ namespace ParkingGame.Tests
 				try
 				{
 					BRANODEX.Utils.PMLocalizationManager.geoUrl = server.Url + "/geo/me";
-					LoadMenu();
-					RunUntil(() => BRANODEX.Utils.PMLocalizationManager.IsReady);
-					Assert.True(BRANODEX.Utils.PMLocalizationManager.IsInEu);
-					Assert.False(ConsentManager.Instance.ConsentsReady);
-					Assert.False(ConsentManager.Instance.HasConsent(ConsentType.analytics));
-
-					Tap("PluginsButton");
-					Tap("RodoButton");
-					Host.RunFrames(1);
-					Host.ClickGui("Decline");
-					Host.RunFrames(2);
-					Assert.True(ConsentManager.Instance.ConsentsReady);
-					Assert.False(ConsentManager.Instance.HasConsent(ConsentType.advertisements));
+					action();
 				}
 				finally { BRANODEX.Utils.PMLocalizationManager.geoUrl = previous; }
 			}
+		}
+
+		[Fact]
+		public void InTheEuConsentsWaitForThePanelsAnswer()
+		{
+			InTheEu(() =>
+			{
+				LoadMenu();
+				RunUntil(() => BRANODEX.Utils.PMLocalizationManager.IsReady);
+				Assert.True(BRANODEX.Utils.PMLocalizationManager.IsInEu);
+				Assert.False(ConsentManager.Instance.ConsentsReady);
+				Assert.False(ConsentManager.Instance.HasConsent(ConsentType.analytics));
+
+				Tap("PluginsButton");
+				Tap("RodoButton");
+				Host.RunFrames(1);
+				Host.ClickGui("Decline");
+				Host.RunFrames(2);
+				Assert.True(ConsentManager.Instance.ConsentsReady);
+				Assert.False(ConsentManager.Instance.HasConsent(ConsentType.advertisements));
+			});
+		}
+
+		[Fact]
+		public void TheIconsDisplayReportsWaitForTheConsentsAndAVideosRequestAndDisplayAreReported()
+		{
+			string reports = null;
+			try
+			{
+				InTheEu(() =>
+				{
+					Assert.DoesNotContain("/trackcp/displayed", Output(() =>
+					{
+						LoadMenu("com.other.app");
+						RunUntil(() => BRANODEX.Utils.PMLocalizationManager.IsReady);
+					}));
+					reports = Output(() =>
+					{
+						Host.ClickGui("Accept");
+						Host.RunFrames(2);
+						PMUABinding.VideoReady = true;
+						Tap("VideoRewardButton");
+					});
+				});
+			}
+			finally { PMUABinding.VideoReady = false; }
+			Assert.Matches("/trackcp/displayed\\?r=\\w+&User=&App=com.parkinggame&Platform=android&Geo=\\w+&Provider=II&Ads=com.other.app", reports);
+			int request = reports.IndexOf("/trackcp/requested?", StringComparison.Ordinal);
+			Assert.True(request >= 0);
+			Assert.Contains("&Provider=UA&Ads=&Type=vi&Placement=CRASH&Variant=&Repetition=1", reports.Substring(reports.IndexOf("/trackcp/displayed", request, StringComparison.Ordinal)));
 		}
 
 		[Fact]

@@ -95,6 +95,12 @@ public class PluginManager : MonoBehaviour
 		{
 			Debug.LogWarning("PluginManager: can't read local parameters: " + e.Message);
 		}
+		// The setting PM_CONFIG_URL (an address on this machine, or a file) is the "xmlUrl" local parameter.
+		string configSetting = Environment.GetEnvironmentVariable("PM_CONFIG_URL");
+		if (!string.IsNullOrEmpty(configSetting))
+		{
+			localParameters[ConfigUrlKey] = configSetting;
+		}
 	}
 
 	/// <summary>

@@ -6,7 +6,7 @@ namespace Start
 	{
 		/// <summary>
 		/// The publisher plugin layer of the menu: the plugin manager, whose remote config address
-		/// comes from the PM_CONFIG_URL setting (an address on this machine, or a file; without it the
+		/// is its "xmlUrl" local parameter, the PM_CONFIG_URL setting (an address on this machine, or a file; without it the
 		/// local parameters stay in force); the game's build-info label (BuildVersionGUI, drawn with OnGUI)
 		/// shown when the remote parameter DISPLAY_BUILD_INFO is TRUE; rate and share buttons, the rate one hidden once rated; and a
 		/// VideoRewardButton (WatchVideoAdCondition, then AddCurrencyCommand) that plays a video ad and grants
@@ -17,7 +17,7 @@ namespace Start
 		{
 			if (managers != null)
 			{
-				Make("PluginManager", managers).AddComponent<PluginManager>().configUrl = System.Environment.GetEnvironmentVariable("PM_CONFIG_URL") ?? string.Empty;
+				Make("PluginManager", managers).AddComponent<PluginManager>();
 				PMUABinding.VideoReady = System.Environment.GetEnvironmentVariable("PARKING_VIDEO_ADS") == "ready";
 				// The developers' hidden console (corner taps while the "Shop" window shows), started with the game.
 				DevGUITools.Instance.Init();

@@ -289,7 +289,7 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void CornerTapsOpenThePublishersConsoleWhenTheConfigSwitchesItOn()
+		public void CornerTapsOpenThePublishersConsoleWhenTheConfigSwitchesItOnAndItLoadsTheTestConfigBesideTheSetOne()
 		{
 			string file = Path.Combine(Application.persistentDataPath, "console.xml");
 			File.WriteAllText(file, "<config><ENABLE_TEST_GESTURE>true</ENABLE_TEST_GESTURE></config>");
@@ -305,6 +305,11 @@ namespace ParkingGame.Tests
 				}
 				Host.RunFrames(1);
 				Assert.Contains("Load Test Config", Host.GuiButtons);
+
+				File.WriteAllText(file + "_Test", "<config><ENABLE_TEST_GESTURE>true</ENABLE_TEST_GESTURE><POPUP_TIME_LIMIT>9</POPUP_TIME_LIMIT></config>");
+				Host.ClickGui("Load Test Config");
+				RunUntil(() => PluginManager.GetRemoteParameter("POPUP_TIME_LIMIT") == "9");
+				Assert.Contains("REFRESH SUCCESS | REFRESH SUCCESS", Host.GuiTexts);
 			}
 			finally { Environment.SetEnvironmentVariable("PM_CONFIG_URL", null); }
 		}

@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Base of the per-platform plugin managers: parameters, the config address and the ad and utility
 /// providers the platform starts. The base is the manager of the platform this build runs on (the
-/// Android build: Unity Ads video "UA", cross-promo interstitial videos "AAV", the Valvitix ads "AM"
-/// and Valinta music "VP"); the other platforms' managers derive from it.
+/// Android build: Unity Ads video "UA", cross-promo interstitial videos "AAV", the Valvitix ads "AM",
+/// the offer wall "OW" and Valinta music "VP"); the other platforms' managers derive from it.
 /// </summary>
 public class PlatformPluginManager : MonoBehaviour
 {
@@ -219,6 +219,7 @@ public class PlatformPluginManager : MonoBehaviour
 		PMCrossPromoIVProvider crossPromo = AddProvider<PMCrossPromoIVProvider>("AAV");
 		crossPromo.EndOfAdEvent += EndOfAd;
 		AddProvider<ValvitixAdsProvider>("AM").EndOfAdEvent += EndOfAd;
+		AddProvider<PMOfferWallProvider>("OW");
 	}
 
 	/// <summary>

@@ -116,6 +116,14 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheOfferWallProviderIsStartedSoItsButtonShowsAndOpensTheWall()
+		{
+			LoadMenu();
+			Tap("PluginsButton");
+			Assert.Contains("PMOfferWallBinding: offer wall opened: no offers", Output(() => Tap("OfferWallButton")));
+		}
+
+		[Fact]
 		public void MoreGamesOpensTheWindowWithATilePerAppAndATileOpensItsStorePage()
 		{
 			LoadMenu("com.other.app;com.second.app");

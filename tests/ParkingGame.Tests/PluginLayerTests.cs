@@ -116,6 +116,14 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheOfferWallProviderIsStartedSoItsButtonShowsAndOpensTheWall()
+		{
+			LoadMenu();
+			Tap("PluginsButton");
+			Assert.Contains("PMOfferWallBinding: offer wall opened: no offers", Output(() => Tap("OfferWallButton")));
+		}
+
+		[Fact]
 		public void MoreGamesOpensTheWindowWithATilePerAppAndATileOpensItsStorePage()
 		{
 			LoadMenu("com.other.app;com.second.app");
@@ -138,26 +146,31 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void TheTestAchievementIsUnlockedOnTheGameServiceAndShownOnItsScreenWhileNoLeaderboardIsThere()
+		public void TheGameServiceShowsTheTestAchievementAndARoundsScoreOnItsLevelsBoardAlsoAfterARestart()
 		{
 			LoadMenu();
 			Tap("PluginsButton");
-			Assert.Contains("Leaderboards are not available", Output(() => Tap("LeaderboardsButton")));
 			Assert.Contains("Game service: achievement_Achievement01 unlocked", Output(() => Tap("RegisterAchievementButton")));
+			Tap("PluginsBackButton");
+			Tap("level1");
+			Host.RunSeconds(4.5f);
+			DriveTo(19.5f);
+			string board = "Career_Normal_Car_level1: " + ParkingGame.Gameplay.GameManager.Instance.Score.finalScore;
+			Assert.Contains("Game service leaderboard " + board, Output(() => Tap("LeaderboardButton")));
+
+			Host.Reset();
+			ResetSettings();
+			LoadMenu();
+			Tap("PluginsButton");
+			Assert.Contains("Game service leaderboards: " + board.Replace(":", string.Empty), Output(() => Tap("LeaderboardsButton")));
 			Assert.Contains("Game service achievements: achievement_Achievement01 unlocked", Output(() => Tap("AchievementsButton")));
 		}
 
-		[Fact]
-		public void ATypedCodeIsSentToTheRewardServerAndAWrongCodeGrantsNothing()
+		/// <summary>Redeems a code in the menu's Extras window against a local reward server with the given answer; the requests it got.</summary>
+		static int RedeemCode(string answer, Func<bool> done)
 		{
 			string previous = PMRewardForCode.server;
-			string failure = null;
-			int rewards = 0;
-			AdActionString onFail = code => failure = code;
-			AdAction<string, int> onReward = (type, count) => rewards++;
-			PMRewardForCode.FailToGetRewardEvent += onFail;
-			PMRewardForCode.GetRewardSuccessEvent += onReward;
-			using (LocalServer server = new LocalServer("{\"Success\":false,\"Error\":\"WRONG_CODE\"}"))
+			using (LocalServer server = new LocalServer(answer))
 			{
 				try
 				{
@@ -166,23 +179,45 @@ namespace ParkingGame.Tests
 					Tap("PluginsButton");
 					Tap("RedeemCodeButton");
 					Host.TypeText("GIFT42");
-					RunUntil(() => failure != null);
-					Assert.Equal("WRONG_CODE", failure);
-					Assert.Equal(1, server.Requests);
-					Assert.Equal(0, rewards);
-					Assert.Contains("WRONG CODE, PLEASE TRY AGAIN", string.Join(" | ", Host.GuiTexts));
+					RunUntil(done);
+					return server.Requests;
 				}
-				finally
-				{
-					PMRewardForCode.server = previous;
-					PMRewardForCode.FailToGetRewardEvent -= onFail;
-					PMRewardForCode.GetRewardSuccessEvent -= onReward;
-				}
+				finally { PMRewardForCode.server = previous; }
 			}
 		}
 
 		[Fact]
-		public void InTheEuConsentsWaitForThePanelsAnswer()
+		public void ATypedCodeIsSentToTheRewardServerAndAWrongCodeGrantsNothing()
+		{
+			string failure = null;
+			int rewards = 0;
+			AdActionString onFail = code => failure = code;
+			AdAction<string, int> onReward = (type, count) => rewards++;
+			PMRewardForCode.FailToGetRewardEvent += onFail;
+			PMRewardForCode.GetRewardSuccessEvent += onReward;
+			try
+			{
+				Assert.Equal(1, RedeemCode("{\"Success\":false,\"Error\":\"WRONG_CODE\"}", () => failure != null));
+				Assert.Equal("WRONG_CODE", failure);
+				Assert.Equal(0, rewards);
+				Assert.Contains("WRONG CODE, PLEASE TRY AGAIN", string.Join(" | ", Host.GuiTexts));
+			}
+			finally
+			{
+				PMRewardForCode.FailToGetRewardEvent -= onFail;
+				PMRewardForCode.GetRewardSuccessEvent -= onReward;
+			}
+		}
+
+		[Fact]
+		public void ARedeemedCodesCoinsReachTheCurrency()
+		{
+			RedeemCode("{\"Success\":true,\"Rewards\":{\"coins\":100}}", () => IAP.StoreManager.Instance.CurrencyCount > 0);
+			Assert.Equal(100, IAP.StoreManager.Instance.CurrencyCount);
+		}
+
+		/// <summary>Runs the action with the consent check's country lookup answering an EU country.</summary>
+		static void InTheEu(Action action)
 		{
 			string previous = BRANODEX.Utils.PMLocalizationManager.geoUrl;
 			using (LocalServer server = new LocalServer("{\"country\":\"DE\"}"))
@@ -190,22 +225,60 @@ namespace ParkingGame.Tests
 				try
 				{
 					BRANODEX.Utils.PMLocalizationManager.geoUrl = server.Url + "/geo/me";
-					LoadMenu();
-					RunUntil(() => BRANODEX.Utils.PMLocalizationManager.IsReady);
-					Assert.True(BRANODEX.Utils.PMLocalizationManager.IsInEu);
-					Assert.False(ConsentManager.Instance.ConsentsReady);
-					Assert.False(ConsentManager.Instance.HasConsent(ConsentType.analytics));
-
-					Tap("PluginsButton");
-					Tap("RodoButton");
-					Host.RunFrames(1);
-					Host.ClickGui("Decline");
-					Host.RunFrames(2);
-					Assert.True(ConsentManager.Instance.ConsentsReady);
-					Assert.False(ConsentManager.Instance.HasConsent(ConsentType.advertisements));
+					action();
 				}
 				finally { BRANODEX.Utils.PMLocalizationManager.geoUrl = previous; }
 			}
+		}
+
+		[Fact]
+		public void InTheEuConsentsWaitForThePanelsAnswer()
+		{
+			InTheEu(() =>
+			{
+				LoadMenu();
+				RunUntil(() => BRANODEX.Utils.PMLocalizationManager.IsReady);
+				Assert.True(BRANODEX.Utils.PMLocalizationManager.IsInEu);
+				Assert.False(ConsentManager.Instance.ConsentsReady);
+				Assert.False(ConsentManager.Instance.HasConsent(ConsentType.analytics));
+
+				Tap("PluginsButton");
+				Tap("RodoButton");
+				Host.RunFrames(1);
+				Host.ClickGui("Decline");
+				Host.RunFrames(2);
+				Assert.True(ConsentManager.Instance.ConsentsReady);
+				Assert.False(ConsentManager.Instance.HasConsent(ConsentType.advertisements));
+			});
+		}
+
+		[Fact]
+		public void TheIconsDisplayReportsWaitForTheConsentsAndAVideosRequestAndDisplayAreReported()
+		{
+			string reports = null;
+			try
+			{
+				InTheEu(() =>
+				{
+					Assert.DoesNotContain("/trackcp/displayed", Output(() =>
+					{
+						LoadMenu("com.other.app");
+						RunUntil(() => BRANODEX.Utils.PMLocalizationManager.IsReady);
+					}));
+					reports = Output(() =>
+					{
+						Host.ClickGui("Accept");
+						Host.RunFrames(2);
+						PMUABinding.VideoReady = true;
+						Tap("VideoRewardButton");
+					});
+				});
+			}
+			finally { PMUABinding.VideoReady = false; }
+			Assert.Matches("/trackcp/displayed\\?r=\\w+&User=&App=com.parkinggame&Platform=android&Geo=\\w+&Provider=II&Ads=com.other.app", reports);
+			int request = reports.IndexOf("/trackcp/requested?", StringComparison.Ordinal);
+			Assert.True(request >= 0);
+			Assert.Contains("&Provider=UA&Ads=&Type=vi&Placement=CRASH&Variant=&Repetition=1", reports.Substring(reports.IndexOf("/trackcp/displayed", request, StringComparison.Ordinal)));
 		}
 
 		[Fact]
@@ -224,7 +297,7 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
-		public void CornerTapsOpenThePublishersConsoleWhenTheConfigSwitchesItOn()
+		public void CornerTapsOpenThePublishersConsoleWhenTheConfigSwitchesItOnAndItLoadsTheTestConfigBesideTheSetOne()
 		{
 			string file = Path.Combine(Application.persistentDataPath, "console.xml");
 			File.WriteAllText(file, "<config><ENABLE_TEST_GESTURE>true</ENABLE_TEST_GESTURE></config>");
@@ -240,6 +313,11 @@ namespace ParkingGame.Tests
 				}
 				Host.RunFrames(1);
 				Assert.Contains("Load Test Config", Host.GuiButtons);
+
+				File.WriteAllText(file + "_Test", "<config><ENABLE_TEST_GESTURE>true</ENABLE_TEST_GESTURE><POPUP_TIME_LIMIT>9</POPUP_TIME_LIMIT></config>");
+				Host.ClickGui("Load Test Config");
+				RunUntil(() => PluginManager.GetRemoteParameter("POPUP_TIME_LIMIT") == "9");
+				Assert.Contains("REFRESH SUCCESS | REFRESH SUCCESS", Host.GuiTexts);
 			}
 			finally { Environment.SetEnvironmentVariable("PM_CONFIG_URL", null); }
 		}

@@ -47,6 +47,26 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheTruckChosenInTheGarageDrivesForwardAndBack()
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			Host.RunSeconds(0.5f);
+			Tap("TruckElement");
+			Tap("level1");
+			Host.RunFrames(230);
+			Vehicle truck = GameManager.Instance.Vehicle;
+			float z = truck.transform.position.z;
+			Host.SetAxis("Vertical", 1f);
+			Host.RunFrames(100);
+			Assert.True(truck.transform.position.z > z + 1f);
+			z = truck.transform.position.z;
+			Host.SetAxis("Vertical", -1f);
+			Host.RunFrames(200);
+			Assert.True(truck.transform.position.z < z - 1f);
+		}
+
+		[Fact]
 		public void HeldTouchControlsFeedPlayerInput()
 		{
 			Car car = LoadGame();

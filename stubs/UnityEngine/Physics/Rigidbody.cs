@@ -23,6 +23,8 @@ namespace UnityEngine
 		Vector3 pendingAngularAcceleration;
 		Vector3 pendingAngularVelocityChange;
 		bool sleeping;
+		/// <summary>A non-zero speed was set since the last step: as in Unity, the body stays awake through that step.</summary>
+		bool speedSet;
 
 		public float mass { get; set; } = 1f;
 		public bool isKinematic { get; set; }
@@ -41,13 +43,13 @@ namespace UnityEngine
 		public Vector3 velocity
 		{
 			get { return linearVelocity; }
-			set { linearVelocity = value; if (value.sqrMagnitude > 0f) sleeping = false; }
+			set { linearVelocity = value; if (value.sqrMagnitude > 0f) { sleeping = false; speedSet = true; } }
 		}
 
 		public Vector3 angularVelocity
 		{
 			get { return spin; }
-			set { spin = value; if (value.sqrMagnitude > 0f) sleeping = false; }
+			set { spin = value; if (value.sqrMagnitude > 0f) { sleeping = false; speedSet = true; } }
 		}
 
 		/// <summary>The body's world rotation; it is its transform's rotation.</summary>
@@ -121,11 +123,12 @@ namespace UnityEngine
 		/// <summary>One fixed step: pending forces become velocity, then the transform moves and turns.</summary>
 		internal void Step(float dt)
 		{
-			bool pushed = pendingAcceleration.sqrMagnitude > 0f || pendingVelocityChange.sqrMagnitude > 0f
+			bool pushed = speedSet || pendingAcceleration.sqrMagnitude > 0f || pendingVelocityChange.sqrMagnitude > 0f
 				|| pendingAngularAcceleration.sqrMagnitude > 0f || pendingAngularVelocityChange.sqrMagnitude > 0f;
 			Vector3 acceleration = pendingAcceleration, velocityChange = pendingVelocityChange;
 			Vector3 angularAcceleration = pendingAngularAcceleration, angularVelocityChange = pendingAngularVelocityChange;
 			pendingAcceleration = pendingVelocityChange = pendingAngularAcceleration = pendingAngularVelocityChange = Vector3.zero;
+			speedSet = false;
 			if (isKinematic || sleeping) return;
 
 			linearVelocity += acceleration * dt + velocityChange;

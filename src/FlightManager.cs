@@ -127,13 +127,13 @@ public class FlightManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The FlightSimulator inverts the pitch of every stick and of the tilt by the flag; InvertInput is not
+	/// raised here, or FlightJoystick would invert the same pitch a second time.
+	/// </summary>
 	public void SetInvertInputMode(bool invert)
 	{
 		isInputModeInvert = invert;
-		if (InvertInput != null)
-		{
-			InvertInput(invert);
-		}
 	}
 
 	/// <summary>

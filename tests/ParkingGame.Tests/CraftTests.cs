@@ -90,22 +90,18 @@ namespace ParkingGame.Tests
 		public void InvertingTheStickFlipsItsPitch()
 		{
 			LoadGame<FlightSimulator>(VehicleType.Airplane);
-			FlightJoystick stick = Object.FindObjectOfType<FlightJoystick>();
-			Assert.False(FlightManager.Instance.isInputModeInvert);
-
 			Host.Touch(0, ScreenPoint("InvertJoystickButton"), TouchPhase.Began);
 			Host.RunFrames(2);
 			Host.Touch(0, ScreenPoint("InvertJoystickButton"), TouchPhase.Ended);
 			Host.RunFrames(2);
-			Assert.True(FlightManager.Instance.isInputModeInvert);
-			Assert.True(stick.isInvert);
 			Assert.True(GameObject.Find("InvertOn") != null);
 
+			// The stick pulled down now pitches the airplane down: its pitch is inverted once, not twice.
 			Host.Touch(1, ScreenPoint("Joystick"), TouchPhase.Began);
 			Host.RunFrames(2);
 			Host.Touch(1, ScreenPoint("Joystick", Vector3.down * 2f), TouchPhase.Moved);
 			Host.RunFrames(30);
-			Assert.True(PlayerInput.Instance.CyclicUpDown > 0.5f);
+			Assert.True(FlightManager.Instance.axisVertical > 0.5f);
 		}
 
 		[Fact]

@@ -15,7 +15,7 @@ namespace Start
 		/// <summary>
 		/// The chosen craft in place of the car, at the level's start (GameManager places it), with the input
 		/// holder (PlayerInput, steering options) and the vehicle settings the cameras read when the scene has none, its speed text (Velocity) and its
-		/// touch controls: the airplane (FlightSimulator) on a runway 100 units long with its FlightManager,
+		/// touch controls: the airplane (FlightSimulator) on a runway 1000 units long with its FlightManager,
 		/// finish monitor, flight camera, cockpit arrows, wing loop, engine smog, throttle lever, two joysticks, invert and brake buttons;
 		/// the boat (Boat, BoatController) on the water with its rudders, propellers, wheel indicator,
 		/// steering buttons and pedals; the spaceship (Spaceship with touch input) with its thrusters, steering
@@ -61,10 +61,11 @@ namespace Start
 
 		static void GameAirplane(Transform root)
 		{
-			// The runway: its top is at height 0, from 20 behind the start to 180 ahead.
-			GameObject runway = Make("LandingPlace", root, new Vector3(0f, -0.5f, 80f));
+			// The runway: its top is at height 0, from 20 behind the start to 980 ahead, long enough to take off, fly the
+			// waypoints of the level and land again.
+			GameObject runway = Make("LandingPlace", root, new Vector3(0f, -0.5f, 480f));
 			runway.layer = CraftLandingLayer;
-			runway.AddComponent<BoxCollider>().size = new Vector3(40f, 1f, 200f);
+			runway.AddComponent<BoxCollider>().size = new Vector3(40f, 1f, 1000f);
 
 			GameObject plane = Make("PlayerAirplane", root);
 			Rigidbody body = plane.AddComponent<Rigidbody>();
@@ -103,13 +104,15 @@ namespace Start
 			plane.AddComponent<ShowVelocity>().font = Make("Velocity", root).AddComponent<exSpriteFont>();
 			Readout.Add(root, "FlightEffects", () => "Wing x" + model.GetComponent<Animation>()["wing"].speed.ToString("0.00")
 				+ (engine.smog.isPlaying ? ", smog " + engine.smog.startSpeed.ToString("0.0") : ", no smog"));
+			Readout.Add(root, "Flight", () => (sim.planeIsOnLand ? "on land" : "in the air") + ", altitude " + sim.altitude.ToString("0.0")
+				+ ", waypoints " + FlightManager.Instance.numberOfVisitedWaypoints);
 
 			GameObject flight = Make("FlightManager", root);
 			FlightManager manager = flight.AddComponent<FlightManager>();
 			flight.AddComponent<FlightFinishMonitor>();
 			manager.wheelsLayer = 1 << CraftWheelsLayer;
 			manager.landingAreaLayer = 1 << CraftLandingLayer;
-			manager.landingPlaceMarker = Make("LandingPlaceMarker", root, new Vector3(0f, 0f, 150f));
+			manager.landingPlaceMarker = Make("LandingPlaceMarker", root, new Vector3(0f, 0f, 500f));
 			GameObject cockpit = Make("Cockpit", root, new Vector3(0f, 3f, -5f));
 			manager.arrow_north = Make("ArrowNorth", cockpit.transform);
 			manager.arrow_compass_rot_bone = Make("ArrowCompass", cockpit.transform);

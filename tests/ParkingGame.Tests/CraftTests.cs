@@ -137,6 +137,22 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheAirplanesLevelHasItsWaypointsInTheAirSoARollAlongTheRunwayDoesNotEndIt()
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			Host.RunFrames(2);
+			Tap("AirplaneButton");
+			Tap("level1");
+			Host.RunFrames(60);
+			Host.SetAxis("Vertical", 1f);
+			Host.RunFrames(300);
+			Assert.Equal(GameState.Playing, GameManager.Instance.GameState);
+			Assert.True(Object.FindObjectOfType<FlightSimulator>().planeIsOnLand);
+			Assert.All(Object.FindObjectsOfType<ParkingGame.Waypoints.Waypoint>(), point => Assert.True(point.transform.position.y > 5f));
+		}
+
+		[Fact]
 		public void TheBoatAnswersItsSteeringAndReversesWithAutoReverse()
 		{
 			Boat boat = LoadGame<Boat>(VehicleType.Boat);

@@ -155,7 +155,7 @@ namespace ParkingGame.Gameplay
 			GameConfigDataManager.Instance.Config.TryGetSceneryName(selection.GameMode, selection.LevelName, out sceneryName);
 			selection.SceneryName = sceneryName;
 
-			LevelData levelData = LevelDataManager.Instance.LoadLevelData(selection.GameMode, selection.LevelName);
+			LevelData levelData = LevelDataManager.Instance.LoadLevelData(selection.GameMode, selection.LevelName, selection.VehicleType);
 			CurrentLevelSettings = levelData != null && levelData.Settings != null ? levelData.Settings : new LevelSettings();
 			if (parkingPlace != null)
 			{

@@ -42,5 +42,14 @@ namespace ParkingGame.Levels
 		{
 			return LoadData<LevelData>("Levels/" + gameMode + "/" + levelName);
 		}
+
+		/// <summary>
+		/// The vehicle's own data of the level, Resources/Levels/&lt;mode&gt;/&lt;vehicle&gt;/&lt;level&gt;, where it has one (the
+		/// airplane takes off, passes its waypoints in the air and lands), else the level's.
+		/// </summary>
+		public LevelData LoadLevelData(GameMode gameMode, string levelName, VehicleType vehicleType)
+		{
+			return LoadData<LevelData>("Levels/" + gameMode + "/" + vehicleType + "/" + levelName) ?? LoadLevelData(gameMode, levelName);
+		}
 	}
 }

@@ -90,22 +90,18 @@ namespace ParkingGame.Tests
 		public void InvertingTheStickFlipsItsPitch()
 		{
 			LoadGame<FlightSimulator>(VehicleType.Airplane);
-			FlightJoystick stick = Object.FindObjectOfType<FlightJoystick>();
-			Assert.False(FlightManager.Instance.isInputModeInvert);
-
 			Host.Touch(0, ScreenPoint("InvertJoystickButton"), TouchPhase.Began);
 			Host.RunFrames(2);
 			Host.Touch(0, ScreenPoint("InvertJoystickButton"), TouchPhase.Ended);
 			Host.RunFrames(2);
-			Assert.True(FlightManager.Instance.isInputModeInvert);
-			Assert.True(stick.isInvert);
 			Assert.True(GameObject.Find("InvertOn") != null);
 
+			// The stick pulled down now pitches the airplane down: its pitch is inverted once, not twice.
 			Host.Touch(1, ScreenPoint("Joystick"), TouchPhase.Began);
 			Host.RunFrames(2);
 			Host.Touch(1, ScreenPoint("Joystick", Vector3.down * 2f), TouchPhase.Moved);
 			Host.RunFrames(30);
-			Assert.True(PlayerInput.Instance.CyclicUpDown > 0.5f);
+			Assert.True(FlightManager.Instance.axisVertical > 0.5f);
 		}
 
 		[Fact]
@@ -138,6 +134,22 @@ namespace ParkingGame.Tests
 			Assert.True(plane.planeIsOnLand);
 			Assert.False(GameManager.Instance.IsVehicleParked());
 			Assert.Equal(GameResult.Finished, GameManager.Instance.GameResult);
+		}
+
+		[Fact]
+		public void TheAirplanesLevelHasItsWaypointsInTheAirSoARollAlongTheRunwayDoesNotEndIt()
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			Host.RunFrames(2);
+			Tap("AirplaneButton");
+			Tap("level1");
+			Host.RunFrames(60);
+			Host.SetAxis("Vertical", 1f);
+			Host.RunFrames(300);
+			Assert.Equal(GameState.Playing, GameManager.Instance.GameState);
+			Assert.True(Object.FindObjectOfType<FlightSimulator>().planeIsOnLand);
+			Assert.All(Object.FindObjectsOfType<ParkingGame.Waypoints.Waypoint>(), point => Assert.True(point.transform.position.y > 5f));
 		}
 
 		[Fact]

@@ -19,11 +19,16 @@ namespace ParkingGame.Tests
 			ResetSettings();
 		}
 
-		/// <summary>The player's choices live for the whole run; each test starts with them at their defaults.</summary>
+		/// <summary>
+		/// The player's choices and the garage config the game keeps once read live for the whole run; each test starts
+		/// with them at their defaults, the garage read again from its data folder as at a start.
+		/// </summary>
 		protected static void ResetSettings()
 		{
 			Settings.GameSettings.Instance.levelSettings = new Settings.LevelSelection();
 			Settings.GameSettings.Instance.loadedLevelSettings = new Settings.LevelSelection();
+			Settings.GameSettings.Instance.vehicleColors.Clear();
+			typeof(Garage.GarageConfigDataManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		}
 
 		/// <summary>Where the named object is on the screen, as the start's `tap` finds it.</summary>

@@ -24,6 +24,12 @@ public class AudioManager : MonoBehaviour
 		Instance = this;
 	}
 
+	void Start()
+	{
+		// The saved music state (0 off, else on) is in force from the start, before the options' switch shows it.
+		ChangeVolume(PrefNames.Music, PluginAgents.RemotePrefsAgent.GetFloat(PrefNames.Music.ToString(), 1f) == 0 ? 0f : 1f);
+	}
+
 	void OnDestroy()
 	{
 		if (Instance == this)

@@ -141,6 +141,17 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void SavedMusicOffHoldsFromTheStartInTheMenuAndTheGame()
+		{
+			PlayerPrefs.SetFloat(PrefNames.Music.ToString(), 0f);
+			LoadMenu();
+			Assert.Equal(0f, AudioManager.Instance.musicSource.volume);
+			Host.ClickGui("LOAD game");
+			Host.RunFrames(1);
+			Assert.Equal(0f, AudioManager.Instance.musicSource.volume);
+		}
+
+		[Fact]
 		public void TheMenusSetShaderButtonAppliesTheClassAgainAndTheAdditiveMenuPutsTheGameOverIt()
 		{
 			LoadMenu();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: RenderSettings (fog distances) and SystemInfo (fixed values of a desktop machine; the device model is a setting).
+// Stand-in for the Unity engine: RenderSettings (fog distances) and SystemInfo (this machine's memory, the fixed operating system of a desktop machine; the device model is a setting).
 namespace UnityEngine
 {
 	public static class RenderSettings
@@ -9,8 +9,8 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		/// <summary>Megabytes of RAM.</summary>
-		public static int systemMemorySize { get { return 16384; } }
+		/// <summary>Megabytes of RAM: this machine's memory, as the runtime sees it.</summary>
+		public static int systemMemorySize { get { return (int)(System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
 		public static string operatingSystem { get { return "Windows 10  (10.0.19045) 64bit"; } }
 		public static string deviceModel { get; internal set; } = "PC";
 	}

@@ -153,6 +153,30 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheAirplanesRoundOfCareerLevel2PassesItsWaypointsInTheAirAndEndsParked()
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			Host.RunFrames(2);
+			Host.ClickGui("UNLOCK ALL LEVELS");
+			Host.RunFrames(30);
+			Tap("AirplaneButton");
+			Host.RunFrames(30);
+			Tap("level2");
+			Host.RunFrames(60);
+			// The README's airplane round: roll, lift off, nose down over the waypoints, land.
+			Host.SetAxis("Vertical", 1f);
+			Host.RunFrames(250);
+			Start.Program.Drag("Joystick", 0f, -25f, 10);
+			Host.RunFrames(150);
+			Host.SetAxis("Vertical", 0f);
+			Start.Program.Drag("Joystick", 0f, 60f, 20);
+			Host.RunFrames(500);
+			Assert.Equal(2, FlightManager.Instance.numberOfVisitedWaypoints);
+			Assert.Equal("PARKED!", GameObject.Find("Result").GetComponent<exSpriteFont>().text);
+		}
+
+		[Fact]
 		public void TheBoatAnswersItsSteeringAndReversesWithAutoReverse()
 		{
 			Boat boat = LoadGame<Boat>(VehicleType.Boat);

@@ -23,6 +23,13 @@ public class PlatformPluginManager : MonoBehaviour
 	public Dictionary<string, string> localParameters = new Dictionary<string, string>();
 	public Dictionary<string, IProvider> providers = new Dictionary<string, IProvider>();
 
+	/// <summary>
+	/// The videos' reports not yet sent, and the ad tracker once it is set: before, it has no parameters and the
+	/// player's consents are not answered.
+	/// </summary>
+	readonly List<System.Action<PMAdTracker>> untrackedVideos = new List<System.Action<PMAdTracker>>();
+	PMAdTracker readyTracker;
+
 	public PlatformPluginManager()
 	{
 	}
@@ -32,7 +39,7 @@ public class PlatformPluginManager : MonoBehaviour
 		Instance = this;
 		PMAdTracker tracker = new GameObject("PMAdTracker").AddComponent<PMAdTracker>();
 		tracker.transform.parent = transform;
-		PMAdTracker.InstallWasTrackedEvent += TrackIconDisplays;
+		PMAdTracker.InstallWasTrackedEvent += SetTracker;
 		tracker.Initialize();
 		PMRewardForCode.InitIfDoesntExist(transform);
 		InitUtilityProviders();
@@ -71,11 +78,13 @@ public class PlatformPluginManager : MonoBehaviour
 
 	/// <summary>
 	/// The tracker tracks the install once it is set (its parameters read, after the consents): the icons' display
-	/// reports wait for it.
+	/// reports and the videos' reports wait for it.
 	/// </summary>
-	void TrackIconDisplays()
+	void SetTracker()
 	{
-		AdvertIconManager.Instance.SetTracker(GetComponentInChildren<PMAdTracker>());
+		readyTracker = GetComponentInChildren<PMAdTracker>();
+		AdvertIconManager.Instance.SetTracker(readyTracker);
+		TrackVideoReports();
 	}
 
 	/// <summary>
@@ -100,7 +109,7 @@ public class PlatformPluginManager : MonoBehaviour
 	{
 		ConsentManager.Instance.ConsentsReadyEvent -= InitUtilityProviders;
 		PluginManager.PluginManagerIsReadyEvent -= StartDebug;
-		PMAdTracker.InstallWasTrackedEvent -= TrackIconDisplays;
+		PMAdTracker.InstallWasTrackedEvent -= SetTracker;
 		ParkingGame.Gameplay.UnitySceneManager.LoadSceneFinished -= RegisterSceneInteractiveIcons;
 		if (Instance == this)
 		{
@@ -164,16 +173,46 @@ public class PlatformPluginManager : MonoBehaviour
 	/// A video provider's request, display and click go to the ad tracker, the last two under the placement of the
 	/// last request.
 	/// </summary>
-	static void TrackVideos(IVideoTracking videos)
+	void TrackVideos(IVideoTracking videos)
 	{
 		string placement = string.Empty;
 		videos.GetVideoRequestEvent += (providerTag, variant) =>
 		{
 			placement = variant;
-			PMAdTracker.instance.TrackRequest(providerTag, PMAdType.video, string.Empty, variant, string.Empty);
+			TrackVideo(tracker => tracker.TrackRequest(providerTag, PMAdType.video, string.Empty, variant, string.Empty));
 		};
-		videos.VideoDisplayEvent += providerTag => PMAdTracker.instance.TrackDisplay(providerTag, PMAdType.video, string.Empty, placement, string.Empty);
-		videos.VideoClickEvent += providerTag => PMAdTracker.instance.TrackClick(providerTag, PMAdType.video, string.Empty, placement, string.Empty);
+		videos.VideoDisplayEvent += providerTag =>
+		{
+			string shown = placement;
+			TrackVideo(tracker => tracker.TrackDisplay(providerTag, PMAdType.video, string.Empty, shown, string.Empty));
+		};
+		videos.VideoClickEvent += providerTag =>
+		{
+			string clicked = placement;
+			TrackVideo(tracker => tracker.TrackClick(providerTag, PMAdType.video, string.Empty, clicked, string.Empty));
+		};
+	}
+
+	void TrackVideo(System.Action<PMAdTracker> report)
+	{
+		untrackedVideos.Add(report);
+		TrackVideoReports();
+	}
+
+	/// <summary>
+	/// Sends the videos' reports through the tracker that is set and in use.
+	/// </summary>
+	void TrackVideoReports()
+	{
+		if (readyTracker == null || readyTracker != PMAdTracker.instance)
+		{
+			return;
+		}
+		foreach (System.Action<PMAdTracker> report in untrackedVideos)
+		{
+			report(readyTracker);
+		}
+		untrackedVideos.Clear();
 	}
 
 	/// <summary>

@@ -282,6 +282,31 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void AVideoShownBeforeTheConsentsIsReportedOnceTheTrackerIsSetWithItsFields()
+		{
+			string before = null, after = null;
+			try
+			{
+				InTheEu(() =>
+				{
+					LoadMenu();
+					RunUntil(() => BRANODEX.Utils.PMLocalizationManager.IsReady);
+					PMUABinding.VideoReady = true;
+					before = Output(() => Tap("VideoRewardButton"));
+					after = Output(() =>
+					{
+						Host.ClickGui("Accept");
+						Host.RunFrames(2);
+					});
+				});
+			}
+			finally { PMUABinding.VideoReady = false; }
+			Assert.DoesNotContain("/trackcp/", before);
+			Assert.Matches("/trackcp/requested\\?r=\\w+&User=&App=com.parkinggame&Platform=android&Geo=\\w+&Provider=UA&Ads=&Type=vi&Placement=CRASH&Variant=&Repetition=1", after);
+			Assert.Matches("/trackcp/displayed\\?r=\\w+&User=&App=com.parkinggame&Platform=android&Geo=\\w+&Provider=UA&Ads=&Type=vi&Placement=CRASH&Variant=&Repetition=1", after);
+		}
+
+		[Fact]
 		public void TheFirstInstallReportCarriesTheAppsParameters()
 		{
 			string output = Output(() =>

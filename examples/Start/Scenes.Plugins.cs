@@ -10,7 +10,7 @@ namespace Start
 		/// local parameters stay in force); rate and share buttons, the rate one hidden once rated; and a
 		/// VideoRewardButton (WatchVideoAdCondition, then AddCurrencyCommand) that plays a video ad and grants
 		/// coins, or opens the VideoAdNotAvailableMenu. The stand-in ad network has a video only with the
-		/// setting PARKING_VIDEO_ADS=ready.
+		/// setting PARKING_VIDEO_ADS=ready, and its offer wall earns the player the points PARKING_OFFERWALL_POINTS says.
 		/// </summary>
 		static void MenuPlugins(Transform root, Transform managers)
 		{
@@ -18,6 +18,7 @@ namespace Start
 			{
 				Make("PluginManager", managers).AddComponent<PluginManager>();
 				PMUABinding.VideoReady = System.Environment.GetEnvironmentVariable("PARKING_VIDEO_ADS") == "ready";
+				int.TryParse(System.Environment.GetEnvironmentVariable("PARKING_OFFERWALL_POINTS"), out PMOfferWallBinding.EarnedPoints);
 				// The developers' hidden console (corner taps while the "Shop" window shows), started with the game.
 				DevGUITools.Instance.Init();
 				PMMoreGamesBinding.Apps = (System.Environment.GetEnvironmentVariable("PARKING_MORE_GAMES") ?? string.Empty).Split(';', System.StringSplitOptions.RemoveEmptyEntries);

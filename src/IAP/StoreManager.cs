@@ -46,6 +46,7 @@ namespace IAP
 		public event Action<IAPItemID> ItemUnlockedWithStars;
 
 		ShopData shopData;
+		IOfferWallProvider offerWall;
 		Dictionary<IAPItemID, StoreItem> catalog = new Dictionary<IAPItemID, StoreItem>();
 
 		public bool IsInitialized { get; private set; }
@@ -84,6 +85,11 @@ namespace IAP
 			}
 			LevelScoreDataManager.Instance.ScoreReloadHandler -= CountStars;
 			PMRewardForCode.GetRewardSuccessEvent -= HandleCodeReward;
+			if (offerWall != null)
+			{
+				offerWall.EndOfOfferWallEvent -= offerWall.GetOfferWallPoints;
+				offerWall.GetOfferWallPointsEvent -= HandleOfferWallPoints;
+			}
 		}
 
 		void LoadCatalog()
@@ -491,10 +497,43 @@ namespace IAP
 		{
 			foreach (IOfferWallProvider provider in PlatformPluginManager.GetProviders<IOfferWallProvider>())
 			{
+				FollowOfferWall(provider);
 				provider.ShowOfferWall();
 				return;
 			}
 			Debug.Log("Store: no offer wall available (" + variant + ")");
+		}
+
+		/// <summary>
+		/// The wall's end asks it for the points earned there; its events are followed from the first opening.
+		/// </summary>
+		void FollowOfferWall(IOfferWallProvider provider)
+		{
+			if (provider != offerWall)
+			{
+				offerWall = provider;
+				provider.EndOfOfferWallEvent += provider.GetOfferWallPoints;
+				provider.GetOfferWallPointsEvent += HandleOfferWallPoints;
+			}
+		}
+
+		/// <summary>
+		/// Points earned on the wall go to the currency; a wall that ends with none leaves the currency unearned.
+		/// </summary>
+		void HandleOfferWallPoints(int points, string providerTag)
+		{
+			if (points > 0)
+			{
+				SetCurrencyCount(CurrencyCount + points);
+				if (CurrencyEarningSuccess != null)
+				{
+					CurrencyEarningSuccess();
+				}
+			}
+			else if (CurrencyEarningFail != null)
+			{
+				CurrencyEarningFail();
+			}
 		}
 
 		void RaisePurchaseSuccess(string key)

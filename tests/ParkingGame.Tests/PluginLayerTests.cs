@@ -124,6 +124,33 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void ACurrencyPurchaseWithTooFewCoinsFailsOnAWallWithNoOffersAndTheWallsPointsReachTheCurrency()
+		{
+			LoadMenu();
+			int failed = 0;
+			IAP.StoreManager.Instance.CurrencyEarningFail += () => failed++;
+			Tap("BuyHintsButton");
+			Host.RunFrames(20);
+			Tap("CurrencyBuyButton");
+			Assert.Equal(1, failed);
+			Assert.Equal(0, IAP.StoreManager.Instance.CurrencyCount);
+
+			PMOfferWallBinding.EarnedPoints = 120;
+			try
+			{
+				Host.RunFrames(20);
+				Tap("CurrencyBuyButton");
+			}
+			finally { PMOfferWallBinding.EarnedPoints = 0; }
+			Assert.Equal(120, IAP.StoreManager.Instance.CurrencyCount);
+			Host.RunFrames(20);
+			Tap("CurrencyBuyButton");
+			Host.RunFrames(2);
+			Assert.Equal(3, IAP.StoreManager.Instance.GetGameItemCount(IAP.GameItemID.hint));
+			Assert.Equal(40, IAP.StoreManager.Instance.CurrencyCount);
+		}
+
+		[Fact]
 		public void MoreGamesOpensTheWindowWithATilePerAppAndATileOpensItsStorePage()
 		{
 			LoadMenu("com.other.app;com.second.app");

@@ -124,6 +124,33 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void ACurrencyPurchaseWithTooFewCoinsFailsOnAWallWithNoOffersAndTheWallsPointsReachTheCurrency()
+		{
+			LoadMenu();
+			int failed = 0;
+			IAP.StoreManager.Instance.CurrencyEarningFail += () => failed++;
+			Tap("BuyHintsButton");
+			Host.RunFrames(20);
+			Tap("CurrencyBuyButton");
+			Assert.Equal(1, failed);
+			Assert.Equal(0, IAP.StoreManager.Instance.CurrencyCount);
+
+			PMOfferWallBinding.EarnedPoints = 120;
+			try
+			{
+				Host.RunFrames(20);
+				Tap("CurrencyBuyButton");
+			}
+			finally { PMOfferWallBinding.EarnedPoints = 0; }
+			Assert.Equal(120, IAP.StoreManager.Instance.CurrencyCount);
+			Host.RunFrames(20);
+			Tap("CurrencyBuyButton");
+			Host.RunFrames(2);
+			Assert.Equal(3, IAP.StoreManager.Instance.GetGameItemCount(IAP.GameItemID.hint));
+			Assert.Equal(40, IAP.StoreManager.Instance.CurrencyCount);
+		}
+
+		[Fact]
 		public void MoreGamesOpensTheWindowWithATilePerAppAndATileOpensItsStorePage()
 		{
 			LoadMenu("com.other.app;com.second.app");
@@ -279,6 +306,31 @@ namespace ParkingGame.Tests
 			int request = reports.IndexOf("/trackcp/requested?", StringComparison.Ordinal);
 			Assert.True(request >= 0);
 			Assert.Contains("&Provider=UA&Ads=&Type=vi&Placement=CRASH&Variant=&Repetition=1", reports.Substring(reports.IndexOf("/trackcp/displayed", request, StringComparison.Ordinal)));
+		}
+
+		[Fact]
+		public void AVideoShownBeforeTheConsentsIsReportedOnceTheTrackerIsSetWithItsFields()
+		{
+			string before = null, after = null;
+			try
+			{
+				InTheEu(() =>
+				{
+					LoadMenu();
+					RunUntil(() => BRANODEX.Utils.PMLocalizationManager.IsReady);
+					PMUABinding.VideoReady = true;
+					before = Output(() => Tap("VideoRewardButton"));
+					after = Output(() =>
+					{
+						Host.ClickGui("Accept");
+						Host.RunFrames(2);
+					});
+				});
+			}
+			finally { PMUABinding.VideoReady = false; }
+			Assert.DoesNotContain("/trackcp/", before);
+			Assert.Matches("/trackcp/requested\\?r=\\w+&User=&App=com.parkinggame&Platform=android&Geo=\\w+&Provider=UA&Ads=&Type=vi&Placement=CRASH&Variant=&Repetition=1", after);
+			Assert.Matches("/trackcp/displayed\\?r=\\w+&User=&App=com.parkinggame&Platform=android&Geo=\\w+&Provider=UA&Ads=&Type=vi&Placement=CRASH&Variant=&Repetition=1", after);
 		}
 
 		[Fact]

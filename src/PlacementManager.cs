@@ -36,12 +36,4 @@ public class PlacementManager : MonoBehaviour
 			}
 		}
 	}
-
-	private void OnDestroy()
-	{
-		if (instance == this)
-		{
-			instance = null;
-		}
-	}
 }

@@ -101,5 +101,26 @@ namespace ParkingGame.Tests
 			Assert.Equal(0f, PlayerInput.Instance.CyclicUpDown);
 			Assert.False(FlightManager.Instance.joystickIsInUse);
 		}
+
+		[Fact]
+		public void LeavingAnAirplaneRoundForTheMenuPrintsNoError()
+		{
+			LoadCraft(VehicleType.Airplane);
+			Host.RunFrames(60);
+			System.IO.StringWriter printed = new System.IO.StringWriter();
+			System.IO.TextWriter console = System.Console.Out;
+			System.Console.SetOut(printed);
+			try
+			{
+				Host.ClickGui("LOAD menu");
+				Host.RunFrames(2);
+			}
+			finally
+			{
+				System.Console.SetOut(console);
+			}
+			Assert.Equal(UnitySceneManager.MenuSceneName, UnitySceneManager.CurrentSceneName);
+			Assert.DoesNotContain("Exception", printed.ToString());
+		}
 	}
 }

@@ -10,6 +10,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool inScene;
 		internal bool keepOnLoad;
+		bool heardDestroy;
 		/// <summary>Above 0 while a prefab asset is being built: objects made then are assets, outside the scene.</summary>
 		internal static int assetDepth;
 		bool isActive = true;
@@ -108,8 +109,23 @@ namespace UnityEngine
 		internal override void DestroyNow()
 		{
 			if (destroyed) return;
-			bool live = Live;
 			foreach (Transform child in ownTransform.children.ToArray()) child.gameObject.DestroyNow();
+			SendDestroy(false);
+			// Gone only once each has had its OnDestroy: there a component still reaches the others on its object.
+			foreach (Component c in components) c.destroyed = true;
+			ownTransform.SetParentInternal(null);
+			ownTransform.destroyed = true;
+			destroyed = true;
+			PlayerLoop.Unregister(this);
+		}
+
+		/// <summary>OnDisable and OnDestroy to its behaviours (first to its children's, with children), once.</summary>
+		internal void SendDestroy(bool children)
+		{
+			if (children) foreach (Transform child in ownTransform.children.ToArray()) child.gameObject.SendDestroy(true);
+			if (heardDestroy) return;
+			heardDestroy = true;
+			bool live = Live;
 			foreach (Component c in components.ToArray())
 			{
 				if (c is Transform) continue;
@@ -117,12 +133,6 @@ namespace UnityEngine
 				if (inScene && c.awoken) PlayerLoop.Send(c, "OnDestroy");
 				if (c is MonoBehaviour m) { PlayerLoop.StopCoroutines(m, r => true); PlayerLoop.CancelInvoke(m, null); }
 			}
-			// Gone only once each has had its OnDestroy: there a component still reaches the others on its object.
-			foreach (Component c in components) c.destroyed = true;
-			ownTransform.SetParentInternal(null);
-			ownTransform.destroyed = true;
-			destroyed = true;
-			PlayerLoop.Unregister(this);
 		}
 
 		static bool Matches(object c, Type type) { return c != null && type.IsInstanceOfType(c); }

@@ -222,7 +222,12 @@ namespace UnityEngine
 				return;
 			}
 			if (!additive)
-				foreach (GameObject root in Roots().ToList()) if (!root.keepOnLoad) root.DestroyNow();
+			{
+				// Each behaviour of the scene has its OnDestroy before any object of it is gone: there it still reaches the others.
+				List<GameObject> gone = Roots().Where(r => !r.keepOnLoad).ToList();
+				foreach (GameObject root in gone) root.SendDestroy(true);
+				foreach (GameObject root in gone) root.DestroyNow();
+			}
 			Application.loadedLevelName = name;
 			Time.levelLoadTime = Time.time;
 			Deferred(build);

@@ -3,7 +3,7 @@ using PluginAgents;
 using UnityEngine;
 
 /// <summary>
-/// The on-screen steering layout: its type (0 buttons, 1 tilt, as SteeringType) and the hand the
+/// The on-screen steering layout: its type (1 buttons, 2 tilt: SteeringType + 1, as FlightSimulator reads it) and the hand the
 /// controls sit for. Both are kept in the prefs; Start announces the saved ones through
 /// SteeringTypeSet / SteeringHandSet, and each change through SteeringTypeChanged /
 /// SteeringHandChanged. The layout object of the current type is shown, the others hidden. The options' layout
@@ -24,7 +24,7 @@ public class SteeringButtonsControll : MonoBehaviour
 	public GameObject[] typeLayouts;
 
 	/// <summary>
-	/// The options' layout picker (state = type); may be unset.
+	/// The options' layout picker (state = type - 1); may be unset.
 	/// </summary>
 	public StateControll layoutPicker;
 
@@ -34,9 +34,10 @@ public class SteeringButtonsControll : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
-		CurrentType = RemotePrefsAgent.GetInt(PrefNamesInt.SteeringType.ToString(), (int)SteeringType.buttons);
+		CurrentType = RemotePrefsAgent.GetInt(PrefNamesInt.SteeringType.ToString(), (int)SteeringType.buttons + 1);
 		CurrentHand = (SteeringHand)RemotePrefsAgent.GetInt(PrefNamesInt.SteeringHand.ToString(), (int)SteeringHand.Right);
-		if (layoutPicker != null) layoutPicker.StateChange += (state, lastState) => { if (state != CurrentType) SetSteeringType(state); };
+		if (layoutPicker != null) layoutPicker.defaultState = CurrentType - 1;
+		if (layoutPicker != null) layoutPicker.StateChange += (state, lastState) => { if (state + 1 != CurrentType) SetSteeringType(state + 1); };
 	}
 
 	void Start()
@@ -59,7 +60,7 @@ public class SteeringButtonsControll : MonoBehaviour
 		CurrentType = type;
 		RemotePrefsAgent.SetInt(PrefNamesInt.SteeringType.ToString(), type);
 		ShowLayout();
-		if (layoutPicker != null && layoutPicker.State != type) layoutPicker.State = type;
+		if (layoutPicker != null && layoutPicker.State != type - 1) layoutPicker.State = type - 1;
 		if (SteeringTypeChanged != null) SteeringTypeChanged(type);
 	}
 

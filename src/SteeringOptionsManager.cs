@@ -38,7 +38,7 @@ public class SteeringOptionsManager : MonoBehaviour
 			{
 				return SteeringButtonsControll.Instance.CurrentType;
 			}
-			return RemotePrefsAgent.GetInt(PrefNamesInt.SteeringType.ToString(), (int)SteeringType.buttons);
+			return RemotePrefsAgent.GetInt(PrefNamesInt.SteeringType.ToString(), (int)SteeringType.buttons + 1);
 		}
 	}
 

@@ -1,6 +1,6 @@
 // The start: plays Unity's part for the game. It registers a builder for each scene the game names, loads the menu,
 // runs frames and takes host events from standard input, one a line:
-//   frames N | tap NAME [DX DY] | drag NAME DX DY [FRAMES] | gui LABEL | type [#N] [TEXT] | pause on|off | key K [up] | axis NAME VALUE | show | quit
+//   frames N | tap NAME [DX DY] | drag NAME DX DY [FRAMES] | gui LABEL | type [#N] [TEXT] | pause on|off | key K [up] | axis NAME VALUE | tilt X Y Z | show | quit
 using System;
 using System.IO;
 using System.Linq;
@@ -71,6 +71,11 @@ namespace Start
 				case "axis":
 					string[] a = arg.Split(' ');
 					Host.SetAxis(a[0], a.Length > 1 ? Number(a[1]) : 0f);
+					Host.RunFrames(1);
+					break;
+				case "tilt":
+					string[] g = arg.Split(' ');
+					Host.SetAcceleration(new Vector3(Number(g[0]), g.Length > 1 ? Number(g[1]) : 0f, g.Length > 2 ? Number(g[2]) : 0f));
 					Host.RunFrames(1);
 					break;
 				case "show": Show(); break;

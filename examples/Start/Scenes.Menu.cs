@@ -89,7 +89,8 @@ namespace Start
 
 		/// <summary>
 		/// The options window's controls, in front of the rest: the steering layout picker (SteeringPrevButton /
-		/// SteeringNextButton step it; LayoutButtons / LayoutTilt show it; kept in the SteeringType pref), the steering
+		/// SteeringNextButton step it; LayoutButtons / LayoutTilt show it; its type, 1 buttons, 2 tilt, kept in the SteeringType
+		/// pref through the options' SteeringButtonsControll), the steering
 		/// type switches SteeringTypeButtons / SteeringTypeTilt and hand switches SteeringHandLeft / SteeringHandRight
 		/// (each pair with one on, in step with the picker through the options' SteeringButtonsControll), the MusicSwitch
 		/// (the Music pref, 0 or 1, and the music's volume; MusicOn / MusicOff), and the wheel sensitivity bar.
@@ -103,7 +104,6 @@ namespace Start
 			GameObject layout = Make("SteeringLayout", steering.transform, new Vector3(0f, 1.2f, 0f));
 			EnablingStateControll layoutStates = layout.AddComponent<EnablingStateControll>();
 			layoutStates.states = new[] { MenuText(layout.transform, "LayoutButtons", "Steering: buttons", 0f), MenuText(layout.transform, "LayoutTilt", "Steering: tilt", 0f) };
-			layout.AddComponent<PrefStateControlCommand>().pref = PrefNamesInt.SteeringType;
 			steeringControll.layoutPicker = layoutStates;
 			ChangeSteeringLayoutButtonCommand previous = MenuSmallButton<Button>(layout.transform, "SteeringPrevButton", -2.6f, "<").AddComponent<ChangeSteeringLayoutButtonCommand>();
 			previous.steeringControll = layoutStates;
@@ -114,9 +114,9 @@ namespace Start
 
 			Transform switches = Make("SteeringSwitches", steering.transform, new Vector3(0f, -0.9f, 0f)).transform;
 			SetSteeringLayoutTypeCommand typeButtons = MenuSwitch(switches, "SteeringTypeButtons", -3.6f).AddComponent<SetSteeringLayoutTypeCommand>();
-			typeButtons.typeValue = (int)SteeringType.buttons;
+			typeButtons.typeValue = (int)SteeringType.buttons + 1;
 			SetSteeringLayoutTypeCommand typeTilt = MenuSwitch(switches, "SteeringTypeTilt", -1.2f).AddComponent<SetSteeringLayoutTypeCommand>();
-			typeTilt.typeValue = (int)SteeringType.tilt;
+			typeTilt.typeValue = (int)SteeringType.tilt + 1;
 			SetSteeringLayoutHandCommand handLeft = MenuSwitch(switches, "SteeringHandLeft", 1.2f).AddComponent<SetSteeringLayoutHandCommand>();
 			handLeft.handValue = SteeringHand.Left;
 			SetSteeringLayoutHandCommand handRight = MenuSwitch(switches, "SteeringHandRight", 3.6f).AddComponent<SetSteeringLayoutHandCommand>();

@@ -122,5 +122,28 @@ namespace ParkingGame.Tests
 			Assert.Equal(UnitySceneManager.MenuSceneName, UnitySceneManager.CurrentSceneName);
 			Assert.DoesNotContain("Exception", printed.ToString());
 		}
+
+		[Fact]
+		public void TiltChosenInTheOptionsLiftsTheAirplaneByTheDevicesTilt()
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			Host.RunFrames(2);
+			Tap("OptionsButton");
+			Host.RunFrames(20);
+			Tap("SteeringTypeTilt");
+			Tap("BackButton");
+			Host.RunFrames(20);
+			Tap("AirplaneButton");
+			Host.RunFrames(30);
+			Tap("level1");
+			Host.RunFrames(60);
+			FlightSimulator plane = (FlightSimulator)GameManager.Instance.Vehicle;
+			Host.SetAxis("Vertical", 1f);
+			Host.RunFrames(250);
+			Host.SetAcceleration(new Vector3(0f, -0.2f, -1f));
+			Host.RunFrames(60);
+			Assert.False(plane.planeIsOnLand);
+		}
 	}
 }

@@ -181,10 +181,10 @@ namespace ParkingGame.Tests
 			Tap("SteeringNextButton");
 			Assert.True(Shown("LayoutTilt"));
 			Assert.False(Shown("LayoutButtons"));
-			Assert.Equal(1, RemotePrefsAgent.GetInt(PrefNamesInt.SteeringType.ToString(), -1));
+			Assert.Equal(2, RemotePrefsAgent.GetInt(PrefNamesInt.SteeringType.ToString(), -1));
 			Tap("SteeringNextButton");
 			Assert.True(Shown("LayoutButtons"));
-			Assert.Equal(0, RemotePrefsAgent.GetInt(PrefNamesInt.SteeringType.ToString(), -1));
+			Assert.Equal(1, RemotePrefsAgent.GetInt(PrefNamesInt.SteeringType.ToString(), -1));
 		}
 
 		[Fact]
@@ -194,7 +194,7 @@ namespace ParkingGame.Tests
 			Assert.True(GameObject.Find("SteeringTypeButtons").GetComponent<SwitchButton>().State);
 			Tap("SteeringTypeTilt");
 			Assert.False(GameObject.Find("SteeringTypeButtons").GetComponent<SwitchButton>().State);
-			Assert.Equal(1, SteeringButtonsControll.Instance.CurrentType);
+			Assert.Equal(2, SteeringButtonsControll.Instance.CurrentType);
 
 			Tap("SteeringHandLeft");
 			Assert.False(GameObject.Find("SteeringHandRight").GetComponent<SwitchButton>().State);

@@ -101,5 +101,49 @@ namespace ParkingGame.Tests
 			Assert.Equal(0f, PlayerInput.Instance.CyclicUpDown);
 			Assert.False(FlightManager.Instance.joystickIsInUse);
 		}
+
+		[Fact]
+		public void LeavingAnAirplaneRoundForTheMenuPrintsNoError()
+		{
+			LoadCraft(VehicleType.Airplane);
+			Host.RunFrames(60);
+			System.IO.StringWriter printed = new System.IO.StringWriter();
+			System.IO.TextWriter console = System.Console.Out;
+			System.Console.SetOut(printed);
+			try
+			{
+				Host.ClickGui("LOAD menu");
+				Host.RunFrames(2);
+			}
+			finally
+			{
+				System.Console.SetOut(console);
+			}
+			Assert.Equal(UnitySceneManager.MenuSceneName, UnitySceneManager.CurrentSceneName);
+			Assert.DoesNotContain("Exception", printed.ToString());
+		}
+
+		[Fact]
+		public void TiltChosenInTheOptionsLiftsTheAirplaneByTheDevicesTilt()
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(UnitySceneManager.MenuSceneName);
+			Host.RunFrames(2);
+			Tap("OptionsButton");
+			Host.RunFrames(20);
+			Tap("SteeringTypeTilt");
+			Tap("BackButton");
+			Host.RunFrames(20);
+			Tap("AirplaneButton");
+			Host.RunFrames(30);
+			Tap("level1");
+			Host.RunFrames(60);
+			FlightSimulator plane = (FlightSimulator)GameManager.Instance.Vehicle;
+			Host.SetAxis("Vertical", 1f);
+			Host.RunFrames(250);
+			Host.SetAcceleration(new Vector3(0f, -0.2f, -1f));
+			Host.RunFrames(60);
+			Assert.False(plane.planeIsOnLand);
+		}
 	}
 }

@@ -1,3 +1,8 @@
+using System.Collections;
+using IAP;
+using ParkingGame.Gameplay;
+using ParkingGame.Levels;
+using ParkingGame.Scoring;
 using UnityEngine;
 
 /// <summary>
@@ -35,7 +40,32 @@ public class UnlockLevel : MonoBehaviour
 	{
 		LevelNumber = levelNumber;
 		AutoLoadLevel = autoLoadLevel;
+		// A purchase of all levels made from the menu unlocks them and, with autoLoadLevel, loads the level it was
+		// opened for; attached once however often the menu opens.
+		StoreManager.Instance.InAppPurchuaseSuccess -= HandleInAppPurchuaseSuccess;
+		StoreManager.Instance.InAppPurchuaseSuccess += HandleInAppPurchuaseSuccess;
 		MenuManager.Instance.OpenMenu(menuName, true);
+	}
+
+	private void HandleInAppPurchuaseSuccess(string itemID)
+	{
+		if (itemID != IAPItemID.iap_level_all.ToString()) return;
+		StoreManager.Instance.InAppPurchuaseSuccess -= HandleInAppPurchuaseSuccess;
+		LevelScoreDataManager.Instance.UnlockAllLevels();
+		if (AutoLoadLevel)
+		{
+			StartCoroutine(WaitAndLoadLevel());
+		}
+	}
+
+	/// <summary>
+	/// Loads the level once the purchase's own handlers are done (the currency menu goes back a frame after it).
+	/// </summary>
+	private IEnumerator WaitAndLoadLevel()
+	{
+		yield return StartCoroutine(ParkingGame.Util.WaitForFrames(2));
+		Settings.GameSettings.Instance.levelSettings.LevelName = "level" + LevelNumber;
+		LevelLoader.LoadLevel(UnitySceneManager.GameSceneName);
 	}
 
 	private void OnDestroy()
@@ -43,6 +73,10 @@ public class UnlockLevel : MonoBehaviour
 		if (instance == this)
 		{
 			instance = null;
+		}
+		if (StoreManager.Instance != null)
+		{
+			StoreManager.Instance.InAppPurchuaseSuccess -= HandleInAppPurchuaseSuccess;
 		}
 	}
 }

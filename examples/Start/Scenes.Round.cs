@@ -114,8 +114,9 @@ namespace Start
 		/// (AddCurrencyRewardAtEndOfGame; NoGoldYet shows while the level lacks three stars, DoubleRewardButton
 		/// offers a video for the reward again); NextLevelButton (when the next level is open), and while it is locked
 		/// SkipButton (opens "SkipLevel"), UnlockNextButton (UnlockNextLevelCommand, for a skip item bought with
-		/// coins) and UnlockLevelButton (opens "UnlockLevel" for the next level); MenuButton and LeaderboardButton. The "SkipLevel" window (SkipLevel) has SkipIAPButton,
-		/// SkipAdButton and SkipBackButton; "UnlockLevel" has UnlockBackButton; "VideoAdNotAvailableMenu" and
+		/// coins) and UnlockLevelButton (opens "UnlockLevel" for the next level, which loads once all levels are bought); MenuButton and LeaderboardButton. The "SkipLevel" window (SkipLevel) has SkipIAPButton,
+		/// SkipAdButton and SkipBackButton; "UnlockLevel" has UnlockBuyButton (all levels, offered for coins in the game's
+		/// "CurrencyIAPMenu", as the menu's) and UnlockBackButton; "VideoAdNotAvailableMenu" and
 		/// "VideoAdCanceledMenu" have OK buttons.
 		/// </summary>
 		static void RoundEnd(Transform menus)
@@ -157,7 +158,7 @@ namespace Start
 			unlockNext.AddComponent<UnlockNextLevelCommand>();
 			unlockNext.AddComponent<SkipButtonDisabler>().state = false;
 			GameObject unlockLevel = FlowButton(end.transform, "UnlockLevelButton", -2f, -3f);
-			unlockLevel.AddComponent<OpenUnlockLevelMenu>().autoLoadLevel = false;
+			unlockLevel.AddComponent<OpenUnlockLevelMenu>();
 			unlockLevel.AddComponent<SkipButtonDisabler>().state = false;
 			FlowButton(end.transform, "MenuButton", -1f).AddComponent<LoadLevelCommand>().levelName = UnitySceneManager.MenuSceneName;
 			FlowButton(end.transform, "LeaderboardButton", -2f).AddComponent<OpenCurrentLeaderbordsCommand>();
@@ -170,6 +171,20 @@ namespace Start
 
 			GameObject unlockWindow = RoundWindow(menus, "UnlockLevel", "Unlock the next level");
 			menus.gameObject.AddComponent<UnlockLevel>();
+			// All levels for coins, offered in the currency menu as in the menu's popup; they need the store too.
+			if (StoreManager.Instance != null)
+			{
+				GameObject unlockBuy = FlowButton<ConditionalButton>(unlockWindow.transform, "UnlockBuyButton", 0f);
+				unlockBuy.AddComponent<IAPCondition>().itemID = IAPItemID.iap_level_all;
+				unlockBuy.AddComponent<UnlockAllLevelsCommand>();
+				GameObject currencyMenu = RoundWindow(menus, "CurrencyIAPMenu", "Buy with coins");
+				currencyMenu.AddComponent<CurrencyIAPMenu>();
+				GameObject currencyBuy = FlowButton<ConditionalButton>(currencyMenu.transform, "CurrencyBuyButton", 0f);
+				currencyBuy.AddComponent<CurrencyIAPCondition>();
+				currencyBuy.AddComponent<MenuBackCommand>();
+				StorePrice(currencyBuy.transform, "CurrencyIAPPrice", IAPItemID.iap_item_pack);
+				FlowButton(currencyMenu.transform, "CurrencyBackButton", -1f).AddComponent<MenuBackCommand>();
+			}
 			FlowButton(unlockWindow.transform, "UnlockBackButton", -1f).AddComponent<MenuBackCommand>();
 			FlowButton(RoundWindow(menus, "VideoAdNotAvailableMenu", "No video available").transform, "VideoAdOkButton", -1f).AddComponent<MenuBackCommand>();
 			FlowButton(RoundWindow(menus, "VideoAdCanceledMenu", "Video canceled").transform, "VideoCanceledOkButton", -1f).AddComponent<MenuBackCommand>();

@@ -239,6 +239,33 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheEndWindowsUnlockWindowSellsAllLevelsForCoinsAndThenLoadsTheNextLevel()
+		{
+			Load(UnitySceneManager.MenuSceneName);
+			for (int i = 0; i < 4; i++) Tap("AddCurrencyButton");
+			Tap("level1");
+			Host.RunFrames(2);
+			WaitAndDriveTo(5f);
+			Host.RunSeconds(61f);
+			Tap("UnlockLevelButton");
+			Host.RunFrames(20);
+			Tap("UnlockBuyButton");
+			Host.RunFrames(20);
+			Assert.Equal("500", GameObject.Find("CurrencyIAPPrice").GetComponent<exSpriteFont>().text);
+
+			// 400 coins buy nothing: the round stays.
+			Tap("CurrencyBuyButton");
+			Host.RunFrames(30);
+			Assert.Equal("1", GameObject.Find("LevelName").GetComponent<exSpriteFont>().text);
+
+			IAP.StoreManager.Instance.SetCurrencyCount(500);
+			Tap("CurrencyBuyButton");
+			Host.RunFrames(30);
+			Assert.Equal("2", GameObject.Find("LevelName").GetComponent<exSpriteFont>().text);
+			Assert.Equal(LevelState.Unlocked, LevelScoreDataManager.Instance.LoadModeScores(GameMode.Career, GameDifficulty.Normal, VehicleType.Car)[2].LevelState);
+		}
+
+		[Fact]
 		public void NextLevelNamesRunOnIntoTheNextModeAndEndAfterTheLast()
 		{
 			Load(UnitySceneManager.GameSceneName);

@@ -49,7 +49,7 @@ namespace Start
 
 		/// <summary>
 		/// What the levels' elements need in the game scene (build it after GameFlow, whose GameMenus get the windows): the
-		/// MineManager; the story's StoryManager with its two texts (StoryName, StoryLine) and StorySkipButton, the
+		/// MineManager; the story's StoryManager with its two texts (StoryName, StoryLine) and StorySkipButton (shown while a line plays), the
 		/// StoryMissionDecription and its MissionDescription window (closed by MissionCloseButton, which starts the story);
 		/// the Tutorial_0 window that a tutorial trigger opens (TutorialCloseButton resumes after the countdown).
 		/// </summary>
@@ -62,7 +62,8 @@ namespace Start
 			StoryManager manager = story.AddComponent<StoryManager>();
 			manager.characterNameFont = Make("StoryName", story.transform, new Vector3(-3f, 0f, 0f)).AddComponent<exSpriteFont>();
 			manager.lineFont = Make("StoryLine", story.transform).AddComponent<exSpriteFont>();
-			FlowButton(story.transform, "StorySkipButton", 0f, 6f).AddComponent<StorySkipButtonCommand>();
+			manager.skipButton = FlowButton(story.transform, "StorySkipButton", 0f, 6f);
+			manager.skipButton.AddComponent<StorySkipButtonCommand>();
 			Make("StoryMission", root).AddComponent<StoryMissionDecription>();
 
 			Transform menus = GameObject.Find("GameMenus").transform;

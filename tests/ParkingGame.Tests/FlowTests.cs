@@ -266,6 +266,29 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheStorySkipButtonShowsOnlyWhileAStoryLinePlays()
+		{
+			Load(UnitySceneManager.GameSceneName);
+			Assert.Null(GameObject.Find("StorySkipButton"));
+
+			GameSettings.Instance.levelSettings.GameMode = GameMode.Sandbox;
+			GameSettings.Instance.levelSettings.LevelName = "level2";
+			Load(UnitySceneManager.GameSceneName);
+			Assert.Null(GameObject.Find("StorySkipButton"));
+			Tap("MissionCloseButton");
+			Assert.NotNull(GameObject.Find("StorySkipButton"));
+			Tap("StorySkipButton");
+			Assert.Null(GameObject.Find("StorySkipButton"));
+
+			// The closing line shows it again until the line ends.
+			GameManager.Instance.StartGame();
+			GameManager.Instance.EndGame(GameResult.Finished);
+			Assert.NotNull(GameObject.Find("StorySkipButton"));
+			Host.RunSeconds(3.5f);
+			Assert.Null(GameObject.Find("StorySkipButton"));
+		}
+
+		[Fact]
 		public void NextLevelNamesRunOnIntoTheNextModeAndEndAfterTheLast()
 		{
 			Load(UnitySceneManager.GameSceneName);

@@ -14,6 +14,7 @@ namespace ParkingGame.Story
 
 		public exSpriteFont characterNameFont;
 		public exSpriteFont lineFont;
+		public GameObject skipButton;
 		public float lineDuration = 3f;
 
 		private StoryLevelElement.LineData[] dialog;
@@ -102,12 +103,16 @@ namespace ParkingGame.Story
 		}
 
 		/// <summary>
-		/// Shows the current line, or hides the fonts when no dialog plays.
+		/// Shows the current line, or hides the fonts and the skip button when no dialog plays.
 		/// </summary>
 		private void ShowLine()
 		{
 			characterNameFont.enabled = dialog != null;
 			lineFont.enabled = dialog != null;
+			if (skipButton != null)
+			{
+				skipButton.SetActive(dialog != null);
+			}
 			if (dialog != null)
 			{
 				characterNameFont.text = dialog[speaker].characterName;

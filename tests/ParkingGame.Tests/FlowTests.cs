@@ -239,6 +239,56 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheEndWindowsUnlockWindowSellsAllLevelsForCoinsAndThenLoadsTheNextLevel()
+		{
+			Load(UnitySceneManager.MenuSceneName);
+			for (int i = 0; i < 4; i++) Tap("AddCurrencyButton");
+			Tap("level1");
+			Host.RunFrames(2);
+			WaitAndDriveTo(5f);
+			Host.RunSeconds(61f);
+			Tap("UnlockLevelButton");
+			Host.RunFrames(20);
+			Tap("UnlockBuyButton");
+			Host.RunFrames(20);
+			Assert.Equal("500", GameObject.Find("CurrencyIAPPrice").GetComponent<exSpriteFont>().text);
+
+			// 400 coins buy nothing: the round stays.
+			Tap("CurrencyBuyButton");
+			Host.RunFrames(30);
+			Assert.Equal("1", GameObject.Find("LevelName").GetComponent<exSpriteFont>().text);
+
+			IAP.StoreManager.Instance.SetCurrencyCount(500);
+			Tap("CurrencyBuyButton");
+			Host.RunFrames(30);
+			Assert.Equal("2", GameObject.Find("LevelName").GetComponent<exSpriteFont>().text);
+			Assert.Equal(LevelState.Unlocked, LevelScoreDataManager.Instance.LoadModeScores(GameMode.Career, GameDifficulty.Normal, VehicleType.Car)[2].LevelState);
+		}
+
+		[Fact]
+		public void TheStorySkipButtonShowsOnlyWhileAStoryLinePlays()
+		{
+			Load(UnitySceneManager.GameSceneName);
+			Assert.Null(GameObject.Find("StorySkipButton"));
+
+			GameSettings.Instance.levelSettings.GameMode = GameMode.Sandbox;
+			GameSettings.Instance.levelSettings.LevelName = "level2";
+			Load(UnitySceneManager.GameSceneName);
+			Assert.Null(GameObject.Find("StorySkipButton"));
+			Tap("MissionCloseButton");
+			Assert.NotNull(GameObject.Find("StorySkipButton"));
+			Tap("StorySkipButton");
+			Assert.Null(GameObject.Find("StorySkipButton"));
+
+			// The closing line shows it again until the line ends.
+			GameManager.Instance.StartGame();
+			GameManager.Instance.EndGame(GameResult.Finished);
+			Assert.NotNull(GameObject.Find("StorySkipButton"));
+			Host.RunSeconds(3.5f);
+			Assert.Null(GameObject.Find("StorySkipButton"));
+		}
+
+		[Fact]
 		public void NextLevelNamesRunOnIntoTheNextModeAndEndAfterTheLast()
 		{
 			Load(UnitySceneManager.GameSceneName);

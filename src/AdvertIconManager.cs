@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -14,13 +13,6 @@ public class AdvertIconManager
 	{
 		get { return instance ?? (instance = new AdvertIconManager()); }
 	}
-
-	/// <summary>
-	/// The apps of the icons shown whose display is not yet reported, and the ad tracker once it is set: before, it
-	/// has no parameters and the player's consents are not answered.
-	/// </summary>
-	readonly List<string> untrackedDisplays = new List<string>();
-	PMAdTracker tracker;
 
 	public bool IconsAvailable()
 	{
@@ -45,32 +37,9 @@ public class AdvertIconManager
 				icon.appId = PMMGAppList.mgAppList[place.sceneIconId % PMMGAppList.mgAppList.Count].appId;
 				controller.InteractiveIcon = icon;
 				PMActivityTracker.TrackAppImpression(icon.appId, PMImpressionType.interactive_icon);
-				untrackedDisplays.Add(icon.appId);
+				PlatformPluginManager.Instance.Track(tracker => tracker.TrackDisplay("II", PMAdType.interactive_icon, icon.appId, "scene", string.Empty));
 			}
 		}
-		TrackDisplays();
-	}
-
-	public void SetTracker(PMAdTracker setTracker)
-	{
-		tracker = setTracker;
-		TrackDisplays();
-	}
-
-	/// <summary>
-	/// Reports the icons' displays through the tracker that is set and in use.
-	/// </summary>
-	void TrackDisplays()
-	{
-		if (tracker == null || tracker != PMAdTracker.instance)
-		{
-			return;
-		}
-		foreach (string appId in untrackedDisplays)
-		{
-			tracker.TrackDisplay("II", PMAdType.interactive_icon, appId, "scene", string.Empty);
-		}
-		untrackedDisplays.Clear();
 	}
 
 	/// <summary>

@@ -24,10 +24,10 @@ public class PlatformPluginManager : MonoBehaviour
 	public Dictionary<string, IProvider> providers = new Dictionary<string, IProvider>();
 
 	/// <summary>
-	/// The videos' reports not yet sent, and the ad tracker once it is set: before, it has no parameters and the
-	/// player's consents are not answered.
+	/// The ad tracker's reports not yet sent (the videos' and the icons' displays), and the tracker once it is set:
+	/// before, it has no parameters and the player's consents are not answered.
 	/// </summary>
-	readonly List<System.Action<PMAdTracker>> untrackedVideos = new List<System.Action<PMAdTracker>>();
+	readonly List<System.Action<PMAdTracker>> untrackedReports = new List<System.Action<PMAdTracker>>();
 	PMAdTracker readyTracker;
 
 	public PlatformPluginManager()
@@ -77,14 +77,12 @@ public class PlatformPluginManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The tracker tracks the install once it is set (its parameters read, after the consents): the icons' display
-	/// reports and the videos' reports wait for it.
+	/// The tracker tracks the install once it is set (its parameters read, after the consents): the reports wait for it.
 	/// </summary>
 	void SetTracker()
 	{
 		readyTracker = GetComponentInChildren<PMAdTracker>();
-		AdvertIconManager.Instance.SetTracker(readyTracker);
-		TrackVideoReports();
+		TrackReports();
 	}
 
 	/// <summary>
@@ -179,40 +177,43 @@ public class PlatformPluginManager : MonoBehaviour
 		videos.GetVideoRequestEvent += (providerTag, variant) =>
 		{
 			placement = variant;
-			TrackVideo(tracker => tracker.TrackRequest(providerTag, PMAdType.video, string.Empty, variant, string.Empty));
+			Track(tracker => tracker.TrackRequest(providerTag, PMAdType.video, string.Empty, variant, string.Empty));
 		};
 		videos.VideoDisplayEvent += providerTag =>
 		{
 			string shown = placement;
-			TrackVideo(tracker => tracker.TrackDisplay(providerTag, PMAdType.video, string.Empty, shown, string.Empty));
+			Track(tracker => tracker.TrackDisplay(providerTag, PMAdType.video, string.Empty, shown, string.Empty));
 		};
 		videos.VideoClickEvent += providerTag =>
 		{
 			string clicked = placement;
-			TrackVideo(tracker => tracker.TrackClick(providerTag, PMAdType.video, string.Empty, clicked, string.Empty));
+			Track(tracker => tracker.TrackClick(providerTag, PMAdType.video, string.Empty, clicked, string.Empty));
 		};
 	}
 
-	void TrackVideo(System.Action<PMAdTracker> report)
+	/// <summary>
+	/// A report to the ad tracker, sent once the tracker is set.
+	/// </summary>
+	public void Track(System.Action<PMAdTracker> report)
 	{
-		untrackedVideos.Add(report);
-		TrackVideoReports();
+		untrackedReports.Add(report);
+		TrackReports();
 	}
 
 	/// <summary>
-	/// Sends the videos' reports through the tracker that is set and in use.
+	/// Sends the reports through the tracker that is set and in use.
 	/// </summary>
-	void TrackVideoReports()
+	void TrackReports()
 	{
 		if (readyTracker == null || readyTracker != PMAdTracker.instance)
 		{
 			return;
 		}
-		foreach (System.Action<PMAdTracker> report in untrackedVideos)
+		foreach (System.Action<PMAdTracker> report in untrackedReports)
 		{
 			report(readyTracker);
 		}
-		untrackedVideos.Clear();
+		untrackedReports.Clear();
 	}
 
 	/// <summary>

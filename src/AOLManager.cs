@@ -56,7 +56,8 @@ using UnityEngine.UI;
             if (BRANODEX.Utils.PMLogger.DEBUG)
                 BRANODEX.Utils.PMLogger.Log("AOLManager : Interstitial Ad Did Display");
 
-
+            if (AOLInterstitialAdDidDisplayEvent != null)
+                AOLInterstitialAdDidDisplayEvent();
         }
 
         public void InterstitialAdWillDismiss(string error)
@@ -82,6 +83,8 @@ using UnityEngine.UI;
             if (BRANODEX.Utils.PMLogger.DEBUG)
                 BRANODEX.Utils.PMLogger.Log("AOLManager : Interstitial Ad Tapped");
 
+            if (AOLInterstitialAdTappedEvent != null)
+                AOLInterstitialAdTappedEvent();
         }
 
         public void InterstitialAdWillLeaveApplication(string error)

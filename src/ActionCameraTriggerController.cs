@@ -167,7 +167,7 @@ public class ActionCameraTriggerController : LevelElement
             disassembledVectors = new float[camerasAmount][];
         }
 
-        if (camPositions == null || camPositions.Length == 0)
+        if (camPositions == null || camPositions.Length != camerasAmount)
         {
             camPositions = new Vector3[camerasAmount];
         }

@@ -63,6 +63,8 @@ public class AdSequenceReader
         // Each item is either "Ad" or "N-Ad"; "3-Banner" adds three separate Banner entries.
         string[] divSequence = sequence.Split(new char[] {';'});
         adQueue = new List<Ad>();
+        forcePriorities = null;
+        havePriorities = false;
         // Priority-0 ads are kept only while no non-zero priority ad has appeared yet; later
         // priority-0 items are dropped.
         bool priotities = true;

@@ -402,7 +402,12 @@ public class AnalogBarController : MonoBehaviour
     void UpdateRigidVelocityOnBars(float value)
     {
         value = Mathf.Clamp(value, -1f, 1f);
-        if (value < 0f)
+        if (type == AnalogBarControllerType.horizontal)
+        {
+            barRedTargetScale.x = Mathf.Max(-value, 0f);
+            barGreenTargetScale.x = Mathf.Max(value, 0f);
+        }
+        else if (value < 0f)
         {
             barRedTargetScale.y = -value;
             barGreenTargetScale.y = 0f;

@@ -205,9 +205,9 @@ namespace BRANODEX.Utils
 				return true;
 			}
 
-			// Any IP result other than the "Unknown" sentinel is final, so a non-EU IP returns
-			// false here.
-			if (_countryByIp != "Unknown")
+			// Any non-empty IP result other than the "Unknown" sentinel is final, so a non-EU IP
+			// returns false here.
+			if (!string.IsNullOrEmpty(_countryByIp) && _countryByIp != "Unknown")
 			{
 				return false;
 			}

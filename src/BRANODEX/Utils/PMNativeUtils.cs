@@ -415,7 +415,7 @@ namespace BRANODEX.Utils
 			// fails, the previous value is kept.
 			try
             {
-				AndroidJavaClass jc 	= new AndroidJavaClass("com.valvitix.MainActivity");
+				using (AndroidJavaClass jc 	= new AndroidJavaClass("com.valvitix.MainActivity"))
 				advertisingId 			= jc.CallStatic<string>("GetAdvertisingID", new object[0]);
 				Debug.Log("GetAdvertisingId is " + advertisingId);
 

@@ -48,12 +48,12 @@ public class Boat : Vehicle
     {
         get
         {
-            return BoatController.autoReverse;
+            return !BoatController.autoReverse;
         }
 
         set
         {
-            BoatController.autoReverse = value;
+            BoatController.autoReverse = !value;
         }
     }
 }

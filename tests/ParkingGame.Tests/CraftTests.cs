@@ -200,13 +200,13 @@ namespace ParkingGame.Tests
 			PlayerInput.Instance.SteeringSensitivity = 1.5f;
 			Assert.Equal(1.5f, controller.steerSensivity);
 
-			// Without auto reverse the brake only stops the boat; with it, the boat backs away.
-			PlayerInput.Instance.ManualReverse = false;
+			// With manual reverse the brake only stops the boat; without it, the boat backs away.
+			PlayerInput.Instance.ManualReverse = true;
 			Host.SetKey(KeyCode.DownArrow, true);
 			Host.RunFrames(300);
 			Vector3 forward = boat.transform.forward;
 			Assert.True(Vector3.Dot(boat.GetComponent<Rigidbody>().velocity, forward) > -0.01f);
-			PlayerInput.Instance.ManualReverse = true;
+			PlayerInput.Instance.ManualReverse = false;
 			Assert.True(controller.autoReverse);
 			Host.RunFrames(100);
 			Assert.True(Vector3.Dot(boat.GetComponent<Rigidbody>().velocity, forward) < -1f);

@@ -13,8 +13,8 @@ public class BreakButton : MonoBehaviour
         {
             if (instance == null)
             {
-                // FindObjectOfType returns only active objects, so this lookup must run before
-                // Start hides the button.
+                // FindObjectOfType returns only active objects, so Start records the instance
+                // before it hides the button.
                 instance = FindObjectOfType(typeof(BreakButton)) as BreakButton;
             }
             return instance;
@@ -26,6 +26,7 @@ public class BreakButton : MonoBehaviour
     {
         oc = GetComponent<ObserverCollider>();
         oc.TouchDown += HandleTouchDown;
+        instance = this;
         hide();
     }
 

@@ -242,7 +242,7 @@ public class CarDamageBones : MonoBehaviour {
 			}
 		}
 		// Repair runs only after a collision has woken the component, and the flag clears itself
-		// once every vertex is back within bounceBackSleepCap.
+		// once every vertex and bone is back within bounceBackSleepCap.
 		if(!sleep && repair && bounceBackSpeed > 0f)
 		{
 			sleep = true;
@@ -252,6 +252,18 @@ public class CarDamageBones : MonoBehaviour {
 				var part = deformableParts[j];
 				// Health returns to maxHitPoints on the first repair frame.
 				part.hitPoints = part.maxHitPoints;
+				if(part.originalMeshData == null)
+				{
+					for(int b = 0; b < part.bones.Count; b++)
+					{
+						Vector3 initialPosition = initialBoneTransforms[part.boneIds[b]].position;
+						Transform boneToRepair = part.bones[b];
+						boneToRepair.localPosition += (initialPosition - boneToRepair.localPosition) * (Time.deltaTime * bounceBackSpeed);
+						if((initialPosition - boneToRepair.localPosition).magnitude >= bounceBackSleepCap)
+							sleep = false;
+					}
+					continue;
+				}
 				var vertices = part.meshFilter.mesh.vertices;
 				for(int i = 0; i < vertices.Length; i++)
 				{
@@ -354,6 +366,7 @@ public class CarDamageBones : MonoBehaviour {
 							if(part.detachable)
 							{
 								DetachPart(part);
+								i--;
 							}
 						}
 						else if(part.hitPoints <= part.maxHitPoints / 2 && part.gameObject.GetComponent<Animation>() != null)
@@ -683,17 +696,17 @@ public class CarDamageBones : MonoBehaviour {
 					Vector3 deformDelta = collisionMagnitude * contactNormV * deformRadiusInverse + (UnityEngine.Random.onUnitSphere * deformNoise);
 					bonePosition += deformDelta;
 
-					// The bone moves by the difference between its stored position and the pushed
-					// position, or, when that exceeds maxBoneDeform, by the push itself clamped to
-					// maxBoneDeform.
-					Vector3 posDiff = boneTransform.position - bonePosition;
+					// The pushed position is kept within maxBoneDeform of the stored original
+					// position, both taken in world space.
+					Vector3 origPosition = bone.parent != null ? bone.parent.TransformPoint(boneTransform.position) : boneTransform.position;
+					Vector3 posDiff = bonePosition - origPosition;
 					if(posDiff.sqrMagnitude > maxBoneDeformSq)
 					{
 						// Cap distance from original bone pos
-						posDiff = Vector3.ClampMagnitude(deformDelta, maxBoneDeform);
+						posDiff = Vector3.ClampMagnitude(posDiff, maxBoneDeform);
 					}
 
-					bone.position += posDiff;
+					bone.position = origPosition + posDiff;
 
 					dirtyBones[boneId] = true;
 				}

@@ -104,6 +104,7 @@ public class ChangeShadersOnTargetPerformance : ChangeParametersOnTargetPerforma
 
     private void OnDestroy()
     {
+        UnitySceneManager.LoadSceneFinished -= HandleLoadSceneFinished;
         if (GameManager.Instance != null)
         {
             GameManager.Instance.LevelLoaded -= HandleLevelLoaded;
@@ -220,14 +221,16 @@ public class ChangeShadersOnTargetPerformance : ChangeParametersOnTargetPerforma
         // Materials from the previous scan that are no longer in the scene.
         var shadersToReturn = gameObjectsBaseShaderList.Where(p => !gameObjectsTempShaderList.Any(p2 => p2.Key == p.Key));
 
-        // The Where result is never enumerated, so these lambdas never run and no shader is
-        // restored.
-        shadersToReturn.Where(p =>
+        // Restores the configured base shader on materials that left the scene.
+        foreach (var p in shadersToReturn)
         {
-            var shaderToReturn = shadersPair[p.Value];
-            p.Key.shader = shaderToReturn;
-            return shaderToReturn;
-        });
+            var entry = shaderQualityChange.FirstOrDefault(s => s.baseShader != null && ShaderAndModeName(s.baseShader, s.mode) == p.Value);
+            if (p.Key != null && entry != null && p.Key.shader != entry.baseShader)
+            {
+                p.Key.shader = entry.baseShader;
+                ParkingGame.Util.setBackStandardShaderRenderQueue (p.Key);
+            }
+        }
 
         gameObjectsBaseShaderList = gameObjectsTempShaderList;
     }

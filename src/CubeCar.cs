@@ -17,7 +17,7 @@ public class CubeCar : MonoBehaviour
     {
         // Net force is throttle minus brakes; braking pushes backwards once it is larger than
         // throttle.
-        GetComponent<Rigidbody>().AddForce(transform.forward * maxForwardForce * (controller.throttle - controller.breaks));
+        if(controller != null) GetComponent<Rigidbody>().AddForce(transform.forward * maxForwardForce * (controller.throttle - controller.breaks));
 
         if(controller != null) {
             // Yaw rate is set directly each step, replacing any spin from physics.

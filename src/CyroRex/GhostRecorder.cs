@@ -34,7 +34,12 @@ namespace CyroRex
       GhostManager.Instance.Save(array, ".bin", saveOnServer);
     }
 
-    public void Record() => this.state = GhostRecorder.State.record;
+    public void Record()
+    {
+      if (this.state != GhostRecorder.State.record)
+        this.ghostDataIndex = 0;
+      this.state = GhostRecorder.State.record;
+    }
 
     public void Save() => this.Save(false);
 

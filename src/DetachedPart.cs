@@ -17,7 +17,7 @@ public class DetachedPart : MonoBehaviour {
         
         // Update is called once per frame
         private void Update () {
-            if(body.IsSleeping())
+            if(!body.isKinematic && body.IsSleeping())
             {
                 body.detectCollisions = false;
                 GetComponent<Collider>().enabled = false;

@@ -30,7 +30,7 @@ public class DrawBounds : MonoBehaviour {
             // transform.
             Gizmos.matrix = transform.localToWorldMatrix;
             Gizmos.color = gizmoColorBase;
-            Gizmos.DrawCube(Vector3.zero - bounds.center, bounds.size * boundSizeMultiplier);
+            Gizmos.DrawCube(bounds.center, bounds.size * boundSizeMultiplier);
         }
     }
 }

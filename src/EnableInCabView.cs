@@ -29,6 +29,10 @@ public class EnableInCabView : MonoBehaviour
                // Turning the mirror on again re-checks vehicle and camera to pick the right state.
                this.HandleVehicleLoaded();
             }
+            else
+            {
+               this.SetState(false);
+            }
          }
       }
    }

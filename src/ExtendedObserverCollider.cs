@@ -35,7 +35,7 @@ public class ExtendedObserverCollider : ObserverCollider
 	
 	public override void OnBeginMove (ObserverTouch touch)
 	{
-		if(!IsGestureTap (touch))
+		if(!requirePreciseTap || !IsGestureTap (touch))
 			base.OnBeginMove (touch);
 	}
 	
@@ -62,7 +62,7 @@ public class ExtendedObserverCollider : ObserverCollider
 	
 	public override void OnEndMove (ObserverTouch touch)
 	{
-		if(!IsGestureTap (touch))
+		if(!requirePreciseTap || !IsGestureTap (touch))
 			base.OnEndMove (touch);
 	}
 

@@ -179,6 +179,37 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void WithoutThePreciseTapADraggedSlideListStillSettlesOnTheNearestElement()
+		{
+			SlideList list = null;
+			Host.Build(() =>
+			{
+				GameObject camera = new GameObject("GUI Camera");
+				camera.transform.position = new Vector3(0f, 0f, -10f);
+				Camera cam = camera.AddComponent<Camera>();
+				cam.orthographic = true;
+				cam.orthographicSize = 5f;
+				camera.AddComponent<DragObserver>();
+				GameObject listObject = new GameObject("list");
+				listObject.AddComponent<BoxCollider>().size = new Vector3(10f, 2f, 0.1f);
+				listObject.AddComponent<ExtendedObserverCollider>().requirePreciseTap = false;
+				list = listObject.AddComponent<SlideList>();
+				list.content = new GameObject("content").transform;
+				list.content.SetParent(listObject.transform, false);
+				for (int i = 0; i < 3; i++) new GameObject("element" + i).AddComponent<ListElement>().transform.SetParent(list.content, false);
+			});
+			Host.RunFrames(1);
+			Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			Vector2 end = centre - new Vector2(2.4f * Screen.height / 10f, 0f);
+			Host.Touch(0, centre, TouchPhase.Began);
+			Host.Touch(0, end, TouchPhase.Moved);
+			Host.Touch(0, end, TouchPhase.Ended);
+			Host.RunSeconds(1f);
+			Assert.Equal(-2f, list.content.localPosition.x, 3);
+			Assert.Equal(1, list.CalculateCurrentElement());
+		}
+
+		[Fact]
 		public void HoldingABarButtonStepsTheBarRepeatedly()
 		{
 			ElementsBar bar = null;

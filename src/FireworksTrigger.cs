@@ -124,7 +124,8 @@ public class FireworksTrigger : LevelElement
 			return;
 		}
 		
-		// Exit never lowers the count, it only pulls a negative value back to zero.
+		// Exit lowers the count and pulls a negative value back to zero.
+		inZone--;
 		if (inZone < 0)
 		{
 			inZone = 0;

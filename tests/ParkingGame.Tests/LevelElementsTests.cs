@@ -120,6 +120,25 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void FireworksPlayAgainWhenTheCarComesBackIntoTheParkingPlace()
+		{
+			LoadLevel("level3");
+			FireworksTrigger fireworks = Element<FireworksTrigger>();
+			Transform car = GameManager.Instance.Vehicle.transform;
+			Vector3 start = car.position;
+			car.position = fireworks.transform.position;
+			Host.RunFrames(2);
+			Assert.True(fireworks.fireworksAnim1.isPlaying);
+
+			fireworks.fireworksAnim1.Stop();
+			car.position = start;
+			Host.RunFrames(2);
+			car.position = fireworks.transform.position;
+			Host.RunFrames(2);
+			Assert.True(fireworks.fireworksAnim1.isPlaying);
+		}
+
+		[Fact]
 		public void ATutorialTriggerPausesWithItsWindowUntilItIsClosed()
 		{
 			GameManager game = LoadLevel("level1", GameMode.Sandbox);

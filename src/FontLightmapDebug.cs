@@ -35,9 +35,9 @@ public class FontLightmapDebug : MonoBehaviour {
                 font.useMultiline = true;
             }
 
-            // Reads the manager's instance with no null check, so a scene without
-            // CameraSettingsManager throws here.
-            if (CameraSettingsManager.Instance.CarCamera)
+            // Skips the look-at when the scene has no
+            // CameraSettingsManager instance.
+            if (CameraSettingsManager.Instance != null && CameraSettingsManager.Instance.CarCamera)
             {
                 fontPivot.LookAt(CameraSettingsManager.Instance.CarCamera.transform);                
             }

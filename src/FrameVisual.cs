@@ -97,18 +97,19 @@ public class FrameVisual : ParticleWaypointVisual
 		}
 		
 		Vector3 scale = tile.transform.localScale;
+		// Measured in the prefab's orientation so the bounds line up with the current scale.
+		tile.transform.rotation = frameSide.transform.rotation;
 		Bounds sideBounds = Util.CalculateObjectBounds (tile);
 		
 		// A zero size leaves that axis at its current scale.
 		if (xSize != 0)
-			scale.x = xSize / sideBounds.size.x;
+			scale.x = xSize / sideBounds.size.x * scale.x;
 		if (zSize != 0)
-			scale.z = zSize / sideBounds.size.z;
+			scale.z = zSize / sideBounds.size.z * scale.z;
 		
 		tile.transform.localPosition = position;
-		// Rotation is added to the tile's current world yaw, so calling again rotates the tile
-		// further.
-		Vector3 euler = tile.transform.rotation.eulerAngles;
+		// Rotation is added to the prefab's world yaw, so calling again gives the same result.
+		Vector3 euler = frameSide.transform.rotation.eulerAngles;
 		euler.y += yRotation;
 		tile.transform.localRotation = Quaternion.Euler (euler);
 		tile.transform.localScale = scale;
@@ -137,7 +138,7 @@ public class FrameVisual : ParticleWaypointVisual
 		Vector3 localPosition = tile.transform.localPosition;
 		localPosition.y = 0;
 		tile.transform.localPosition = localPosition;
-		Vector3 euler = tile.transform.rotation.eulerAngles;
+		Vector3 euler = frameCorner.transform.rotation.eulerAngles;
 		euler.y += yRotation;
 		tile.transform.localRotation = Quaternion.Euler (euler);
 		return cornerBounds;

@@ -117,6 +117,10 @@ public class FrameVisualSquare : ParticleWaypointVisual
 		else
 		{
 			gameObject = frameObjects[objectIndex];
+			gameObject.transform.parent = null;
+			gameObject.transform.rotation = frameSide.transform.rotation;
+			gameObject.transform.localScale = frameSide.transform.localScale;
+			gameObject.transform.parent = outlineParent;
 		}
 		Vector3 localScale = gameObject.transform.localScale;
 		Bounds a = Util.CalculateObjectBounds(gameObject);

@@ -24,9 +24,9 @@ public class GUIObjectEnabler : MonoBehaviour {
         }
         if (GUILayout.Button(parent.name, new GUILayoutOption[] { GUILayout.Height(35) }))
         {
-            // Flips from activeInHierarchy, so a child of an inactive parent is set active but
+            // Flips from activeSelf, so a child of an inactive parent toggles its own flag but
             // stays hidden.
-            parent.SetActive(!parent.activeInHierarchy);
+            parent.SetActive(!parent.activeSelf);
         }
     }
 

@@ -227,7 +227,7 @@ namespace GameStateRecording
 		private void SetVehicleParamsState(float time)
 		{
 			_object.SetActive(_pedestrianState.isActive.GetValue(time));
-			_pedestrianBehaviour.Initialized = _pedestrianState.initialized.GetValue(time);
+			_initialized = _pedestrianState.initialized.GetValue(time);
 			_crashed = _pedestrianState.crashed.GetValue(time);
 			_velocity = _pedestrianState.velocity.GetValue(time);
 			_invisibleStartTime = _pedestrianState.invisibleStartTime.GetValue(time);

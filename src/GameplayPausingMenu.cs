@@ -22,6 +22,8 @@ public class GameplayPausingMenu : MonoBehaviour {
     {
         MenuManager.Instance.MenuOpen -= HandleMenuManagerInstanceMenuOpen;
         MenuManager.Instance.MenuClose -= HandleMenuManagerInstanceMenuClose;
+        MessageManager.Instance.CountdownFinished -= HandleCountdownOver;
+        MessageManager.Instance.CountdownCanceled -= HandleCountdownOver;
     }
 
     protected virtual void HandleMenuManagerInstanceMenuOpen(MenuWindow obj)

@@ -253,7 +253,7 @@ namespace Garage
 
             // Cancel and release behave the same way: the spin eases back to idle from whatever
             // speed the drag reached.
-            touch = null;
+            this.touch = null;
         }
 
         public override void HandleColliderTouchCancel(ObserverTouch touch)
@@ -269,7 +269,7 @@ namespace Garage
                 AngleCalculationMethod = NoTouchAngleCalculation;
             }
 
-            touch = null;
+            this.touch = null;
         }
 
 #endregion

@@ -136,7 +136,7 @@ public class Grid : MonoBehaviour
 	//public method
 	public bool AddElement(GameObject boundsObject) {
 
-		// Over capacity the element is not added, but the method still returns true.
+		// Over capacity the element is not added and the method returns false.
 		if(GridCapacity > boundElements.Count) {
 			boundElements.Add(boundsObject);
 			boundsObject.transform.parent = transform;
@@ -148,6 +148,7 @@ public class Grid : MonoBehaviour
 		}
 		else {
 			Debug.Log(name +" ------ OVER CAPACITY");
+			return false;
 		}
 		
 		return true;

@@ -92,6 +92,7 @@ public class GuiTranslateObject : MonoBehaviour {
         if (awaked)
         {
             showPos += del;
+            showPosLocal += del;
             hidePos += del;
         }
 		transform.Translate( del );

@@ -75,4 +75,11 @@ public class IOSPushwooshProvider : MonoBehaviour, IProvider
         PushNotificationsIOS.ReceivePushWithParamsEvent += OnReceivePushWithParams;
         PushNotificationsIOS.ReceivedLocalNotifEvent += OnReceiveLocalNotif;
     }
+
+    private void OnDestroy()
+    {
+        PushNotificationsIOS.ReceivePushEvent -= OnReceivePush;
+        PushNotificationsIOS.ReceivePushWithParamsEvent -= OnReceivePushWithParams;
+        PushNotificationsIOS.ReceivedLocalNotifEvent -= OnReceiveLocalNotif;
+    }
 }

@@ -20,7 +20,7 @@ public class IgnorParentScale : MonoBehaviour {
 		if (transform.parent != null)
 		{
 			// Below 0.01 the inverse would blow up, so the child collapses to zero width instead.
-			if (transform.parent.localScale.x>0.01f)
+			if (Mathf.Abs(transform.parent.localScale.x)>0.01f)
 			  transform.localScale = new Vector3 (1/transform.parent.localScale.x, 1, 1);
 			else
 			  transform.localScale = new Vector3 (0, 1, 1);

@@ -16,6 +16,7 @@ public class LoadSceneOnStart : MonoBehaviour
 		{
 			// Resets timeScale so a paused game does not carry a frozen clock into the next scene.
 			Time.timeScale = 1f;
+			UnitySceneManager.LoadUnityScene(sceneName);
 		}
 		yield return null;
 	}

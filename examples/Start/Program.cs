@@ -1,4 +1,4 @@
-// The start: plays Unity's part for the game. It registers a builder for each scene the game names, loads the menu,
+// The start: plays Unity's part for the game. It registers a builder for each scene the game names, loads the first scene (which loads the menu),
 // runs frames and takes host events from standard input, one a line:
 //   frames N | tap NAME [DX DY] | drag NAME DX DY [FRAMES] | gui LABEL | type [#N] [TEXT] | pause on|off | key K [up] | axis NAME VALUE | tilt X Y Z | show | quit
 using System;
@@ -18,8 +18,8 @@ namespace Start
 			Directory.CreateDirectory(data);
 			Application.persistentDataPath = data;
 			Scenes.Register();
-			Host.LoadScene(UnitySceneManager.MenuSceneName);
-			Host.RunFrames(1);
+			Host.LoadScene(Scenes.BootSceneName);
+			Host.RunFrames(2);
 			Console.WriteLine("started: scene " + Application.loadedLevelName);
 			string line;
 			while (!Host.QuitRequested && (line = Console.ReadLine()) != null)

@@ -6,8 +6,12 @@ namespace Start
 {
 	public static partial class Scenes
 	{
+		/// <summary>The first scene in the build (index 0): it only loads the menu.</summary>
+		public const string BootSceneName = "Boot";
+
 		public static void Register()
 		{
+			Host.RegisterScene(BootSceneName, BuildBoot);
 			Host.RegisterScene(UnitySceneManager.MenuSceneName, BuildMenu);
 			Host.RegisterScene(UnitySceneManager.GameSceneName, BuildGame);
 			RegisterPrefabs();
@@ -44,11 +48,15 @@ namespace Start
 			c.orthographicSize = 5f;
 		}
 
+		static void BuildBoot()
+		{
+			Make("Boot").AddComponent<LoadSceneOnStart>();
+		}
+
 		static void BuildMenu()
 		{
 			Camera("Menu Camera");
 			GameObject tools = Make("Dev Tools");
-			tools.AddComponent<LoadSceneOnStart>();
 			tools.AddComponent<LoadSceneGUI>().sceneName = new[] { UnitySceneManager.GameSceneName };
 			MenuDevTools(tools.transform);
 			Transform managers = Managers(out bool fresh);

@@ -7,6 +7,16 @@ namespace ParkingGame.Tests
 	public class StartTests : HostTest
 	{
 		[Fact]
+		public void TheFirstSceneLoadsTheMenu()
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(Start.Scenes.BootSceneName);
+			Host.RunFrames(2);
+			Assert.Equal("menu", UnitySceneManager.CurrentSceneName);
+			Assert.True(GameObject.Find("level1") != null);
+		}
+
+		[Fact]
 		public void TheMenuLoadsTheGameSceneThroughItsOnGuiButtonAndBack()
 		{
 			string finished = null;

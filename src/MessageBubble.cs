@@ -110,7 +110,7 @@ public class MessageBubble : MonoBehaviour
 		// The wait includes the slide-in time, so the text stays fully visible for the whole
 		// duration.
 		yield return new WaitForSeconds(duration+offscreenAnimation.animationTime);
-		offscreenAnimation.Play();
+		offscreenAnimation.PlayReverse();
 		idleAnimation.Stop();
 	}
 }

@@ -187,13 +187,13 @@ public class PMAdTracker : MonoBehaviour {
         }
 
 		this.serverUrl = serverUrl;
-		// The install attempt reads adTrackerOn as it stands before the remote switch below is
-		// checked. The switch can only turn tracking off, never back on.
-		if(serverUrl!=null && adTrackerOn)
-			TrackInstall();
-
+		// The remote switch is checked before the install attempt. The switch can only turn
+		// tracking off, never back on.
 		if(PluginManager.GetRemoteParameter("PM_AD_TRACKER_ON").ToUpper()=="FALSE")
 			adTrackerOn = false;
+
+		if(serverUrl!=null && adTrackerOn)
+			TrackInstall();
 	}
 
 	
@@ -277,8 +277,11 @@ public class PMAdTracker : MonoBehaviour {
 
 	private void RegisterInstallAfterReceivedPushToken(string token)
 	{
-		// The flag is set and the install is sent on every token event, whatever the flag held
-		// before.
+		if (!adTrackerOn)
+			return;
+
+		// While tracking is on, the flag is set and the install is sent on every token event,
+		// whatever the flag held before.
 		PlayerPrefs.SetInt("PM_AT_FIRST_START", 1);
 		string trackInstallUrl = GetTrackInstallUrl();
 
@@ -608,6 +611,8 @@ public class PMAdTracker : MonoBehaviour {
                     PMLogger.Log("PMAdTracker :: MakeRequestCoroutine :: error to send install to server :: " + www.error);
                 }
 			}
+
+			www.Dispose();
 		}
 	}
 	

@@ -349,6 +349,24 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheConfigsTrackerSwitchOffSendsNoInstallReport()
+		{
+			string file = Path.Combine(Application.persistentDataPath, "tracker.xml");
+			File.WriteAllText(file, "<config><PM_AD_TRACKER_URL>http://127.0.0.1</PM_AD_TRACKER_URL><PM_AD_TRACKER_ON>FALSE</PM_AD_TRACKER_ON></config>");
+			Environment.SetEnvironmentVariable("PM_CONFIG_URL", file);
+			try
+			{
+				Assert.DoesNotContain("/trackcp/installed?", Output(() =>
+				{
+					LoadMenu();
+					RunUntil(() => BRANODEX.Utils.PMLocalizationManager.IsReady);
+					Host.RunFrames(2);
+				}));
+			}
+			finally { Environment.SetEnvironmentVariable("PM_CONFIG_URL", null); }
+		}
+
+		[Fact]
 		public void CornerTapsOpenThePublishersConsoleWhenTheConfigSwitchesItOnAndItLoadsTheTestConfigBesideTheSetOne()
 		{
 			string file = Path.Combine(Application.persistentDataPath, "console.xml");

@@ -67,7 +67,7 @@ public class PMConfigDownloader : MonoBehaviour
 				
 				xmlDoc.LoadXml(xmlString);
 				
-				// On a parse exception Close is skipped and the reader is left open.
+				// The finally block below also closes the reader if parsing throws.
 				sr.Close();
 				
 				return xmlDoc;
@@ -75,6 +75,13 @@ public class PMConfigDownloader : MonoBehaviour
 			catch (System.Exception e) 
 			{
 				BRANODEX.Utils.PMLogger.LogWarning("CAN'T read config file: " + filePath + "! Exception: " + e.ToString());
+			}
+			finally
+			{
+				if (sr != null)
+				{
+					sr.Close();
+				}
 			}
 		}
 		else

@@ -159,6 +159,9 @@ public class PMRewardForCode : MonoBehaviour {
                     if (!(bool)dict["Success"]) {
                         OnFailToSendProfile(dict["Error"].ToString());
                     }
+                    else if (dict.ContainsKey("datapoint")) {
+                        OnSendProfileSuccess(dict["datapoint"].ToString());
+                    }
                     else {
                         OnFailToSendProfile("UNDEFINED ERROR");
                     }
@@ -266,6 +269,9 @@ public class PMRewardForCode : MonoBehaviour {
                             if (showFailPopup)
                                 PluginManager.ShowPopup("REDEEM ERROR", "This Code has already been Redeemed", "OK");
                             OnFailToGetReward("CODE_USED");
+                        }
+                        else {
+                            GetRewardFail(dict["Error"].ToString(), showFailPopup);
                         }
                     } else if ((bool)dict["Success"]) {
                         Dictionary<string, object> rewards = dict["Rewards"] as Dictionary<string, object>;

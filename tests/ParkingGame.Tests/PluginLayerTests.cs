@@ -237,6 +237,21 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void AnotherServerErrorEndsTheRedeemWithItsCodeAndAPopup()
+		{
+			string failure = null;
+			AdActionString onFail = code => failure = code;
+			PMRewardForCode.FailToGetRewardEvent += onFail;
+			try
+			{
+				RedeemCode("{\"Success\":false,\"Error\":\"TOO_MANY_REQUESTS\"}", () => failure != null);
+				Assert.Equal("TOO_MANY_REQUESTS", failure);
+				Assert.Contains("REDEEM ERROR", string.Join(" | ", Host.GuiTexts));
+			}
+			finally { PMRewardForCode.FailToGetRewardEvent -= onFail; }
+		}
+
+		[Fact]
 		public void ARedeemedCodesCoinsReachTheCurrency()
 		{
 			RedeemCode("{\"Success\":true,\"Rewards\":{\"coins\":100}}", () => IAP.StoreManager.Instance.CurrencyCount > 0);

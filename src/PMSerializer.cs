@@ -74,7 +74,7 @@ public static class PMSerializer {
       return output;
     }
     for (int i = 1; i != lines.Length; i++) {
-      string[] values = lines[i].Split(',');
+      string[] values = lines[i].TrimEnd('\r').Split(',');
       if (values.Length >= 6) {
         PMProvider provider = new PMProvider();
         provider.tag = values[0];

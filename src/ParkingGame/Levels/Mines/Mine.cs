@@ -22,8 +22,9 @@ namespace ParkingGame.Levels.Mines {
 			// on the Vehicle layer.
 			if (GameManager.Instance.IsPaused == false && Settings.GameSettings.Instance.levelSettings.GameDifficulty != GameDifficulty.Baby && other.gameObject.layer == LayerMask.NameToLayer ("Vehicle")) {
 				// The Rigidbody is expected two levels up from the collider. If the collider has
-				// no grandparent, this throws before the fallback runs.
-				Rigidbody rb = other.transform.parent.transform.parent.GetComponent<Rigidbody> ();
+				// no grandparent, the fallback lookup on the collider itself is used.
+				Transform grandparent = other.transform.parent != null ? other.transform.parent.parent : null;
+				Rigidbody rb = grandparent != null ? grandparent.GetComponent<Rigidbody> () : null;
 				if(rb == null) {
 					rb = other.GetComponent<Rigidbody> ();
 				}

@@ -32,13 +32,15 @@ namespace ParkingGame.Pickups.Coins
 		}
 
 		/// <summary>
-		/// The base OnDestroy runs first. The coin is then removed from the manager, which is
-		/// assumed to still exist.
+		/// The base OnDestroy runs first. The coin is then removed from the manager, if it
+		/// still exists.
 		/// </summary>
 		protected override void OnDestroy ()
 		{
 			base.OnDestroy ();
-			PickupCoinManager.Instance.RemoveClient (this);
+			if (PickupCoinManager.Instance != null) {
+				PickupCoinManager.Instance.RemoveClient (this);
+			}
 		}
 
 		#endregion

@@ -39,7 +39,7 @@ namespace ParkingGame.Traffic_v2
 				return false;
 			}
 			// The 8 matches QT_NODE_CAPACITY.
-			if (_points != null && _points.Count < 8)
+			if (_points != null && (_points.Count < 8 || AllPointsAt(point.cachedGlobalPosition)))
 			{
 				if (!_points.Contains(point))
 				{
@@ -60,6 +60,18 @@ namespace ParkingGame.Traffic_v2
 			}
 			Debug.LogError("TrafficQuadTree: Point not inserted!!!");
 			return false;
+		}
+
+		private bool AllPointsAt(Vector3 pos)
+		{
+			for (int i = 0; i < _points.Count; i++)
+			{
+				if (_points[i].cachedGlobalPosition != pos)
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 
 		/// <summary>

@@ -256,10 +256,12 @@ namespace ParkingGame.Traffic_v2
 		public static float Bezier2Length(Vector3 start, Vector3 end, Vector3 control, float step = 0.02f)
 		{
 			float length = 0f;
-			for (float t = 0f; t <= 1f - step; t += step)
+			float t = 0f;
+			for (; t <= 1f - step; t += step)
 			{
 				length += Vector3.Distance(Bezier2(start, end, control, t + step), Bezier2(start, end, control, t));
 			}
+			length += Vector3.Distance(Bezier2(start, end, control, 1f), Bezier2(start, end, control, t));
 			return length;
 		}
 
@@ -273,7 +275,7 @@ namespace ParkingGame.Traffic_v2
 			while (count > 1)
 			{
 				count--;
-				int index = Random.Range(0, count);
+				int index = Random.Range(0, count + 1);
 				T value = list[index];
 				list[index] = list[count];
 				list[count] = value;

@@ -57,7 +57,7 @@ namespace ParkingGame
 		{
 			// Milliseconds since the epoch overflow an int, so the cast gives a wrapped value.
 			// Only differences between nearby calls are meaningful.
-			return (int)(DateTime.Now - new DateTime(1970, 1, 1, 0 ,0, 0, 0).ToLocalTime()).TotalMilliseconds;
+			return (int)(long)(DateTime.Now - new DateTime(1970, 1, 1, 0 ,0, 0, 0).ToLocalTime()).TotalMilliseconds;
 		}
 		
 		/// <summary>
@@ -124,12 +124,12 @@ namespace ParkingGame
 				float mode = material.GetFloat("_Mode");
 				// _Mode is stored as a float, so values are compared with a 0.1 tolerance rather
 				// than exact equality.
-				if ( Math.Abs(mode - 1) < 0.1 || Math.Abs(mode - 3) < 0.1 )
+				if ( Math.Abs(mode - 2) < 0.1 || Math.Abs(mode - 3) < 0.1 )
 				{
 					// 3000 is the Transparent queue, 2450 is AlphaTest and 2000 is Geometry.
 					material.renderQueue = 3000;
 				}
-				else if (Math.Abs(mode - 2) < 0.1)
+				else if (Math.Abs(mode - 1) < 0.1)
 				{
 					material.renderQueue = 2450;
 				}
@@ -653,10 +653,10 @@ namespace ParkingGame
 		public static float GetiOSVersion()
 		{
 			float ver = -1;
-			// Only the first character is parsed, so major versions of 10 and above read as 1. If
+			// Only the major version, the text before the first '.', is parsed. If
 			// parsing fails, TryParse sets ver to 0.
 			string substr = SystemInfo.operatingSystem.Replace("iPhone OS ", string.Empty);
-			float.TryParse(substr.Substring(0,1), out ver);
+			float.TryParse(substr.Split('.')[0], out ver);
             return ver;
 		}
 	}

@@ -119,7 +119,7 @@ public class ParticleWaypointVisualBuoy : WaypointVisual
 			visibility = Mathf.Clamp01(value);
 			// Alpha is the material's default alpha times this value: a default of 0.8 at 0.5
 			// gives 0.4.
-			SetParticleVisibility(value);
+			SetParticleVisibility(visibility);
 		}
 	}
 

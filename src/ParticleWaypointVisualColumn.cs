@@ -94,7 +94,7 @@ public class ParticleWaypointVisualColumn : WaypointVisual
 			visibility = Mathf.Clamp01(value);
 			// Rebuilds each color from its stored default, so an RGB set through Color is replaced
 			// by the default RGB here.
-			SetParticleVisibility(value);
+			SetParticleVisibility(visibility);
 		}
 	}
 

@@ -94,7 +94,7 @@ public class ParticleWaypointVisualLetter : WaypointVisual
 			visibility = Mathf.Clamp01(value);
 			// Alpha becomes the default alpha times this value. Any tint set through Color is
 			// replaced by the default RGB.
-			SetParticleVisibility(value);
+			SetParticleVisibility(visibility);
 		}
 	}
 

@@ -73,6 +73,12 @@ public class PauseManager : MonoBehaviour
         {
             GameManager.Instance.LevelLoaded -= HandleLevelLoaded;
         }
+
+        if (MessageManager.Instance != null)
+        {
+            MessageManager.Instance.CountdownFinished -= HandleCountdownOver;
+            MessageManager.Instance.CountdownCanceled -= HandleCountdownOver;
+        }
     }
 
     private void HandleLevelLoaded()

@@ -23,7 +23,7 @@ public class PlaceBoundsObjectsOnGrid : MonoBehaviour
 			foreach (BoundsObject b in boundsObjects) {
 
 				// Inactive objects get no slot, so later ones move up.
-				if(b.gameObject.activeInHierarchy) {
+				if(b != null && b.gameObject.activeInHierarchy) {
 
 					grid.AddElement(b.gameObject);
 				}

@@ -163,6 +163,29 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheGridSkipsAnEmptySlotAndPlacesTheObjectsAfterIt()
+		{
+			GameObject gridObject = null;
+			Host.Build(() =>
+			{
+				gridObject = new GameObject("Grid", typeof(Grid));
+				PlaceBoundsObjectsOnGrid place = gridObject.AddComponent<PlaceBoundsObjectsOnGrid>();
+				place.bounds = new Bounds(Vector3.zero, new Vector3(6f, 4f, 0f));
+				place.boundsObjects = new BoundsObject[3];
+				foreach (int i in new[] { 0, 2 })
+				{
+					BoundsObject b = new GameObject("Item" + i).AddComponent<BoundsObject>();
+					b.boundsMode = BoundsObject.BoundsCalculation.BoundsRelative;
+					b.bounds = new Bounds(Vector3.zero, new Vector3(2f, 2f, 0f));
+					place.boundsObjects[i] = b;
+				}
+			});
+			Host.RunFrames(1);
+			Assert.Equal(2, gridObject.GetComponent<Grid>().Elements.Count);
+			Assert.Equal(new Vector3(0f, 1f, -0.1f), GameObject.Find("Item2").transform.position);
+		}
+
+		[Fact]
 		public void BoundsObjectMarginShiftsAndWidensTheBounds()
 		{
 			BoundsObject b = new GameObject("Sign").AddComponent<BoundsObject>();

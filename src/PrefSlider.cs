@@ -31,6 +31,7 @@ public class PrefSlider : MonoBehaviour
     protected virtual void Start()
     {
         bar = GetComponent<ElementsBar>();
+        bar.ValueChange -= this.UpdatePrefValue;
         bar.ValueChange += this.UpdatePrefValue;
         // Subscribing before setting the value means the loaded value is written straight back and
         // passed to subclasses; 0.5 is used when nothing is stored.
@@ -73,8 +74,7 @@ public class WheelSensitivitySlider : PrefSlider
 
     void HandleSteeringSetupLoaded()
     {
-        // Start runs again on every setup load, adding one more ValueChange subscription each
-        // time.
+        // Start runs again on every setup load, keeping a single ValueChange subscription.
         Start();
     }
 

@@ -14,6 +14,7 @@ public class ProgressBarSteady : MonoBehaviour
 	
 	private Vector3 scale = Vector3.one; 
 	private GameObjectAnimation starAnimation;
+	private float baseAnimationTime;
 	private float targetTime;
 	private Color transparent;
 	private Color opaque;
@@ -43,6 +44,7 @@ public class ProgressBarSteady : MonoBehaviour
 		starHighlight.color = transparent;
 		opaque.a = 1f;
 		starAnimation = star.GetComponent<GameObjectAnimation>();
+		baseAnimationTime = starAnimation.animationTime;
 	}
 	
 	// Update is called once per frame
@@ -168,9 +170,8 @@ public class ProgressBarSteady : MonoBehaviour
 		{
 			StopAllCoroutines();
 			starAnimation.Stop();
-            // Halves the animation time on every level load, so it shrinks each time a level is
-            // loaded.
-            starAnimation.SetAnimationTime(starAnimation.animationTime * 0.5f);
+            // Sets the animation time to half of its original value on every level load.
+            starAnimation.SetAnimationTime(baseAnimationTime * 0.5f);
 			star.SetFrame(star.defaultAnimation.name, 1);
 			starHighlight.color = transparent;
 			targetTime = GameManager.Instance.CurrentLevelSettings.TargetTime;

@@ -38,12 +38,12 @@ public class RefreshCurrentGarageVehicleOnSlideListWhenItWasChangedOutside : Mon
     }
 
     /// <summary>
-    /// Only the ListCreated handler is removed here; the garage config handler stays subscribed
-    /// after destruction.
+    /// Both the ListCreated handler and the garage config handler are removed here.
     /// </summary>
     void OnDestroy() {
         if (slideList != null) {
             slideList.ListCreated -= ChangeElementOnSlideListToAcctual;
         }
+        GarageConfigDataManager.Instance.Config.CurrentGarageVehicleTypeChanged -= HandleCurrentGarageVehicleTypeChanged;
     }
 }

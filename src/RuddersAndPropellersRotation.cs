@@ -194,11 +194,11 @@ public class RuddersAndPropellersRotation : MonoBehaviour
             // of 180 and Steer 0.5, the target is 157.5, and the rudder turns at 20 degrees per
             // second until its local yaw falls to it. When Steer is 0, both branches can run, and
             // the rudder moves back toward its start yaw.
-            if (PlayerInput.Instance.Steer >= 0f && this.rudders[i].localRotation.eulerAngles.y > this.rudderStartYRotation - this.maxRudderAngle * PlayerInput.Instance.Steer)
+            if (PlayerInput.Instance.Steer >= 0f && Mathf.DeltaAngle(this.rudderStartYRotation - this.maxRudderAngle * PlayerInput.Instance.Steer, this.rudders[i].localRotation.eulerAngles.y) > 0f)
             {
                 this.rudders[i].RotateAround(this.rudders[i].position, this.ruddersRotationVector, -this.rudderRotationAngle * Time.deltaTime);
             }
-            if (PlayerInput.Instance.Steer <= 0f && this.rudders[i].localRotation.eulerAngles.y < this.rudderStartYRotation - this.maxRudderAngle * PlayerInput.Instance.Steer)
+            if (PlayerInput.Instance.Steer <= 0f && Mathf.DeltaAngle(this.rudderStartYRotation - this.maxRudderAngle * PlayerInput.Instance.Steer, this.rudders[i].localRotation.eulerAngles.y) < 0f)
             {
                 this.rudders[i].RotateAround(this.rudders[i].position, this.ruddersRotationVector, this.rudderRotationAngle * Time.deltaTime);
             }

@@ -213,6 +213,17 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void TheBoatsRudderTurnsToItsFullAngleAndStopsThere()
+		{
+			LoadGame<Boat>(VehicleType.Boat);
+			Transform rudder = GameObject.Find("Rudder").transform;
+			// Steering right aims the rudder at 45 degrees below its start yaw of 0; at 20 degrees a second it is there in 2.25 s.
+			Host.SetKey(KeyCode.RightArrow, true);
+			Host.RunFrames(250);
+			Assert.InRange(Mathf.DeltaAngle(0f, rudder.localEulerAngles.y), -45.5f, -44.5f);
+		}
+
+		[Fact]
 		public void TheSpaceshipFliesFromTouchInput()
 		{
 			Spaceship ship = LoadGame<Spaceship>(VehicleType.Spaceship);

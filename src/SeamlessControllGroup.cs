@@ -33,6 +33,7 @@ public class SeamlessControllGroup : GUIMember
 		buttonAreas = new Rect[controlls.Length];
 		for(int i=0;i<controlls.Length;i++){
 			BoxCollider col = controlls[i].GetComponent<BoxCollider>();
+			col.enabled = true;
 			buttonAreas[i] = new Rect(col.bounds.min.x,col.bounds.min.y,col.bounds.size.x,col.bounds.size.y);
 			// Pedal colliders are turned off so touches reach the group, which forwards them by
 			// area.

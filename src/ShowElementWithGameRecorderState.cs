@@ -12,6 +12,7 @@ public class ShowElementWithGameRecorderState : MonoBehaviour
         if (GameStateRecorder.Instance != null && GameStateRecorder.Instance.RecordingEnabled)
         {
             GameStateRecorder.Instance.StateChanged += HandleStateChanged;
+            SetState();
         }
         else
         {

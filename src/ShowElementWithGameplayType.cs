@@ -31,7 +31,7 @@ public class ShowElementWithGameplayType : MonoBehaviour {
         {
             gameObject.SetActive(true);
         }
-        else if (gameMode != gameplayTypeEnabled && gameObject.activeInHierarchy)
+        else if (gameMode != gameplayTypeEnabled && gameObject.activeSelf)
         {
             gameObject.SetActive(false);
         }

@@ -30,7 +30,7 @@ public class ShowElementWithMode : MonoBehaviour {
         if (gameMode == gameModeActive && !gameObject.activeInHierarchy) {
             gameObject.SetActive(true);
         }
-		else if (gameMode != gameModeActive && gameObject.activeInHierarchy) {
+		else if (gameMode != gameModeActive && gameObject.activeSelf) {
             gameObject.SetActive(false);
         }
     }

@@ -30,7 +30,7 @@ public class ShowElementWithVehicle : MonoBehaviour {
         if (vehicleType == gameModeActive && !gameObject.activeInHierarchy) {
             gameObject.SetActive(true);
         }
-		else if (vehicleType != gameModeActive && gameObject.activeInHierarchy) {
+		else if (vehicleType != gameModeActive && gameObject.activeSelf) {
             gameObject.SetActive(false);
         }
     }

@@ -265,6 +265,24 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void SignsWhoseChoiceChangesWhileTheirParentIsHiddenFollowItWhenTheParentShowsAgain()
+		{
+			Host.ClickGui("UNLOCK ALL LEVELS");
+			Host.RunFrames(2);
+			Tap("SandboxButton");
+			GameObject choices = GameObject.Find("ChoicesShown");
+			choices.SetActive(false);
+			Tap("CareerButton");
+			Tap("AirplaneButton");
+			GameSettings.Instance.levelSettings.GameplayType = GameplayType.AsyncMultiplayer;
+			choices.SetActive(true);
+			Assert.False(Shown("SandboxSign"));
+			Assert.False(Shown("VehicleSignCar"));
+			Assert.True(Shown("VehicleSignAirplane"));
+			Assert.False(Shown("SinglePlayerSign"));
+		}
+
+		[Fact]
 		public void TheRoundSignsFollowTheRoundsVehicleAndMode()
 		{
 			Tap("level1");

@@ -103,9 +103,10 @@ public class Siren : MonoBehaviour
 
     private IEnumerator StopLightMat()
     {
-        // Loops only while progress is at or below 0, so after a normal run it usually resets the
-        // colour right away.
-        while ((progress / durationTotal) <= 0f)
+        // Loops while progress is at or below the total duration, fading the colour before it
+        // resets.
+        progress = 0f;
+        while ((progress / durationTotal) <= 1f)
         {
             signalLightMat.color = Color.Lerp(signalLightMat.color, colors[colors.Length - 1], progress / durationColorChange);
 

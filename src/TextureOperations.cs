@@ -90,7 +90,7 @@ public class TextureOperations : MonoBehaviour {
 	/// </summary>
 	public MeshFilter CreateMeshFilterOfType (GraphicsComponent type)
 	{
-		MeshFilter meshFilter 	= new MeshFilter();
+		MeshFilter meshFilter 	= new GameObject().AddComponent<MeshFilter>();
 		Mesh mesh 				= CreateMeshOfType (type);
 
 		meshFilter.mesh 		= mesh;

@@ -20,6 +20,13 @@ public class WatchVideoAdCondition : ButtonConditionAsync {
     }
 
     protected void OnDestroy () {
+        VideoAdRequest.VideoAdCycleCompleted -= HandleVideoCycleComplete;
+        VideoAdRequest.VideoAdCycleCanceled -= HandleVideoCycleCancel;
+        VideoAdRequest.VideoAdCycleFailed -= HandleVideoAdCycleFailed;
+        if (MenuManager.Instance != null) {
+            MenuManager.Instance.MenuClose -= HandleMenuClose;
+            MenuManager.Instance.MenuClose -= HandleCancelMenuClose;
+        }
         VideoAdRequest.RemoveVideoAdMenu(videosMenuName);
     }
 

@@ -80,8 +80,8 @@ public class exSpriteFontLayout : MonoBehaviour
             }
 
             // With MaxWidth 400, row width 350 and word width 80, the word starts a new row; a
-            // first word wider than MaxWidth pushes an empty row.
-            if (currentWidth + wordWidth > MaxWidth)
+            // first word wider than MaxWidth stays on the first row.
+            if (currentWidth + wordWidth > MaxWidth && s.Length > 0)
             {
                 rowStrings.Add(s);
                 s = string.Empty;

@@ -328,6 +328,16 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void AFirstWordWiderThanTheGarageStatusLayoutStartsNoBlankRow()
+		{
+			exSpriteFontLayout layout = GameObject.Find("GarageStatus").GetComponent<exSpriteFontLayout>();
+			layout.MaxWidth = 20f;
+			layout.text = "Truck, colour";
+			Assert.Equal(2, layout.Rows);
+			Assert.Equal("Truck, \ncolour", layout.text);
+		}
+
+		[Fact]
 		public void TheGarageStatusWrapsIntoRowsNoWiderThanItsLayout()
 		{
 			exSpriteFontLayout layout = GameObject.Find("GarageStatus").GetComponent<exSpriteFontLayout>();

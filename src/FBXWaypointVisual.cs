@@ -74,9 +74,7 @@ public class FBXWaypointVisual : WaypointVisual
 		get{return visibility;}
 		set{
 			visibility = Mathf.Clamp01(value);
-			// The alpha multiplier is the raw value, while the stored visibility is clamped to
-			// 0..1.
-			SetParticleVisibility(value);
+			SetParticleVisibility(visibility);
 		}
 	}
 	

@@ -33,6 +33,7 @@ public class SeamlessButtonGroup : GUIMember
 		buttonAreas = new Rect[controlls.Length];
 		for(int i=0;i<controlls.Length;i++){
 			BoxCollider col = controlls[i].GetComponent<BoxCollider>();
+			col.enabled = true;
 			buttonAreas[i] = new Rect(col.bounds.min.x,col.bounds.min.y,col.bounds.size.x,col.bounds.size.y);
 			// Child colliders are disabled so only the group receives touches and forwards them by
 			// area.

@@ -31,6 +31,9 @@ public class SkipLevel : MonoBehaviour
       skipLevelIAP.ButtonUp -= HandleSkipWithIAP;
     if (skipLevelWithAd != null)
       skipLevelWithAd.ButtonUp -= HandleSkipWithAd;
+    VideoAdRequest.VideoAdCycleCompleted -= HandleVideoAdCycleCompleted;
+    VideoAdRequest.VideoAdCycleCanceled -= HandleVideoAdCycleCanceled;
+    VideoAdRequest.VideoAdCycleFailed -= HandleVideoAdCycleFailed;
     VideoAdRequest.RemoveVideoAdMenu(menuName);
   }
 

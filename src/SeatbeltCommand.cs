@@ -17,6 +17,15 @@ public class SeatbeltCommand : ButtonCommand
 		_car = (Car) GameManager.Instance.Vehicle;
 	}
 
+	protected override void OnDestroy ()
+	{
+		base.OnDestroy();
+		if (GameManager.Instance != null)
+		{
+			GameManager.Instance.VehicleLoaded -= Init;
+		}
+	}
+
 	protected override void HandlePressed (Button button)
 	{
 	    // Fastening only: once fastened, pressing again never unbuckles.

@@ -62,8 +62,8 @@ public class MissionCountForAllGameModes : MonoBehaviour
 
   private void Refresh()
   {
-    int num1 = 0;
-    int num2 = 0;
+    int completedMissions = 0;
+    int allMissions = 0;
     foreach (KeyValuePair<GameMode, GameModeConfig> modeConfig in GameConfigDataManager.Instance.Config.ModeConfigs)
     {
       // Each mode uses its own configured vehicle type, not the selected one; only the difficulty
@@ -74,16 +74,16 @@ public class MissionCountForAllGameModes : MonoBehaviour
       {
         foreach (LevelScoreData levelScoreData in levelScoreDataList)
         {
-          ++num2;
+          ++allMissions;
           // Every entry adds to the total, but only active levels with stars add to the earned
           // count. Example: 3 entries, one inactive, one active with 0 stars, one with 2 stars,
           // show "1/3".
           if (levelScoreData.LevelState != LevelState.INACTIVE && levelScoreData.StarCount > 0)
-            ++num1;
+            ++completedMissions;
         }
       }
     }
-    title.text = num1 + "/" + num2 + titleAppendix;
+    title.text = completedMissions + "/" + allMissions + titleAppendix;
     title.Commit();
   }
 }

@@ -71,17 +71,13 @@ public class FrameVisualSquare : ParticleWaypointVisual
 		// throwaway instance, which is destroyed right after.
 		if (cornerBounds == default(Bounds))
 		{
-			GameObject gameObject = Object.Instantiate(frameCorner);
-			cornerBounds = Util.CalculateObjectBounds(gameObject);
-			Object.Destroy(gameObject);
+			GameObject corner = Object.Instantiate(frameCorner);
+			cornerBounds = Util.CalculateObjectBounds(corner);
+			Object.Destroy(corner);
 		}
 		// True only on the first call, before any side exists. Later calls reuse the four sides
 		// and only rescale and move them.
-		bool flag = frameObjects[0] == null;
-		Vector3 vector = Size / 2f - cornerBounds.extents;
-		vector.x = 0f - vector.x;
-		vector.z = 0f - vector.z;
-		vector.x = 0f - vector.x;
+		bool firstSetup = frameObjects[0] == null;
 		// Sides are shortened by two corner widths to leave room at each end. For example, Size.x
 		// 4 with a corner 0.5 wide gives a front side of 3. Front and back turn 90 degrees, so
 		// their z scale runs along x.
@@ -91,7 +87,7 @@ public class FrameVisualSquare : ParticleWaypointVisual
 		CreateOutlineTile(Vector3.back * Size.z / 2f, 0f, Size.x - cornerBounds.size.x * 2f, 90f, base.transform, "Back", 3);
 		// The renderer list and materials are set up only on the first call, so repeated setups do
 		// not register the same renderers twice.
-		if (flag)
+		if (firstSetup)
 		{
 			renderers = frameRenderers.ToArray();
 			InitMaterials();
@@ -105,67 +101,67 @@ public class FrameVisualSquare : ParticleWaypointVisual
 	/// </summary>
 	private void CreateOutlineTile(Vector3 position, float xSize, float zSize, float yRotation, Transform outlineParent, string name, int objectIndex)
 	{
-		GameObject gameObject;
+		GameObject tile;
 		if (frameObjects[objectIndex] == null)
 		{
-			gameObject = Object.Instantiate(frameSide);
-			frameRenderers.AddRange(gameObject.GetComponentsInChildren<Renderer>());
-			frameObjects[objectIndex] = gameObject;
-			gameObject.name = name;
-			gameObject.transform.parent = outlineParent;
+			tile = Object.Instantiate(frameSide);
+			frameRenderers.AddRange(tile.GetComponentsInChildren<Renderer>());
+			frameObjects[objectIndex] = tile;
+			tile.name = name;
+			tile.transform.parent = outlineParent;
 		}
 		else
 		{
-			gameObject = frameObjects[objectIndex];
-			gameObject.transform.parent = null;
-			gameObject.transform.rotation = frameSide.transform.rotation;
-			gameObject.transform.localScale = frameSide.transform.localScale;
-			gameObject.transform.parent = outlineParent;
+			tile = frameObjects[objectIndex];
+			tile.transform.parent = null;
+			tile.transform.rotation = frameSide.transform.rotation;
+			tile.transform.localScale = frameSide.transform.localScale;
+			tile.transform.parent = outlineParent;
 		}
-		Vector3 localScale = gameObject.transform.localScale;
-		Bounds a = Util.CalculateObjectBounds(gameObject);
+		Vector3 localScale = tile.transform.localScale;
+		Bounds tileBounds = Util.CalculateObjectBounds(tile);
 		if (xSize != 0f)
 		{
-			localScale.x = xSize / a.size.x;
+			localScale.x = xSize / tileBounds.size.x;
 		}
 		if (zSize != 0f)
 		{
-			localScale.z = zSize / a.size.z;
+			localScale.z = zSize / tileBounds.size.z;
 		}
-		gameObject.transform.localPosition = position;
-		Vector3 euler = gameObject.transform.rotation.eulerAngles;
+		tile.transform.localPosition = position;
+		Vector3 euler = tile.transform.rotation.eulerAngles;
 		euler.y += yRotation;
-		gameObject.transform.localRotation = Quaternion.Euler(euler);
-		gameObject.transform.localScale = localScale;
-		Vector3 localPosition = gameObject.transform.localPosition;
+		tile.transform.localRotation = Quaternion.Euler(euler);
+		tile.transform.localScale = localScale;
+		Vector3 localPosition = tile.transform.localPosition;
 		// Height is forced to zero so every tile lies flat at the parent's origin.
 		localPosition.y = 0f;
-		gameObject.transform.localPosition = localPosition;
+		tile.transform.localPosition = localPosition;
 	}
 
 	private Bounds CreateCornerTile(Vector3 position, Transform outlineParent, float yRotation, string name, int objectIndex)
 	{
-		GameObject gameObject;
+		GameObject tile;
 		if (frameObjects[objectIndex] == null)
 		{
-			gameObject = Object.Instantiate(frameCorner);
-			frameRenderers.AddRange(gameObject.GetComponentsInChildren<Renderer>());
-			frameObjects[objectIndex] = gameObject;
-			gameObject.name = name;
-			gameObject.transform.parent = outlineParent;
+			tile = Object.Instantiate(frameCorner);
+			frameRenderers.AddRange(tile.GetComponentsInChildren<Renderer>());
+			frameObjects[objectIndex] = tile;
+			tile.name = name;
+			tile.transform.parent = outlineParent;
 		}
 		else
 		{
-			gameObject = frameObjects[objectIndex];
+			tile = frameObjects[objectIndex];
 		}
-		Bounds result = Util.CalculateObjectBounds(gameObject);
-		gameObject.transform.localPosition = position;
-		Vector3 localPosition = gameObject.transform.localPosition;
+		Bounds result = Util.CalculateObjectBounds(tile);
+		tile.transform.localPosition = position;
+		Vector3 localPosition = tile.transform.localPosition;
 		localPosition.y = 0f;
-		gameObject.transform.localPosition = localPosition;
-		Vector3 euler = gameObject.transform.rotation.eulerAngles;
+		tile.transform.localPosition = localPosition;
+		Vector3 euler = tile.transform.rotation.eulerAngles;
 		euler.y += yRotation;
-		gameObject.transform.localRotation = Quaternion.Euler(euler);
+		tile.transform.localRotation = Quaternion.Euler(euler);
 		return result;
 	}
 }

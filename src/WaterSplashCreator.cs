@@ -8,9 +8,9 @@ public class WaterSplashCreator : MonoBehaviour
 {
     private void Start()
     {
-        GameObject gameObject = Object.Instantiate(Resources.Load("Prefabs/ParticleAnimations/Water Surface Splash")) as GameObject;
-        gameObject.transform.parent = base.gameObject.transform;
-        gameObject.transform.position = base.gameObject.transform.position;
-        BoatController.Instance.engineSpume = gameObject.transform;
+        GameObject splash = Object.Instantiate(Resources.Load("Prefabs/ParticleAnimations/Water Surface Splash")) as GameObject;
+        splash.transform.parent = base.gameObject.transform;
+        splash.transform.position = base.gameObject.transform.position;
+        BoatController.Instance.engineSpume = splash.transform;
     }
 }

@@ -35,8 +35,7 @@ public class FontLightmapDebug : MonoBehaviour {
                 font.useMultiline = true;
             }
 
-            // Skips the look-at when the scene has no
-            // CameraSettingsManager instance.
+            // Skips the look-at when the scene has no CameraSettingsManager instance.
             if (CameraSettingsManager.Instance != null && CameraSettingsManager.Instance.CarCamera)
             {
                 fontPivot.LookAt(CameraSettingsManager.Instance.CarCamera.transform);                

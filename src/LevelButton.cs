@@ -235,11 +235,9 @@ public class LevelButton : Button, ILevelButton
 
 	private void DisableStates()
 	{
-		GameObject[] array = this.stateParent;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.stateParent.Length; i++)
 		{
-			GameObject gameObject = array[i];
-			gameObject.SetActive(false);
+			this.stateParent[i].SetActive(false);
 		}
 	}
 

@@ -30,8 +30,7 @@ namespace CyroRex
     {
       // The stored time here is plain elapsed time, while GetGhostSavedData adds the penalty time.
       this.recordsToSave = new GhostRecordsTable(_count, _data, GameManager.Instance.ElapsedTime);
-      byte[] array = Serializer.Serialize(this.recordsToSave);
-      GhostManager.Instance.Save(array, ".bin", saveOnServer);
+      GhostManager.Instance.Save(Serializer.Serialize(this.recordsToSave), ".bin", saveOnServer);
     }
 
     public void Record()

@@ -63,25 +63,25 @@ namespace CyroRex
 
     private void Awake()
     {
-      this.recordsToSave = (GhostRecordsTable) null;
-      float num = 10f;
+      this.recordsToSave = null;
+      float recordMinutes = 10f;
       // Buffer holds 10 minutes of samples: 10 * 60 / 0.1 = 6000 records. AddRecord does no bounds
       // check, so a longer run throws once the index reaches 6000.
-      this.ghostData = new GhostRecord[(int) (num * 60f / stepDeltaTime)];
-      Debug.Log((object) ("ghostData.Length = " + (object) this.ghostData.Length + ", name = " + this.gameObject.name));
+      this.ghostData = new GhostRecord[(int) (recordMinutes * 60f / stepDeltaTime)];
+      Debug.Log("ghostData.Length = " + this.ghostData.Length + ", name = " + this.gameObject.name);
       this.state = GhostRecorder.State.idle;
       this.bodyTrans = GameManager.Instance.Vehicle.transform;
-      Axles component = GameManager.Instance.Vehicle.GetComponent<Axles>();
-      this.wheelsTrans = new Transform[component.NumberOfAllWheels()];
-      for (int index = 0; index < component.NumberOfAllWheels(); ++index)
-        this.wheelsTrans[index] = component.allWheels[index].transform.GetChild(0).transform;
+      Axles axles = GameManager.Instance.Vehicle.GetComponent<Axles>();
+      this.wheelsTrans = new Transform[axles.NumberOfAllWheels()];
+      for (int index = 0; index < axles.NumberOfAllWheels(); ++index)
+        this.wheelsTrans[index] = axles.allWheels[index].transform.GetChild(0).transform;
     }
 
     private void LateUpdate()
     {
-      if (!((UnityEngine.Object) this.bodyTrans != (UnityEngine.Object) null))
+      if (this.bodyTrans == null)
         return;
-      if ((double) this.nextUpdateTime < (double) Time.time)
+      if (this.nextUpdateTime < Time.time)
       {
         this.nextUpdateTime = Time.time + stepDeltaTime;
         switch (this.state)

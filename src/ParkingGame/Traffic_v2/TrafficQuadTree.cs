@@ -38,8 +38,7 @@ namespace ParkingGame.Traffic_v2
 			{
 				return false;
 			}
-			// The 8 matches QT_NODE_CAPACITY.
-			if (_points != null && (_points.Count < 8 || AllPointsAt(point.cachedGlobalPosition)))
+			if (_points != null && (_points.Count < QT_NODE_CAPACITY || AllPointsAt(point.cachedGlobalPosition)))
 			{
 				if (!_points.Contains(point))
 				{

@@ -145,8 +145,9 @@ namespace ParkingGame.Tests
 			Assert.False(next.gameObject.activeSelf);
 		}
 
-		[Fact]
-		public void DraggingTheSlideListThroughTheDragObserverSettlesOnTheNearestElement()
+		/// <summary>A slide list of three elements under an orthographic GUI camera with the drag observer, with or
+		/// without an ExtendedObserverCollider that needs no precise tap.</summary>
+		static SlideList DraggableSlideList(bool extendedCollider)
 		{
 			SlideList list = null;
 			Host.Build(() =>
@@ -159,12 +160,20 @@ namespace ParkingGame.Tests
 				camera.AddComponent<DragObserver>();
 				GameObject listObject = new GameObject("list");
 				listObject.AddComponent<BoxCollider>().size = new Vector3(10f, 2f, 0.1f);
+				if (extendedCollider) listObject.AddComponent<ExtendedObserverCollider>().requirePreciseTap = false;
 				list = listObject.AddComponent<SlideList>();
 				list.content = new GameObject("content").transform;
 				list.content.SetParent(listObject.transform, false);
 				for (int i = 0; i < 3; i++) new GameObject("element" + i).AddComponent<ListElement>().transform.SetParent(list.content, false);
 			});
 			Host.RunFrames(1);
+			return list;
+		}
+
+		[Fact]
+		public void DraggingTheSlideListThroughTheDragObserverSettlesOnTheNearestElement()
+		{
+			SlideList list = DraggableSlideList(false);
 			float pixelsPerUnit = Screen.height / 10f;
 			Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
 			Host.Touch(0, centre, TouchPhase.Began);
@@ -181,24 +190,7 @@ namespace ParkingGame.Tests
 		[Fact]
 		public void WithoutThePreciseTapADraggedSlideListStillSettlesOnTheNearestElement()
 		{
-			SlideList list = null;
-			Host.Build(() =>
-			{
-				GameObject camera = new GameObject("GUI Camera");
-				camera.transform.position = new Vector3(0f, 0f, -10f);
-				Camera cam = camera.AddComponent<Camera>();
-				cam.orthographic = true;
-				cam.orthographicSize = 5f;
-				camera.AddComponent<DragObserver>();
-				GameObject listObject = new GameObject("list");
-				listObject.AddComponent<BoxCollider>().size = new Vector3(10f, 2f, 0.1f);
-				listObject.AddComponent<ExtendedObserverCollider>().requirePreciseTap = false;
-				list = listObject.AddComponent<SlideList>();
-				list.content = new GameObject("content").transform;
-				list.content.SetParent(listObject.transform, false);
-				for (int i = 0; i < 3; i++) new GameObject("element" + i).AddComponent<ListElement>().transform.SetParent(list.content, false);
-			});
-			Host.RunFrames(1);
+			SlideList list = DraggableSlideList(true);
 			Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
 			Vector2 end = centre - new Vector2(2.4f * Screen.height / 10f, 0f);
 			Host.Touch(0, centre, TouchPhase.Began);

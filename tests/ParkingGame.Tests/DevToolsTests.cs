@@ -133,8 +133,11 @@ namespace ParkingGame.Tests
 			finally { SettingsLoader.levelURL = before; }
 		}
 
-		[Fact]
-		public void TheGridPlacesActiveBoundsObjectsRowByRowFromTheTopLeft()
+		/// <summary>
+		/// A Grid whose PlaceBoundsObjectsOnGrid places, in bounds 6 by 4, 2-by-2 squares named ItemN in the given slots
+		/// of its list (the others left empty), the one in slot hidden inactive; after its first frame.
+		/// </summary>
+		static Grid SquaresOnGrid(int slots, int[] filled, int hidden = -1)
 		{
 			GameObject gridObject = null;
 			Host.Build(() =>
@@ -142,18 +145,24 @@ namespace ParkingGame.Tests
 				gridObject = new GameObject("Grid", typeof(Grid));
 				PlaceBoundsObjectsOnGrid place = gridObject.AddComponent<PlaceBoundsObjectsOnGrid>();
 				place.bounds = new Bounds(Vector3.zero, new Vector3(6f, 4f, 0f));
-				place.boundsObjects = new BoundsObject[4];
-				for (int i = 0; i < 4; i++)
+				place.boundsObjects = new BoundsObject[slots];
+				foreach (int i in filled)
 				{
 					BoundsObject b = new GameObject("Item" + i).AddComponent<BoundsObject>();
 					b.boundsMode = BoundsObject.BoundsCalculation.BoundsRelative;
 					b.bounds = new Bounds(Vector3.zero, new Vector3(2f, 2f, 0f));
 					place.boundsObjects[i] = b;
 				}
-				place.boundsObjects[1].gameObject.SetActive(false);
+				if (hidden >= 0) place.boundsObjects[hidden].gameObject.SetActive(false);
 			});
 			Host.RunFrames(1);
-			Grid grid = gridObject.GetComponent<Grid>();
+			return gridObject.GetComponent<Grid>();
+		}
+
+		[Fact]
+		public void TheGridPlacesActiveBoundsObjectsRowByRowFromTheTopLeft()
+		{
+			Grid grid = SquaresOnGrid(4, new[] { 0, 1, 2, 3 }, 1);
 			Assert.Equal(6, grid.GridCapacity);
 			Assert.Equal(3, grid.Elements.Count);
 			Assert.Equal(new Vector3(-2f, 1f, -0.1f), GameObject.Find("Item0").transform.position);
@@ -165,23 +174,7 @@ namespace ParkingGame.Tests
 		[Fact]
 		public void TheGridSkipsAnEmptySlotAndPlacesTheObjectsAfterIt()
 		{
-			GameObject gridObject = null;
-			Host.Build(() =>
-			{
-				gridObject = new GameObject("Grid", typeof(Grid));
-				PlaceBoundsObjectsOnGrid place = gridObject.AddComponent<PlaceBoundsObjectsOnGrid>();
-				place.bounds = new Bounds(Vector3.zero, new Vector3(6f, 4f, 0f));
-				place.boundsObjects = new BoundsObject[3];
-				foreach (int i in new[] { 0, 2 })
-				{
-					BoundsObject b = new GameObject("Item" + i).AddComponent<BoundsObject>();
-					b.boundsMode = BoundsObject.BoundsCalculation.BoundsRelative;
-					b.bounds = new Bounds(Vector3.zero, new Vector3(2f, 2f, 0f));
-					place.boundsObjects[i] = b;
-				}
-			});
-			Host.RunFrames(1);
-			Assert.Equal(2, gridObject.GetComponent<Grid>().Elements.Count);
+			Assert.Equal(2, SquaresOnGrid(3, new[] { 0, 2 }).Elements.Count);
 			Assert.Equal(new Vector3(0f, 1f, -0.1f), GameObject.Find("Item2").transform.position);
 		}
 

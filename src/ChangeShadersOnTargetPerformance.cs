@@ -102,8 +102,9 @@ public class ChangeShadersOnTargetPerformance : ChangeParametersOnTargetPerforma
         }
     }
 
-    private void OnDestroy()
+    protected override void OnDestroy()
     {
+        base.OnDestroy();
         UnitySceneManager.LoadSceneFinished -= HandleLoadSceneFinished;
         if (GameManager.Instance != null)
         {
@@ -159,8 +160,9 @@ public class ChangeShadersOnTargetPerformance : ChangeParametersOnTargetPerforma
             }
         }
 
-        // Applies the new mapping to the materials already recorded straight away.
-        return changeShaders();
+        // Applies the new mapping to the materials already recorded straight away; a mapping found
+        // counts as set even before any material is recorded.
+        return changeShaders() || shadersPair.Count > 0;
     }
 
     /// <summary>

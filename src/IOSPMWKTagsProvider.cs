@@ -149,9 +149,8 @@ public class IOSPMWKTagsProvider : MonoBehaviour, IProvider, IAdsProvider, ICach
 
     public void CacheInterstitial(string variant)
     {
-        // The availability flag is set as soon as loading starts, before any load result arrives.
+        // The availability flag is set by the load result (LoadSucces, LoadFail).
         PMWKTagsBinding.LoadTag(PMCrossPromoPlayableDataCollection.getPlayableAdURL_inter(),"interstitial");
-        isInterstitialAvailable = true;
     }
 
     public bool IsInterstitialCached()
@@ -228,7 +227,8 @@ public class IOSPMWKTagsProvider : MonoBehaviour, IProvider, IAdsProvider, ICach
     #endregion
 
     /// <summary>
-    /// Only "video" is reported here; an interstitial load success raises no event.
+    /// Marks the loaded type available; only "video" is reported here, an interstitial load success
+    /// raises no event.
     /// </summary>
     private void LoadSucces(string type)
     {
@@ -237,9 +237,13 @@ public class IOSPMWKTagsProvider : MonoBehaviour, IProvider, IAdsProvider, ICach
             BRANODEX.Utils.PMLogger.Log("IOSPMWKTagsProvider :: LoadSucces");
         }
 
+        if (type == "interstitial")
+        {
+            isInterstitialAvailable = true;
+        }
         if (type == "video")
         {
-
+            isVideoAvailable = true;
             if (VideoCachedSuccessfulEvent != null)
             {
                 VideoCachedSuccessfulEvent("MZ");
@@ -249,8 +253,8 @@ public class IOSPMWKTagsProvider : MonoBehaviour, IProvider, IAdsProvider, ICach
     }
 
     /// <summary>
-    /// Matches the default tag names, while the load calls pass "interstitial" or "video". A
-    /// failure reported under those names raises no event and leaves the availability flags set.
+    /// Matches the names the load calls pass, "interstitial" or "video", and clears that type's
+    /// availability.
     /// </summary>
     private void LoadFail(string placement)
     {
@@ -259,17 +263,19 @@ public class IOSPMWKTagsProvider : MonoBehaviour, IProvider, IAdsProvider, ICach
             BRANODEX.Utils.PMLogger.Log("IOSPMWKTagsProvider :: LoadFail");
         }
 
-        if (placement == defaultInter)
+        if (placement == "interstitial")
         {
             whileShowInterstitial = false;
+            isInterstitialAvailable = false;
             if (this.InterstitialCachedFailEvent != null)
             {
                 InterstitialCachedFailEvent("MZ");
             }
         }
-        else if (placement == defaultVideo)
+        else if (placement == "video")
         {
             whileShowVideo = false;
+            isVideoAvailable = false;
             if (VideoCachedFailEvent != null)
             {
                 VideoCachedFailEvent("MZ");
@@ -346,7 +352,6 @@ public class IOSPMWKTagsProvider : MonoBehaviour, IProvider, IAdsProvider, ICach
     public void CacheVideo(string variant)
     {
         PMWKTagsBinding.LoadTag(PMCrossPromoPlayableDataCollection.getPlayableAdURL_video(),"video");
-        isVideoAvailable = true;
     }
 
     public void ShowVideoForCoin(string variant)

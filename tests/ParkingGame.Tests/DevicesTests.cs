@@ -38,6 +38,58 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void AListedDevicesShaderWinsOverItsClassShader()
+		{
+			LoadMenu();
+			Host.SetDeviceModel(iOSDeviceType.iPhone4.ToString());
+			GameObject props = new GameObject("DeviceProps");
+			try
+			{
+				props.SetActive(false);
+				Object.DontDestroyOnLoad(props);
+				Material material = new Material(Shader.Find("Unlit/Texture"));
+				props.AddComponent<MeshRenderer>().sharedMaterial = material;
+				Shader classShader = Shader.Find("Legacy Shaders/Diffuse");
+				props.AddComponent<ChangeShadersOnTargetPerformance>().shaderQualityChange = new[]
+				{
+					new ChangeShadersOnTargetPerformance.ShaderQualityCahnge
+					{
+						baseShader = Shader.Find("Unlit/Texture"),
+						shaderQualityPair = new[]
+						{
+							new ChangeShadersOnTargetPerformance.ShaderQualityPair { devicePerformance = DevicePerformanceClass.Slow, changeToShader = classShader },
+							new ChangeShadersOnTargetPerformance.ShaderQualityPair { devicePerformance = DevicePerformanceClass.Medium_Fast, changeToShader = classShader },
+							new ChangeShadersOnTargetPerformance.ShaderQualityPair { devicePerformance = DevicePerformanceClass.Fast, changeToShader = classShader }
+						},
+						shaderDeviceTypePair = new[] { new ChangeShadersOnTargetPerformance.ShaderDeviceTypePair { deviceType = iOSDeviceType.iPhone4, changeToShader = Shader.Find("Mobile/Diffuse") } }
+					}
+				};
+				props.SetActive(true);
+				LoadMenu();
+				Assert.Equal("Mobile/Diffuse", material.shader.name);
+			}
+			finally
+			{
+				Object.Destroy(props);
+				Host.SetDeviceModel("PC");
+			}
+		}
+
+		[Fact]
+		public void AMenusSceneryIsLeftAloneByClassChangesOnceTheMenuIsGone()
+		{
+			// No earlier test's scenery listening for loads.
+			typeof(UnitySceneManager).GetField("LoadSceneFinished", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			LoadMenu();
+			Material gone = SceneryMaterial();
+			DevicePerformance.Instance.SetPerformanceClass(DevicePerformanceClass.Slow);
+			LoadMenu();
+			DevicePerformance.Instance.SetPerformanceClass(DevicePerformanceClass.Fast);
+			Assert.Equal("Standard", SceneryMaterial().shader.name);
+			Assert.Equal("Mobile/Diffuse", gone.shader.name);
+		}
+
+		[Fact]
 		public void AButtonsCuePlaysAtTheSoundVolume()
 		{
 			LoadMenu();

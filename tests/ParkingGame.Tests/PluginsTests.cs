@@ -73,6 +73,23 @@ namespace ParkingGame.Tests
 		}
 
 		[Fact]
+		public void AWebTagThatFailsToLoadIsReportedAndLeavesNoAdOnOffer()
+		{
+			Start.Scenes.Register();
+			Host.LoadScene(ParkingGame.Gameplay.UnitySceneManager.MenuSceneName);
+			IOSPMWKTagsProvider provider = new GameObject("WKTags").AddComponent<IOSPMWKTagsProvider>();
+			provider.Initialize(new GameObject("Providers").transform, new string[0]);
+			int failures = 0;
+			provider.InterstitialCachedFailEvent += tag => failures++;
+			provider.VideoCachedFailEvent += tag => failures++;
+			provider.CacheInterstitial(string.Empty);
+			provider.CacheVideo(string.Empty);
+			Assert.Equal(2, failures);
+			Assert.False(provider.IsInterstitialCached());
+			Assert.False(provider.IsVideoAvailable());
+		}
+
+		[Fact]
 		public void RatingOpensTheReviewPageOnceThenIsNoLongerOffered()
 		{
 			MakeManager(string.Empty);

@@ -40,6 +40,7 @@ namespace ParkingGame.Tests
 		[Fact]
 		public void AListedDevicesShaderWinsOverItsClassShader()
 		{
+			// The props wake in a menu, with no level's GameManager, so they wait for the next menu load as the scenery does.
 			LoadMenu();
 			Host.SetDeviceModel(iOSDeviceType.iPhone4.ToString());
 			GameObject props = new GameObject("DeviceProps");
